@@ -1,0 +1,9 @@
+using System.Diagnostics.Contracts;
+using System.Xml.Schema;
+
+namespace Library11x11
+{
+	public partial class Generator
+	{
+	}
+}

@@ -1,0 +1,422 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Mobile11x11;
+using Selravex.UI;
+using UnityEngine;
+
+/// <summary>
+/// Kit editor: a scrolling shirt carousel, three colour swatches, and a VIP lock on some shirt
+/// types.
+/// </summary>
+public class ChooseFormContent : MonoBehaviour
+{
+	private const string smallShirtSpriteName = "shirt_part_small_";
+
+	private const float shirtScale = 0.645f;
+
+	/// <summary>
+	/// Centre shirt scale is 1 and neighbours are 1 + scaleFactor = 0.645 (shirtScale), so they
+	/// shrink smoothly as they leave the centre.
+	/// </summary>
+	private const float scaleFactor = -0.355f;
+
+	private const int colorsPanelMinPad = 50;
+
+	[SerializeField]
+	private UIScrollView _scrollView;
+
+	[SerializeField]
+	private UIGrid _shirtsGrid;
+
+	[SerializeField]
+	private UICenterOnChild _centerScript;
+
+	[SerializeField]
+	private UITable _controlsTable;
+
+	[SerializeField]
+	private UISprite _firstColorSp;
+
+	[SerializeField]
+	private UISprite _secondColorSp;
+
+	[SerializeField]
+	private UISprite _thirdColorSp;
+
+	[SerializeField]
+	private UISprite _smallShirt;
+
+	[SerializeField]
+	private GameObject _needVipContainer;
+
+	[SerializeField]
+	private SelravexUISprite _vipSprite;
+
+	[SerializeField]
+	private UIButton _guestFormButton;
+
+	private int selectedShirtNum;
+
+	private List<Transform> _shirtsList;
+
+	private Color[] _colors;
+
+	private UISprite[] _colorsSp;
+
+	private int _colorNum = -1;
+
+	private float _scrollViewCurrentPosX;
+
+	[NonSerialized]
+	public ChooseFormDialog Dlg;
+
+	private WaitForSeconds _shirtClickWait;
+
+	private ColorPicker cp;
+
+	private void Start()
+	{
+		_shirtClickWait = new WaitForSeconds(0.3f);
+		_colors = new Color[3];
+		_colorsSp = new UISprite[3]
+		{
+			_firstColorSp,
+			_secondColorSp,
+			_thirdColorSp
+		};
+		_shirtsList = _shirtsGrid.GetChildList();
+		if (MonoBehaviourSingleton<TutorialController>.Instance.GetCurrentChain() != null && MonoBehaviourSingleton<TutorialController>.Instance.GetCurrentChain().Type == eTutorChain.CHOOSE_FORM)
+		{
+			foreach (Transform shirts in _shirtsList)
+			{
+				// Shirt objects are named "Shirt<n>"; Substring(5) takes n. In the form tutorial,
+				// shirts numbered 100 and above are hidden.
+				int num = int.Parse(shirts.name.Substring(5));
+				if (num >= 100)
+				{
+					shirts.gameObject.SetActive(value: false);
+				}
+			}
+			_shirtsGrid.Reposition();
+		}
+		_centerScript.onCenter = onSelectShirt;
+		// Setting the colour properties paints every shirt and the small preview through SetColor.
+		// This needs _colors and _colorsSp, created above.
+		PrimaryColor = Singleton<Globals>.Instance.State.Team.Kit.PrimaryColor;
+		SecondaryColor = Singleton<Globals>.Instance.State.Team.Kit.SecondaryColor;
+		ThirdColor = Singleton<Globals>.Instance.State.Team.Kit.ThirdColor;
+		_scrollViewCurrentPosX = _scrollView.transform.localPosition.x;
+		cp = ColorPicker.Instance;
+		cp.Init(OnHoverItem, OnPressItem, OnHideColorPicker, new List<string>
+		{
+			"Click",
+			"TutorialColor"
+		});
+		cp.SetPosition(base.transform, new Vector3(390f, 490f, 0f));
+		float num2 = SelravexUIRoot.Instance.ScreenWidth / 2f;
+		// Keeps the colour panel at least 50 units inside the right edge of the screen. For
+		// example, with half-width 640 and panel width 300, x is clamped to 290.
+		if (cp.ColorsPanel.transform.localPosition.x + (float)cp.ColorsPanel.width + 50f > num2)
+		{
+			Vector3 localPosition = cp.ColorsPanel.transform.localPosition;
+			localPosition.x = num2 - (float)cp.ColorsPanel.width - 50f;
+			cp.ColorsPanel.transform.localPosition = localPosition;
+		}
+		StartCoroutine(SetKit());
+	}
+
+	/// <summary>
+	/// Waits one frame so the grid and centring script are ready before centring on the saved kit.
+	/// </summary>
+	private IEnumerator SetKit()
+	{
+		yield return null;
+		KitType = Singleton<Globals>.Instance.State.Team.Kit.Type;
+		_centerScript.centeredObject.transform.localScale = Vector3.one;
+	}
+
+	private void Update()
+	{
+		if (_scrollViewCurrentPosX != _scrollView.transform.localPosition.x)
+		{
+			_scrollViewCurrentPosX = _scrollView.transform.localPosition.x;
+			// num is the fractional shirt index under the centre. For example, a scroll at x =
+			// -250 with cellWidth 200 gives 1.25, so shirt 1 scales to 1 - 0.355*0.25 ≈ 0.91 and
+			// shirt 2 to 1 - 0.355*0.75 ≈ 0.73.
+			float num = (0f - _scrollViewCurrentPosX) / (float)_shirtsGrid.cellWidth;
+			if (num < 0f)
+			{
+				// When scrolled past either end, num is clamped just inside the range so Floor and
+				// Ceil stay valid indexes.
+				if (num < -0.999f)
+				{
+					num = -0.999f;
+				}
+				ResetScale(1);
+			}
+			else if (num > (float)(_shirtsList.Count - 1))
+			{
+				if (num > (float)_shirtsList.Count - 0.001f)
+				{
+					num = (float)_shirtsList.Count - 0.001f;
+				}
+				ResetScale(_shirtsList.Count - 2);
+			}
+			if (num > 0f)
+			{
+				SetScale(Mathf.FloorToInt(num), 1f + scaleFactor * (num - Mathf.Floor(num)));
+			}
+			if (num < (float)(_shirtsList.Count - 1))
+			{
+				SetScale(Mathf.CeilToInt(num), 1f + scaleFactor * (Mathf.Ceil(num) - num));
+			}
+		}
+	}
+
+	public void ShowPrimaryColorPanel()
+	{
+		ShowColorPanel(0);
+	}
+
+	public void ShowSecondaryColorPanel()
+	{
+		ShowColorPanel(1);
+	}
+
+	public void ShowThirdColorPanel()
+	{
+		ShowColorPanel(2);
+	}
+
+	private void ShowColorPanel(int colorNum)
+	{
+		// Tapping the swatch that is already open does not show the panel again, but it still
+		// reports the click to the tutorial.
+		if (_colorNum != colorNum)
+		{
+			_colorNum = colorNum;
+			cp.Show();
+			_colorsSp[0].transform.GetChild(0).gameObject.SetActive(colorNum == 0);
+			_colorsSp[1].transform.GetChild(0).gameObject.SetActive(colorNum == 1);
+			_colorsSp[2].transform.GetChild(0).gameObject.SetActive(colorNum == 2);
+		}
+		MonoBehaviourSingleton<TutorialController>.Instance.ColorClicked();
+		MonoBehaviourSingleton<SoundManager>.Instance.PlayFX(GlobalVars.SoundButtonClick);
+	}
+
+	private void OnHoverItem(ColorItem item, bool isOver)
+	{
+		if (isOver)
+		{
+			// Previews the hovered colour on the swatch. The saved colour is put back when the
+			// pointer leaves.
+			_colorsSp[_colorNum].color = item.ColorSprite.color;
+		}
+		else
+		{
+			_colorsSp[_colorNum].color = _colors[_colorNum];
+		}
+	}
+
+	private void OnPressItem(ColorItem item, bool isPressed)
+	{
+		if (isPressed)
+		{
+			SetColor(item.ColorSprite.color);
+			MonoBehaviourSingleton<TutorialController>.Instance.ColorPicked();
+			MonoBehaviourSingleton<SoundManager>.Instance.PlayFX(GlobalVars.SoundSelectOutfitColor);
+		}
+	}
+
+	private void OnHideColorPicker()
+	{
+		_colorNum = -1;
+		_colorsSp[0].transform.GetChild(0).gameObject.SetActive(value: false);
+		_colorsSp[1].transform.GetChild(0).gameObject.SetActive(value: false);
+		_colorsSp[2].transform.GetChild(0).gameObject.SetActive(value: false);
+	}
+
+	private void SetColor(Color clr)
+	{
+		// _colorNum must be 0 to 2 here. The colour properties set it around this call, and
+		// hovering or pressing only happens while a panel is open.
+		_colorsSp[_colorNum].color = clr;
+		_colors[_colorNum] = clr;
+		for (int i = 0; i < _shirtsList.Count; i++)
+		{
+			UISprite[] componentsInChildren = _shirtsList[i].gameObject.GetComponentsInChildren<UISprite>();
+			// Child sprite order on each shirt matches the colour index. Shirts with fewer parts
+			// skip the higher colours.
+			if (_colorNum < componentsInChildren.Length)
+			{
+				componentsInChildren[_colorNum].color = clr;
+			}
+		}
+		_smallShirt.GetComponentsInChildren<UISprite>()[_colorNum].color = clr;
+		TutorialChain currentChain = MonoBehaviourSingleton<TutorialController>.Instance.GetCurrentChain();
+		if (currentChain != null && currentChain.Type == eTutorChain.CHOOSE_FORM)
+		{
+			TutorialStep currentStep = currentChain.GetCurrentStep();
+			if (currentStep != null && currentStep.Type == eTutorStep.ACTION)
+			{
+				cp.Hide();
+			}
+		}
+	}
+
+	private void onSelectShirt(GameObject shirt)
+	{
+		selectedShirtNum = int.Parse(shirt.name.Substring(5));
+		UISprite[] componentsInChildren = _smallShirt.GetComponentsInChildren<UISprite>(includeInactive: true);
+		// Sprite 1 of the preview is the shirt body. Sprite 2, the third-colour part, and its
+		// swatch are shown only for VIP shirt types.
+		componentsInChildren[1].spriteName = "shirt_part_small_" + selectedShirtNum;
+		if (selectedShirtNum >= GlobalVars.FirstVipShirtID)
+		{
+			componentsInChildren[2].spriteName = "shirt_part_small_" + selectedShirtNum + "_2";
+		}
+		componentsInChildren[2].gameObject.SetActive(selectedShirtNum >= GlobalVars.FirstVipShirtID);
+		_thirdColorSp.gameObject.SetActive(selectedShirtNum >= GlobalVars.FirstVipShirtID);
+		_controlsTable.Reposition();
+		UpdateButtonState();
+		// Shirts more than one cell away from the centred one are reset, because Update only
+		// scales the two nearest shirts.
+		int num = Mathf.RoundToInt(shirt.transform.localPosition.x / (float)_shirtsGrid.cellWidth);
+		for (int i = 0; i < _shirtsList.Count; i++)
+		{
+			if (Mathf.Abs(num - i) > 1)
+			{
+				ResetScale(i);
+			}
+		}
+	}
+
+	public void UpdateButtonState()
+	{
+		int requiredVipByKitType = Utils.GetRequiredVipByKitType(selectedShirtNum);
+		if (Singleton<Globals>.Instance.State.VipRank.Level >= requiredVipByKitType)
+		{
+			_needVipContainer.SetActive(value: false);
+			// Saving is blocked until the player's VIP level reaches the level the selected shirt
+			// needs.
+			Dlg.ButtonsEnable = true;
+			return;
+		}
+		_needVipContainer.SetActive(value: true);
+		_vipSprite.spriteName = requiredVipByKitType.ToString();
+		Dlg.ButtonsEnable = false;
+	}
+
+	private void SetScale(int num, float scale)
+	{
+		Vector3 localScale = _shirtsList[num].localScale;
+		localScale.y = (localScale.x = scale);
+		_shirtsList[num].localScale = localScale;
+	}
+
+	private void ResetScale(int num)
+	{
+		SetScale(num, shirtScale);
+	}
+
+	public Color PrimaryColor
+	{
+		get
+		{
+			return _colors[0];
+		}
+		set
+		{
+			_colorNum = 0;
+			SetColor(value);
+			_colorNum = -1;
+		}
+	}
+
+	public Color SecondaryColor
+	{
+		get
+		{
+			return _colors[1];
+		}
+		set
+		{
+			_colorNum = 1;
+			SetColor(value);
+			_colorNum = -1;
+		}
+	}
+
+	public Color ThirdColor
+	{
+		get
+		{
+			return _colors[2];
+		}
+		set
+		{
+			_colorNum = 2;
+			SetColor(value);
+			_colorNum = -1;
+		}
+	}
+
+	public int KitType
+	{
+		get
+		{
+			return selectedShirtNum;
+		}
+		set
+		{
+			selectedShirtNum = value;
+			Transform transform = _shirtsGrid.transform.Find("Shirt" + selectedShirtNum);
+			if (transform != null)
+			{
+				// Spring strength is raised briefly so the carousel jumps to the saved kit almost
+				// at once.
+				_centerScript.springStrength += 300f;
+				_centerScript.CenterOn(transform);
+				_centerScript.springStrength -= 300f;
+			}
+		}
+	}
+
+	public void OnGuestFormButtonClick()
+	{
+		FormCompare.Show(new KitInfo
+		{
+			Type = KitType,
+			PrimaryColor = PrimaryColor,
+			SecondaryColor = SecondaryColor,
+			ThirdColor = ThirdColor
+		});
+	}
+
+	public void OnShirtClick()
+	{
+		if (_scrollView.enabled)
+		{
+			// The scroll view is disabled for 0.3 s so a tap only centres the shirt and no drag or
+			// double tap fights the spring.
+			_scrollView.enabled = false;
+			_centerScript.CenterOn(UIEventTrigger.current.transform);
+			StartCoroutine(EnableShirtClick());
+		}
+	}
+
+	public IEnumerator EnableShirtClick()
+	{
+		yield return _shirtClickWait;
+		_scrollView.enabled = true;
+	}
+
+	private void OnDestroy()
+	{
+		if (cp != null)
+		{
+			cp.Clear();
+		}
+	}
+}

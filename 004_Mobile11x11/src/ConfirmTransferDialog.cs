@@ -1,0 +1,56 @@
+using Mobile11x11;
+
+public class ConfirmTransferDialog : MainDialog
+{
+    private ConfirmTransferContent _confirmTransferContent;
+    private DialogButton _btnMoney;
+    private TransferSlot _transferSlot;
+
+    public ConfirmTransferDialog()
+    {
+    }
+
+    public static ConfirmTransferDialog Show(TransferSlot slot)
+    {
+        ConfirmTransferDialog component = SelravexUIRoot.Instance.Mount<ConfirmTransferDialog>("confirm_transfer_dialog", (object) null);
+        component.Init(slot);
+        return component;
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        this.CreateDialog();
+        this.Title = "confirm_transfer_title";
+        this._confirmTransferContent = this.AddContent<ConfirmTransferContent>(GlobalVars.ConfirmTransferContentPath);
+        this.SetContentPad(60, 100, 60, 40);
+        this.ShowCloseButton(false);
+        DialogButton dialogButton1 = Utils.CreateDialogButton();
+        dialogButton1.Label.Alias = "cancel";
+        dialogButton1.Type = ButtonType.DialogBlue;
+        this._btnMoney = Utils.CreateDialogButton();
+        this._btnMoney.Type = ButtonType.DialogGreen;
+        EventDelegate.Add(this._btnMoney.Button.onClick, new EventDelegate.Callback(this.ConfirmTransfer));
+        this._btnMoney.Label.Alias = "image_value58";
+        this._btnMoney.Label.fontSize = 54;
+        this.AddButtons(dialogButton1, this._btnMoney);
+    }
+
+    /// <summary>
+    /// Price icon follows the slot's price type: tickets show the booster icon, anything else shows
+    /// money.
+    /// </summary>
+    protected void Init(TransferSlot slot)
+    {
+        this._transferSlot = slot;
+        this._confirmTransferContent.Init(this._transferSlot);
+        this._btnMoney.Label.Format((this._transferSlot.PriceType==selrizo.ResourceType.Tickets ? "booster_icon_big" : "money_icon_big"), this._transferSlot.Price);
+        // Called after Format because the money button label has just changed.
+        this.CorrectButtonsPositions();
+    }
+
+    private void ConfirmTransfer()
+    {
+        Singleton<Globals>.Instance.BuyPlayerFromTransfer(_transferSlot);
+    }
+}

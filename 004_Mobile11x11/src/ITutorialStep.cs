@@ -1,0 +1,139 @@
+using UnityEngine;
+using P31RestKit;
+using Mobile11x11;
+
+#region Enumerators
+/// <summary>
+/// Represents types of tutorial steps.
+/// </summary>
+public enum eTutorStep
+{
+	/// <summary>
+	/// Values follow declaration order; NONE is last, so it is not the default (0) value, which is
+	/// TEXT.
+	/// </summary>
+	TEXT,
+	ACTION,
+	CONSTRUCT,
+	CONSTRUCT_BOOST,
+	CHOOSE_FORM,
+	CHOOSE_COLOR,
+	CHOOSE_FORM_SAVE,
+	CHOOSE_WT,
+	PLAY_WT,
+	BUILDER_SCHEME,
+	END_WT,
+	SCROLL,
+	TRAIN,
+	LEVEL,
+	TALENT,
+	SHOW_BUILD_OFFICE_QUEST,
+	CONSTRUCT_OFFICE,
+	CHOOSE_PVP,
+	BUILDER_PVP,
+	CHOOSE_CHAMPIONSHIP,
+	BUILDER_CHAMPIONSHIP,
+	CLAIM_REWARD,
+	MATCH_CENTER,
+	START_WT,
+	VIEWER,
+	VIEWER_CONTROLS,
+	CONSTRUCT_FIELD,
+	CONSTRUCT_SHOP,
+	TRAIN_BOOST,
+	SUBSTITUTION,
+	INIT_POSITION,
+	SKILLS,
+	SAVE_SKILLS,
+	SPECIALISTS_ICON_FOCUS,
+	TRANSFER_BOOSTERS,
+	TRANSFER_BOOSTERS_MESSAGE,
+	TRANSFER_ICON_FOCUS,
+	USER_FEEDBACK,
+	STELLA_CLICK,
+	NONE
+}
+/// <summary>
+/// Represents tutor chains in game.
+/// </summary>
+public enum eTutorChain
+{
+	/// <summary>
+	/// NONE is first, so a default-initialised eTutorChain is NONE.
+	/// </summary>
+	NONE,
+	INIT_MONEY,
+	BUILD_STADIUM,
+	BUILD_SHOP,
+	BUILD_OFFICE,
+	OFFICE_ACHIEVEMENT_REWARD,
+	CHOOSE_COMMAND,
+	CHOOSE_FORM,
+	FULLSCREEN,
+	WORLD_TOUR,
+	WT_FIRST_WIN,
+	RESOURCES,
+	BUILD_FIELD,
+	TRAIN,
+	ACHIEVED_REWARD,
+	SUBSTITUTION,
+	PVP,
+	PVP_MATCH,
+	TRANSFER,
+	TRANSFER_BUY_SCOUT,
+	TRANSFER_GIVE_BOOSTERS,
+	TRANSFER_FINISH,
+	CHAMPIONSHIP,
+	FINISH,
+	MANAGER_LEVEL,
+	COLLECT_XP,
+	COLLECT_MONEY,
+	STARTER_PROMO,
+	TACTIC_TAB,
+	ROLES_TAB,
+	STADIUM_UPGRADE,
+	MINI_PACK_PROMO
+}
+/// <summary>
+/// Represents triggers in the game, before executing which tutorial will stop.
+/// </summary>
+public enum eTutorTrigger
+{
+	MAIN_GUI,
+	WT_ZONES,
+	WT_COUNTRY,
+	WT_TOURNAMENT,
+	WT_BUILDER,
+	PLAYER_LIST,
+	MATCH_RESULT,
+	SUBSTITUTION,
+	PVP_UNLOCKED,
+	PVP_MATCH_STARTED,
+	PVP_BUILDER,
+	TRANSFER_UNLOCKED,
+	TRANSFER,
+	TRANSFER_BOOSTER_COMPLETED,
+	TRANSFER_SCOUT_BOUGHT,
+	CHAMPIONSHIP_UNLOCKED,
+	MATCH_CENTER,
+	CHAMPIONSHIP,
+	VIEWER,
+	VIEWER_CONTROLS,
+	LEAGUE,
+	BUILD_SHOP,
+	PLAYER_PROFILE,
+	STARTER_PROMO,
+        BUILDER_OPEN,
+	STADIUM_UPGRADE,
+	MINI_PACK_PROMO
+}
+/// <summary>
+/// Represents chains of multichain tutorials.
+/// </summary>
+public enum eTutorMultiChain
+{
+	NONE,
+	TRANSFER
+}
+
+#endregion

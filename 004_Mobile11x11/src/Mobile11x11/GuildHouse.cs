@@ -1,0 +1,13 @@
+using Mobile11x11;
+
+namespace Mobile11x11
+{
+	/// <summary>
+	/// A building with upgrade behaviour only, and no store.
+	/// </summary>
+	public class GuildHouse : Building
+	{
+		public GuildHouse():base()
+		{}
+	}//endof cls
+}

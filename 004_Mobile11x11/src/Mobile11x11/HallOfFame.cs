@@ -1,0 +1,14 @@
+using Mobile11x11;
+
+namespace Mobile11x11
+{
+	/// <summary>
+	/// A building with upgrade behaviour only, and no store.
+	/// </summary>
+	public class HallOfFame : Building
+	{
+		public HallOfFame():base()
+		{}
+		
+	}//endof cls
+}

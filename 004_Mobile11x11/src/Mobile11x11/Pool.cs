@@ -1,0 +1,13 @@
+using Mobile11x11;
+
+namespace Mobile11x11
+{
+	/// <summary>
+	/// A generator with the shared production behaviour.
+	/// </summary>
+	public class Pool : ResourceGenerator
+	{
+		public Pool():base()
+		{}
+	}//endof cls
+}

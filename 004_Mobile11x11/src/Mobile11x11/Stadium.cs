@@ -1,0 +1,15 @@
+using UnityEngine;
+using Mobile11x11;
+
+namespace Mobile11x11
+{
+	/// <summary>
+	/// A building with upgrade behaviour only, and no store.
+	/// </summary>
+	public class Stadium :Building
+	{
+
+		public Stadium():base()
+		{}
+	}
+}

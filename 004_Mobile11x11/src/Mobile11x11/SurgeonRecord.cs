@@ -1,0 +1,19 @@
+using selrizo;
+namespace Mobile11x11
+{
+    /// <summary>
+    /// Daily heavy-injury healings. Used is reset by StaffInfo's daily timer or by a server
+    /// response.
+    /// </summary>
+    public class SurgeonRecord : StaffRecord
+    {
+        public SurgeonRecord() : base(SpecialistType.SURGEON) { }
+        public int HealingsUsed { get; set; }
+        public int HealingsMax { get { return ActionValue; } }
+        public int HealingsAvailable { get { return HealingsMax - HealingsUsed; } }
+        public override int GetActionValueByLevel(int level)
+        {
+            return Globals.Instance.Parms.SpecialistParameters.SurgeonParams.GetInjuriesByLevel(level);
+        }
+    }
+}

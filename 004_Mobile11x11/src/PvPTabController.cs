@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PvPTabController : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
