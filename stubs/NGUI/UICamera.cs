@@ -1,0 +1,132 @@
+// Stand-in for NGUI's UICamera (outside code that can't be had): raises the screen-resize event when
+// the screen size changes, and delivers clicks that the host hands it (Click) as NGUI does: the
+// generic onPress/onClick listeners first, then OnPress/OnClick messages to the clicked object.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public enum ControlScheme
+	{
+		Mouse,
+		Touch,
+		Controller,
+	}
+
+	/// <summary>One pointer: where it is, how far it moved since it was pressed, and the objects it touches.</summary>
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 totalDelta;
+		public GameObject current;
+		public GameObject pressed;
+		public GameObject dragged;
+	}
+
+	public delegate void OnScreenResize();
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void MoveDelegate(Vector2 delta);
+
+	public static OnScreenResize onScreenResize;
+	public static VoidDelegate onClick;
+	public static BoolDelegate onPress;
+	public static MoveDelegate onMouseMove;
+
+	public static ControlScheme currentScheme = ControlScheme.Touch;
+	public static MouseOrTouch currentTouch;
+	public static GameObject hoveredObject;
+	public static Camera currentCamera;
+	public static RaycastHit lastHit;
+	public static Vector3 lastWorldPosition = Vector3.zero;
+
+	public float mouseClickThreshold = 10f;
+	public float touchClickThreshold = 40f;
+
+	static readonly List<UICamera> sList = new List<UICamera>();
+	static int sScreenWidth = -1;
+	static int sScreenHeight = -1;
+
+	/// <summary>The ray from the camera through the current pointer.</summary>
+	public static Ray currentRay
+	{
+		get
+		{
+			Vector2 pos = currentTouch != null ? currentTouch.pos : Vector2.zero;
+			return new Ray(new Vector3(pos.x, pos.y, 0f), new Vector3(0f, 0f, 1f));
+		}
+	}
+
+	void OnEnable()
+	{
+		if (!sList.Contains(this)) sList.Add(this);
+		if (currentCamera == null) currentCamera = GetComponent<Camera>();
+		if (sScreenWidth < 0)
+		{
+			sScreenWidth = Screen.width;
+			sScreenHeight = Screen.height;
+		}
+	}
+
+	void OnDisable()
+	{
+		sList.Remove(this);
+	}
+
+	void Update()
+	{
+		if (sList.Count == 0 || sList[0] != this) return;
+		if (Screen.width != sScreenWidth || Screen.height != sScreenHeight)
+		{
+			sScreenWidth = Screen.width;
+			sScreenHeight = Screen.height;
+			if (onScreenResize != null) onScreenResize();
+		}
+	}
+
+	/// <summary>The UI camera that sees objects on this layer: the stand-in has one UI camera, which sees all layers.</summary>
+	public static UICamera FindCameraForLayer(int layer)
+	{
+		return sList.Count > 0 ? sList[0] : null;
+	}
+
+	public static bool IsHighlighted(GameObject go)
+	{
+		return go != null && hoveredObject == go;
+	}
+
+	/// <summary>Sends an event to the object, after the generic listener of that event.</summary>
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		if (funcName == "OnPress" && onPress != null) onPress(go, (bool)obj);
+		else if (funcName == "OnClick" && onClick != null) onClick(go);
+		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>A tap on the object, as the host's input gives it: press, release, click. Objects with a
+	/// disabled collider get nothing.</summary>
+	public static void Click(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		Collider col = go.GetComponent<Collider>();
+		if (col != null && !col.enabled) return;
+
+		MouseOrTouch touch = new MouseOrTouch();
+		touch.current = touch.pressed = go;
+		touch.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		currentTouch = touch;
+		hoveredObject = go;
+		lastWorldPosition = go.transform.position;
+		try
+		{
+			Notify(go, "OnPress", true);
+			Notify(go, "OnPress", false);
+			Notify(go, "OnClick", null);
+		}
+		finally
+		{
+			currentTouch = null;
+		}
+	}
+}

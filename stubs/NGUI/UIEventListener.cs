@@ -1,0 +1,100 @@
+// Stand-in for NGUI's UIEventListener, UIEventTrigger, UIForwardEvents, UIFollowTarget and
+// UIDragScrollView (outside code that can't be had): components that turn the event messages an
+// object gets into delegate calls, forward them, or follow another object.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+	public VoidDelegate onClick;
+	public VoidDelegate onDoubleClick;
+	public BoolDelegate onHover;
+	public BoolDelegate onPress;
+	public VectorDelegate onDrag;
+	public VoidDelegate onDragOut;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
+	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+	void OnDragOut(GameObject go) { if (onDragOut != null) onDragOut(gameObject); }
+
+	/// <summary>The object's listener, added when it has none.</summary>
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}
+
+public class UIEventTrigger : MonoBehaviour
+{
+	/// <summary>The trigger whose list is running.</summary>
+	public static UIEventTrigger current;
+
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick()
+	{
+		if (current != null) return;
+		current = this;
+		try
+		{
+			EventDelegate.Execute(onClick);
+		}
+		finally
+		{
+			current = null;
+		}
+	}
+}
+
+public class UIForwardEvents : MonoBehaviour
+{
+	/// <summary>The object that gets this object's events.</summary>
+	public GameObject target;
+
+	void Forward(string funcName, object obj)
+	{
+		if (target != null && target != gameObject) target.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	void OnClick() { Forward("OnClick", null); }
+	void OnDoubleClick() { Forward("OnDoubleClick", null); }
+	void OnHover(bool isOver) { Forward("OnHover", isOver); }
+	void OnPress(bool isPressed) { Forward("OnPress", isPressed); }
+	void OnDrag(Vector2 delta) { Forward("OnDrag", delta); }
+}
+
+public class UIFollowTarget : MonoBehaviour
+{
+	public Transform target;
+	public Camera gameCamera;
+	public Camera uiCamera;
+
+	/// <summary>Puts the object where the target shows on screen.</summary>
+	void LateUpdate()
+	{
+		if (target == null || gameCamera == null || uiCamera == null) return;
+		Vector3 pos = uiCamera.ScreenToWorldPoint(gameCamera.WorldToScreenPoint(target.position));
+		pos.z = 0f;
+		transform.position = pos;
+	}
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+	/// <summary>The scroll view that drags on this object move; the nearest one above it without one.</summary>
+	public UIScrollView scrollView;
+
+	void Start()
+	{
+		if (scrollView == null) scrollView = GetComponentInParent<UIScrollView>();
+	}
+}
