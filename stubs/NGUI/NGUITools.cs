@@ -38,6 +38,7 @@ public static class NGUITools
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		go.layer = parent.layer;
+		MarkParentAsChanged(go);
 	}
 
 	public static T AddMissingComponent<T>(GameObject go) where T : Component
