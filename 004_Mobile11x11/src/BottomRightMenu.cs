@@ -3,8 +3,6 @@ using Selravex;
 using Mobile11x11;
 using ExtentionBehaviour;
 using System;
-using SFS2X.Entities;
-using SFS2X.Entities.Data;
 
 /// <summary>
 /// Main-screen shortcut buttons. The alliance icon goes grey while the local alliance is not

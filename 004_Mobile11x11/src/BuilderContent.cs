@@ -9,7 +9,6 @@ using Selravex.Utils;
 using System.Collections;
 using UnityEngine;
 using System;
-using P31RestKit;
 
 public class BuilderContent : ExtentionBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Facebook;
 using Selravex;
 using OAuth;
-using SmartFoxClientApi;
 using Mobile11x11;
 using System;
 using Random = UnityEngine.Random;

@@ -6,7 +6,6 @@ using UnityEngine;
 using textures11x11.common;
 using Mobile11x11;
 
-using P31RestKit;
 using Library11x11;
 
 /// <summary>

@@ -8,7 +8,6 @@ using Mobile11x11;
 using Selravex;
 using Selravex.Utils;
 using SimpleJson;
-using UnityEngine.Purchasing;
 using Viewer.UI;
 using Object = UnityEngine.Object;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Mobile11x11;
-using SmartFoxClientAPI.Data;
 using System;
 using MemoryExtensions;
 

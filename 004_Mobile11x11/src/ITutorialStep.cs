@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 using Mobile11x11;
 
 #region Enumerators

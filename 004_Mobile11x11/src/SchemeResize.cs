@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using P31RestKit;
 
 /// <summary>
 /// On non-tablet layouts this moves and scales the statistics and field widgets, then re-applies

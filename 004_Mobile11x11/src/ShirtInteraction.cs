@@ -3,7 +3,6 @@ using UnityEngine;
 using Library11x11;
 using Mobile11x11;
 
-using P31RestKit;
 
 
 /// <summary>

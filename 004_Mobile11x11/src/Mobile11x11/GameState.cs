@@ -7,7 +7,6 @@ using Library11x11;
 using Facebook.Unity;
 using selrizo.pvp;
 using CodeStage.AntiCheat.ObscuredTypes;
-using P31RestKit;
 
 namespace Mobile11x11
 {

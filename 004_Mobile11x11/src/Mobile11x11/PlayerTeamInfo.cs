@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Library11x11;
 using selrizo;
 using Selravex;
-using SFSCommands;
 
 namespace Mobile11x11
 {

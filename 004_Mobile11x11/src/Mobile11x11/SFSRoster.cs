@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SFS;
 using ExtentionBehaviour;
 using selrizo;
 

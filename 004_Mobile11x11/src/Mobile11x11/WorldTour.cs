@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using SmartFox2X.Entities.Data;
 using Random = UnityEngine.Random;
 
 namespace Mobile11x11
