@@ -16,7 +16,7 @@ public class UIButtonColor : MonoBehaviour
 	/// <summary>The object whose widget shows the state; the button's own object without one.</summary>
 	public GameObject tweenTarget;
 
-	protected State mState = State.Normal;
+	[System.NonSerialized] protected State mState = State.Normal;
 
 	public virtual void SetState(State state, bool instant)
 	{
@@ -36,7 +36,7 @@ public class UIButton : UIButtonColor
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
-	bool mIsEnabled = true;
+	[System.NonSerialized] bool mIsEnabled = true;
 	string mNormalSprite;
 	string mPressedSprite;
 
@@ -131,8 +131,8 @@ public class UIButtonScale : MonoBehaviour
 	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
 	public float duration = 0.2f;
 
-	Vector3 mScale;
-	bool mStarted;
+	[System.NonSerialized] Vector3 mScale;
+	[System.NonSerialized] bool mStarted;
 
 	void Start()
 	{

@@ -10,12 +10,12 @@ public class UIEventListener : MonoBehaviour
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-	public VoidDelegate onClick;
-	public VoidDelegate onDoubleClick;
-	public BoolDelegate onHover;
-	public BoolDelegate onPress;
-	public VectorDelegate onDrag;
-	public VoidDelegate onDragOut;
+	[System.NonSerialized] public VoidDelegate onClick;
+	[System.NonSerialized] public VoidDelegate onDoubleClick;
+	[System.NonSerialized] public BoolDelegate onHover;
+	[System.NonSerialized] public BoolDelegate onPress;
+	[System.NonSerialized] public VectorDelegate onDrag;
+	[System.NonSerialized] public VoidDelegate onDragOut;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
 	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }

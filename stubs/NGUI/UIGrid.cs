@@ -22,9 +22,9 @@ public class UIGrid : MonoBehaviour
 	public float cellHeight = 200f;
 	public bool animateSmoothly;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
-	public OnReposition onReposition;
+	[System.NonSerialized] public OnReposition onReposition;
 
-	bool mReposition;
+	[System.NonSerialized] bool mReposition;
 
 	/// <summary>Lays the children out on the next update.</summary>
 	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
@@ -120,7 +120,7 @@ public class UITable : MonoBehaviour
 	/// <summary>Space on each side of a cell.</summary>
 	public Vector2 padding = Vector2.zero;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
-	public OnReposition onReposition;
+	[System.NonSerialized] public OnReposition onReposition;
 
 	void Start() { Reposition(); }
 
@@ -187,11 +187,11 @@ public class UISpriteAnimation : MonoBehaviour
 	[SerializeField] protected string mPrefix = string.Empty;
 	[SerializeField] protected bool mLoop = true;
 
-	protected UISprite mSprite;
-	protected float mDelta;
-	protected int mIndex;
-	protected bool mActive = true;
-	protected List<string> mSpriteNames = new List<string>();
+	[System.NonSerialized] protected UISprite mSprite;
+	[System.NonSerialized] protected float mDelta;
+	[System.NonSerialized] protected int mIndex;
+	[System.NonSerialized] protected bool mActive = true;
+	[System.NonSerialized] protected List<string> mSpriteNames = new List<string>();
 
 	public int frames { get { return mSpriteNames.Count; } }
 

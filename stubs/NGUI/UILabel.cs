@@ -31,10 +31,10 @@ public class UILabel : UIWidget
 	public int spacingX;
 	public int spacingY;
 
-	string mProcessedText = string.Empty;
-	Vector2 mPrintedSize;
-	float mScale = 1f;
-	bool mProcessing;
+	[System.NonSerialized] string mProcessedText = string.Empty;
+	[System.NonSerialized] Vector2 mPrintedSize;
+	[System.NonSerialized] float mScale = 1f;
+	[System.NonSerialized] bool mProcessing;
 
 	public virtual string text
 	{

@@ -16,7 +16,7 @@ public class UIProgressBar : MonoBehaviour
 	[SerializeField] protected UIWidget mFG;
 	[SerializeField] protected float mValue = 1f;
 
-	Transform mTrans;
+	[System.NonSerialized] Transform mTrans;
 
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 
@@ -122,7 +122,7 @@ public class UIInput : MonoBehaviour
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
 	[SerializeField] protected string mValue = string.Empty;
-	bool mSelected;
+	[System.NonSerialized] bool mSelected;
 
 	public string value
 	{

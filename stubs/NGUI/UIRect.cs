@@ -40,9 +40,9 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 	public AnchorUpdate updateAnchors = AnchorUpdate.OnUpdate;
 
-	protected bool mStarted;
-	bool mAnchorsPending;
-	Transform mTrans;
+	[System.NonSerialized] protected bool mStarted;
+	[System.NonSerialized] bool mAnchorsPending;
+	[System.NonSerialized] Transform mTrans;
 
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 

@@ -25,13 +25,13 @@ public class UIScrollView : MonoBehaviour
 	public UIProgressBar verticalScrollBar;
 	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 
-	public OnDragNotification onDragStarted;
-	public OnDragNotification onMomentumMove;
-	public OnDragNotification onStoppedMoving;
+	[System.NonSerialized] public OnDragNotification onDragStarted;
+	[System.NonSerialized] public OnDragNotification onMomentumMove;
+	[System.NonSerialized] public OnDragNotification onStoppedMoving;
 
-	protected Vector3 mMomentum = Vector3.zero;
-	protected bool mDragging;
-	UIPanel mPanel;
+	[System.NonSerialized] protected Vector3 mMomentum = Vector3.zero;
+	[System.NonSerialized] protected bool mDragging;
+	[System.NonSerialized] UIPanel mPanel;
 
 	public UIPanel panel
 	{
@@ -152,7 +152,7 @@ public class SpringPanel : MonoBehaviour
 
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
-	public OnFinished onFinished;
+	[System.NonSerialized] public OnFinished onFinished;
 
 	/// <summary>Moves the panel's object towards the target; its clip offset moves the other way, so the shown area stays.</summary>
 	void Update()
@@ -203,7 +203,7 @@ public class SpringPosition : MonoBehaviour
 
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
-	public OnFinished onFinished;
+	[System.NonSerialized] public OnFinished onFinished;
 
 	void Update()
 	{
@@ -242,10 +242,10 @@ public class UICenterOnChild : MonoBehaviour
 	public delegate void OnCenterCallback(GameObject centeredObject);
 
 	public float springStrength = 8f;
-	public SpringPanel.OnFinished onFinished;
-	public OnCenterCallback onCenter;
+	[System.NonSerialized] public SpringPanel.OnFinished onFinished;
+	[System.NonSerialized] public OnCenterCallback onCenter;
 
-	GameObject mCenteredObject;
+	[System.NonSerialized] GameObject mCenteredObject;
 
 	public GameObject centeredObject { get { return mCenteredObject; } }
 

@@ -38,11 +38,11 @@ public abstract class UITweener : MonoBehaviour
 	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool mStarted;
-	float mStartTime;
-	float mDuration;
-	float mAmountPerDelta = 1000f;
-	float mFactor;
+	[System.NonSerialized] bool mStarted;
+	[System.NonSerialized] float mStartTime;
+	[System.NonSerialized] float mDuration;
+	[System.NonSerialized] float mAmountPerDelta = 1000f;
+	[System.NonSerialized] float mFactor;
 
 	/// <summary>Share of the tween done per second, negative when it plays backwards.</summary>
 	public float amountPerDelta
@@ -187,7 +187,7 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	UIRect mRect;
+	[System.NonSerialized] UIRect mRect;
 
 	UIRect rect
 	{
@@ -283,7 +283,7 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	UIWidget mWidget;
+	[System.NonSerialized] UIWidget mWidget;
 
 	public Color value
 	{

@@ -27,7 +27,7 @@ public class UIWidget : UIRect
 	public delegate void OnDimensionsChanged();
 
 	/// <summary>Called when the size changes.</summary>
-	public OnDimensionsChanged onChange;
+	[System.NonSerialized] public OnDimensionsChanged onChange;
 
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected Pivot mPivot = Pivot.Center;
@@ -38,7 +38,7 @@ public class UIWidget : UIRect
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 	public float aspectRatio = 1f;
 
-	UIPanel mPanel;
+	[System.NonSerialized] UIPanel mPanel;
 
 	public int width
 	{
