@@ -1,4 +1,6 @@
+using System.Diagnostics.Contracts;
 using System.Linq;
+using System.Xml.Schema;
 
 namespace Library11x11
 {
@@ -26,7 +28,7 @@ namespace Library11x11
 					s = _skillsMods.Find(s1 => s1.First == Skill.PASSING);
 					s.Second += mod;
 
-					s = _skillsMods.Find(s1 => s1.First == Skill.TECHNICAL);
+					s = _skillsMods.Find(s1 => s1.First == Skill.DRIBBLING);
 					s.Second += mod;
 
 					s = _skillsMods.Find(s1 => s1.First == Skill.SHOOTING);
@@ -50,7 +52,7 @@ namespace Library11x11
 					double mod = _footballer.getPerkLevel(Perk.DRIBBLE_MASTER) * 3d / 2d;
 					Pair<Skill, double> s;
 
-					s = _skillsMods.Find(s1 => s1.First == Skill.TECHNICAL);
+					s = _skillsMods.Find(s1 => s1.First == Skill.DRIBBLING);
 					s.Second += mod;
 
 					s = _skillsMods.Find(s1 => s1.First == Skill.ATHLETICISM);
@@ -122,7 +124,7 @@ namespace Library11x11
 					s = _skillsMods.Find(s1 => s1.First == Skill.PASSING);
 					s.Second += mod;
 
-					s = _skillsMods.Find(s1 => s1.First == Skill.TECHNICAL);
+					s = _skillsMods.Find(s1 => s1.First == Skill.DRIBBLING);
 					s.Second += mod;
 
 					s = _skillsMods.Find(s1 => s1.First == Skill.SHOOTING);
@@ -145,7 +147,7 @@ namespace Library11x11
 					double mod = _footballer.getPerkLevel(Perk.HEADER);
 					Pair<Skill, double> s;
 
-					s = _skillsMods.Find(s1 => s1.First == Skill.TECHNICAL);
+					s = _skillsMods.Find(s1 => s1.First == Skill.DRIBBLING);
 					s.Second += mod;
 
 					s = _skillsMods.Find(s1 => s1.First == Skill.SHOOTING);
@@ -172,7 +174,7 @@ namespace Library11x11
 					s = _skillsMods.Find(s1 => s1.First == Skill.PASSING);
 					s.Second += mod;
 
-					s = _skillsMods.Find(s1 => s1.First == Skill.TECHNICAL);
+					s = _skillsMods.Find(s1 => s1.First == Skill.DRIBBLING);
 					s.Second += mod;
 				}
 			}

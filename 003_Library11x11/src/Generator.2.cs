@@ -1,9 +1,0 @@
-using System.Diagnostics.Contracts;
-using System.Xml.Schema;
-
-namespace Library11x11
-{
-	public partial class Generator
-	{
-	}
-}
