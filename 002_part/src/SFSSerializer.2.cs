@@ -36,16 +36,16 @@ public sealed partial class SFSSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		switch (matchType)
 		{
-		case selrizo.MatchType.training:
+		case selrizo.MatchType.WORLD_TOUR:
 			ProtoWriter.WriteInt32(1, writer);
 			break;
-		case selrizo.MatchType.quick:
+		case selrizo.MatchType.CHAMPIONSHIP:
 			ProtoWriter.WriteInt32(2, writer);
 			break;
-		case selrizo.MatchType.league:
+		case selrizo.MatchType.PVP_LEAGUE:
 			ProtoWriter.WriteInt32(3, writer);
 			break;
-		case selrizo.MatchType.fight_league:
+		case selrizo.MatchType.PVP_TOURNAMENT:
 			ProtoWriter.WriteInt32(4, writer);
 			break;
 		default:
@@ -143,23 +143,23 @@ public sealed partial class SFSSerializer : TypeModel
 					switch (rawValue)
 					{
 					case 1:
-						matchType = selrizo.MatchType.training;
+						matchType = selrizo.MatchType.WORLD_TOUR;
 						break;
 					case 2:
-						matchType = selrizo.MatchType.quick;
+						matchType = selrizo.MatchType.CHAMPIONSHIP;
 						break;
 					case 3:
-						matchType = selrizo.MatchType.league;
+						matchType = selrizo.MatchType.PVP_LEAGUE;
 						break;
 					case 4:
-						matchType = selrizo.MatchType.fight_league;
+						matchType = selrizo.MatchType.PVP_TOURNAMENT;
 						break;
 					default:
 						// ThrowEnumException throws for any number outside 1 to 4. The following
 						// assignment is never used at run time and only gives matchType a definite
 						// value.
 						reader.ThrowEnumException(typeof(selrizo.MatchType), rawValue);
-						matchType = selrizo.MatchType.training;
+						matchType = selrizo.MatchType.WORLD_TOUR;
 						break;
 					}
 					value.type = matchType;
@@ -215,13 +215,13 @@ public sealed partial class SFSSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		switch (value)
 		{
-		case selrizo.pvp.MatchState.preselect:
+		case selrizo.pvp.MatchState.NOT_STARTED:
 			ProtoWriter.WriteInt32(0, writer);
 			return;
-		case selrizo.pvp.MatchState.started:
+		case selrizo.pvp.MatchState.STARTED:
 			ProtoWriter.WriteInt32(1, writer);
 			return;
-		case selrizo.pvp.MatchState.start_processed:
+		case selrizo.pvp.MatchState.FINISHED:
 			ProtoWriter.WriteInt32(2, writer);
 			return;
 		default:
@@ -241,17 +241,17 @@ public sealed partial class SFSSerializer : TypeModel
 		switch (rawValue)
 		{
 		case 0:
-			result = selrizo.pvp.MatchState.preselect;
+			result = selrizo.pvp.MatchState.NOT_STARTED;
 			break;
 		case 1:
-			result = selrizo.pvp.MatchState.started;
+			result = selrizo.pvp.MatchState.STARTED;
 			break;
 		case 2:
-			result = selrizo.pvp.MatchState.start_processed;
+			result = selrizo.pvp.MatchState.FINISHED;
 			break;
 		default:
 			reader.ThrowEnumException(typeof(selrizo.pvp.MatchState), rawValue);
-			result = selrizo.pvp.MatchState.preselect;
+			result = selrizo.pvp.MatchState.NOT_STARTED;
 			break;
 		}
 		return result;
@@ -661,8 +661,8 @@ public sealed partial class SFSSerializer : TypeModel
 	}
 
 	/// <summary>
-	/// PvPState wire numbers: none=1, ended=2, applyed=3, rewarded=4, need_place=5,
-	/// waiting_reforge=6. The same table is repeated inline in the PvPTimeInfo methods, and all
+	/// PvPState wire numbers: LINE_UP=1, FIRST_TIME=2, SECOND_TIME=3, OVERTIME=4, PENALTY=5,
+	/// CANCELLED=6. The same table is repeated inline in the PvPTimeInfo methods, and all
 	/// four copies must stay in step.
 	/// </summary>
 	private static void Write(selrizo.pvp.PvPState value, ProtoWriter writer)
@@ -670,22 +670,22 @@ public sealed partial class SFSSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		switch (value)
 		{
-		case selrizo.pvp.PvPState.none:
+		case selrizo.pvp.PvPState.LINE_UP:
 			ProtoWriter.WriteInt32(1, writer);
 			return;
-		case selrizo.pvp.PvPState.ended:
+		case selrizo.pvp.PvPState.FIRST_TIME:
 			ProtoWriter.WriteInt32(2, writer);
 			return;
-		case selrizo.pvp.PvPState.applyed:
+		case selrizo.pvp.PvPState.SECOND_TIME:
 			ProtoWriter.WriteInt32(3, writer);
 			return;
-		case selrizo.pvp.PvPState.rewarded:
+		case selrizo.pvp.PvPState.OVERTIME:
 			ProtoWriter.WriteInt32(4, writer);
 			return;
-		case selrizo.pvp.PvPState.need_place:
+		case selrizo.pvp.PvPState.PENALTY:
 			ProtoWriter.WriteInt32(5, writer);
 			return;
-		case selrizo.pvp.PvPState.waiting_reforge:
+		case selrizo.pvp.PvPState.CANCELLED:
 			ProtoWriter.WriteInt32(6, writer);
 			return;
 		default:
@@ -705,26 +705,26 @@ public sealed partial class SFSSerializer : TypeModel
 		switch (rawValue)
 		{
 		case 1:
-			result = selrizo.pvp.PvPState.none;
+			result = selrizo.pvp.PvPState.LINE_UP;
 			break;
 		case 2:
-			result = selrizo.pvp.PvPState.ended;
+			result = selrizo.pvp.PvPState.FIRST_TIME;
 			break;
 		case 3:
-			result = selrizo.pvp.PvPState.applyed;
+			result = selrizo.pvp.PvPState.SECOND_TIME;
 			break;
 		case 4:
-			result = selrizo.pvp.PvPState.rewarded;
+			result = selrizo.pvp.PvPState.OVERTIME;
 			break;
 		case 5:
-			result = selrizo.pvp.PvPState.need_place;
+			result = selrizo.pvp.PvPState.PENALTY;
 			break;
 		case 6:
-			result = selrizo.pvp.PvPState.waiting_reforge;
+			result = selrizo.pvp.PvPState.CANCELLED;
 			break;
 		default:
 			reader.ThrowEnumException(typeof(selrizo.pvp.PvPState), rawValue);
-			result = selrizo.pvp.PvPState.none;
+			result = selrizo.pvp.PvPState.LINE_UP;
 			break;
 		}
 		return result;
@@ -741,7 +741,7 @@ public sealed partial class SFSSerializer : TypeModel
 			TypeModel.ThrowUnexpectedSubtype(typeof(selrizo.pvp.PvPTimeInfo), value.GetType());
 		}
 		long match_id = value.match_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
+		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, writer);
 		ProtoWriter.WriteInt64(match_id, writer);
 		// Inlined copy of the PvPState mapping. If it changes, Write(PvPState) and both Read
 		// switches must change with it.
@@ -749,22 +749,22 @@ public sealed partial class SFSSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		switch (state)
 		{
-		case selrizo.pvp.PvPState.none:
+		case selrizo.pvp.PvPState.LINE_UP:
 			ProtoWriter.WriteInt32(1, writer);
 			break;
-		case selrizo.pvp.PvPState.ended:
+		case selrizo.pvp.PvPState.FIRST_TIME:
 			ProtoWriter.WriteInt32(2, writer);
 			break;
-		case selrizo.pvp.PvPState.applyed:
+		case selrizo.pvp.PvPState.SECOND_TIME:
 			ProtoWriter.WriteInt32(3, writer);
 			break;
-		case selrizo.pvp.PvPState.rewarded:
+		case selrizo.pvp.PvPState.OVERTIME:
 			ProtoWriter.WriteInt32(4, writer);
 			break;
-		case selrizo.pvp.PvPState.need_place:
+		case selrizo.pvp.PvPState.PENALTY:
 			ProtoWriter.WriteInt32(5, writer);
 			break;
-		case selrizo.pvp.PvPState.waiting_reforge:
+		case selrizo.pvp.PvPState.CANCELLED:
 			ProtoWriter.WriteInt32(6, writer);
 			break;
 		default:
@@ -872,28 +872,28 @@ public sealed partial class SFSSerializer : TypeModel
 					switch (rawValue)
 					{
 					case 1:
-						state = selrizo.pvp.PvPState.none;
+						state = selrizo.pvp.PvPState.LINE_UP;
 						break;
 					case 2:
-						state = selrizo.pvp.PvPState.ended;
+						state = selrizo.pvp.PvPState.FIRST_TIME;
 						break;
 					case 3:
-						state = selrizo.pvp.PvPState.applyed;
+						state = selrizo.pvp.PvPState.SECOND_TIME;
 						break;
 					case 4:
-						state = selrizo.pvp.PvPState.rewarded;
+						state = selrizo.pvp.PvPState.OVERTIME;
 						break;
 					case 5:
-						state = selrizo.pvp.PvPState.need_place;
+						state = selrizo.pvp.PvPState.PENALTY;
 						break;
 					case 6:
-						state = selrizo.pvp.PvPState.waiting_reforge;
+						state = selrizo.pvp.PvPState.CANCELLED;
 						break;
 					default:
 						// Any number outside 1 to 6 throws. The state assigned afterwards is never
 						// stored at run time.
 						reader.ThrowEnumException(typeof(selrizo.pvp.PvPState), rawValue);
-						state = selrizo.pvp.PvPState.none;
+						state = selrizo.pvp.PvPState.LINE_UP;
 						break;
 					}
 					value.state = state;
@@ -907,6 +907,7 @@ public sealed partial class SFSSerializer : TypeModel
 					ProtoReader.NoteObject(created, reader);
 					value = created;
 				}
+				reader.Hint(WireType.SignedVariant);
 				long longValue = reader.ReadInt64();
 				value.match_id = longValue;
 			}

@@ -11,7 +11,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         // match_id and timeout_end are written even when they are 0, so they always appear in the
         // output.
         long num1 = obj.match_id;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.SignedVariant, writer);
         ProtoBuf.ProtoWriter.WriteInt64(num1, writer);
         selrizo.pvp.PvPState state = obj.state;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
@@ -20,22 +20,22 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         // or it throws.
         switch (state)
         {
-          case selrizo.pvp.PvPState.CHECK_IN:
+          case selrizo.pvp.PvPState.LINE_UP:
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             break;
-          case selrizo.pvp.PvPState.COUNTDOWN:
+          case selrizo.pvp.PvPState.FIRST_TIME:
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             break;
-          case selrizo.pvp.PvPState.BATTLESET:
+          case selrizo.pvp.PvPState.SECOND_TIME:
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             break;
-          case selrizo.pvp.PvPState.RESULT:
+          case selrizo.pvp.PvPState.OVERTIME:
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             break;
-          case selrizo.pvp.PvPState.FINISHED:
+          case selrizo.pvp.PvPState.PENALTY:
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             break;
-          case selrizo.pvp.PvPState.INACTIVE:
+          case selrizo.pvp.PvPState.CANCELLED:
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             break;
           default:
@@ -45,7 +45,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             break;
         }
         long num2 = obj.timeout_end;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.SignedVariant, writer);
         ProtoBuf.ProtoWriter.WriteInt64(num2, writer);
         selrizo.pvp.Team first = obj.first;
         // A null team is left out completely. Reading it back leaves first unset rather than
@@ -73,7 +73,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         // wire.
         if (timeSeed != 0L)
         {
-          ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Variant, writer);
+          ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.SignedVariant, writer);
           ProtoBuf.ProtoWriter.WriteInt64(timeSeed, writer);
         }
         // Fields that Read kept but did not recognise are written back after the known ones. This
@@ -101,6 +101,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
                 obj = instance;
               }
+              reader.Hint(ProtoBuf.WireType.SignedVariant);
               long num1 = reader.ReadInt64();
               obj.match_id = num1;
               continue;
@@ -115,22 +116,22 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               switch (stateValue)
               {
                 case 1:
-                  pvpState = selrizo.pvp.PvPState.CHECK_IN;
+                  pvpState = selrizo.pvp.PvPState.LINE_UP;
                   break;
                 case 2:
-                  pvpState = selrizo.pvp.PvPState.COUNTDOWN;
+                  pvpState = selrizo.pvp.PvPState.FIRST_TIME;
                   break;
                 case 3:
-                  pvpState = selrizo.pvp.PvPState.BATTLESET;
+                  pvpState = selrizo.pvp.PvPState.SECOND_TIME;
                   break;
                 case 4:
-                  pvpState = selrizo.pvp.PvPState.RESULT;
+                  pvpState = selrizo.pvp.PvPState.OVERTIME;
                   break;
                 case 5:
-                  pvpState = selrizo.pvp.PvPState.FINISHED;
+                  pvpState = selrizo.pvp.PvPState.PENALTY;
                   break;
                 case 6:
-                  pvpState = selrizo.pvp.PvPState.INACTIVE;
+                  pvpState = selrizo.pvp.PvPState.CANCELLED;
                   break;
                 default:
                   // An unknown number, including 0, throws rather than falling back. So a sender
@@ -147,6 +148,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
                 obj = instance;
               }
+              reader.Hint(ProtoBuf.WireType.SignedVariant);
               long num2 = reader.ReadInt64();
               obj.timeout_end = num2;
               continue;
@@ -197,6 +199,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
                 obj = instance;
               }
+              reader.Hint(ProtoBuf.WireType.SignedVariant);
               long num3 = reader.ReadInt64();
               obj.time_seed = num3;
               continue;
@@ -237,22 +240,22 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         switch (state)
         {
-          case selrizo.pvp.PvPState.CHECK_IN:
+          case selrizo.pvp.PvPState.LINE_UP:
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             break;
-          case selrizo.pvp.PvPState.COUNTDOWN:
+          case selrizo.pvp.PvPState.FIRST_TIME:
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             break;
-          case selrizo.pvp.PvPState.BATTLESET:
+          case selrizo.pvp.PvPState.SECOND_TIME:
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             break;
-          case selrizo.pvp.PvPState.RESULT:
+          case selrizo.pvp.PvPState.OVERTIME:
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             break;
-          case selrizo.pvp.PvPState.FINISHED:
+          case selrizo.pvp.PvPState.PENALTY:
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             break;
-          case selrizo.pvp.PvPState.INACTIVE:
+          case selrizo.pvp.PvPState.CANCELLED:
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             break;
           default:
@@ -260,7 +263,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             break;
         }
         long num = obj.match_id;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.SignedVariant, writer);
         ProtoBuf.ProtoWriter.WriteInt64(num, writer);
         // Scores use fields 4 and 5. Field 3 is not read, so if it arrives it is kept as unknown
         // data.
@@ -302,22 +305,22 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               switch (stateValue)
               {
                 case 1:
-                  pvpState = selrizo.pvp.PvPState.CHECK_IN;
+                  pvpState = selrizo.pvp.PvPState.LINE_UP;
                   break;
                 case 2:
-                  pvpState = selrizo.pvp.PvPState.COUNTDOWN;
+                  pvpState = selrizo.pvp.PvPState.FIRST_TIME;
                   break;
                 case 3:
-                  pvpState = selrizo.pvp.PvPState.BATTLESET;
+                  pvpState = selrizo.pvp.PvPState.SECOND_TIME;
                   break;
                 case 4:
-                  pvpState = selrizo.pvp.PvPState.RESULT;
+                  pvpState = selrizo.pvp.PvPState.OVERTIME;
                   break;
                 case 5:
-                  pvpState = selrizo.pvp.PvPState.FINISHED;
+                  pvpState = selrizo.pvp.PvPState.PENALTY;
                   break;
                 case 6:
-                  pvpState = selrizo.pvp.PvPState.INACTIVE;
+                  pvpState = selrizo.pvp.PvPState.CANCELLED;
                   break;
                 default:
                   reader.ThrowEnumException(typeof (selrizo.pvp.PvPState), stateValue);
@@ -332,6 +335,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
                 obj = instance;
               }
+              reader.Hint(ProtoBuf.WireType.SignedVariant);
               long num = reader.ReadInt64();
               obj.match_id = num;
               continue;
@@ -405,28 +409,28 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (((object) obj).GetType() != typeof (selrizo.pvp.PvPTimeView))
           ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeView), ((object) obj).GetType());
         long matchId = obj.match_id;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.SignedVariant, writer);
         ProtoBuf.ProtoWriter.WriteInt64(matchId, writer);
         selrizo.pvp.PvPState state = obj.state;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
         switch (state)
         {
-          case selrizo.pvp.PvPState.CHECK_IN:
+          case selrizo.pvp.PvPState.LINE_UP:
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             break;
-          case selrizo.pvp.PvPState.COUNTDOWN:
+          case selrizo.pvp.PvPState.FIRST_TIME:
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             break;
-          case selrizo.pvp.PvPState.BATTLESET:
+          case selrizo.pvp.PvPState.SECOND_TIME:
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             break;
-          case selrizo.pvp.PvPState.RESULT:
+          case selrizo.pvp.PvPState.OVERTIME:
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             break;
-          case selrizo.pvp.PvPState.FINISHED:
+          case selrizo.pvp.PvPState.PENALTY:
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             break;
-          case selrizo.pvp.PvPState.INACTIVE:
+          case selrizo.pvp.PvPState.CANCELLED:
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             break;
           default:
@@ -452,6 +456,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
                 obj = instance;
               }
+              reader.Hint(ProtoBuf.WireType.SignedVariant);
               long num = reader.ReadInt64();
               obj.match_id = num;
               continue;
@@ -466,22 +471,22 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               switch (stateValue)
               {
                 case 1:
-                  pvpState = selrizo.pvp.PvPState.CHECK_IN;
+                  pvpState = selrizo.pvp.PvPState.LINE_UP;
                   break;
                 case 2:
-                  pvpState = selrizo.pvp.PvPState.COUNTDOWN;
+                  pvpState = selrizo.pvp.PvPState.FIRST_TIME;
                   break;
                 case 3:
-                  pvpState = selrizo.pvp.PvPState.BATTLESET;
+                  pvpState = selrizo.pvp.PvPState.SECOND_TIME;
                   break;
                 case 4:
-                  pvpState = selrizo.pvp.PvPState.RESULT;
+                  pvpState = selrizo.pvp.PvPState.OVERTIME;
                   break;
                 case 5:
-                  pvpState = selrizo.pvp.PvPState.FINISHED;
+                  pvpState = selrizo.pvp.PvPState.PENALTY;
                   break;
                 case 6:
-                  pvpState = selrizo.pvp.PvPState.INACTIVE;
+                  pvpState = selrizo.pvp.PvPState.CANCELLED;
                   break;
                 default:
                   reader.ThrowEnumException(typeof (selrizo.pvp.PvPState), stateValue);
@@ -518,23 +523,23 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
           ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTournamentMatch), ((object) obj).GetType());
         selrizo.Stage stage = obj.stage;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        // Stage uses 0 to 4 on the wire, unlike PvPState, which starts at 1. PRELIMS is 0 and is
+        // Stage uses 0 to 4 on the wire, unlike PvPState, which starts at 1. UNDEFINED is 0 and is
         // still written every time, because this field has no default check.
         switch (stage)
         {
-          case selrizo.Stage.PRELIMS:
+          case selrizo.Stage.UNDEFINED:
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             break;
-          case selrizo.Stage.WINNERS_BRACKET:
+          case selrizo.Stage.FINAL:
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             break;
-          case selrizo.Stage.LOSERS_BRACKET:
+          case selrizo.Stage.SEMI:
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             break;
-          case selrizo.Stage.FINALS:
+          case selrizo.Stage.QUARTER:
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             break;
-          case selrizo.Stage.GRAVEYARD:
+          case selrizo.Stage.EIGHTS:
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             break;
           default:
@@ -542,23 +547,23 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             break;
         }
         selrizo.pvp.MatchState state = obj.state;
-        // NEW is never put on the wire, so a match read back without field 2 keeps whatever state
-        // the PvPTournamentMatch type starts with; the reader only gives NEW if that default is
-        // NEW.
-        if (state != selrizo.pvp.MatchState.NEW)
+        // NOT_STARTED is never put on the wire, so a match read back without field 2 keeps whatever
+        // state the PvPTournamentMatch type starts with; the reader only gives NOT_STARTED if that
+        // default is NOT_STARTED.
+        if (state != selrizo.pvp.MatchState.NOT_STARTED)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
           switch (state)
           {
-            // This case cannot run because of the check above. It only keeps the NEW to 0 mapping
+            // This case cannot run because of the check above. It only keeps the NOT_STARTED to 0 mapping
             // next to the other values so the Read switch and this one stay in step.
-            case selrizo.pvp.MatchState.NEW:
+            case selrizo.pvp.MatchState.NOT_STARTED:
               ProtoBuf.ProtoWriter.WriteInt32(0, writer);
               break;
-            case selrizo.pvp.MatchState.PREP:
+            case selrizo.pvp.MatchState.STARTED:
               ProtoBuf.ProtoWriter.WriteInt32(1, writer);
               break;
-            case selrizo.pvp.MatchState.CLOSED:
+            case selrizo.pvp.MatchState.FINISHED:
               ProtoBuf.ProtoWriter.WriteInt32(2, writer);
               break;
             default:
@@ -624,19 +629,19 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               switch (stageValue)
               {
                 case 0:
-                  stage = selrizo.Stage.PRELIMS;
+                  stage = selrizo.Stage.UNDEFINED;
                   break;
                 case 1:
-                  stage = selrizo.Stage.WINNERS_BRACKET;
+                  stage = selrizo.Stage.FINAL;
                   break;
                 case 2:
-                  stage = selrizo.Stage.LOSERS_BRACKET;
+                  stage = selrizo.Stage.SEMI;
                   break;
                 case 3:
-                  stage = selrizo.Stage.FINALS;
+                  stage = selrizo.Stage.QUARTER;
                   break;
                 case 4:
-                  stage = selrizo.Stage.GRAVEYARD;
+                  stage = selrizo.Stage.EIGHTS;
                   break;
                 default:
                   // Stage numbers outside 0 to 4 throw. A newer Stage member sent by a peer fails
@@ -657,13 +662,13 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               switch (stateValue)
               {
                 case 0:
-                  matchState = selrizo.pvp.MatchState.NEW;
+                  matchState = selrizo.pvp.MatchState.NOT_STARTED;
                   break;
                 case 1:
-                  matchState = selrizo.pvp.MatchState.PREP;
+                  matchState = selrizo.pvp.MatchState.STARTED;
                   break;
                 case 2:
-                  matchState = selrizo.pvp.MatchState.CLOSED;
+                  matchState = selrizo.pvp.MatchState.FINISHED;
                   break;
                 default:
                   // MatchState accepts only 0, 1 or 2. A 0 sent by another writer is accepted even

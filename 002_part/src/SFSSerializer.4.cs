@@ -122,7 +122,7 @@ public sealed partial class SFSSerializer : TypeModel
 						SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
 						// Each participant is read into a fresh instance (null target), so entries
 						// never merge with each other.
-						PvPTournamentParticipant item = Read(null, ProtoReader_);
+						PvPTournamentParticipant item = Read((PvPTournamentParticipant)null, ProtoReader_);
 						ProtoReader.EndSubItem(token2, ProtoReader_);
 						list2.Add(item);
 					}
@@ -281,22 +281,22 @@ public sealed partial class SFSSerializer : TypeModel
 		// one in Read.
 		switch (state)
 		{
-		case PvPState.WaitingCalibration:
+		case PvPState.LINE_UP:
 			ProtoWriter.WriteInt32(1, ProtoWriter_);
 			break;
-		case PvPState.WaitingToken:
+		case PvPState.FIRST_TIME:
 			ProtoWriter.WriteInt32(2, ProtoWriter_);
 			break;
-		case PvPState.PrepareForCoinToss:
+		case PvPState.SECOND_TIME:
 			ProtoWriter.WriteInt32(3, ProtoWriter_);
 			break;
-		case PvPState.CoinToss:
+		case PvPState.OVERTIME:
 			ProtoWriter.WriteInt32(4, ProtoWriter_);
 			break;
-		case PvPState.DuringGame:
+		case PvPState.PENALTY:
 			ProtoWriter.WriteInt32(5, ProtoWriter_);
 			break;
-		case PvPState.AfterGame:
+		case PvPState.CANCELLED:
 			ProtoWriter.WriteInt32(6, ProtoWriter_);
 			break;
 		default:
@@ -365,32 +365,32 @@ public sealed partial class SFSSerializer : TypeModel
 					int num2 = ProtoReader_.ReadInt32();
 					PvPState state;
 					// This switch must stay the exact inverse of the one in Write: 1 is
-					// WaitingCalibration through 6 is AfterGame.
+					// LINE_UP through 6 is CANCELLED.
 					switch (num2)
 					{
 					default:
 						// ThrowEnumException is expected to throw. The assignment after it only
 						// gives the variable a definite value for the compiler.
 						ProtoReader_.ThrowEnumException(typeof(PvPState), num2);
-						state = PvPState.WaitingCalibration;
+						state = PvPState.LINE_UP;
 						break;
 					case 1:
-						state = PvPState.WaitingCalibration;
+						state = PvPState.LINE_UP;
 						break;
 					case 2:
-						state = PvPState.WaitingToken;
+						state = PvPState.FIRST_TIME;
 						break;
 					case 3:
-						state = PvPState.PrepareForCoinToss;
+						state = PvPState.SECOND_TIME;
 						break;
 					case 4:
-						state = PvPState.CoinToss;
+						state = PvPState.OVERTIME;
 						break;
 					case 5:
-						state = PvPState.DuringGame;
+						state = PvPState.PENALTY;
 						break;
 					case 6:
-						state = PvPState.AfterGame;
+						state = PvPState.CANCELLED;
 						break;
 					}
 					StateTimeOrderPair_.state = state;
@@ -420,10 +420,10 @@ public sealed partial class SFSSerializer : TypeModel
 			ThrowUnexpectedSubtype(typeof(Substitution), Substitution_.GetType());
 		}
 		int value = Substitution_.who_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.Variant, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, ProtoWriter_);
 		ProtoWriter.WriteInt32(value, ProtoWriter_);
 		int value2 = Substitution_.by_whom_id;
-		ProtoWriter.WriteFieldHeader(2, WireType.Variant, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, ProtoWriter_);
 		ProtoWriter.WriteInt32(value2, ProtoWriter_);
 		ProtoWriter.AppendExtensionData(Substitution_, ProtoWriter_);
 	}
@@ -455,6 +455,7 @@ public sealed partial class SFSSerializer : TypeModel
 						Substitution_ = substitution;
 					}
 					// Fields may come in any order; each case sets only its own member.
+					ProtoReader_.Hint(WireType.SignedVariant);
 					Substitution_.by_whom_id = ProtoReader_.ReadInt32();
 				}
 				else
@@ -465,6 +466,7 @@ public sealed partial class SFSSerializer : TypeModel
 						ProtoReader.NoteObject(substitution2, ProtoReader_);
 						Substitution_ = substitution2;
 					}
+					ProtoReader_.Hint(WireType.SignedVariant);
 					Substitution_.who_id = ProtoReader_.ReadInt32();
 				}
 			}
@@ -493,10 +495,10 @@ public sealed partial class SFSSerializer : TypeModel
 			ThrowUnexpectedSubtype(typeof(Team), Team_.GetType());
 		}
 		long value = Team_.profile_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.Variant, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, ProtoWriter_);
 		ProtoWriter.WriteInt64(value, ProtoWriter_);
 		int value2 = Team_.country_id;
-		ProtoWriter.WriteFieldHeader(2, WireType.Variant, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, ProtoWriter_);
 		ProtoWriter.WriteInt32(value2, ProtoWriter_);
 		string value3 = Team_.name;
 		// A null name is left out. An empty string is still written, as a zero-length field.
@@ -572,10 +574,10 @@ public sealed partial class SFSSerializer : TypeModel
 			}
 		}
 		int value10 = Team_.manager_level;
-		ProtoWriter.WriteFieldHeader(10, WireType.Variant, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(10, WireType.SignedVariant, ProtoWriter_);
 		ProtoWriter.WriteInt32(value10, ProtoWriter_);
 		int value11 = Team_.vip_level;
-		ProtoWriter.WriteFieldHeader(11, WireType.Variant, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(11, WireType.SignedVariant, ProtoWriter_);
 		ProtoWriter.WriteInt32(value11, ProtoWriter_);
 		ProtoWriter.AppendExtensionData(Team_, ProtoWriter_);
 	}
@@ -628,6 +630,7 @@ public sealed partial class SFSSerializer : TypeModel
 															ProtoReader.NoteObject(team, ProtoReader_);
 															Team_ = team;
 														}
+														ProtoReader_.Hint(WireType.SignedVariant);
 														Team_.vip_level = ProtoReader_.ReadInt32();
 													}
 													else
@@ -638,6 +641,7 @@ public sealed partial class SFSSerializer : TypeModel
 															ProtoReader.NoteObject(team2, ProtoReader_);
 															Team_ = team2;
 														}
+														ProtoReader_.Hint(WireType.SignedVariant);
 														Team_.manager_level = ProtoReader_.ReadInt32();
 													}
 												}
@@ -662,7 +666,7 @@ public sealed partial class SFSSerializer : TypeModel
 													{
 														List<Substitution> list2 = list;
 														SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-														Substitution item = Read(null, ProtoReader_);
+														Substitution item = Read((Substitution)null, ProtoReader_);
 														ProtoReader.EndSubItem(token, ProtoReader_);
 														list2.Add(item);
 													}
@@ -687,7 +691,7 @@ public sealed partial class SFSSerializer : TypeModel
 												{
 													List<Kicker> list4 = list3;
 													SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
-													Kicker item2 = Read(null, ProtoReader_);
+													Kicker item2 = Read((Kicker)null, ProtoReader_);
 													ProtoReader.EndSubItem(token2, ProtoReader_);
 													list4.Add(item2);
 												}
@@ -712,7 +716,7 @@ public sealed partial class SFSSerializer : TypeModel
 											{
 												List<Kicker> list6 = list5;
 												SubItemToken token3 = ProtoReader.StartSubItem(ProtoReader_);
-												Kicker item3 = Read(null, ProtoReader_);
+												Kicker item3 = Read((Kicker)null, ProtoReader_);
 												ProtoReader.EndSubItem(token3, ProtoReader_);
 												list6.Add(item3);
 											}
@@ -801,6 +805,7 @@ public sealed partial class SFSSerializer : TypeModel
 							ProtoReader.NoteObject(team10, ProtoReader_);
 							Team_ = team10;
 						}
+						ProtoReader_.Hint(WireType.SignedVariant);
 						Team_.country_id = ProtoReader_.ReadInt32();
 					}
 				}
@@ -814,6 +819,7 @@ public sealed partial class SFSSerializer : TypeModel
 					}
 					// profile_id is read as Int64 to match the WriteInt64 in Write; reading it as
 					// Int32 would fail for large ids.
+					ProtoReader_.Hint(WireType.SignedVariant);
 					Team_.profile_id = ProtoReader_.ReadInt64();
 				}
 			}
@@ -845,20 +851,20 @@ public sealed partial class SFSSerializer : TypeModel
 		// the object starts with.
 		if (num != -1)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Variant, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, ProtoWriter_);
 			ProtoWriter.WriteInt64(num, ProtoWriter_);
 		}
 		int num2 = TeamScore_.score;
-		// Any other negative score is still written, as a ten-byte varint.
+		// Any other negative score is still written, as a ZigZag varint.
 		if (num2 != -1)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Variant, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, ProtoWriter_);
 			ProtoWriter.WriteInt32(num2, ProtoWriter_);
 		}
 		int num3 = TeamScore_.penalty;
 		if (num3 != -1)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Variant, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(3, WireType.SignedVariant, ProtoWriter_);
 			ProtoWriter.WriteInt32(num3, ProtoWriter_);
 		}
 		// cards (field 4) and injuries (field 5) are repeated sub-messages, written in list order.
@@ -939,7 +945,7 @@ public sealed partial class SFSSerializer : TypeModel
 								{
 									List<Injuries> list2 = list;
 									SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-									Injuries item = Read(null, ProtoReader_);
+									Injuries item = Read((Injuries)null, ProtoReader_);
 									ProtoReader.EndSubItem(token, ProtoReader_);
 									list2.Add(item);
 								}
@@ -965,7 +971,7 @@ public sealed partial class SFSSerializer : TypeModel
 								{
 									List<Cards> list4 = list3;
 									SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
-									Cards item2 = Read(null, ProtoReader_);
+									Cards item2 = Read((Cards)null, ProtoReader_);
 									ProtoReader.EndSubItem(token2, ProtoReader_);
 									list4.Add(item2);
 								}
@@ -980,6 +986,7 @@ public sealed partial class SFSSerializer : TypeModel
 								ProtoReader.NoteObject(teamScore3, ProtoReader_);
 								TeamScore_ = teamScore3;
 							}
+							ProtoReader_.Hint(WireType.SignedVariant);
 							TeamScore_.penalty = ProtoReader_.ReadInt32();
 						}
 					}
@@ -991,6 +998,7 @@ public sealed partial class SFSSerializer : TypeModel
 							ProtoReader.NoteObject(teamScore4, ProtoReader_);
 							TeamScore_ = teamScore4;
 						}
+						ProtoReader_.Hint(WireType.SignedVariant);
 						TeamScore_.score = ProtoReader_.ReadInt32();
 					}
 				}
@@ -1004,6 +1012,7 @@ public sealed partial class SFSSerializer : TypeModel
 					}
 					// Any value read here, including -1 when another writer sends it, is stored as
 					// is.
+					ProtoReader_.Hint(WireType.SignedVariant);
 					TeamScore_.profile_id = ProtoReader_.ReadInt64();
 				}
 			}

@@ -372,7 +372,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                 default:
                     ProtoBuf.ProtoWriter.ThrowEnumException(writer,card);break;}}
 
-        { int kicker_id=obj.kicker_id;ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.Variant,writer);ProtoBuf.ProtoWriter.WriteInt32(kicker_id,writer);}
+        { int kicker_id=obj.kicker_id;ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.SignedVariant,writer);ProtoBuf.ProtoWriter.WriteInt32(kicker_id,writer);}
         ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 
     }
@@ -396,7 +396,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                                 reader.ThrowEnumException(typeof(selrizo.CardType),tmp);break;}obj.card=card;}break;
                 case 2:
                     // kicker_id is stored as read, with no range check.
-                    if(obj==null){obj=new selrizo.pvp.Cards();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int kicker_id=reader.ReadInt32();obj.kicker_id=kicker_id;}break;
+                    if(obj==null){obj=new selrizo.pvp.Cards();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{reader.Hint(ProtoBuf.WireType.SignedVariant);int kicker_id=reader.ReadInt32();obj.kicker_id=kicker_id;}break;
                 default:
                     if(obj==null){obj=new selrizo.pvp.Cards();ProtoBuf.ProtoReader.NoteObject(obj,reader);}reader.AppendExtensionData(obj);break;}}
         // An empty message still yields a new Cards instance.
@@ -427,7 +427,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                 default:
                     ProtoBuf.ProtoWriter.ThrowEnumException(writer,injury);break;}}
 
-        { int kicker_id=obj.kicker_id;ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.Variant,writer);ProtoBuf.ProtoWriter.WriteInt32(kicker_id,writer);}
+        { int kicker_id=obj.kicker_id;ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.SignedVariant,writer);ProtoBuf.ProtoWriter.WriteInt32(kicker_id,writer);}
         ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 
     }
@@ -458,7 +458,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                                 // read.
                                 reader.ThrowEnumException(typeof(selrizo.InjuryType),tmp);break;}obj.injury=injury;}break;
                 case 2:
-                    if(obj==null){obj=new selrizo.pvp.Injuries();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int kicker_id=reader.ReadInt32();obj.kicker_id=kicker_id;}break;
+                    if(obj==null){obj=new selrizo.pvp.Injuries();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{reader.Hint(ProtoBuf.WireType.SignedVariant);int kicker_id=reader.ReadInt32();obj.kicker_id=kicker_id;}break;
                 default:
                     if(obj==null){obj=new selrizo.pvp.Injuries();ProtoBuf.ProtoReader.NoteObject(obj,reader);}reader.AppendExtensionData(obj);break;}}
         // An empty message still yields a new Injuries instance.
