@@ -54,7 +54,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("use activeSelf / SetActive")]
         public bool active
         {
             get { return activeInHierarchy; }

@@ -122,6 +122,7 @@ namespace UnityEngine
         static void LoadPendingScene()
         {
             string name = pendingScene;
+            bool first = ActiveSceneIndex < 0;
             pendingScene = null;
             foreach (GameObject root in roots.ToArray())
                 if (!root.keptOnLoad) DestroyNow(root);
@@ -132,6 +133,7 @@ namespace UnityEngine
             try { scenes[ActiveSceneIndex].Value?.Invoke(); }
             finally { deferAwake--; }
             foreach (GameObject root in roots.ToArray()) Awaken(root);
+            if (first) return; // as in the player, the first scene gets no OnLevelWasLoaded
             foreach (MonoBehaviour b in LiveBehaviours()) Messages.Invoke(b, "OnLevelWasLoaded", ActiveSceneIndex);
         }
 

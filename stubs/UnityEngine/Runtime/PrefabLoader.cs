@@ -175,6 +175,10 @@ namespace UnityEngine
                 else if (value != null)
                 {
                     if (Serialization.IsSerializableClass(ft) && depth < FillDepth) Fill(value, owner, depth + 1, path);
+                    Type element = Serialization.ElementType(ft);
+                    if (element != null && Serialization.IsSerializableClass(element) && depth < FillDepth)
+                        foreach (object item in (IList)value)
+                            if (item != null) Fill(item, owner, depth + 1, path);
                 }
                 else if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));

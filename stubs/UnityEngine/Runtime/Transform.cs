@@ -119,7 +119,6 @@ namespace UnityEngine
             return current;
         }
 
-        [Obsolete("use Find")]
         public Transform FindChild(string name) { return Find(name); }
 
         public bool IsChildOf(Transform parent)
@@ -273,7 +272,7 @@ namespace UnityEngine
         {
             double d = radians * 180.0 / Math.PI % 360.0;
             if (d < 0) d += 360.0;
-            if (d > 359.9995) d = 0;
+            if (d > 359.9995 || d == 0) d = 0;
             return (float)d;
         }
     }
