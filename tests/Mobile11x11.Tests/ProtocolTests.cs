@@ -106,11 +106,12 @@ public class ProtocolTests
     [Fact]
     public void PvPStateOutsideTheKnownValuesIsRefusedBothWays()
     {
+        // FULLTIME and NONE are the client's own marks; the serializer knows 1 to 6 only.
         PvPTimeOrder order = NewOrder();
-        order.state = (PvPState)7;
+        order.state = PvPState.FULLTIME;
         Assert.Throws<ProtoBuf.ProtoException>(() => new SFSSerializer().Serialize(new MemoryStream(), order));
 
-        // match_id 1, state 0: "An unknown number, including 0, throws rather than falling back".
+        // match_id 1, state 0 (NONE): "An unknown number, including 0, throws rather than falling back".
         Assert.Throws<ProtoBuf.ProtoException>(() => ReadAsClient(new byte[] { 0x08, 0x02, 0x10, 0x00 }));
     }
 }
