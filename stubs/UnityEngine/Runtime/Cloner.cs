@@ -4,7 +4,7 @@
 // inside the cloned hierarchy are pointed at their copies, others are kept. The clone then gets Awake/OnEnable.
 // Serialized fields are Unity's: public or [SerializeField], not [NonSerialized], readonly, static, or of a type
 // the engine does not serialize. The other stand-ins (assemblies UnityEngine, NGUI, Plugins) keep their state
-// in plain fields, so all of their fields are copied.
+// in plain fields, so all of their fields are copied, except those marked [NonSerialized] (run-time state).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,7 +32,8 @@ namespace UnityEngine
                 for (Type t = type; t != null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
                      && t != typeof(Component) && t != typeof(Object) && t != typeof(Transform); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(Flags))
-                        if (!f.IsLiteral && (IsStandIn(t) ? !f.IsInitOnly : IsSerialized(f))) list.Add(f);
+                        if (!f.IsLiteral && (IsStandIn(t) ? !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) : IsSerialized(f)))
+                            list.Add(f);
                 return cache[type] = list.ToArray();
             }
         }
