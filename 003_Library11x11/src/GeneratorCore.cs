@@ -44,7 +44,7 @@ namespace Library11x11
 			Steering steering = new Steering();
 			steering.sign = u < p.winProbability ? 1 : u < p.winProbability + p.loseProbability ? -1 : 0;
 			steering.baseDiff = matchStatSoFar == null ? 0 : matchStatSoFar.Scores.Home - matchStatSoFar.Scores.Guest;
-			return generateSteered(order, number, matchStatSoFar, steering, 0.5, onlyResult);
+			return generateSteered(order, number, matchStatSoFar, steering, 0.3, onlyResult);
 		}
 
 		/// <summary>
