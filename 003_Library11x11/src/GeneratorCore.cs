@@ -115,9 +115,10 @@ namespace Library11x11
 			{
 				int round = kick / 2;
 				bool homeKicks = kick % 2 == 0;
-				int left = System.Math.Max(SHOOTOUT_KICKS - round - (homeKicks ? 0 : 1), 0), otherLeft = System.Math.Max(SHOOTOUT_KICKS - round - 1, 0);
+				// Kicks each side still has in the first five rounds, this one included.
+				int homeLeft = System.Math.Max(SHOOTOUT_KICKS - round - (homeKicks ? 0 : 1), 0), guestLeft = System.Math.Max(SHOOTOUT_KICKS - round, 0);
 				if (round >= SHOOTOUT_KICKS && homeKicks && home != guest) break;
-				if (round < SHOOTOUT_KICKS && (home + (homeKicks ? left : otherLeft) < guest || guest + (homeKicks ? otherLeft : left) < home)) break;
+				if (round < SHOOTOUT_KICKS && (home + homeLeft < guest || guest + guestLeft < home)) break;
 				Footballer kicker = (homeKicks ? homeKickers : guestKickers)[round % (homeKicks ? homeKickers.Count : guestKickers.Count)];
 				Footballer keeper = homeKicks ? guestKeeper : homeKeeper;
 				double p = Geometry.clamp(0.75 + (kicker.getSkill(Skill.SHOOTING) - (keeper == null ? 0 : keeper.getSkill(Skill.REACTION))) * 0.01, 0.5, 0.92);

@@ -725,7 +725,7 @@ namespace Library11x11
 			private void checkBall()
 			{
 				Ball ball = CurrentState.ball;
-				if (!ball.isOut || ball.ownerUnit != null && !ball.isOut) return;
+				if (!ball.isOut) return;
 				if (ball.inFlight && ball.kind == KickKind.SHOT) return;
 				TeamOnField last = ball.lastTouchTeam ?? CurrentState.teamAttack;
 				TeamOnField other = last.enemyTeam;

@@ -137,5 +137,22 @@ namespace Mobile11x11.Tests
 			Assert.All(perks, p => Assert.Equal(p.Footballer.getPerkLevel(p.Perk.First), p.Perk.Second));
 			Assert.All(perks, p => Assert.True(p.Footballer == playmaker || p.Footballer == sprinter));
 		}
+
+		[Fact]
+		public void ShootoutStopsWhenDecidedAndGivesTheAskedWinner()
+		{
+			var record = Generator.generateTutorialTimeWithWinner(Match(5), TimeNumber.PENALTY_TIME, false, new Statistics { Scores = new Scores(1, 1) }, true, false);
+
+			var shootout = Assert.IsType<PenaltyShootoutRecord>(record);
+			int home = shootout.homeTeamAttempts.Count(x => x), guest = shootout.guestTeamAttempts.Count(x => x);
+			Assert.True(guest > home);
+			Assert.All(record.Frames, f => Assert.IsType<PenaltyShootoutFrame>(f));
+			Assert.Equal(home, record.Frames.Last().scores.Home);
+			Assert.Equal(guest, record.Frames.Last().scores.Guest);
+			// Once one side cannot be caught, no more kicks are taken.
+			int homeKicks = shootout.homeTeamAttempts.Count, guestKicks = shootout.guestTeamAttempts.Count;
+			Assert.InRange(homeKicks - guestKicks, 0, 1);
+			if (homeKicks < Generator.SHOOTOUT_KICKS) Assert.True(guest - home > Generator.SHOOTOUT_KICKS - homeKicks);
+		}
 	}
 }
