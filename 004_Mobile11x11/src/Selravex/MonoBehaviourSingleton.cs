@@ -1,10 +1,25 @@
 // The maker's component singleton: Instance finds the component in the scene or creates an object
-// for it (kept across scene loads); Delete drops the static so the next access finds or builds anew.
+// for it (kept across scene loads when the subclass says so); Delete drops the static so the next
+// access finds or builds anew.
 using UnityEngine;
 
 public class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     protected static T _instance;
+
+    private readonly bool _dontDestroyOnLoad;
+
+    protected MonoBehaviourSingleton() : this(true)
+    {
+    }
+
+    /// <summary>
+    /// dontDestroyOnLoad: whether an object Instance creates outlives scene loads.
+    /// </summary>
+    protected MonoBehaviourSingleton(bool dontDestroyOnLoad)
+    {
+        _dontDestroyOnLoad = dontDestroyOnLoad;
+    }
 
     public static T Instance
     {
@@ -16,8 +31,11 @@ public class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviour
                 if (_instance == null)
                 {
                     var go = new GameObject(typeof(T).Name);
-                    DontDestroyOnLoad(go);
                     _instance = go.AddComponent<T>();
+                    if ((_instance as MonoBehaviourSingleton<T>)._dontDestroyOnLoad)
+                    {
+                        DontDestroyOnLoad(go);
+                    }
                 }
             }
             return _instance;

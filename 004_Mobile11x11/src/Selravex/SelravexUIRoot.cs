@@ -103,9 +103,9 @@ public class SelravexUIRoot : MonoBehaviour
         return module;
     }
 
-    public T Mount<T>(string moduleName) where T : Component
+    public T Mount<T>(string moduleName, object settings = null) where T : Component
     {
-        SelravexUIModule module = Mount(moduleName, null);
+        SelravexUIModule module = Mount(moduleName, settings);
         return module != null ? module.GetComponent<T>() : null;
     }
 

@@ -43,7 +43,7 @@ namespace Selravex
         /// <summary>
         /// Adds delta to the depth of every widget under go, and of every panel when setPanels.
         /// </summary>
-        public static void AdjustDepth(this GameObject go, int delta, bool setPanels = false)
+        public static void AdjustDepth(this GameObject go, int delta = 1, bool setPanels = false)
         {
             foreach (UIWidget widget in go.GetComponentsInChildren<UIWidget>(true))
             {
