@@ -9,6 +9,7 @@ namespace Selravex
         /// <summary>
         /// The widget moved and scaled; this object's own widget when unset.
         /// </summary>
+        [System.NonSerialized]
         public UIWidget Target;
         public float MaxScale = 2f;
         public float ScrollStep = 0.1f;
