@@ -1,9 +1,34 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using Selravex.Utils;
 using Selravex.Yaml;
+using UnityEngine;
 using Xunit;
 
-public class FrameworkTests
+[Collection("Engine")]
+public class FrameworkTests : IDisposable
 {
+    public FrameworkTests()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(dir, "004_Mobile11x11", "Assets")))
+        {
+            dir = Path.GetDirectoryName(dir);
+        }
+        Host.Reset();
+        Host.AssetsRoot = Path.Combine(dir, "004_Mobile11x11", "Assets");
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.FrameworkTests");
+        PlayerPrefs.DeleteAll();
+        Localization.Reset();
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        Localization.Reset();
+    }
+
     [Fact]
     public void YamlParameterFileIsNavigatedByKeyAndByPosition()
     {
@@ -40,5 +65,57 @@ public class FrameworkTests
         {
             Assert.Equal(5, int.Parse(pair.GetNodesByIndex(1).ToString()));
         }
+    }
+
+    [Fact]
+    public void LocalizationReadsTheProjectTableInTheChosenLanguage()
+    {
+        int switched = 0;
+        Action onSwitch = () => switched++;
+        Localization.LanguageSwitched += onSwitch;
+        try
+        {
+            Assert.Equal(SystemLanguage.English, Localization.Language);
+            Assert.Equal("Settings", Localization.Get("settings_dialog_title").String);
+            string missing = Localization.Get("no_such_key");
+            Assert.Equal("no_such_key", missing);
+            // LoadingIndicator counts the preloader hints by Contains.
+            Assert.True(Localization.Contains("preloader_text_3", false));
+            Assert.False(Localization.Contains("preloader_text_4", false));
+
+            Localization.SetTargetLanguage(SystemLanguage.Russian);
+
+            Assert.Equal(1, switched);
+            Assert.Equal("Настройки", (string)Localization.Get("settings_dialog_title"));
+            Assert.Equal("Загрузка данных 2 из 5", Localization.Format("preloader_bundle_text", 2, 5));
+        }
+        finally
+        {
+            Localization.LanguageSwitched -= onSwitch;
+        }
+    }
+
+    [Fact]
+    public void GlobalTimerTicksEverySecondAndKeepsServerTime()
+    {
+        long serverMs = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds + 3600 * 1000L;
+        GlobalTimer.SetServerTime(serverMs);
+
+        Assert.True(GlobalTimer.IsSynchronized);
+        Assert.InRange(GlobalTimer.GetTime, serverMs / 1000 - 2, serverMs / 1000 + 2);
+        Assert.Equal(1000000000.0, GlobalTimer.ConvertToUnixTimestamp(GlobalTimer.UnixTimeStampToDateTime(1000000000)));
+
+        var ticks = new List<ExtentionBehaviour.CallEventArgs>();
+        Action<ExtentionBehaviour.CallEventArgs> onTick = args => ticks.Add(args);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, onTick);
+        Host.Tick(0.6f);
+        Assert.Empty(ticks);
+        Host.Tick(0.6f);
+        Assert.Single(ticks);
+        Assert.Equal(GlobalTimer.EVENT_TICK, ticks[0].Event);
+
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, onTick);
+        Host.Tick(1f);
+        Assert.Single(ticks);
     }
 }
