@@ -1,0 +1,84 @@
+// Part of the game server stand-in: the parameter data the answers are computed from, read from
+// the client's own YAML under Assets/Parameters (buildings, stadium parts, builders, manager levels,
+// countries, players' starting level).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using YamlDotNet.Serialization;
+
+namespace GameServer
+{
+    public class GameData
+    {
+        public readonly List<Dictionary<object, object>> Buildings;
+        public readonly List<Dictionary<object, object>> StadiumParts;
+        public readonly List<object> BuildersAtOnce;
+        public readonly List<Dictionary<object, object>> ManagerLevels;
+        public readonly List<Dictionary<object, object>> Countries;
+        public readonly int TeamLevel;
+
+        public GameData(string assetsRoot)
+        {
+            string dir = Path.Combine(assetsRoot, "Parameters");
+            Buildings = Maps(Read(dir, "Buildings")["Buildings"]);
+            StadiumParts = Maps(Read(dir, "StadiumUpgrades")["StadiumUpgrades"]);
+            BuildersAtOnce = (List<object>)Map(Map(Read(dir, "Specialists")["Specialists"])["Builder"])["BuildingsAtTheSameTime"];
+            ManagerLevels = Maps(Read(dir, "ManagerProgress")["Levels"]);
+            Countries = Maps(Read(dir, "Countries")["Countries"]);
+            TeamLevel = Int(Map(Read(dir, "PlayersProgress")["Initial"]), "TeamLevel");
+        }
+
+        public Dictionary<object, object> Building(int id)
+        {
+            return Buildings.Find(b => Int(b, "Id") == id);
+        }
+
+        public Dictionary<object, object> StadiumPart(int id)
+        {
+            return StadiumParts.Find(p => Int(p, "Id") == id);
+        }
+
+        /// <summary>The parameters of a building's (or stadium part's) level; null past the last.</summary>
+        public static Dictionary<object, object> Level(Dictionary<object, object> building, int level)
+        {
+            return Maps(building["Upgrades"]).Find(u => Int(u, "Level") == level);
+        }
+
+        /// <summary>A number of a level: its own key, or an entry of its Properties list.</summary>
+        public static int Int(Dictionary<object, object> map, string key)
+        {
+            if (map.TryGetValue(key, out object v))
+                return int.Parse(v.ToString(), CultureInfo.InvariantCulture);
+            if (map.TryGetValue("Properties", out object props))
+                foreach (Dictionary<object, object> p in Maps(props))
+                    if (p.ContainsKey(key))
+                        return Int(p, key);
+            return 0;
+        }
+
+        public static string Text(Dictionary<object, object> map, string key)
+        {
+            return map.TryGetValue(key, out object v) ? v.ToString() : null;
+        }
+
+        public static List<Dictionary<object, object>> Maps(object seq)
+        {
+            List<Dictionary<object, object>> list = new List<Dictionary<object, object>>();
+            if (seq is List<object> items)
+                foreach (object o in items)
+                    list.Add(Map(o));
+            return list;
+        }
+
+        public static Dictionary<object, object> Map(object o)
+        {
+            return (Dictionary<object, object>)o;
+        }
+
+        private static Dictionary<object, object> Read(string dir, string name)
+        {
+            return new Deserializer().Deserialize<Dictionary<object, object>>(File.ReadAllText(Path.Combine(dir, name + ".yaml")));
+        }
+    }
+}

@@ -1,0 +1,188 @@
+// Part of the game server stand-in: the game's zone extension. It logs users in (protocol version
+// 169, by the device id of their login token), keeps each user's profile in memory, pushes it at
+// login, and answers the extension commands the client sends. Commands are registered in one
+// place (Register); their handlers live in the partial files by area (Buildings.cs, Team.cs, ...).
+// A handler returns the reply sent under the command's own name: a protocol message, a Refusal,
+// or null for none.
+using System;
+using System.Collections.Generic;
+using Sfs2X.Entities.Data;
+
+namespace GameServer
+{
+    /// <summary>A request refused: its code goes under "c" and its text under "m" of the reply.</summary>
+    public class Refusal
+    {
+        public Refusal(int code, string message)
+        {
+            Code = code;
+            Message = message;
+        }
+
+        public Refusal(Enum code) : this(Convert.ToInt32(code), code.ToString()) { }
+
+        public int Code { get; private set; }
+        public string Message { get; private set; }
+    }
+
+    /// <summary>One user: the login of the account and the profile the requests change.</summary>
+    public class Account
+    {
+        public string Login;
+        public selrizo.PublicProfile Profile;
+        /// <summary>Whether a second account has been linked to this profile (link_account).</summary>
+        public bool Linked;
+        /// <summary>The session the user is logged in with; null while offline.</summary>
+        public Session Session;
+        /// <summary>When each resource building was last emptied (unix ms).</summary>
+        public readonly Dictionary<int, long> CollectedAt = new Dictionary<int, long>();
+
+        public selrizo.DetailedProfile Detailed { get { return Profile.detailed_profile; } }
+        public selrizo.ClubInfo Club { get { return Profile.detailed_profile.club_info; } }
+
+        /// <summary>Sends a push (or a reply) under <paramref name="cmd"/> if the user is online.</summary>
+        public void Send(string cmd, object message)
+        {
+            if (Session != null)
+                Session.Send(cmd, message is Refusal r ? Proto.Error(r.Code, r.Message) : Proto.Pack(message));
+        }
+    }
+
+    public partial class GameService
+    {
+        public const int ProtocolVersion = 169;
+        /// <summary>Names of the pushes no request asks for.</summary>
+        public const string ProfilePush = "profile", KickPush = "kick";
+
+        public readonly GameData Data;
+        private readonly SfsServer _sfs;
+        private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        private long _lastProfileId = 1000;
+
+        public GameService(SfsServer sfs, GameData data)
+        {
+            _sfs = sfs;
+            Data = data;
+            sfs.CheckLogin = CheckLogin;
+            sfs.LoggedIn += s => SendProfile((Account)s.State, ProfilePush);
+            sfs.Disconnected += s =>
+            {
+                if (s.State is Account a && a.Session == s)
+                    a.Session = null;
+            };
+            Register();
+        }
+
+        /// <summary>The one registration point: each command, the type of its request, its handler.</summary>
+        private void Register()
+        {
+            On<common.Timestamp>("ping", Ping);
+            On<selrizo.CreateProfileRequest>("link_account", LinkAccount);
+            On<selrizo.CreateProfileRequest>("create_profile", (a, r) => ProfileMessage(a));
+            On<selrizo.CreateProfileRequest>("get_profile", (a, r) => ProfileMessage(a));
+            On<common.Str>("update_tutorial_progress", UpdateTutorialProgress);
+            // Buildings.cs
+            On<selrizo.BuildRequest>("build", Build);
+            On<common.Int32>("get_building_resource", WithdrawResource);
+            // Team.cs
+            On<selrizo.GenerateTeamRequest>("generate_team", GenerateTeam);
+            On<selrizo.UpdateCommonInfo>("update_common_info", UpdateCommonInfo);
+        }
+
+        private void On<T>(string cmd, Func<Account, T, object> handler) where T : class
+        {
+            _sfs.Handlers[cmd] = (session, parameters) =>
+            {
+                Account a = (Account)session.State;
+                T request = Proto.Unpack<T>(parameters);
+                Settle(a);
+                object reply = request == null ? new Refusal((int)common.RequestErrorCode.SECURITY_ERROR, "no " + typeof(T).Name + " under \"b\"") : handler(a, request);
+                if (reply != null)
+                    session.Send(cmd, reply is Refusal r ? Proto.Error(r.Code, r.Message) : Proto.Pack(reply));
+            };
+        }
+
+        /// <summary>Server time, unix milliseconds.</summary>
+        public static long Now
+        {
+            get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+        }
+
+        /// <summary>The account of a login (the device id), or null.</summary>
+        public Account Find(string login)
+        {
+            lock (_sfs.Sync)
+                return _accounts.TryGetValue(login, out Account a) ? a : null;
+        }
+
+        /// <summary>Pushes a KickEvent to the session and closes it.</summary>
+        public void Kick(Session session, common.KickReason reason)
+        {
+            lock (_sfs.Sync)
+            {
+                session.Send(KickPush, Proto.Pack(new common.KickEvent { reason = reason }));
+                session.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// Login: the payload must be a LoginRequest of this protocol version; the user is the
+        /// token's device id (a guest per session without one). A user already online on another
+        /// session is kicked from it.
+        /// </summary>
+        private ISFSObject CheckLogin(Session session, ISFSObject parameters)
+        {
+            common.LoginRequest request = Proto.Unpack<common.LoginRequest>(parameters);
+            if (request == null || request.version != ProtocolVersion)
+                throw new LoginRefused((short)common.RequestErrorCode.VERSION_ERROR, (int)common.RequestErrorCode.VERSION_ERROR
+                    + "_VERSION_ERROR: protocol " + (request == null ? "none" : request.version.ToString()) + ", the server speaks " + ProtocolVersion);
+            string login = request.token != null && !string.IsNullOrEmpty(request.token.token) ? request.token.token : "guest-" + session.Token;
+            if (!_accounts.TryGetValue(login, out Account a))
+                _accounts[login] = a = new Account { Login = login, Profile = NewProfile(++_lastProfileId) };
+            if (a.Session != null && a.Session != session)
+                Kick(a.Session, common.KickReason.ANOTHER_SESSION_LOGIN);
+            a.Session = session;
+            session.State = a;
+            a.Detailed.activity_info.launches++;
+            a.Detailed.activity_info.last_active_date = Now;
+            return null;
+        }
+
+        private object Ping(Account a, common.Timestamp clientTime)
+        {
+            return new common.PingResponse { clientTimestamp = clientTime, serverTimestamp = new common.Timestamp { value = Now } };
+        }
+
+        /// <summary>Links a second account (the same device) to the profile: both then point at it.</summary>
+        private object LinkAccount(Account a, selrizo.CreateProfileRequest request)
+        {
+            a.Linked = true;
+            return ProfileMessage(a);
+        }
+
+        private object UpdateTutorialProgress(Account a, common.Str chain)
+        {
+            if (!a.Detailed.tutorials.Contains(chain.value))
+                a.Detailed.tutorials.Add(chain.value);
+            return chain;
+        }
+
+        private void SendProfile(Account a, string cmd)
+        {
+            Settle(a);
+            a.Send(cmd, ProfileMessage(a));
+        }
+
+        private selrizo.Profile ProfileMessage(Account a)
+        {
+            selrizo.Account account = new selrizo.Account { login = a.Login };
+            selrizo.Profile profile = new selrizo.Profile { primary_account = account, primary_profile = a.Profile };
+            if (a.Linked)
+            {
+                profile.secondary_account = account;
+                profile.secondary_profile = a.Profile;
+            }
+            return profile;
+        }
+    }
+}
