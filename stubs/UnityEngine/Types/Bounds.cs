@@ -55,6 +55,11 @@ namespace UnityEngine
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
 		}
 
+		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
+		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
+
+		public override bool Equals(object other) { return other is Bounds && this == (Bounds)other; }
+		public override int GetHashCode() { return center.GetHashCode() ^ (extents.GetHashCode() << 2); }
 		public override string ToString() { return string.Format("Center: {0}, Extents: {1}", center, extents); }
 	}
 }
