@@ -105,13 +105,11 @@ namespace GameServer
             Produced(a, b);
             selrizo.ResourceType type;
             long delta;
-            if (b.available_money > 0) { type = selrizo.ResourceType.MONEY; delta = b.available_money; a.Club.money += delta; }
-            else if (b.available_xp > 0) { type = selrizo.ResourceType.XP; delta = b.available_xp; a.Club.xp += delta; }
-            else if (b.available_union_points > 0) { type = selrizo.ResourceType.UNION_POINTS; delta = b.available_union_points; a.Club.union_points += delta; }
-            else if (GameData.Int(level, "ProductPerHourMoney") + GameData.Int(level, "ProductPerHourXP") + GameData.Int(level, "ProductPerHourUnionPoints") == 0)
-                return new Refusal(selrizo.BuildErrorCode.NO_CONFIGURED_RESOURCES);
+            if (GameData.Int(level, "ProductPerHourMoney") > 0) { type = selrizo.ResourceType.MONEY; delta = b.available_money; a.Club.money += delta; }
+            else if (GameData.Int(level, "ProductPerHourXP") > 0) { type = selrizo.ResourceType.XP; delta = b.available_xp; a.Club.xp += delta; }
+            else if (GameData.Int(level, "ProductPerHourUnionPoints") > 0) { type = selrizo.ResourceType.UNION_POINTS; delta = b.available_union_points; a.Club.union_points += delta; }
             else
-                return null;
+                return new Refusal(selrizo.BuildErrorCode.NO_CONFIGURED_RESOURCES);
             b.available_money = b.available_xp = b.available_union_points = 0;
             a.CollectedAt[b.id] = Now;
             long total = type == selrizo.ResourceType.MONEY ? a.Club.money : type == selrizo.ResourceType.XP ? a.Club.xp : a.Club.union_points;

@@ -102,11 +102,14 @@ namespace GameServer
             };
         }
 
-        /// <summary>Server time, unix milliseconds.</summary>
-        public static long Now
+        /// <summary>Server time, unix milliseconds: the clock plus TimeOffset.</summary>
+        public long Now
         {
-            get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+            get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + TimeOffset; }
         }
+
+        /// <summary>Milliseconds the server's clock runs ahead, so a test can let game time pass.</summary>
+        public long TimeOffset;
 
         /// <summary>The account of a login (the device id), or null.</summary>
         public Account Find(string login)

@@ -23,7 +23,7 @@ namespace GameServer
         private selrizo.PublicProfile NewProfile(long id)
         {
             long now = Now;
-            long midnight = new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeMilliseconds();
+            long midnight = new DateTimeOffset(DateTimeOffset.FromUnixTimeMilliseconds(now).UtcDateTime.Date.AddDays(1)).ToUnixTimeMilliseconds();
             selrizo.DetailedProfile p = new selrizo.DetailedProfile
             {
                 activity_info = new selrizo.ActivityInfo { last_active_date = now, speed = 1 },
