@@ -100,10 +100,10 @@ namespace GameServer
             return 5 * Data.TeamLevel + random.Next(0, 6);
         }
 
-        /// <summary>update_common_info: the club's name, kit, country and language, each when given.</summary>
+        /// <summary>update_common_info: the club's name, kit, country and language, each when given (set, not empty).</summary>
         private object UpdateCommonInfo(Account a, selrizo.UpdateCommonInfo request)
         {
-            if (request.display_name != null)
+            if (!string.IsNullOrEmpty(request.display_name))
             {
                 string name = request.display_name.Trim();
                 if (name.Length == 0)
@@ -116,7 +116,7 @@ namespace GameServer
                 a.Detailed.tshirt = request.t_shirt;
             if (request.country_id != 0)
                 a.Club.country_id = request.country_id;
-            if (request.language != null)
+            if (!string.IsNullOrEmpty(request.language))
                 a.Club.language = request.language;
             return request;
         }
