@@ -17,6 +17,7 @@
 //   [v1, v2, ...]              an array or List of such values
 //   {a = v, b = v}             a new instance of a [Serializable] class with those fields
 //   "Path/art.png"             for a texture, sprite, font, sound or material field: Resources.Load of that path
+//   "Path/Other.prefab"        for a GameObject or component field: that prefab (its root, or the root's component)
 // Then, as the engine gives a prefab's unset serialized fields their defaults, every serialized field of the
 // project's scripts (not of the other stand-ins) that is still unset gets one: a component or GameObject
 // reference a blank child named after the field (with a component of the field's type, itself filled the same way
@@ -68,6 +69,7 @@ namespace UnityEngine
                     Type type = FindType(line.Substring(1).Trim());
                     if (type == null) throw new FormatException(where + ": no component type " + line.Substring(1).Trim());
                     target = type == typeof(Transform) ? current.transform : Host.AddComponent(current, type);
+                    if (target == null) throw new FormatException(where + ": cannot add a " + type.FullName);
                 }
                 else if (line.Contains('='))
                 {
@@ -351,7 +353,7 @@ namespace UnityEngine
                     return Enum.ToObject(plain, bits);
                 }
                 if (plain.IsPrimitive || plain == typeof(decimal)) return Convert.ChangeType(text, plain, CultureInfo.InvariantCulture);
-                if (typeof(Object).IsAssignableFrom(plain) && !typeof(Component).IsAssignableFrom(plain) && plain != typeof(GameObject))
+                if (typeof(Object).IsAssignableFrom(plain) && (quoted || !typeof(Component).IsAssignableFrom(plain) && plain != typeof(GameObject)))
                     return Resources.Load(text, plain);
                 throw new FormatException("cannot read '" + text + "' as " + type.Name);
             }

@@ -38,6 +38,7 @@ namespace UnityEngine
     public class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly HashSet<string> loading = new HashSet<string>();
         static readonly string[] TextExtensions = { ".txt", ".xml", ".yaml", ".yml", ".json", ".bytes", ".csv", ".html", ".htm" };
 
         internal static void Clear() { cache.Clear(); }
@@ -57,7 +58,11 @@ namespace UnityEngine
                 if (file == null) return null;
                 string key = "prefab|" + Path.GetFullPath(file);
                 if (!cache.TryGetValue(key, out Object template) || !template)
-                    cache[key] = template = PrefabLoader.Load(file, name);
+                {
+                    if (!loading.Add(key)) throw new FormatException(path + " refers to itself");
+                    try { cache[key] = template = PrefabLoader.Load(file, name); }
+                    finally { loading.Remove(key); }
+                }
                 return typeof(Component).IsAssignableFrom(type) ? ((GameObject)template).GetComponent(type) : template;
             }
             if (type == typeof(TextAsset) || type == typeof(Object) && TextExtensions.Contains(ext))
