@@ -139,7 +139,6 @@ namespace GameServer
                     {
                         session.Room = room;
                         join.PutBool("ok", true);
-                        join.PutInt("rid", RoomId(room));
                         join.PutUtfString("rn", room);
                     }
                     else
@@ -150,9 +149,7 @@ namespace GameServer
                     if (session.Room == null)
                         break;
                     SFSObject pub = Message(Wire.PublicMessage);
-                    pub.PutInt("rid", RoomId(session.Room));
                     pub.PutUtfString("rn", session.Room);
-                    pub.PutInt("uid", session.UserId);
                     pub.PutUtfString("un", session.UserName);
                     pub.PutUtfString("m", msg.GetUtfString("m"));
                     foreach (Session s in Sessions)
@@ -204,7 +201,6 @@ namespace GameServer
                 return;
             }
             reply.PutBool("ok", true);
-            reply.PutInt("id", session.UserId);
             reply.PutUtfString("un", session.UserName);
             reply.PutUtfString("zn", zone);
             if (data != null)
@@ -218,11 +214,6 @@ namespace GameServer
             reply.PutBool("ok", false);
             reply.PutShort("ec", code);
             reply.PutUtfString("em", message);
-        }
-
-        private int RoomId(string room)
-        {
-            return new List<string>(Rooms).IndexOf(room) + 1;
         }
 
         internal static SFSObject Message(string kind)

@@ -17,7 +17,7 @@ namespace Facebook.Unity
         }
 
         public static void ActivateApp() { }
-        public static void LogAppEvent(string logEvent, float? valueToSum, Dictionary<string, object> parameters) { }
+        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null) { }
         public static void LogPurchase(float logPurchase, string currency) { }
     }
 

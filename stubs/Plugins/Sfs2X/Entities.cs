@@ -4,13 +4,8 @@ namespace Sfs2X.Entities
 {
     public class User
     {
-        public User(int id, string name)
-        {
-            Id = id;
-            Name = name;
-        }
+        public User(string name) { Name = name; }
 
-        public int Id { get; private set; }
         public string Name { get; private set; }
 
         public override string ToString() { return Name; }
@@ -18,13 +13,8 @@ namespace Sfs2X.Entities
 
     public class Room
     {
-        public Room(int id, string name)
-        {
-            Id = id;
-            Name = name;
-        }
+        public Room(string name) { Name = name; }
 
-        public int Id { get; private set; }
         public string Name { get; private set; }
 
         public override string ToString() { return Name; }

@@ -9,16 +9,9 @@ namespace Sfs2X.Entities.Data
     public interface ISFSObject
     {
         bool ContainsKey(string key);
-        string[] GetKeys();
-        int Size();
-        bool IsNull(string key);
-        void PutNull(string key);
         void PutBool(string key, bool value);
         void PutShort(string key, short value);
         void PutInt(string key, int value);
-        void PutLong(string key, long value);
-        void PutFloat(string key, float value);
-        void PutDouble(string key, double value);
         void PutUtfString(string key, string value);
         void PutByteArray(string key, ByteArray value);
         void PutSFSObject(string key, ISFSObject value);
@@ -26,9 +19,6 @@ namespace Sfs2X.Entities.Data
         bool GetBool(string key);
         short GetShort(string key);
         int GetInt(string key);
-        long GetLong(string key);
-        float GetFloat(string key);
-        double GetDouble(string key);
         string GetUtfString(string key);
         ByteArray GetByteArray(string key);
         ISFSObject GetSFSObject(string key);
@@ -40,17 +30,10 @@ namespace Sfs2X.Entities.Data
         internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 
         public bool ContainsKey(string key) { return Values.ContainsKey(key); }
-        public string[] GetKeys() { return new List<string>(Values.Keys).ToArray(); }
-        public int Size() { return Values.Count; }
-        public bool IsNull(string key) { return Values.TryGetValue(key, out object v) && v == null; }
 
-        public void PutNull(string key) { Values[key] = null; }
         public void PutBool(string key, bool value) { Values[key] = value; }
         public void PutShort(string key, short value) { Values[key] = value; }
         public void PutInt(string key, int value) { Values[key] = value; }
-        public void PutLong(string key, long value) { Values[key] = value; }
-        public void PutFloat(string key, float value) { Values[key] = value; }
-        public void PutDouble(string key, double value) { Values[key] = value; }
         public void PutUtfString(string key, string value) { Values[key] = value; }
         public void PutByteArray(string key, ByteArray value) { Values[key] = value; }
         public void PutSFSObject(string key, ISFSObject value) { Values[key] = value; }
@@ -83,9 +66,6 @@ namespace Sfs2X.Entities.Data
         public bool GetBool(string key) { return Get<bool>(key); }
         public short GetShort(string key) { return Get<short>(key); }
         public int GetInt(string key) { return Get<int>(key); }
-        public long GetLong(string key) { return Get<long>(key); }
-        public float GetFloat(string key) { return Get<float>(key); }
-        public double GetDouble(string key) { return Get<double>(key); }
         public string GetUtfString(string key) { return Get<string>(key); }
         public ByteArray GetByteArray(string key) { return Get<ByteArray>(key); }
         public ISFSObject GetSFSObject(string key) { return Get<ISFSObject>(key); }

@@ -28,8 +28,6 @@ namespace Sfs2X
         public ConfigData Config { get; private set; }
         public bool IsConnected { get { return _connected; } }
         public string SessionToken { get; private set; }
-        public User MySelf { get; private set; }
-        public Room LastJoinedRoom { get; private set; }
 
         public void AddEventListener(string eventType, EventListenerDelegate listener)
         {
@@ -39,12 +37,6 @@ namespace Sfs2X
                     _listeners[eventType] = list = new List<EventListenerDelegate>();
                 list.Add(listener);
             }
-        }
-
-        public void RemoveAllEventListeners()
-        {
-            lock (_listeners)
-                _listeners.Clear();
         }
 
         /// <summary>
@@ -91,8 +83,6 @@ namespace Sfs2X
             TcpClient socket = _socket;
             _socket = null;
             _connected = false;
-            MySelf = null;
-            LastJoinedRoom = null;
             if (socket != null)
                 socket.Close();
         }
@@ -184,8 +174,7 @@ namespace Sfs2X
                 case Wire.Login:
                     if (ok)
                     {
-                        MySelf = new User(msg.GetInt("id"), msg.GetUtfString("un"));
-                        Raise(SFSEvent.LOGIN, "user", MySelf, "data", msg.GetSFSObject("p") ?? new SFSObject());
+                        Raise(SFSEvent.LOGIN, "user", new User(msg.GetUtfString("un")), "data", msg.GetSFSObject("p") ?? new SFSObject());
                     }
                     else
                         Raise(SFSEvent.LOGIN_ERROR, "errorCode", msg.GetShort("ec"), "errorMessage", msg.GetUtfString("em"));
@@ -193,15 +182,14 @@ namespace Sfs2X
                 case Wire.JoinRoom:
                     if (ok)
                     {
-                        LastJoinedRoom = new Room(msg.GetInt("rid"), msg.GetUtfString("rn"));
-                        Raise(SFSEvent.ROOM_JOIN, "room", LastJoinedRoom);
+                        Raise(SFSEvent.ROOM_JOIN, "room", new Room(msg.GetUtfString("rn")));
                     }
                     else
                         Raise(SFSEvent.ROOM_JOIN_ERROR, "errorCode", msg.GetShort("ec"), "errorMessage", msg.GetUtfString("em"));
                     break;
                 case Wire.PublicMessage:
-                    Raise(SFSEvent.PUBLIC_MESSAGE, "room", new Room(msg.GetInt("rid"), msg.GetUtfString("rn")),
-                        "sender", new User(msg.GetInt("uid"), msg.GetUtfString("un")), "message", msg.GetUtfString("m"));
+                    Raise(SFSEvent.PUBLIC_MESSAGE, "room", new Room(msg.GetUtfString("rn")),
+                        "sender", new User(msg.GetUtfString("un")), "message", msg.GetUtfString("m"));
                     break;
                 case Wire.Extension:
                     Raise(SFSEvent.EXTENSION_RESPONSE, "cmd", msg.GetUtfString("cmd"), "params", msg.GetSFSObject("p") ?? new SFSObject());

@@ -4,11 +4,9 @@ namespace Sfs2X.Util
 {
     public class ByteArray
     {
-        public ByteArray() : this(new byte[0]) { }
         public ByteArray(byte[] bytes) { Bytes = bytes; }
 
-        public byte[] Bytes { get; set; }
-        public int Length { get { return Bytes.Length; } }
+        public byte[] Bytes { get; private set; }
     }
 
     /// <summary>Where to connect: host, TCP port and the zone to log in to.</summary>

@@ -5,21 +5,20 @@
 // SFSObject in the binary form below. Every message object has the string "c" naming its kind:
 //   server -> client  "hs"     on accept: tk (string session token). The client raises CONNECTION.
 //   client -> server  "login"  zn (zone), un (user name), pw (password), p (object, optional)
-//   server -> client  "login"  ok true: id (int user id), un (string), zn (string), p (object, optional)
+//   server -> client  "login"  ok true: un (user name), zn (zone), p (object, optional)
 //                              ok false: ec (short error code), em (string error message)
 //   client -> server  "join"   rn (room name)
-//   server -> client  "join"   ok true: rid (int), rn (string); ok false: ec, em
+//   server -> client  "join"   ok true: rn (room name); ok false: ec, em
 //   client -> server  "pubmsg" m (string), to the room last joined
-//   server -> client  "pubmsg" rid, rn, uid, un, m: a public message in a room (sender included)
+//   server -> client  "pubmsg" rn (room), un (sender), m: to everyone in the room, sender included
 //   client -> server  "ext"    cmd (string), p (object): an extension request
 //   server -> client  "ext"    cmd (string), p (object): an extension response or a push
 // Closing the socket ends the session; the client raises CONNECTION_LOST.
 //
 // SFSObject binary form (big-endian): a 2-byte entry count, then per entry the key (2-byte length
 // and UTF-8 bytes), a type byte and the value:
-//   0 null (no value), 1 bool (1 byte), 3 short (2), 4 int (4), 5 long (8), 6 float (4),
-//   7 double (8), 8 string (4-byte length, UTF-8 bytes), 9 byte array (4-byte length, bytes),
-//   10 object (nested, same form). PutClass travels as an object (see SFSObject.PutClass).
+//   0 null (no value), 1 bool (1 byte), 2 short (2 bytes), 3 int (4 bytes), 4 string (4-byte length,
+//   UTF-8 bytes), 5 byte array (4-byte length, bytes), 6 object (nested, same form). PutClass travels as an object (see SFSObject.PutClass).
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -59,8 +58,7 @@ namespace Sfs2X.Util
 
         internal static bool IsWritable(object v)
         {
-            return v is bool || v is short || v is int || v is long || v is float || v is double
-                || v is string || v is ByteArray || v is SFSObject;
+            return v is bool || v is short || v is int || v is string || v is ByteArray || v is SFSObject;
         }
 
         private static byte[] ReadExactly(Stream stream, int count)
@@ -90,19 +88,16 @@ namespace Sfs2X.Util
 
         private static void WriteValue(BinaryWriter w, object v)
         {
-            Span<byte> b = stackalloc byte[8];
+            Span<byte> b = stackalloc byte[4];
             switch (v)
             {
                 case null: w.Write((byte)0); break;
                 case bool x: w.Write((byte)1); w.Write(x); break;
-                case short x: w.Write((byte)3); WriteShort(w, x); break;
-                case int x: w.Write((byte)4); BinaryPrimitives.WriteInt32BigEndian(b, x); w.Write(b.Slice(0, 4)); break;
-                case long x: w.Write((byte)5); BinaryPrimitives.WriteInt64BigEndian(b, x); w.Write(b); break;
-                case float x: w.Write((byte)6); BinaryPrimitives.WriteSingleBigEndian(b, x); w.Write(b.Slice(0, 4)); break;
-                case double x: w.Write((byte)7); BinaryPrimitives.WriteDoubleBigEndian(b, x); w.Write(b); break;
-                case string x: w.Write((byte)8); WriteBytes(w, Encoding.UTF8.GetBytes(x)); break;
-                case ByteArray x: w.Write((byte)9); WriteBytes(w, x.Bytes); break;
-                case SFSObject x: w.Write((byte)10); WriteObject(w, x); break;
+                case short x: w.Write((byte)2); WriteShort(w, x); break;
+                case int x: w.Write((byte)3); BinaryPrimitives.WriteInt32BigEndian(b, x); w.Write(b); break;
+                case string x: w.Write((byte)4); WriteBytes(w, Encoding.UTF8.GetBytes(x)); break;
+                case ByteArray x: w.Write((byte)5); WriteBytes(w, x.Bytes); break;
+                case SFSObject x: w.Write((byte)6); WriteObject(w, x); break;
                 default: throw new ArgumentException("An SFSObject cannot hold a " + v.GetType());
             }
         }
@@ -140,14 +135,11 @@ namespace Sfs2X.Util
             {
                 case 0: return null;
                 case 1: return r.ReadBoolean();
-                case 3: return BinaryPrimitives.ReadInt16BigEndian(r.ReadBytes(2));
-                case 4: return BinaryPrimitives.ReadInt32BigEndian(r.ReadBytes(4));
-                case 5: return BinaryPrimitives.ReadInt64BigEndian(r.ReadBytes(8));
-                case 6: return BinaryPrimitives.ReadSingleBigEndian(r.ReadBytes(4));
-                case 7: return BinaryPrimitives.ReadDoubleBigEndian(r.ReadBytes(8));
-                case 8: return Encoding.UTF8.GetString(ReadBytes(r));
-                case 9: return new ByteArray(ReadBytes(r));
-                case 10: return ReadObject(r);
+                case 2: return BinaryPrimitives.ReadInt16BigEndian(r.ReadBytes(2));
+                case 3: return BinaryPrimitives.ReadInt32BigEndian(r.ReadBytes(4));
+                case 4: return Encoding.UTF8.GetString(ReadBytes(r));
+                case 5: return new ByteArray(ReadBytes(r));
+                case 6: return ReadObject(r);
                 default: throw new InvalidDataException("Unknown SFSObject value type " + type);
             }
         }
