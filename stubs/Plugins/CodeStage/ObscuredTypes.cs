@@ -7,7 +7,7 @@ using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    public struct ObscuredBool : IEquatable<ObscuredBool>
+    public struct ObscuredBool
     {
         private static byte cryptoKey;
         private byte currentCryptoKey;
@@ -27,11 +27,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
         public static implicit operator bool(ObscuredBool value) { return value.Value; }
-        public static bool operator ==(ObscuredBool a, ObscuredBool b) { return a.Value == b.Value; }
-        public static bool operator !=(ObscuredBool a, ObscuredBool b) { return a.Value != b.Value; }
 
-        public bool Equals(ObscuredBool other) { return Value.Equals(other.Value); }
-        public override bool Equals(object obj) { return obj is ObscuredBool && Equals((ObscuredBool)obj); }
+        public override bool Equals(object obj) { return obj is ObscuredBool && Value.Equals(((ObscuredBool)obj).Value); }
         public override int GetHashCode() { return Value.GetHashCode(); }
         public override string ToString() { return Value.ToString(); }
     }
@@ -64,7 +61,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetNewCryptoKey(ushort newKey) { cryptoKey = newKey; }
     }
 
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         private static int cryptoKey;
         private int currentCryptoKey;
@@ -84,13 +81,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt value) { return value.Value; }
-        public static ObscuredInt operator ++(ObscuredInt value) { return (value.Value + 1); }
-        public static ObscuredInt operator --(ObscuredInt value) { return (value.Value - 1); }
-        public static bool operator ==(ObscuredInt a, ObscuredInt b) { return a.Value == b.Value; }
-        public static bool operator !=(ObscuredInt a, ObscuredInt b) { return a.Value != b.Value; }
 
-        public bool Equals(ObscuredInt other) { return Value.Equals(other.Value); }
-        public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
+        public override bool Equals(object obj) { return obj is ObscuredInt && Value.Equals(((ObscuredInt)obj).Value); }
         public override int GetHashCode() { return Value.GetHashCode(); }
         public override string ToString() { return Value.ToString(); }
     }
@@ -102,7 +94,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetNewCryptoKey(uint newKey) { cryptoKey = newKey; }
     }
 
-    public struct ObscuredLong : IEquatable<ObscuredLong>
+    public struct ObscuredLong
     {
         private static long cryptoKey;
         private long currentCryptoKey;
@@ -122,13 +114,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredLong(long value) { return new ObscuredLong(value); }
         public static implicit operator long(ObscuredLong value) { return value.Value; }
-        public static ObscuredLong operator ++(ObscuredLong value) { return (value.Value + 1); }
-        public static ObscuredLong operator --(ObscuredLong value) { return (value.Value - 1); }
-        public static bool operator ==(ObscuredLong a, ObscuredLong b) { return a.Value == b.Value; }
-        public static bool operator !=(ObscuredLong a, ObscuredLong b) { return a.Value != b.Value; }
 
-        public bool Equals(ObscuredLong other) { return Value.Equals(other.Value); }
-        public override bool Equals(object obj) { return obj is ObscuredLong && Equals((ObscuredLong)obj); }
+        public override bool Equals(object obj) { return obj is ObscuredLong && Value.Equals(((ObscuredLong)obj).Value); }
         public override int GetHashCode() { return Value.GetHashCode(); }
         public override string ToString() { return Value.ToString(); }
     }
@@ -140,7 +127,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetNewCryptoKey(ulong newKey) { cryptoKey = newKey; }
     }
 
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>
+    public struct ObscuredFloat
     {
         private static int cryptoKey;
         private int currentCryptoKey;
@@ -160,18 +147,13 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
         public static implicit operator float(ObscuredFloat value) { return value.Value; }
-        public static ObscuredFloat operator ++(ObscuredFloat value) { return (value.Value + 1); }
-        public static ObscuredFloat operator --(ObscuredFloat value) { return (value.Value - 1); }
-        public static bool operator ==(ObscuredFloat a, ObscuredFloat b) { return a.Value == b.Value; }
-        public static bool operator !=(ObscuredFloat a, ObscuredFloat b) { return a.Value != b.Value; }
 
-        public bool Equals(ObscuredFloat other) { return Value.Equals(other.Value); }
-        public override bool Equals(object obj) { return obj is ObscuredFloat && Equals((ObscuredFloat)obj); }
+        public override bool Equals(object obj) { return obj is ObscuredFloat && Value.Equals(((ObscuredFloat)obj).Value); }
         public override int GetHashCode() { return Value.GetHashCode(); }
         public override string ToString() { return Value.ToString(); }
     }
 
-    public struct ObscuredDouble : IEquatable<ObscuredDouble>
+    public struct ObscuredDouble
     {
         private static long cryptoKey;
         private long currentCryptoKey;
@@ -191,13 +173,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredDouble(double value) { return new ObscuredDouble(value); }
         public static implicit operator double(ObscuredDouble value) { return value.Value; }
-        public static ObscuredDouble operator ++(ObscuredDouble value) { return (value.Value + 1); }
-        public static ObscuredDouble operator --(ObscuredDouble value) { return (value.Value - 1); }
-        public static bool operator ==(ObscuredDouble a, ObscuredDouble b) { return a.Value == b.Value; }
-        public static bool operator !=(ObscuredDouble a, ObscuredDouble b) { return a.Value != b.Value; }
 
-        public bool Equals(ObscuredDouble other) { return Value.Equals(other.Value); }
-        public override bool Equals(object obj) { return obj is ObscuredDouble && Equals((ObscuredDouble)obj); }
+        public override bool Equals(object obj) { return obj is ObscuredDouble && Value.Equals(((ObscuredDouble)obj).Value); }
         public override int GetHashCode() { return Value.GetHashCode(); }
         public override string ToString() { return Value.ToString(); }
     }
