@@ -55,7 +55,7 @@ public class ActionButton : MonoBehaviour {
 				_btn.Type = ButtonType.DialogBlue;
 				if( _player is TransferSlot ) {
 					TransferSlot tslot = _player as TransferSlot;
-					_btn.Label.Format(tslot.PriceType == ResourceType.E_GOLD ? "booster_icon_big" : "money_icon_big" , tslot.Price);
+					_btn.Label.Format(tslot.PriceType == ResourceType.BOOSTERS ? "booster_icon_big" : "money_icon_big" , tslot.Price);
 				} else { 
 					_btn.Label.Format("money_icon_big", _player.SellPrice);
 					// An injured player can't be sold from the transfer screen, so the button is

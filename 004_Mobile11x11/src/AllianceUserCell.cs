@@ -122,12 +122,12 @@ public class AllianceUserCell : MonoBehaviour
 
     public void OnAcceptClick()
     {
-        Singleton<Globals>.Instance.State.Alliance.ApproveJoining(_data.PlayerId, selrizo.ReplyToJoin.RTJ_ACCEPT);
+        Singleton<Globals>.Instance.State.Alliance.ApproveJoining(_data.PlayerId, selrizo.ReplyToJoin.APPROVED);
     }
 
     public void OnRejectClick()
     {
-        Singleton<Globals>.Instance.State.Alliance.ApproveJoining(_data.PlayerId, selrizo.ReplyToJoin.RTJ_REJECT);
+        Singleton<Globals>.Instance.State.Alliance.ApproveJoining(_data.PlayerId, selrizo.ReplyToJoin.REJECTED);
     }
 
     void ApprovalRemove()

@@ -573,7 +573,7 @@ public class BuilderContent : ExtentionBehaviour
         info.InitFake();
         Globals.Instance.State.CurrentMatch.Opponent = info;
         PvPTimeOrder GO = new PvPTimeOrder();
-        GO.state = PvPState.BOTH_START_TIMERS;
+        GO.state = PvPState.FIRST_TIME;
         GO.time_seed = 0;
         GO.match_id = 190685;
         GO.first = Utils.GetPvPTeamFromInfo(Globals.Instance.State.Team, true);
@@ -825,11 +825,11 @@ public class BuilderContent : ExtentionBehaviour
                     PvPTeamInfo info = new PvPTeamInfo();
                     info.InitFake();
                     Globals.Instance.State.CurrentMatch.Opponent = info;
-                    EventManager.Instance.callEvent(InGameEvent.PVP_BOT_READY, PvPState.BOTH_START_TIMERS);
+                    EventManager.Instance.callEvent(InGameEvent.PVP_BOT_READY, PvPState.FIRST_TIME);
                 }
                 else
                 {
-                    SFSllxll.Instance.RequestStartTime(PvPState.BOTH_START_TIMERS);
+                    SFSllxll.Instance.RequestStartTime(PvPState.FIRST_TIME);
                 }
 
                 // After ready in PvP, the grid, roles, tactics and regen boosting are frozen,

@@ -51,7 +51,7 @@ public class BuySpecContent : MonoBehaviour {
         // A type not listed here leaves the value and discount at 0 and the aliases empty.
         switch ( _type )
         {
-            case SpecialistType.Builder:
+            case SpecialistType.BUILDER:
                 specValue = Globals.Instance.State.Staff.Builders.GetNextLevelActionValue();
                 discount = Globals.Instance.State.Staff.Builders.GetNextLevelDiscount();
 
@@ -61,7 +61,7 @@ public class BuySpecContent : MonoBehaviour {
 
                 break;
 
-            case SpecialistType.Coach:
+            case SpecialistType.COACH:
                 specValue = Globals.Instance.State.Staff.Coaches.GetNextLevelActionValue();
                 discount = Globals.Instance.State.Staff.Coaches.GetNextLevelDiscount();
 
@@ -71,7 +71,7 @@ public class BuySpecContent : MonoBehaviour {
 
                 break;
 
-            case SpecialistType.Scout:
+            case SpecialistType.SCOUT:
                 specValue = Globals.Instance.State.Staff.Scouts.GetNextLevelActionValue();
                 discount = Globals.Instance.State.Staff.Scouts.GetNextLevelDiscount();
 
@@ -81,7 +81,7 @@ public class BuySpecContent : MonoBehaviour {
 
                 break;
 
-            case SpecialistType.Veteran:
+            case SpecialistType.VETERAN:
                 specValue = Globals.Instance.State.Staff.Veterans.GetNextLevelActionValue();
                 discount = Globals.Instance.State.Staff.Veterans.GetNextLevelDiscount();
 
@@ -91,7 +91,7 @@ public class BuySpecContent : MonoBehaviour {
 
                 break;
 
-            case SpecialistType.Doctor:
+            case SpecialistType.DOCTOR:
                 specValue = Globals.Instance.State.Staff.Doctors.GetNextLevelActionValue();
                 discount = Globals.Instance.State.Staff.Doctors.GetNextLevelDiscount();
 
@@ -101,7 +101,7 @@ public class BuySpecContent : MonoBehaviour {
 
                 break;
 
-            case SpecialistType.Surgeon:
+            case SpecialistType.SURGEON:
                 specValue = Globals.Instance.State.Staff.Surgeons.GetNextLevelActionValue();
                 discount = Globals.Instance.State.Staff.Surgeons.GetNextLevelDiscount();
 

@@ -22,27 +22,27 @@ public class BuySpecDialog : MainDialog
     {
         BuySpecDialog dialog = SelravexUIRoot.Instance.Mount<BuySpecDialog>( "buy_spec_dialog", null );
 
-        if ( specType == SpecialistType.Builder )
+        if ( specType == SpecialistType.BUILDER )
         {
             dialog.Title = "builder_buy_dialog_title";
         }
-        else if ( specType == SpecialistType.Coach )
+        else if ( specType == SpecialistType.COACH )
         {
             dialog.Title = "coach_buy_dialog_title";
         }
-        else if ( specType == SpecialistType.Veteran )
+        else if ( specType == SpecialistType.VETERAN )
         {
             dialog.Title = "veteran_buy_dialog_title";
         }
-        else if ( specType == SpecialistType.Doctor )
+        else if ( specType == SpecialistType.DOCTOR )
         {
             dialog.Title = "doctor_buy_dialog_title";
         }
-        else if ( specType == SpecialistType.Surgeon )
+        else if ( specType == SpecialistType.SURGEON )
         {
             dialog.Title = "surgeon_buy_dialog_title";
         }
-        else if ( specType == SpecialistType.Scout )
+        else if ( specType == SpecialistType.SCOUT )
         {
             dialog.Title = "coach_buy_dialog_title";
         }

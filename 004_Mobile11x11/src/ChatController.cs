@@ -51,19 +51,19 @@ public class ChatController : Singleton<ChatController> {
         switch (chatEvent.type)
         {
             // Ads are kept only while the player has no alliance or is still waiting for approval.
-            case ChatMessageType.ADS_MESSAGE:
+            case ChatMessageType.ALLIANCE_ADS:
                 if (allianceManager.Local.IsInited && !allianceManager.Local.WaitingForApprove) return;
                 break;
             // Alliance messages and events are kept only for a full member and only for the
             // player's own alliance id.
-            case ChatMessageType.ALLIANCE_MESSAGE:
+            case ChatMessageType.ALLIANCE:
                 if (!allianceManager.Local.IsInited || allianceManager.Local.WaitingForApprove || allianceManager.Local.ID != chatEvent.alliance_message.alliance_id) return;
                 break;
-            case ChatMessageType.ALLIANCE_EVENT_MESSAGE:
+            case ChatMessageType.ALLIANCE_EVENT:
                 if (!allianceManager.Local.IsInited || allianceManager.Local.WaitingForApprove || allianceManager.Local.ID != chatEvent.alliance_event_message.alliance_id) return;
                 break;
             // Common messages are never stored.
-            case ChatMessageType.COMMON_MESSAGE:
+            case ChatMessageType.COMMON:
                 return;
             default:
                 break;
@@ -92,11 +92,11 @@ public class ChatController : Singleton<ChatController> {
 
 	private static bool MessagePredicate(ChatMessage message)
 	{
-		return message.type == ChatMessageType.ALLIANCE_MESSAGE || message.type == ChatMessageType.ALLIANCE_EVENT_MESSAGE;
+		return message.type == ChatMessageType.ALLIANCE || message.type == ChatMessageType.ALLIANCE_EVENT;
 	}
 
 	private static bool AdsPredicate(ChatMessage message)
 	{
-		return message.type == ChatMessageType.ADS_MESSAGE;
+		return message.type == ChatMessageType.ALLIANCE_ADS;
 	}
 }

@@ -20,17 +20,17 @@ public class ChatEventRow : BaseRow
         // chatEvent must carry alliance_event_message.
         switch (chatEvent.alliance_event_message.type)
         {
-            case selrizo.AllianceEventType.EVENT_JOIN:
+            case selrizo.AllianceEventType.MEMBER_JOIN:
                 nameLabel.Alias = "alliance_event_join";
                 nameLabel.Format(chatEvent.alliance_event_message.member_name);
                 nameLabel.color = new UnityEngine.Color32(161, 197, 87, 255);
                 break;
-            case selrizo.AllianceEventType.EVENT_LEAVE:
+            case selrizo.AllianceEventType.MEMBER_LEAVE:
                 nameLabel.Alias = "alliance_event_leave";
                 nameLabel.Format(chatEvent.alliance_event_message.member_name);
                 nameLabel.color = new UnityEngine.Color32(201, 74, 89, 255);
                 break;
-            case selrizo.AllianceEventType.EVENT_ROLE:
+            case selrizo.AllianceEventType.MEMBER_ROLE_CHANGED:
                 nameLabel.Alias = "alliance_event_role";
                 // The new role's name is used as a localization key and its translation fills the
                 // second format argument.

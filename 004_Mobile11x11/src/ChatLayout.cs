@@ -129,7 +129,7 @@ public class ChatLayout : ExtentionBehaviour
         {
             // Ads show only for players without a full membership; alliance messages and events
             // only for full members.
-            case ChatMessageType.ADS_MESSAGE:
+            case ChatMessageType.ALLIANCE_ADS:
                 if (!allianceManager.Local.IsInited || allianceManager.Local.WaitingForApprove)
                 {
                     ChatAdsRow droppedAdsMessage = SelravexUtils.AddChild<ChatAdsRow>(_messagesTable.gameObject, GlobalVars.ChatAdsRowPath);
@@ -137,7 +137,7 @@ public class ChatLayout : ExtentionBehaviour
                     droppedAdsMessage.SetData(ev);
                 }
                 break;
-            case ChatMessageType.ALLIANCE_MESSAGE:
+            case ChatMessageType.ALLIANCE:
 
                 if (allianceManager.Local.IsInited && !allianceManager.Local.WaitingForApprove)
                 {
@@ -146,7 +146,7 @@ public class ChatLayout : ExtentionBehaviour
                     droppedMessage.SetData(ev);
                 }
                 break;
-            case ChatMessageType.ALLIANCE_EVENT_MESSAGE:
+            case ChatMessageType.ALLIANCE_EVENT:
 
                 if (allianceManager.Local.IsInited && !allianceManager.Local.WaitingForApprove)
                 {
@@ -260,7 +260,7 @@ public class ChatLayout : ExtentionBehaviour
         if (_inputField.value.Length > 0)
         {
             Debug.Log("SendMessage:" + _inputField.value);
-            SFSllxll.Instance.SendServerMessage(_inputField.value, _channelTab == ChannelTab.ChannelGlobal ? ChatMessageType.COMMON_MESSAGE : ChatMessageType.ALLIANCE_MESSAGE);
+            SFSllxll.Instance.SendServerMessage(_inputField.value, _channelTab == ChannelTab.ChannelGlobal ? ChatMessageType.COMMON : ChatMessageType.ALLIANCE);
         }
         _inputField.value = string.Empty;
         // On Android focus is dropped after sending.

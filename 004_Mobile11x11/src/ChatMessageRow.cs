@@ -25,7 +25,7 @@ public class ChatMessageRow : BaseRow {
         // common_message.
         switch (chatEvent.type)
         {
-            case selrizo.ChatMessageType.COMMON_MESSAGE:
+            case selrizo.ChatMessageType.COMMON:
                 messageLabel.text = chatEvent.common_message.text;
                 nameLabel.text = chatEvent.common_message.sender_display_name;
                 timeLabel.text = Globals.Instance.TimeInfo.LocalTimeFormat(chatEvent.common_message.date);
@@ -35,7 +35,7 @@ public class ChatMessageRow : BaseRow {
                 shirt.SetThirdColor(SelravexUtils.IntToColor(chatEvent.common_message.tshirt.ternary_color));
                 line.ResetAndUpdateAnchors();
                 break;
-            case selrizo.ChatMessageType.ALLIANCE_MESSAGE:
+            case selrizo.ChatMessageType.ALLIANCE:
                 messageLabel.text = chatEvent.alliance_message.common_message.text;
                 nameLabel.text = chatEvent.alliance_message.common_message.sender_display_name;
                 timeLabel.text = Globals.Instance.TimeInfo.LocalTimeFormat(chatEvent.alliance_message.common_message.date);

@@ -70,13 +70,13 @@ public class CommonUserInfo
     {
         switch (role)
         {
-            case AllianceRole.E_ADMIN:
+            case AllianceRole.A_ADMIN:
                 return eAllianceRoles.E_ADMIN;
-            case AllianceRole.E_MEMBER:
+            case AllianceRole.A_MEMEBER:
                 return eAllianceRoles.E_MEMBER;
-            case AllianceRole.E_MODERATOR:
+            case AllianceRole.A_MODERATOR:
                 return eAllianceRoles.E_MODERATOR;
-            case AllianceRole.E_OWNER:
+            case AllianceRole.A_OWNER:
                 return eAllianceRoles.E_OWNER;
         }
         return eAllianceRoles.E_MEMBER;
@@ -90,15 +90,15 @@ public class CommonUserInfo
         switch (role)
         {
             case eAllianceRoles.E_ADMIN:
-                return AllianceRole.E_ADMIN;
+                return AllianceRole.A_ADMIN;
             case eAllianceRoles.E_MEMBER:
-                return AllianceRole.E_MEMBER;
+                return AllianceRole.A_MEMEBER;
             case eAllianceRoles.E_MODERATOR:
-                return AllianceRole.E_MODERATOR;
+                return AllianceRole.A_MODERATOR;
             case eAllianceRoles.E_OWNER:
-                return AllianceRole.E_OWNER;
+                return AllianceRole.A_OWNER;
         }
-        return AllianceRole.E_MEMBER;
+        return AllianceRole.A_MEMEBER;
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ public class ConfirmTransferDialog : MainDialog
     {
         this._transferSlot = slot;
         this._confirmTransferContent.Init(this._transferSlot);
-        this._btnMoney.Label.Format((this._transferSlot.PriceType==selrizo.ResourceType.Tickets ? "booster_icon_big" : "money_icon_big"), this._transferSlot.Price);
+        this._btnMoney.Label.Format((this._transferSlot.PriceType==selrizo.ResourceType.BOOSTERS ? "booster_icon_big" : "money_icon_big"), this._transferSlot.Price);
         // Called after Format because the money button label has just changed.
         this.CorrectButtonsPositions();
     }

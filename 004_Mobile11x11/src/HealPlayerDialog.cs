@@ -43,7 +43,7 @@ public class HealPlayerDialog : MainDialog
 		healPlayerContent.Init(this, player, afterMatch);
 		// Only a training injury listens for a type change, since that change may alter whether
 		// specialists can heal it.
-		if (healPlayerContent.Player.Injury == selrizo.InjuryType.INJURY_TRAINING)
+		if (healPlayerContent.Player.Injury == selrizo.InjuryType.HEAVY)
 			EventManager.Instance.addEventListener(InGameEvent.PLAYER_INJURY_TYPE_CHANGE, OnInjuryTypeChange);
 		UpdateButtons();
 	}
@@ -191,7 +191,7 @@ public class HealPlayerDialog : MainDialog
 	{
 		// Null means an internal refresh; otherwise only buying a doctor or surgeon triggers a
 		// rebuild.
-		if ((args == null) || ((args.Content as PurchaseSpecialist).specialist == SpecialistType.SpecialistTypeDoctor) || ((args.Content as PurchaseSpecialist).specialist == SpecialistType.SpecialistTypeSurgeon))
+		if ((args == null) || ((args.Content as PurchaseSpecialist).specialist == SpecialistType.DOCTOR) || ((args.Content as PurchaseSpecialist).specialist == SpecialistType.SURGEON))
 		{
 			healPlayerContent.UpdateData();
 			UpdateButtons();

@@ -44,42 +44,42 @@ using UnityEngine;
             string specImage = string.Empty;
             switch (_type)
             {
-                case selrizo.SpecialistType.SpecialistTypeBuilder:
+                case selrizo.SpecialistType.BUILDER:
                     specCount = Globals.Instance.State.Staff.Builders.Level;
                     specName = "builder";
                     specDesc = "builder_description";
                     specCountLabel = "builders_count";
                     specImage = "builder";
                 break;
-                case selrizo.SpecialistType.SpecialistTypeCoach:
+                case selrizo.SpecialistType.COACH:
                     specCount = Globals.Instance.State.Staff.Coaches.Level;
                     specName = "coach";
                     specDesc = "coach_description";
                     specCountLabel = "coaches_count";
                     specImage = "coach";
                     break;
-                case selrizo.SpecialistType.SpecialistTypeScout:
+                case selrizo.SpecialistType.SCOUT:
                     specCount = Globals.Instance.State.Staff.Scouts.Level;
                     specName = "scout";
                     specDesc = "scout_description";
                     specCountLabel = "scouts_count";
                     specImage = "scout";
                     break;
-                case selrizo.SpecialistType.SpecialistTypeVeteran:
+                case selrizo.SpecialistType.VETERAN:
                     specCount = Globals.Instance.State.Staff.Veterans.Level;
                     specName = "veteran";
                     specDesc = "veteran_description";
                     specCountLabel = "veterans_count";
                     specImage = "veteran";
                     break;
-                case selrizo.SpecialistType.SpecialistTypeDoctor:
+                case selrizo.SpecialistType.DOCTOR:
                     specCount = Globals.Instance.State.Staff.Doctors.Level;
                     specName = "doctor";
                     specDesc = "doctor_description";
                     specCountLabel = "doctors_count";
                     specImage = "doctor";
                     break;
-                case selrizo.SpecialistType.SpecialistTypeSurgeon:
+                case selrizo.SpecialistType.SURGEON:
                     specCount = Globals.Instance.State.Staff.Surgeons.Level;
                     specName = "surgeon";
                     specDesc = "surgeon_description";
@@ -98,8 +98,8 @@ using UnityEngine;
             
             // Doctors and surgeons skip the office check; every other type shows the notice only
             // while the office is at level zero.
-            if ((_type != SpecialistType.SpecialistTypeDoctor) &&
-                (_type != SpecialistType.SpecialistTypeSurgeon))
+            if ((_type != SpecialistType.DOCTOR) &&
+                (_type != SpecialistType.SURGEON))
             {
                 var office = Globals.Instance.State.Buildings.Find(b => b.Type == eBuildingType.OFFICE);
                 _officeRequiredLabel.gameObject.SetActive(office.Level == 0);

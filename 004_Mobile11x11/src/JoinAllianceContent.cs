@@ -126,7 +126,7 @@ public class JoinAllianceContent : MonoBehaviour
 
 		++_alliancePage;
 		
-		SFSllxll.Instance.GetAllianceList(_alliancePage, SortOrder.ASC, AllianceSortProperty.TITLE);
+		SFSllxll.Instance.GetAllianceList(_alliancePage, SortOrder.ASC, AllianceSortProperty.creation_date);
 		
 		_allianceTime				= Time.time;
 	}
@@ -153,7 +153,7 @@ public class JoinAllianceContent : MonoBehaviour
 		_allianceGrid.Reposition();
 
 		// Search always asks for page 1 only.
-		SFSllxll.Instance.GetAllianceListByTitle(1, _searchInput.value, SortOrder.ASC, AllianceSortProperty.TITLE);
+		SFSllxll.Instance.GetAllianceListByTitle(1, _searchInput.value, SortOrder.ASC, AllianceSortProperty.creation_date);
 		
 		_allianceTime				= Time.time;
 	}

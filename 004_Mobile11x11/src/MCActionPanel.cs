@@ -91,17 +91,17 @@ public class MCActionPanel : MonoBehaviour
         _button.ButtonEnabled = false;
         switch (_mcType)
         {
-        case MasterClassType.TACTICS:
+        case MasterClassType.POSITION_TRAINING:
             _titleLabel.Alias = "mc_tactics_header";
             _image.mainTexture = GlobalLoad.Get<Texture>(GlobalVars.MasterClassTexturesPath + "tactics.png");
             _descriptionLabel.Alias = "mc_tactics_description";
             break;
-        case MasterClassType.BALL:
+        case MasterClassType.PERK_TRAINING:
             _titleLabel.Alias = "mc_ball_header";
             _image.mainTexture = GlobalLoad.Get<Texture>(GlobalVars.MasterClassTexturesPath + "ball.png");
             _descriptionLabel.Alias = "mc_ball_description";
             break;
-        case MasterClassType.INDIVIDUAL:
+        case MasterClassType.TALENT_TRAINING:
             _titleLabel.Alias = "mc_individual_header";
             _image.mainTexture = GlobalLoad.Get<Texture>(GlobalVars.MasterClassTexturesPath + "individual.png");
             _descriptionLabel.Alias = "mc_individual_description";
@@ -260,7 +260,7 @@ public class MCActionPanel : MonoBehaviour
         {
             switch (_mcType)
             {
-            case MasterClassType.TACTICS:
+            case MasterClassType.POSITION_TRAINING:
                 // With no positions loaded yet, the server is asked for them. OnTrainResult then
                 // opens the dialog when they arrive.
                 if (_mcPlayer.Player.MasterClassPositions == null)
@@ -273,7 +273,7 @@ public class MCActionPanel : MonoBehaviour
                 EventManager.Instance.addEventListener(InGameEvent.MASTER_CLASS_TRAINING_END, OnTrainEnd);
                 PlayerCombinationDialog.Show(_mcPlayer.Player);
                 break;
-            case MasterClassType.INDIVIDUAL:
+            case MasterClassType.TALENT_TRAINING:
                 // The individual course needs no server roll. The talent is applied and shown
                 // locally before the completion request is sent.
                 _mcPlayer.Player.AddTalent();
@@ -345,7 +345,7 @@ public class MCActionPanel : MonoBehaviour
         _button.ButtonEnabled = true;
         // Only INDIVIDUAL skips the result round trip. The other types wait for
         // MASTER_CLASS_TRAINING_RESULT before they can end.
-        if (_mcType != MasterClassType.INDIVIDUAL)
+        if (_mcType != MasterClassType.TALENT_TRAINING)
         {
             EventManager.Instance.addEventListener(InGameEvent.MASTER_CLASS_TRAINING_RESULT, OnTrainResult);
         }
@@ -365,11 +365,11 @@ public class MCActionPanel : MonoBehaviour
             Preloader.Instance.Hide();
             switch (_mcType)
             {
-            case MasterClassType.TACTICS:
+            case MasterClassType.POSITION_TRAINING:
                 EventManager.Instance.addEventListener(InGameEvent.DIALOG_CLOSED, OnPlayerCombinationDialogClose);
                 PlayerCombinationDialog.Show(_mcPlayer.Player);
                 break;
-            case MasterClassType.BALL:
+            case MasterClassType.PERK_TRAINING:
                 EventManager.Instance.addEventListener(InGameEvent.DIALOG_CLOSED, OnChoosePerkDialogClose);
                 ChoosePerkDialog.Show(_mcPlayer.Player);
                 break;

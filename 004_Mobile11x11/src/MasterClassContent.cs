@@ -45,14 +45,14 @@ public class MasterClassContent : ExtentionBehaviour
         // Each panel is added to the dictionary after Init. The dictionary is shared and only read
         // later on clicks, so the order holds.
         MCActionPanel mCActionPanel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
-        mCActionPanel.Init(MasterClassType.TACTICS, _actionsPanels);
-        _actionsPanels.Add(MasterClassType.TACTICS, mCActionPanel);
+        mCActionPanel.Init(MasterClassType.POSITION_TRAINING, _actionsPanels);
+        _actionsPanels.Add(MasterClassType.POSITION_TRAINING, mCActionPanel);
         mCActionPanel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
-        mCActionPanel.Init(MasterClassType.BALL, _actionsPanels);
-        _actionsPanels.Add(MasterClassType.BALL, mCActionPanel);
+        mCActionPanel.Init(MasterClassType.PERK_TRAINING, _actionsPanels);
+        _actionsPanels.Add(MasterClassType.PERK_TRAINING, mCActionPanel);
         mCActionPanel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
-        mCActionPanel.Init(MasterClassType.INDIVIDUAL, _actionsPanels);
-        _actionsPanels.Add(MasterClassType.INDIVIDUAL, mCActionPanel);
+        mCActionPanel.Init(MasterClassType.TALENT_TRAINING, _actionsPanels);
+        _actionsPanels.Add(MasterClassType.TALENT_TRAINING, mCActionPanel);
         // Players already in training are put back into their course's panel. Two active players
         // of one type would leave only the last one shown.
         foreach (Player teamList in Singleton<Globals>.Instance.State.Team.TeamList)

@@ -61,7 +61,7 @@ public class MasterClassResultsContent : MonoBehaviour
             _avatar.Num.gameObject.SetActive(false);
             SetupRarity();
             // BALL earns a perk, so no talent widget is added. Every other type shows a talent.
-            if (_player.MasterClassType != MasterClassType.BALL)
+            if (_player.MasterClassType != MasterClassType.PERK_TRAINING)
             {
                 _resultLabel.Alias = "new_talent_text";
                 _resultLabel.Format(_player.GetFullName());

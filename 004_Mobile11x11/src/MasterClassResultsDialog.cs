@@ -39,7 +39,7 @@ public class MasterClassResultsDialog : MainDialog
     private void Init(Player player)
     {
         // The title follows the same BALL-means-perk rule as the content.
-        Title = ((player.MasterClassType != MasterClassType.BALL) ? "new_talent_dialog_title" : "new_perk_dialog_title");
+        Title = ((player.MasterClassType != MasterClassType.PERK_TRAINING) ? "new_talent_dialog_title" : "new_perk_dialog_title");
         masterclassResultsContent.Player = player;
     }
 

@@ -124,7 +124,7 @@ public class MatchRestoreManager
             UnityEngine.Debug.Log("<color=red>State:" + match.time_orders[i].state + " Match id:" + match.time_orders[i].time_order.match_id + " State:" + match.time_orders[i].time_order.state + " Time Seed:" + match.time_orders[i].time_order.time_seed + " Team 1 is null:" + (match.time_orders[i].time_order.first == null) + " Team 2 is null:" + (match.time_orders[i].time_order.second == null) + "</color>");
             _matchInfo.Add(match.time_orders[i].state, match.time_orders[i].time_order);
         }
-        SFSllxll.Instance.SetMatchId(_matchInfo[PvPState.PRE_MATCH].match_id);
+        SFSllxll.Instance.SetMatchId(_matchInfo[PvPState.LINE_UP].match_id);
         EventManager.Instance.addEventListener(InGameEvent.VIEWER_WAS_LOAD, OnViewerLoad);
         RestoreMatch();
     }
@@ -132,7 +132,7 @@ public class MatchRestoreManager
     private void RestoreMatch()
     {
         PvPOpponent matchInfo = null;
-        matchInfo = new PvPOpponent(_matchInfo[PvPState.PRE_MATCH]);
+        matchInfo = new PvPOpponent(_matchInfo[PvPState.LINE_UP]);
         if (matchToRestore.type == MatchType.PVP_LEAGUE)
             matchInfo.Type = eMatchType.PVP_LEAGUE;
         else if (matchToRestore.type == MatchType.PVP_TOURNAMENT)
@@ -145,7 +145,7 @@ public class MatchRestoreManager
         // Walks from the latest period down to the earliest after PRE_MATCH. AddFirst keeps the
         // list in chronological order, and the first state found is the latest one, which becomes
         // _lastTimeNumber.
-        for (PvPState i = PvPState.SECOND_EXTRA_TIME; i > PvPState.PRE_MATCH; --i)
+        for (PvPState i = PvPState.PENALTY; i > PvPState.LINE_UP; --i)
         {
             if (_matchInfo.ContainsKey(i))
             {
@@ -175,17 +175,17 @@ public class MatchRestoreManager
                 // Seconds until the pre-match timeout. With more time left than the
                 // force-into-builder threshold and no order pending, the player goes back to the
                 // main screen and the restore is dropped.
-                var matchStartInSec = Utils.ConvertServerTimeFromMs(_matchInfo[PvPState.PRE_MATCH].timeout_end) - GlobalTimer.GetTime;
+                var matchStartInSec = Utils.ConvertServerTimeFromMs(_matchInfo[PvPState.LINE_UP].timeout_end) - GlobalTimer.GetTime;
                 var forceIntoBuilderTreshold = Globals.Instance.State.PvPTournamentManager.GetCurrentTourParams().ToursParams.ForceIntoBuilderTimeSec;
                 if (matchStartInSec > forceIntoBuilderTreshold && !SendOrder)
                 {
-                    Globals.Instance.State.PvPTournamentManager.OnPvPMatchEvent(_matchInfo[PvPState.PRE_MATCH], true);
+                    Globals.Instance.State.PvPTournamentManager.OnPvPMatchEvent(_matchInfo[PvPState.LINE_UP], true);
                     GameManager.Instance.SetState(eGameState.E_MAIN_SCREEN);
                     ClearData();
                 }
                 else
                 {
-                    Globals.Instance.State.PvPTournamentManager.OnPvPMatchEvent(_matchInfo[PvPState.PRE_MATCH]);
+                    Globals.Instance.State.PvPTournamentManager.OnPvPMatchEvent(_matchInfo[PvPState.LINE_UP]);
                     GameManager.Instance.SetState(eGameState.E_PVP_TOURNMENT);
                 }
             }

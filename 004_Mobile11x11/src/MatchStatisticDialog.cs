@@ -153,7 +153,7 @@ public class MatchStatisticDialog : MainTabsDialog
 			{
 				// Interrupted PvP matches and the world tour go straight on; otherwise the button
 				// opens the substitution builder first.
-				if(MonoBehaviourSingleton<TutorialController>.Instance.IsWorldTour() || Singleton<Mobile11x11.MatchRecordController>.Instance.LastMatchInfo.state == PvPState.INTERRUPTED)
+				if(MonoBehaviourSingleton<TutorialController>.Instance.IsWorldTour() || Singleton<Mobile11x11.MatchRecordController>.Instance.LastMatchInfo.state == PvPState.CANCELLED)
 				{
 					EventDelegate.Add(btnContinue.Button.onClick, OnContinueClick);
 					Debug.Log("on cont event listener");

@@ -209,7 +209,7 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
     {
         UpdateEventPositions();
         // Matches in QUALIFICATION state get no period-start mark.
-        if (Singleton<Mobile11x11.MatchRecordController>.Instance.LastMatchInfo.state != selrizo.pvp.PvPState.QUALIFICATION)
+        if (Singleton<Mobile11x11.MatchRecordController>.Instance.LastMatchInfo.state != selrizo.pvp.PvPState.LINE_UP)
         AddStartTimeMark();
     }
 

@@ -79,17 +79,17 @@ public class NotEnoughResourcesContent : MonoBehaviour
     {
         if (type == Mobile11x11.eCurrency.E_MONEY)
         {
-            resourceType = selrizo.ResourceType.BL_MONEY;
+            resourceType = selrizo.ResourceType.MONEY;
             MoneySpr.SetActive(true);
         }
         else if (type == Mobile11x11.eCurrency.E_XP)
         {
-            resourceType = selrizo.ResourceType.BL_XP;
+            resourceType = selrizo.ResourceType.XP;
             XpSpr.SetActive(true);
         }
         else if (type == Mobile11x11.eCurrency.E_UNION_POINTS)
         {
-            resourceType = selrizo.ResourceType.BL_UNION_POINTS;
+            resourceType = selrizo.ResourceType.UNION_POINTS;
             UnionSpr.SetActive(true);
         }
 

@@ -451,7 +451,7 @@ public class PVPTournamentContent : WTMapHolder
 
         // The defeat dialog appears only when the PvP match master class has no unmet dependency
         // and the last match was a PvP tournament match the player lost.
-        var req = Singleton<Mobile11x11.Globals>.Instance.GetFirstProblemDependency(Singleton<Mobile11x11.Globals>.Instance.Parms.MasterClassParms.TrainingParms[selrizo.MasterClassType.PvpMatch].Dependencies);
+        var req = Singleton<Mobile11x11.Globals>.Instance.GetFirstProblemDependency(Singleton<Mobile11x11.Globals>.Instance.Parms.MasterClassParms.TrainingParms[selrizo.MasterClassType.POSITION_TRAINING].Dependencies);
 		
         if (req == null && Singleton<Mobile11x11.Globals>.Instance.State.CurrentMatch.Type == Mobile11x11.eMatchType.PVP_TOURNAMENT
             && Singleton<Mobile11x11.Globals>.Instance.State.CurrentMatch.ScorePlayer < Singleton<Mobile11x11.Globals>.Instance.State.CurrentMatch.ScoreOpponent)

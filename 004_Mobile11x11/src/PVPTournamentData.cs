@@ -24,7 +24,7 @@ public class PVPTournamentUsetState
 		userStage = stage;
 		userMatchState = state;
 		// A score loss can only be known for a finished match.
-		if (userMatchState == MatchState.MS_FINISH)
+		if (userMatchState == MatchState.FINISHED)
 		{
 			CheckIsUserlosed(PairData);
 		}
@@ -120,7 +120,7 @@ public class PVPTournamentData : TournamentData
 		// are finished, _currentStage keeps its default value.
 		foreach (KeyValuePair<eTourStage, MatchState> item in StagesState)
 		{
-			if (item.Value != MatchState.MS_FINISH)
+			if (item.Value != MatchState.FINISHED)
 			{
 				_currentStage = item.Key;
 				break;
@@ -146,7 +146,7 @@ public class PVPTournamentData : TournamentData
 		{
 			PodList<BasePod> podList = new PodList<BasePod>();
 			// Add throws on a duplicate stage, so this can run only once per instance.
-			StagesState.Add(stage, MatchState.MS_FINISH);
+			StagesState.Add(stage, MatchState.FINISHED);
 			podList.Stage = stage;
 			_stages.Add(stage);
 			_podStages.Add(podList);
@@ -165,7 +165,7 @@ public class PVPTournamentData : TournamentData
 	{
 		if (StagesState.ContainsKey(stage))
 		{
-			return StagesState[stage] == MatchState.MS_FINISH;
+			return StagesState[stage] == MatchState.FINISHED;
 		}
 		return false;
 	}
@@ -326,7 +326,7 @@ public class PVPTournamentPair : BasePod
 	{
 		get
 		{
-			return State == MatchState.MS_FINISH;
+			return State == MatchState.FINISHED;
 		}
 	}
 
@@ -363,8 +363,8 @@ public class PVPTournamentPair : BasePod
 		State = _matchData.state;
 		// A negative total marks a technical loss. The penalty is clamped so a -1 penalty adds
 		// nothing: score -1 gives a loss, score 0 does not.
-		Team0TechLoss = _matchData.state == MatchState.MS_FINISH && Score0 + Mathf.Clamp(PenaltyScore0, 0, int.MaxValue) < 0;
-		Team1TechLoss = _matchData.state == MatchState.MS_FINISH && Score1 + Mathf.Clamp(PenaltyScore1, 0, int.MaxValue) < 0;
+		Team0TechLoss = _matchData.state == MatchState.FINISHED && Score0 + Mathf.Clamp(PenaltyScore0, 0, int.MaxValue) < 0;
+		Team1TechLoss = _matchData.state == MatchState.FINISHED && Score1 + Mathf.Clamp(PenaltyScore1, 0, int.MaxValue) < 0;
 	}
 }
 
@@ -452,10 +452,10 @@ public class PVPTournamentScheduleInfo
 		}
 		if (!stagesState.ContainsKey(stage))
 		{
-			stagesState.Add(stage, MatchState.MS_CREATED);
+			stagesState.Add(stage, MatchState.NOT_STARTED);
 		}
 		// A stage counts as finished once any one of its matches is finished.
-		if (stagesState.ContainsKey(stage) && match.state == MatchState.MS_FINISH)
+		if (stagesState.ContainsKey(stage) && match.state == MatchState.FINISHED)
 		{
 			stagesState[stage] = match.state;
 		}
@@ -477,7 +477,7 @@ public class PVPTournamentScheduleInfo
 		if (_userCurrentState == null && pVPTournamentPair.HasPlayer)
 		{
 			_userCurrentState = new PVPTournamentUsetState(pVPTournamentPair, stage, match.state);
-			if (match.state == MatchState.MS_FINISH)
+			if (match.state == MatchState.FINISHED)
 			{
 				_userFinishedState = _userCurrentState;
 			}
@@ -485,7 +485,7 @@ public class PVPTournamentScheduleInfo
 		}
 		// Keeps the first finished player pair reached, so a finished current match is reused
 		// rather than rebuilt.
-		if (_userFinishedState == null && pVPTournamentPair.HasPlayer && match.state == MatchState.MS_FINISH)
+		if (_userFinishedState == null && pVPTournamentPair.HasPlayer && match.state == MatchState.FINISHED)
 		{
 			_userFinishedState = new PVPTournamentUsetState(pVPTournamentPair, stage, match.state);
 			UnityEngine.Debug.Log((object)("<color=green>User Last Finished State in PVPTournamentPair: Stage:" + match.stage + " State: " + match.state + " Is lose:" + _userFinishedState.isUserLose + " Is TechLose:" + _userFinishedState.isTechLose + "</color>"));

@@ -49,8 +49,8 @@ public class PVPTournamentManager
     public bool wasTransferredInToBuilder { get; private set; }
     public PVPTournamentData TournamentData { get { return tournamentData; } }
     public int matchCountDown { get; private set; }
-    public bool IsInTournament {get{return pvpTourState != selrizo.PvPTournaments.PvPTournamentState.USER_NO_TOURNAMENT;}}
-    public bool TourIsStarted { get { return pvpTourState == selrizo.PvPTournaments.PvPTournamentState.USER_MATCH_SCHEDULED; } }
+    public bool IsInTournament {get{return pvpTourState != selrizo.PvPTournaments.PvPTournamentState.NONE;}}
+    public bool TourIsStarted { get { return pvpTourState == selrizo.PvPTournaments.PvPTournamentState.PLAY; } }
     public int CurrentTournamentsID { get { return _currentID; } private set { _currentID = value; } }
     public bool HasOpponent { get; private set; }
     public bool UserDataRelevant { get; private set; }
@@ -91,7 +91,7 @@ public class PVPTournamentManager
         pvpTourState = profile.pvp_tournaments.state;
         // The tournament ID is only meaningful while the player is in a tournament, so it stays -1
         // otherwise.
-        if (pvpTourState != selrizo.PvPTournaments.PvPTournamentState.USER_NO_TOURNAMENT)
+        if (pvpTourState != selrizo.PvPTournaments.PvPTournamentState.NONE)
         {
             _currentID = profile.pvp_tournaments.tournament_id;
         }
@@ -189,7 +189,7 @@ public class PVPTournamentManager
                 }
                 // Only a player still waiting for a match is removed; once a match is scheduled
                 // the tournament runs on even though the section has closed.
-                if (pvpTourState == selrizo.PvPTournaments.PvPTournamentState.USER_NOT_MATCH_SCHEDULED)
+                if (pvpTourState == selrizo.PvPTournaments.PvPTournamentState.WAIT)
                 {
                     if (GetCurrentTourParams().Section == one.Value.SectionType)
                     {
@@ -259,13 +259,13 @@ public class PVPTournamentManager
         }
 
         CurrentTournamentsID = id;
-		pvpTourState = selrizo.PvPTournaments.PvPTournamentState.USER_NOT_MATCH_SCHEDULED;
+		pvpTourState = selrizo.PvPTournaments.PvPTournamentState.WAIT;
 		EventManager.Instance.callEvent(InGameEvent.SFS_PVP_TOURNAMENTS_JOIN, id);
     }
     public void OnLeaveTournament()
     {
 		CurrentTournamentsID = -1;
-        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.USER_NO_TOURNAMENT;
+        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.NONE;
 		EventManager.Instance.callEvent(InGameEvent.SFS_PVP_TOURNAMENTS_LEAVE, null);
     }
     public void OnSkipCooldown(int id)
@@ -323,7 +323,7 @@ public class PVPTournamentManager
             return;
         }
         scheduleInfo = new PVPTournamentScheduleInfo(data);
-        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.USER_MATCH_SCHEDULED;
+        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.PLAY;
 
         PVPTournamentData tmp_tournamentData = new PVPTournamentData(Singleton<Mobile11x11.Globals>.Instance.Parms.PvPTournamentParams.GetItemByID(CurrentTournamentsID), scheduleInfo);
 
@@ -415,7 +415,7 @@ public class PVPTournamentManager
     {
         Debug.Log("<color=cyan>Tournament Start</color>");
         scheduleInfo = new PVPTournamentScheduleInfo(data);
-        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.USER_MATCH_SCHEDULED;
+        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.PLAY;
         NeedToShowRewardWindow = true;
 
         tournamentData = new PVPTournamentData(Singleton<Mobile11x11.Globals>.Instance.Parms.PvPTournamentParams.GetItemByID(CurrentTournamentsID), scheduleInfo);
@@ -614,7 +614,7 @@ public class PVPTournamentManager
     {
         SFSllxll.Instance.PvPTournamentQuit();
         Debug.Log("<color=yellow>Exiting Tournament</color>");
-        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.USER_NO_TOURNAMENT;
+        pvpTourState = selrizo.PvPTournaments.PvPTournamentState.NONE;
         _currentID = -1;
         NeedToShowRewardWindow = false;
         _pvpOpponent = null;

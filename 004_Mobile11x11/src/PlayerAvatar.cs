@@ -190,7 +190,7 @@ public class PlayerAvatar : MonoBehaviour {
 			}
 			if(InjuryIcon != null) {
 				InjuryIcon.gameObject.SetActive(_player.HasInjury);
-				InjuryIcon.spriteName = _player.Injury == InjuryType.LONG ? "Injury_icon" : "Injury_light_icon";
+				InjuryIcon.spriteName = _player.Injury == InjuryType.HEAVY ? "Injury_icon" : "Injury_light_icon";
 				// The out arrow moves down to y 50 when the injury icon is showing and back to 116
 				// otherwise, so the two don't overlap.
 				SubstOutArrow.transform.localPosition = new Vector3(SubstOutArrow.transform.localPosition.x, _player.HasInjury ? 50 : 116);

@@ -54,7 +54,7 @@ public class PlayerProfileAvatar : MonoBehaviour
 			if (_player.HasInjury)
 			{
 				_injuryIcon.gameObject.SetActive(true);
-				_injuryIcon.spriteName = _player.Injury == InjuryType.Complex ? "Injury_icon" : "Injury_light_icon";
+				_injuryIcon.spriteName = _player.Injury == InjuryType.HEAVY ? "Injury_icon" : "Injury_light_icon";
 				// Listeners are added only for injured players; OnDestroy removes them either way.
 				EventManager.Instance.addEventListener(InGameEvent.PLAYER_HEALING_END, HealEnd);
 				EventManager.Instance.addEventListener(InGameEvent.PLAYER_INJURY_TYPE_CHANGE, OnInjuryChange);

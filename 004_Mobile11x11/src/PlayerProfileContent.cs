@@ -240,7 +240,7 @@ public class PlayerProfileContent : MonoBehaviour
                     TransferSlot transferSlot = _player as TransferSlot;
                     // Crown-priced slots show the booster icon; every other price type shows
                     // money.
-                    _priceLbl.Format(transferSlot.PriceType == ResourceType.SHOP_CROWNS ? "booster_icon_big" : "money_icon_big", transferSlot.Price);
+                    _priceLbl.Format(transferSlot.PriceType == ResourceType.BOOSTERS ? "booster_icon_big" : "money_icon_big", transferSlot.Price);
                     _actionBtn.gameObject.SetActive(false);
                     _actionLbl.gameObject.SetActive(false);
                     break;

@@ -208,14 +208,14 @@ public class PlayersGrid : UIWidget
     {
         if (p1 is TransferSlot)
         {
-            if ((p2 as TransferSlot).PriceType == ResourceType.MANGOLD &&
-                (p1 as TransferSlot).PriceType != ResourceType.MANGOLD)
+            if ((p2 as TransferSlot).PriceType == ResourceType.BOOSTERS &&
+                (p1 as TransferSlot).PriceType != ResourceType.BOOSTERS)
             {
                 return 1;
             }
 
-            if ((p1 as TransferSlot).PriceType == ResourceType.MANGOLD &&
-                (p2 as TransferSlot).PriceType != ResourceType.MANGOLD)
+            if ((p1 as TransferSlot).PriceType == ResourceType.BOOSTERS &&
+                (p2 as TransferSlot).PriceType != ResourceType.BOOSTERS)
             {
                 return -1;
             }

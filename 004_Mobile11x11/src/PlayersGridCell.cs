@@ -87,7 +87,7 @@ public abstract class PlayersGridCell : MonoBehaviour
 
             var trailPlayer = _player as TransferSlot;
 
-            if (trailPlayer != null && trailPlayer.PriceType == selrizo.ResourceType.ACOIN)
+            if (trailPlayer != null && trailPlayer.PriceType == selrizo.ResourceType.BOOSTERS)
             {
                 _lines.gameObject.SetActive(true);
                 _border.gameObject.SetActive(true);

@@ -25,9 +25,9 @@ public static class PvPRestoreExtensions {
                 return TimeNumber.First;
             case selrizo.pvp.PvPState.SECOND_TIME:
                 return TimeNumber.Second;
-            case selrizo.pvp.PvPState.FIRST_EXTRA_TIME:
+            case selrizo.pvp.PvPState.OVERTIME:
                 return TimeNumber.Extended1;
-            case selrizo.pvp.PvPState.SECOND_EXTRA_TIME:
+            case selrizo.pvp.PvPState.PENALTY:
                 return TimeNumber.Extended2;
             default:
                 Debug.LogError("Cant convert PvPState to timeNumber!!!");

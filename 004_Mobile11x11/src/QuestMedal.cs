@@ -33,9 +33,9 @@ public class QuestMedal : MonoBehaviour {
         // A paid quest is always blue whatever its type; otherwise per-match quests are grey and
         // the rest gold.
         _bg.color = quest.IsPaid ? new Color32(94, 177, 200, 255) :
-            quest.Type == QuestType.TypePerMatch ? new Color32(220, 220, 220, 255) : new Color32(255, 223, 144, 255);
+            quest.Type == QuestType.DAILY ? new Color32(220, 220, 220, 255) : new Color32(255, 223, 144, 255);
 
-        _medal.spriteName = quest.Type == QuestType.TypePerMatch ? "medal" : "medal_achievement";
+        _medal.spriteName = quest.Type == QuestType.DAILY ? "medal" : "medal_achievement";
         _medalIcon.spriteName = quest.Icon;
     }
 }

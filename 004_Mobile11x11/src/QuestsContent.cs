@@ -153,8 +153,8 @@ public class QuestsContent : MonoBehaviour
 		{
 			// Daily rows show for every filter but achievements; achievement rows for every filter
 			// but daily quests.
-			_rows[i].gameObject.SetActive( _rows[i].Quest.Type == QuestType.eDaily && filterType != FilterType.eAchievements ||
-				_rows[i].Quest.Type == QuestType.eAchievement && filterType != FilterType.eDailyQuests);
+			_rows[i].gameObject.SetActive( _rows[i].Quest.Type == QuestType.DAILY && filterType != FilterType.eAchievements ||
+				_rows[i].Quest.Type == QuestType.ACHIEVEMENT && filterType != FilterType.eDailyQuests);
 			if (_rows[i].gameObject.activeSelf)
 				GridItemsCount++;
 		}

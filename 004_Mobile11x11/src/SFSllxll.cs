@@ -98,13 +98,13 @@ public class SFSllxll : SFSConnection
     /// <summary>
     /// CHAT
     /// </summary>
-    public void SendServerMessage(string message, selrizo.ChatMessageType type = selrizo.ChatMessageType.notification)
+    public void SendServerMessage(string message, selrizo.ChatMessageType type = selrizo.ChatMessageType.COMMON)
     {
         _sfs.Send(new ExtensionRequest("chat", _protocol.GetChatRequest(message, type)));
     }
     public void SendServerAllianceAdMessage(string message)
     {
-        _sfs.Send(new ExtensionRequest("give_ads", _protocol.GetChatRequest(message, selrizo.ChatMessageType.ads)));
+        _sfs.Send(new ExtensionRequest("give_ads", _protocol.GetChatRequest(message, selrizo.ChatMessageType.ALLIANCE_ADS)));
     }
     /// <summary>
     /// PVP
@@ -317,7 +317,7 @@ public class SFSllxll : SFSConnection
         Debug.Log("<SFSllxll> Request Invalid Team");
         // An invalid arrangement is reported through the same start_pvp_time request, always for
         // the first half.
-        SFSObject res = _protocol.GetInvalidTimeInfo(_data.MatchID, selrizo.pvp.PvPState.one_half);
+        SFSObject res = _protocol.GetInvalidTimeInfo(_data.MatchID, selrizo.pvp.PvPState.FIRST_TIME);
         _sfs.Send(new ExtensionRequest("start_pvp_time", res));
     }
     /// <summary>
@@ -327,29 +327,29 @@ public class SFSllxll : SFSConnection
     {
         // These defaults remain for any injury value not listed in the switch, so such values are
         // sent as a free doctor healing.
-        selrizo.SpecialistType sType = selrizo.SpecialistType.doctor;
-        selrizo.ResourceType resource = selrizo.ResourceType.healing;
+        selrizo.SpecialistType sType = selrizo.SpecialistType.DOCTOR;
+        selrizo.ResourceType resource = selrizo.ResourceType.MONEY;
         // Free healings are spent first; once the staff has none left the same request is charged
         // in money. HealingsUsed is counted locally before the server confirms.
         switch (player.Injury)
         {
-            case selrizo.InjuryType.mild:
-            case selrizo.InjuryType.light:
-                sType = selrizo.SpecialistType.doctor;
+            case selrizo.InjuryType.PLAYABLE:
+            case selrizo.InjuryType.LIGHT:
+                sType = selrizo.SpecialistType.DOCTOR;
                 if (Mobile11x11.Globals.Instance.State.Staff.Doctors.HealingsAvailable <= 0)
-                    resource = selrizo.ResourceType.money;
+                    resource = selrizo.ResourceType.MONEY;
                 else
                     Mobile11x11.Globals.Instance.State.Staff.Doctors.HealingsUsed++;
                 break;
-            case selrizo.InjuryType.major:
-                sType = selrizo.SpecialistType.surgeon;
+            case selrizo.InjuryType.HEAVY:
+                sType = selrizo.SpecialistType.SURGEON;
                 if (Mobile11x11.Globals.Instance.State.Staff.Surgeons.HealingsAvailable <= 0)
-                    resource = selrizo.ResourceType.money;
+                    resource = selrizo.ResourceType.MONEY;
                 else
                     Mobile11x11.Globals.Instance.State.Staff.Surgeons.HealingsUsed++;
                 break;
             // An uninjured player sends nothing; the request is aborted here.
-            case selrizo.InjuryType.none:
+            case selrizo.InjuryType.NONE:
                 Debug.LogError("Heal injury request error - trying to heal player without injury");
                 return;
         }
@@ -574,14 +574,14 @@ public class SFSllxll : SFSConnection
         _sfs.Send(new ExtensionRequest("purchase_transfer", _protocol.GetCommonInt32(id)));
     }
 
-    public void RequestBuild(Mobile11x11.Building building, selrizo.BuildType type = selrizo.BuildType.normal, int positionIndex = -1)
+    public void RequestBuild(Mobile11x11.Building building, selrizo.BuildType type = selrizo.BuildType.Build, int positionIndex = -1)
     {
         SFSObject res = _protocol.GetBuildRequest(building.Parm.Id, type, positionIndex);
         AddObjectToHistory(res);
         _sfs.Send(new ExtensionRequest("build", res));
     }
 
-    public void RequestUpgradeStadium(Mobile11x11.StadiumUpgradeParm upgrade, selrizo.BuildType type = selrizo.BuildType.normal)
+    public void RequestUpgradeStadium(Mobile11x11.StadiumUpgradeParm upgrade, selrizo.BuildType type = selrizo.BuildType.Build)
     {
         SFSObject res = _protocol.GetBuildRequest(upgrade.BuildingId, type, -1);
         AddObjectToHistory(res);
@@ -658,23 +658,23 @@ public class SFSllxll : SFSConnection
         _sfs.Send(new ExtensionRequest("save_arrangement", _protocol.SetUpdateKickerPositionRequest(_players)));
     }
 
-    public void GetAllianceRatingList(int page = 1, common.SortOrder sOrder = common.SortOrder.desc, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.rating)
+    public void GetAllianceRatingList(int page = 1, common.SortOrder sOrder = common.SortOrder.DESC, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.points)
     {
         // All alliance list requests ask for pages of 20; empty title and id 0 mean no filter.
         _sfs.Send(new ExtensionRequest("get_alliances", _protocol.GetAllianceListRequest(page, sOrder, sortProp, string.Empty, 0L, 20)));
     }
 
-    public void GetAllianceList(int page, common.SortOrder sOrder = common.SortOrder.asc, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.id)
+    public void GetAllianceList(int page, common.SortOrder sOrder = common.SortOrder.ASC, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.creation_date)
     {
         _sfs.Send(new ExtensionRequest("get_alliances", _protocol.GetAllianceListRequest(page, sOrder, sortProp, string.Empty, 0L, 20)));
     }
 
-    public void GetAllianceListByTitle(int page, string title, common.SortOrder sOrder = common.SortOrder.asc, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.id)
+    public void GetAllianceListByTitle(int page, string title, common.SortOrder sOrder = common.SortOrder.ASC, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.creation_date)
     {
         _sfs.Send(new ExtensionRequest("get_alliances", _protocol.GetAllianceListRequest(page, sOrder, sortProp, title, 0L, 20)));
     }
 
-    public void GetAllianceListById(int page, long id, common.SortOrder sOrder = common.SortOrder.asc, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.id)
+    public void GetAllianceListById(int page, long id, common.SortOrder sOrder = common.SortOrder.ASC, selrizo.AllianceSortProperty sortProp = selrizo.AllianceSortProperty.creation_date)
     {
         _sfs.Send(new ExtensionRequest("get_alliances", _protocol.GetAllianceListRequest(page, sOrder, sortProp, string.Empty, id, 20)));
     }
@@ -800,7 +800,7 @@ public class SFSllxll : SFSConnection
             // time-generation event for the match already in progress.
             switch (param.state)
             {
-                case selrizo.pvp.PvPState.ready:
+                case selrizo.pvp.PvPState.LINE_UP:
                     _data.MatchID = param.match_id;
                     Debug.Log(string.Format("<PVP {0} Ready Event>: {1} - {2}", typeMatch.ToString(), param.first.name, param.second.name));
                     //слушать нужно будет и в main menu, и в other scenes, так что тут отдельно

@@ -235,7 +235,7 @@ public class SFSllxllProtocol : SFSProtocol
     {
         return new selrizo.Quest()
         {
-            type = selrizo.QuestType.QT_DAILY,
+            type = selrizo.QuestType.DAILY,
             id = 1,
             complete = true,
             reward = new selrizo.Reward()
@@ -284,11 +284,11 @@ public class SFSllxllProtocol : SFSProtocol
         prt_req.kicker_id = player.PlayerId;
         // Only the field for the player's current master class type is filled; for other types
         // only kicker_id is sent and the perk argument is ignored.
-        if (player.MasterClassType == selrizo.MasterClassType.MCT_CHEMISTRY)
+        if (player.MasterClassType == selrizo.MasterClassType.POSITION_TRAINING)
         {
             prt_req.combination = player.Combination;
         }
-        else if (player.MasterClassType == selrizo.MasterClassType.MCT_PERK)
+        else if (player.MasterClassType == selrizo.MasterClassType.PERK_TRAINING)
         {
             prt_req.perk = new selrizo.Perk()
             {
@@ -380,23 +380,23 @@ public class SFSllxllProtocol : SFSProtocol
         // its protobuf default.
         switch (type)
         {
-            case selrizo.SpecialistType.ST_REHABILITATOR:
-                prt.specialist = selrizo.SpecialistType.ST_REHABILITATOR;
+            case selrizo.SpecialistType.DOCTOR:
+                prt.specialist = selrizo.SpecialistType.DOCTOR;
                 break;
-            case selrizo.SpecialistType.ST_ADAPTIVE_KICKER:
-                prt.specialist = selrizo.SpecialistType.ST_ADAPTIVE_KICKER;
+            case selrizo.SpecialistType.COACH:
+                prt.specialist = selrizo.SpecialistType.COACH;
                 break;
-            case selrizo.SpecialistType.ST_ADAPTIVE_PITCH:
-                prt.specialist = selrizo.SpecialistType.ST_ADAPTIVE_PITCH;
+            case selrizo.SpecialistType.BUILDER:
+                prt.specialist = selrizo.SpecialistType.BUILDER;
                 break;
-            case selrizo.SpecialistType.ST_ADAPTIVE_STYLE:
-                prt.specialist = selrizo.SpecialistType.ST_ADAPTIVE_STYLE;
+            case selrizo.SpecialistType.VETERAN:
+                prt.specialist = selrizo.SpecialistType.VETERAN;
                 break;
-            case selrizo.SpecialistType.ST_ADAPTIVE_FORMATION:
-                prt.specialist = selrizo.SpecialistType.ST_ADAPTIVE_FORMATION;
+            case selrizo.SpecialistType.SCOUT:
+                prt.specialist = selrizo.SpecialistType.SCOUT;
                 break;
-            case selrizo.SpecialistType.ST_ADAPTIVE_ROLES:
-                prt.specialist = selrizo.SpecialistType.ST_ADAPTIVE_ROLES;
+            case selrizo.SpecialistType.SURGEON:
+                prt.specialist = selrizo.SpecialistType.SURGEON;
                 break;
         }
         PackDataAsBytes(ref obj, prt);
@@ -495,7 +495,7 @@ public class SFSllxllProtocol : SFSProtocol
     /// <summary>
     /// Chat defaults to CHAT_ALL when no type is given.
     /// </summary>
-    public Sfs2X.Entities.Data.SFSObject GetChatRequest(string message, selrizo.ChatMessageType type = selrizo.ChatMessageType.CHAT_ALL)
+    public Sfs2X.Entities.Data.SFSObject GetChatRequest(string message, selrizo.ChatMessageType type = selrizo.ChatMessageType.COMMON)
     {
         Sfs2X.Entities.Data.SFSObject obj = new Sfs2X.Entities.Data.SFSObject();
         selrizo.ChatRequest prt = new selrizo.ChatRequest();
@@ -837,7 +837,7 @@ public class SFSllxllProtocol : SFSProtocol
     /// Sends the current team, tactics and set-piece roles for a PvP match state. match defaults to
     /// -1 when no match id is given.
     /// </summary>
-    public Sfs2X.Entities.Data.SFSObject GetTimeInfo(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.HALF_TIME)
+    public Sfs2X.Entities.Data.SFSObject GetTimeInfo(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.LINE_UP)
     {
         Sfs2X.Entities.Data.SFSObject obj = new Sfs2X.Entities.Data.SFSObject();
 
@@ -887,7 +887,7 @@ public class SFSllxllProtocol : SFSProtocol
 
         // Only non-half-time states carry a result and the substitution log; a HALF_TIME message
         // sends just the team.
-        if (time != selrizo.pvp.PvPState.HALF_TIME)
+        if (time != selrizo.pvp.PvPState.LINE_UP)
         {
             Debug.Log(string.Format("Result Check {0}", time));
             timeInfo.time_result = GetTimeResult(match, time);
@@ -913,7 +913,7 @@ public class SFSllxllProtocol : SFSProtocol
     /// Sends only the match id and state with no team or result, so the message carries no lineup
     /// data.
     /// </summary>
-    public Sfs2X.Entities.Data.SFSObject GetInvalidTimeInfo(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.HALF_TIME)
+    public Sfs2X.Entities.Data.SFSObject GetInvalidTimeInfo(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.LINE_UP)
     {
         Sfs2X.Entities.Data.SFSObject obj = new Sfs2X.Entities.Data.SFSObject();
         selrizo.pvp.PvPTimeInfo timeInfo = new selrizo.pvp.PvPTimeInfo();
@@ -948,7 +948,7 @@ public class SFSllxllProtocol : SFSProtocol
         return teamRoles;
     }
 
-    public Sfs2X.Entities.Data.SFSObject GetFinishResult(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.HALF_TIME)
+    public Sfs2X.Entities.Data.SFSObject GetFinishResult(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.LINE_UP)
     {
         Sfs2X.Entities.Data.SFSObject obj = new Sfs2X.Entities.Data.SFSObject();
 
@@ -962,7 +962,7 @@ public class SFSllxllProtocol : SFSProtocol
     /// Builds the score pair for a PvP half from the local match data. Penalty goals are taken out
     /// of the totals and sent separately, so score holds only regular-play goals.
     /// </summary>
-    protected selrizo.pvp.PvPTimeResult GetTimeResult(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.HALF_TIME)
+    protected selrizo.pvp.PvPTimeResult GetTimeResult(long match = -1, selrizo.pvp.PvPState time = selrizo.pvp.PvPState.LINE_UP)
     {
         selrizo.pvp.TeamScore teamHome = new selrizo.pvp.TeamScore();
         selrizo.pvp.TeamScore teamGuest = new selrizo.pvp.TeamScore();

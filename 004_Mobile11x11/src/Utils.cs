@@ -443,7 +443,7 @@ public static class Utils
 
         switch (income.type)
         {
-            case ResourceType.BOOSTER:
+            case ResourceType.BOOSTERS:
                 incomeType = "booster_icon_big";
                 break;
             case ResourceType.MONEY:
@@ -1936,11 +1936,11 @@ public static class Utils
         {
             case Stage.FINAL:
                 return eTourStage.E_FINAL;
-            case Stage.EIGHT_FINALS:
+            case Stage.EIGHTS:
                 return eTourStage.E_EIGHTS;
-            case Stage.SEMI_FINALS:
+            case Stage.SEMI:
                 return eTourStage.E_SEMI;
-            case Stage.QUARTER_FINALS:
+            case Stage.QUARTER:
                 return eTourStage.E_QUATER;
             default:
                 return eTourStage.E_UNDEFINED;
@@ -1984,7 +1984,7 @@ public static class Utils
         eCurrency currencyType = eCurrency.E_BOOST;
         switch (income.type)
         {
-            case ResourceType.BOOSTER:
+            case ResourceType.BOOSTERS:
                 currencyType = eCurrency.E_BOOST;
                 break;
             case ResourceType.MONEY:

@@ -51,11 +51,11 @@ namespace MainGUIEvents
 				Quest qst = (evt.Content as Quest);
 				switch (qst.Type)
 				{
-				case selrizo.QuestType.Daily:
+				case selrizo.QuestType.DAILY:
 					_label.Alias = "event_quest_complete";
 					break;
 					
-				case selrizo.QuestType.Achievement:
+				case selrizo.QuestType.ACHIEVEMENT:
 					_label.Alias = "event_achievement_complete";
 					break;
 				}

@@ -470,10 +470,10 @@ namespace Mobile11x11
 			eCurrency currency = eCurrency.E_MONEY;
 			switch (r.resource_type)
 			{
-			case ResourceType.RT_MONEY: currency = eCurrency.E_MONEY; break;
-			case ResourceType.RT_XP: currency = eCurrency.E_XP; break;
-			case ResourceType.RT_HARD: currency = eCurrency.E_BOOST; break;
-			case ResourceType.RT_UNION_POINT: currency = eCurrency.E_UNION_POINTS; break;
+			case ResourceType.MONEY: currency = eCurrency.E_MONEY; break;
+			case ResourceType.XP: currency = eCurrency.E_XP; break;
+			case ResourceType.BOOSTERS: currency = eCurrency.E_BOOST; break;
+			case ResourceType.UNION_POINTS: currency = eCurrency.E_UNION_POINTS; break;
 			}
 
 			// The generator withdrawal is applied as a delta. Any resource type not listed above
@@ -491,22 +491,22 @@ namespace Mobile11x11
 			Resources.SetResourceCount(eCurrency.E_BOOST, data.boosters.value);
 
 			switch (data.specialist) {
-			case (SpecialistType.ST_BUILDER):
+			case (SpecialistType.BUILDER):
 					Staff.UpgradeBuilders();
 					break;
-			case (SpecialistType.ST_COACH):
+			case (SpecialistType.COACH):
 					Staff.UpgradeCoaches();
 					break;
-			case (SpecialistType.ST_SCOUT):
+			case (SpecialistType.SCOUT):
 					Staff.UpgradeScouts();
 					break;
-			case (SpecialistType.ST_VETERAN):
+			case (SpecialistType.VETERAN):
 					Staff.UpgradeVeterans();
 					break;
-			case (SpecialistType.ST_DOCTOR):
+			case (SpecialistType.DOCTOR):
 					Staff.UpgradeDoctors();
 					break;
-			case (SpecialistType.ST_SURGEON):
+			case (SpecialistType.SURGEON):
 					Staff.UpgradeSurgeons();
 					break;
 			}
@@ -535,9 +535,9 @@ namespace Mobile11x11
 
 		    switch (data.currency_type)
 		    {
-		        case ResourceType.RT_MONEY: currency = eCurrency.E_MONEY; break;
-		        case ResourceType.RT_HARD: currency = eCurrency.E_BOOST; break;
-		        case ResourceType.RT_XP: currency = eCurrency.E_XP; break;
+		        case ResourceType.MONEY: currency = eCurrency.E_MONEY; break;
+		        case ResourceType.BOOSTERS: currency = eCurrency.E_BOOST; break;
+		        case ResourceType.XP: currency = eCurrency.E_XP; break;
 		    }
 
 			// The server sends the remaining balance as a value that replaces the local count.
@@ -582,7 +582,7 @@ namespace Mobile11x11
 			building.Finish ();
 			// Only training fields send a position index; every other building sends -1.
 			int positionIndex = building.Type == eBuildingType.TRAINING_FIELD ? (building as TrainingField).PositionIndex : -1;
-			SFSllxll.Instance.RequestBuild (building, BuildType.BT_SUCCESS, positionIndex);
+			SFSllxll.Instance.RequestBuild (building, BuildType.Boost, positionIndex);
 			Resources.SubResourceCount (eCurrency.E_BOOST, boostCount);
 
 			EventManager.Instance.callEvent (InGameEvent.BUILDING_UPGRADE_END_WITHOUT_COOLDOWN, building);
@@ -604,7 +604,7 @@ namespace Mobile11x11
 		public void FinishPartBuildingProcess (StadiumUpgradeParm upgrade, int boostCount = 0)
 		{
 			StadiumUpgrade part = Singleton<Globals>.Instance.State.StadiumUpgrades.GetByType (upgrade.Type);
-			SFSllxll.Instance.RequestUpgradeStadium (upgrade, BuildType.BT_SUCCESS);
+			SFSllxll.Instance.RequestUpgradeStadium (upgrade, BuildType.Boost);
 			part.EndUpgrading ();
 			Resources.SubResourceCount (eCurrency.E_BOOST, boostCount);
 		}

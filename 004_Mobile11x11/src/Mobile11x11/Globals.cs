@@ -277,7 +277,7 @@ namespace Mobile11x11
 				result = false;
 				// Broken bones need a surgeon; every other injury type is reported as a missing
 				// doctor.
-				problem |= (player.Injury == InjuryType.INJURY_TYPE_BROKEN_BONE) ? eShopProblems.E_NOT_ENOUGH_SURGEON : eShopProblems.E_NOT_ENOUGH_DOCTOR;
+				problem |= (player.Injury == InjuryType.HEAVY) ? eShopProblems.E_NOT_ENOUGH_SURGEON : eShopProblems.E_NOT_ENOUGH_DOCTOR;
 			}
 
 			return result;
@@ -376,7 +376,7 @@ namespace Mobile11x11
 			Debug.Log ("User was kicked!");
 			// A KICK reason means another connection took over. Any other reason is shown as
 			// maintenance.
-			ReconnectDialog.Show(content.reason == KickReason.KICK ? ReconnectDialog.ReconnectReason.OTHER_CONNECTION : ReconnectDialog.ReconnectReason.MAINTENANCE);
+			ReconnectDialog.Show(content.reason == KickReason.ANOTHER_SESSION_LOGIN ? ReconnectDialog.ReconnectReason.OTHER_CONNECTION : ReconnectDialog.ReconnectReason.MAINTENANCE);
 			EventManager.Instance.callEvent (InGameEvent.SFS_CONNECTION_ERROR);
 		}
 
@@ -387,7 +387,7 @@ namespace Mobile11x11
 			// building typed TRAINING_FIELD must be a TrainingField instance, or the cast yields
 			// null.
 			int positionIndex = building.Type == eBuildingType.TRAINING_FIELD ? (building as TrainingField).PositionIndex: -1;
-			SFSllxll.Instance.RequestBuild (building, BuildType.BYMANAGER, positionIndex);
+			SFSllxll.Instance.RequestBuild (building, BuildType.Build, positionIndex);
 			// The request goes to the server first, then the upgrade is applied to local state
 			// without waiting for a reply.
 			_state.UpgradeBuilding (building);
@@ -406,7 +406,7 @@ namespace Mobile11x11
 		public void UpgradeStadiumPart(StadiumUpgradeParm upgrade)
 		{
 			Debug.Log ("UpgradeBuilding");
-			SFSllxll.Instance.RequestUpgradeStadium (upgrade, BuildType.BYMANAGER);
+			SFSllxll.Instance.RequestUpgradeStadium (upgrade, BuildType.Build);
 			_state.UpgradeStadiumPart (upgrade);
 		}
 
@@ -702,12 +702,12 @@ namespace Mobile11x11
             problem = eShopProblems.E_NONE;
 
             // The price is compared only against the currency the slot is priced in.
-            if(player.PriceType == ResourceType.RT_MONEY && State.Resources.GetResourceCount(eCurrency.E_MONEY) < player.Price)
+            if(player.PriceType == ResourceType.MONEY && State.Resources.GetResourceCount(eCurrency.E_MONEY) < player.Price)
 			{
 				problem |= eShopProblems.E_NOT_ENOUGH_RESOURCES_MONEY;
 			}
 
-			if(player.PriceType == ResourceType.RT_BOOSTER && State.Resources.GetResourceCount(eCurrency.E_BOOST) < player.Price)
+			if(player.PriceType == ResourceType.BOOSTERS && State.Resources.GetResourceCount(eCurrency.E_BOOST) < player.Price)
 			{
 				problem |= eShopProblems.E_NOT_ENOUGH_BOOSTERS;
 			}
@@ -934,10 +934,10 @@ namespace Mobile11x11
 			// Sprains and any other injury type keep multiplier 1, with no specialist discount.
 			switch (injuryType)
 			{
-				case InjuryType.INJURY_TYPE_BROKEN_BONE:
+				case InjuryType.HEAVY:
 					multiplier = State.Staff.Surgeons.GetCurrentDiscountMultiplier();
 					break;
-				case InjuryType.INJURY_TYPE_BRUISING:
+				case InjuryType.LIGHT:
 					multiplier = State.Staff.Doctors.GetCurrentDiscountMultiplier();
 					break;
 			}
@@ -1095,10 +1095,10 @@ namespace Mobile11x11
 			        {
 				        case GameEventType.GET_YELLOWCART:
 					        // Yellow cards become sprains and red cards become broken bones.
-					        player.SetInjury(InjuryType.INJURY_TYPE_SPRAIN);
+					        player.SetInjury(InjuryType.LIGHT);
 					        break;
 				        case GameEventType.GET_REDCART:
-					        player.SetInjury(InjuryType.INJURY_TYPE_BROKEN_BONE);
+					        player.SetInjury(InjuryType.HEAVY);
 					        break;
 				        default:
 					        Debug.LogError("UpdatePlayersFromTimeRecord SUSPICIOUS - not injury event");

@@ -41,9 +41,9 @@ namespace Mobile11x11
 		{
 			switch (type)
 			{
-				case InjuryType.INJURY_LIGHT:
+				case InjuryType.LIGHT:
 					return _lightInjuryParms;
-				case InjuryType.INJURY_HEAVY:
+				case InjuryType.HEAVY:
 					return _heavyInjuryParms;
 			}
 			

@@ -375,7 +375,7 @@ namespace Mobile11x11
         private void ShowDefeatDialog(ExtentionBehaviour.CallEventArgs arg)
         {
             EventManager.Instance.removeEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, ShowDefeatDialog);
-            Dependency dep = Singleton<Globals>.Instance.GetFirstProblemDependency(Singleton<Globals>.Instance.Parms.MasterClassParms.TrainingParms[MasterClassType.MCT_MAIN].Dependencies);
+            Dependency dep = Singleton<Globals>.Instance.GetFirstProblemDependency(Singleton<Globals>.Instance.Parms.MasterClassParms.TrainingParms[MasterClassType.POSITION_TRAINING].Dependencies);
 
             // The defeat dialog needs the main training dependency met and a lost league match.
             if (dep == null

@@ -146,7 +146,7 @@ namespace Mobile11x11 {
                     Debug.Log("Match seed = " + seed);
                     _matchInfo = new PvPTimeOrder();
                     _matchInfo.match_id = -1;
-                    _matchInfo.state = PvPState.FIRST_TIME_ADDITION;
+                    _matchInfo.state = PvPState.FIRST_TIME;
                     _localTeamIsHome = true;
 
                     _matchOrder = CreateMatchOrder(seed);
@@ -191,16 +191,16 @@ namespace Mobile11x11 {
             // FIRST_TIME gives SECOND, SECOND_TIME_ADDITION gives THIRD, SECOND_TIME gives FORTH.
             // For any other state time stays null.
             switch (_matchInfo.state) {
-                case PvPState.FIRST_TIME_ADDITION:
+                case PvPState.FIRST_TIME:
                 time = GetTime(TimeNumber.FIRST, _matchOrder);
                 break;
-                case PvPState.FIRST_TIME:
+                case PvPState.SECOND_TIME:
                 time = GetTime(TimeNumber.SECOND, _matchOrder);
                 break;
-                case PvPState.SECOND_TIME_ADDITION:
+                case PvPState.OVERTIME:
                 time = GetTime(TimeNumber.THIRD, _matchOrder);
                 break;
-                case PvPState.SECOND_TIME:
+                case PvPState.PENALTY:
                 time = GetTime(TimeNumber.FORTH, _matchOrder);
                 break;
             }
@@ -227,7 +227,7 @@ namespace Mobile11x11 {
             // The half is reported as viewed only for real matches (match_id >= 0) past the first
             // step and outside a restore. During a restore, only the half matching the last
             // restored time number is reported, and only when NeedSendViewPvPTime is set.
-            if (( _matchInfo.match_id >= 0 && _matchInfo.state != PvPState.FIRST_TIME_ADDITION && !Globals.Instance.State.MatchRestore.RestoreMatchNow ) ||
+            if (( _matchInfo.match_id >= 0 && _matchInfo.state != PvPState.FIRST_TIME && !Globals.Instance.State.MatchRestore.RestoreMatchNow ) ||
                 ( Globals.Instance.State.MatchRestore.NeedSendViewPvPTime && _matchInfo.state == Globals.Instance.State.MatchRestore.LastTimeNumberInList )) {
                     Debug.LogFormat("<color=red> SFSllxll.Instance.SendViewPvPTime(_matchInfo.state); </color>");
                 SFSllxll.Instance.SendViewPvPTime(_matchInfo.state);
@@ -244,11 +244,11 @@ namespace Mobile11x11 {
         /// </summary>
         void IncreaseTimeNumber() {
             switch (_matchInfo.state) {
-                case PvPState.FIRST_TIME_ADDITION:
+                case PvPState.FIRST_TIME:
                 _matchInfo.state++;
                 break;
-                case PvPState.FIRST_TIME:
-                case PvPState.SECOND_TIME_ADDITION:
+                case PvPState.SECOND_TIME:
+                case PvPState.OVERTIME:
                     if (DataController.Instance.MatchType == eMatchType.PVP_LEAGUE || 
                         DataController.Instance.MatchType == eMatchType.FAKE_PVP_LEAGUE ||
                         DataController.Instance.MatchType == eMatchType.CHAMPIONSHIP) {
@@ -263,7 +263,7 @@ namespace Mobile11x11 {
                     }
                     }
                 break;
-                case PvPState.SECOND_TIME:
+                case PvPState.PENALTY:
                     _matchInfo.state = PvPState.FULLTIME;
                     Globals.Instance.State.CurrentMatch.State = eMatchState.FINISHED;
                 break;
@@ -349,7 +349,7 @@ namespace Mobile11x11 {
             // Only the first half builds fresh orders and a new Opponent from the server data.
             // Later halves reuse the existing _matchOrder, so this branch must have run first in
             // the same session.
-            if (matchInfo.state == selrizo.pvp.PvPState.FIRST_TIME_ADDITION) {
+            if (matchInfo.state == selrizo.pvp.PvPState.FIRST_TIME) {
                 localTeamOrder = localTeamIsHome ? new Order(TeamType.HOME) : new Order(TeamType.GUEST);
                 oppTeamOrder = localTeamIsHome ? new Order(TeamType.GUEST) : new Order(TeamType.HOME);
 
@@ -495,7 +495,7 @@ namespace Mobile11x11 {
 
             Debug.Log(string.Format("MATCH SEED: {0}         {1}", matchInfo.time_seed , (int)matchInfo.time_seed));
 
-            if (matchInfo.state == selrizo.pvp.PvPState.FIRST_TIME_ADDITION) {
+            if (matchInfo.state == selrizo.pvp.PvPState.FIRST_TIME) {
                 if (localTeamOrder.TeamType == TeamType.HOME) {
                     _matchOrder = new MatchOrder(localTeamOrder, oppTeamOrder, (int)matchInfo.time_seed, Library11x11.MatchType.FRIENDLY);
                 } else {

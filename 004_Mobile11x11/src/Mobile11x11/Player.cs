@@ -75,7 +75,7 @@ namespace Mobile11x11
 			LastNameRus = FirstNameRus = LastNameEng = FirstNameEng = String.Empty;
 			StartTime = 0;
 			CountryID = 0;
-			Injury = InjuryType.INJURY_NONE;
+			Injury = InjuryType.NONE;
 			InjuryEndTime = 0;
 			Disqualification = 0;
 			RedCards = 0;
@@ -186,7 +186,7 @@ namespace Mobile11x11
 		{
             // A red-match injury still allows field play, but CanBeOnReserve checks HasInjury and
             // so rejects it.
-            get { return HasInjury && Injury != InjuryType.INJURY_RED_MATCH; }
+            get { return HasInjury && Injury != InjuryType.PLAYABLE; }
 		}
 		
 		public bool InjuryValidated
@@ -395,7 +395,7 @@ namespace Mobile11x11
 				if (_injury > 4)
 				{
 					Debug.LogError (string.Format("Injury value {0} exceeds selrizo.InjuryType max possible value {1}", _injury, 4));
-					return InjuryType.INJURY_NONE;
+					return InjuryType.NONE;
 				}
 				else
 				{
@@ -409,7 +409,7 @@ namespace Mobile11x11
 
 		public bool HasInjury
 		{
-			get { return Injury != InjuryType.INJURY_NONE; }
+			get { return Injury != InjuryType.NONE; }
 		}
 		
 		public ObscuredInt Disqualification
@@ -789,7 +789,7 @@ namespace Mobile11x11
 			Debug.Log("EndHealing() with Player " + LastName + "   boost currency = " + currency.ToString());
 			
 			Regenerate();
-			Injury = InjuryType.INJURY_NONE;	
+			Injury = InjuryType.NONE;	
 			Globals.Instance.State.Resources.SetResourceCount(currency, currencyValue);
             EventManager.Instance.callEvent(InGameEvent.PLAYER_HEALING_END, this);
 		}
@@ -798,7 +798,7 @@ namespace Mobile11x11
 		{
 			Debug.Log("EndHealing() with Player " + LastName );
 
-			Injury = InjuryType.INJURY_NONE;	
+			Injury = InjuryType.NONE;	
 			EventManager.Instance.callEvent(InGameEvent.PLAYER_HEALING_END, this);
 		}
 		
@@ -923,9 +923,9 @@ namespace Mobile11x11
 					{//time is over
 						EndHealing();
 					}
-					else if (Injury == InjuryType.INJURY_SERIOUS && injuryTime < Globals.Instance.Parms.Injuries.InjuryThreshold)
+					else if (Injury == InjuryType.HEAVY && injuryTime < Globals.Instance.Parms.Injuries.InjuryThreshold)
 					{//become usual
-						Injury = InjuryType.INJURY_USUAL;
+						Injury = InjuryType.LIGHT;
 						EventManager.Instance.callEvent(InGameEvent.PLAYER_INJURY_TYPE_CHANGE, this);
 					}
 				}
@@ -1186,9 +1186,9 @@ namespace Mobile11x11
 			}
 			// A red-match injury becomes a usual injury once activated, so from then on it also
 			// keeps the player off the field.
-			if (Injury == InjuryType.INJURY_RED_MATCH)
+			if (Injury == InjuryType.PLAYABLE)
 			{
-				Injury = InjuryType.INJURY_USUAL;
+				Injury = InjuryType.LIGHT;
 			}
 			// If the injury was never validated, this reads the -1 sentinel and the Stamina setter
 			// clamps it to 0.

@@ -13,30 +13,30 @@ namespace Mobile11x11
 
         public static PvPState ToPvPState(this Library11x11.TimeNumber state)
         {
-            PvPState rst = PvPState.Error;
+            PvPState rst = PvPState.NONE;
 
 
             // Values outside ZERO to THREE fall to Error rather than throwing.
             switch (state)
             {
                 case Library11x11.TimeNumber.ZERO:
-                    rst = PvPState.PreTimeOut;
+                    rst = PvPState.FIRST_TIME;
                     break;
 
                 case Library11x11.TimeNumber.ONE:
-                    rst = PvPState.HalfTimeStart;
+                    rst = PvPState.SECOND_TIME;
                     break;
 
                 case Library11x11.TimeNumber.TWO:
-                    rst = PvPState.SecondTimeStart;
+                    rst = PvPState.OVERTIME;
                     break;
 
                 case Library11x11.TimeNumber.THREE:
-                    rst = PvPState.GameFinished;
+                    rst = PvPState.PENALTY;
                     break;
                
                 default:
-                    rst = PvPState.Error;
+                    rst = PvPState.NONE;
                     break;
             }
 

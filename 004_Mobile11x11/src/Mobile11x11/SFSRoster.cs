@@ -124,7 +124,7 @@ public class SFSRoster
 
 		// DEV_LOGS is a flag bit, so any profile with that bit set keeps logging even in release
 		// builds; otherwise logging is turned off for the whole session from here on.
-		if ((DetailedProfile.eProfilePermissions.DEV_LOGS & detailedProfile.permissions) > 0 || Debug.isDebugBuild)
+		if (((int)Permissions.VIEW_LOGS & detailedProfile.permissions) > 0 || Debug.isDebugBuild)
 		{
 			// Switching log depending on profile configuration
 			Debug.logger.logEnabled = true;

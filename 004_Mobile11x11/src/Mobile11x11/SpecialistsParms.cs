@@ -31,17 +31,17 @@ namespace Mobile11x11
 		{
 			switch (type)
 			{
-				case selrizo.SpecialistType.E_BUILDER:
+				case selrizo.SpecialistType.BUILDER:
 					return BuilderParams;
-				case selrizo.SpecialistType.E_COACH:
+				case selrizo.SpecialistType.COACH:
 					return CoachParams;
-				case selrizo.SpecialistType.E_SCOUT:
+				case selrizo.SpecialistType.SCOUT:
 					return ScoutParams;
-				case selrizo.SpecialistType.E_VETERAN:
+				case selrizo.SpecialistType.VETERAN:
 					return VeteranParams;
-				case selrizo.SpecialistType.E_DOCTOR:
+				case selrizo.SpecialistType.DOCTOR:
 					return DoctorParams;
-				case selrizo.SpecialistType.E_SURGEON:
+				case selrizo.SpecialistType.SURGEON:
 					return SurgeonParams;
 			}
 			return null;

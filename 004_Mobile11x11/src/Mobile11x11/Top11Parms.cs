@@ -121,11 +121,11 @@ namespace Mobile11x11
             Mapping trainings = parms.GetMapping("Trainings");
 
             _trainingParms = new Dictionary<MasterClassType, MasterClassTrainingParm>();
-            _trainingParms.Add(MasterClassType.PositionTraining, new MasterClassTrainingParm(trainings.GetMapping("PositionTraining")));
+            _trainingParms.Add(MasterClassType.POSITION_TRAINING, new MasterClassTrainingParm(trainings.GetMapping("PositionTraining")));
             // Position training passes no timeKey, so it must use the scalar "Time" form; a
             // sequence would look up the empty key.
-            _trainingParms.Add(MasterClassType.PerkTraining, new MasterClassTrainingParm(trainings.GetMapping("PerkTraining"), "Perks"));
-            _trainingParms.Add(MasterClassType.Talent, new MasterClassTrainingParm(trainings.GetMapping("TalentTraining"), "Talent"));
+            _trainingParms.Add(MasterClassType.PERK_TRAINING, new MasterClassTrainingParm(trainings.GetMapping("PerkTraining"), "Perks"));
+            _trainingParms.Add(MasterClassType.TALENT_TRAINING, new MasterClassTrainingParm(trainings.GetMapping("TalentTraining"), "Talent"));
 
             Sequence dpSeq = parms.GetSequence("Dependencies");
             _dependencies = new List<Dependency>();
@@ -157,13 +157,13 @@ namespace Mobile11x11
             {
                 switch (trainType)
                 {
-                    case MasterClassType.PositionTraining:
+                    case MasterClassType.POSITION_TRAINING:
                         return Globals.Instance.Parms.PositionCombination.CanReceiveCombination(player);
-                    case MasterClassType.PerkTraining:
+                    case MasterClassType.PERK_TRAINING:
                         // Perk levels are used as TrainTime keys, so this assumes keys 0..Count-1
                         // with none skipped.
                         return player.SummaryPerksLevel < _trainingParms[trainType].TrainTime.Count;
-                    case MasterClassType.Talent:
+                    case MasterClassType.TALENT_TRAINING:
                         // Uses <=, so a talent equal to Count passes, yet TrainTime may hold no
                         // such key and the lookup in GetTrainTime would throw.
                         return (int)player.Talent <= _trainingParms[trainType].TrainTime.Count;
@@ -179,11 +179,11 @@ namespace Mobile11x11
             {
                 switch (trainType)
                 {
-                    case MasterClassType.PositionTraining:
+                    case MasterClassType.POSITION_TRAINING:
                         return _trainingParms[trainType].TrainTime[0].Time;
-                    case MasterClassType.PerkTraining:
+                    case MasterClassType.PERK_TRAINING:
                         return _trainingParms[trainType].TrainTime[player.SummaryPerksLevel].Time;
-                    case MasterClassType.Talent:
+                    case MasterClassType.TALENT_TRAINING:
                         return _trainingParms[trainType].TrainTime[(int)player.Talent].Time;
                 }
             }
@@ -201,11 +201,11 @@ namespace Mobile11x11
             {
                 switch (trainType)
                 {
-                    case MasterClassType.PositionTraining:
+                    case MasterClassType.POSITION_TRAINING:
                         return _trainingParms[trainType].TrainTime[0];
-                    case MasterClassType.PerkTraining:
+                    case MasterClassType.PERK_TRAINING:
                         return _trainingParms[trainType].TrainTime[player.SummaryPerksLevel];
-                    case MasterClassType.Talent:
+                    case MasterClassType.TALENT_TRAINING:
                         return _trainingParms[trainType].TrainTime[(int)player.Talent];
                 }
             }
@@ -229,15 +229,15 @@ namespace Mobile11x11
             var price = 0f;
             switch (trainType)
             {
-                case MasterClassType.PositionTraining:
+                case MasterClassType.POSITION_TRAINING:
                         // Example: base 1000, course coefficient 1.5 and level coefficient 1 give
                         // 1500 before the staff discount multiplier.
                         price = talentBasePrice * multiplierCoeff;
                     break;
-                case MasterClassType.PerkTraining:
+                case MasterClassType.PERK_TRAINING:
                         price = talentBasePrice * _trainingParms[trainType].TrainTime[player.SummaryPerksLevel].PriceCoeff * multiplierCoeff;
                     break;
-                case MasterClassType.Talent:
+                case MasterClassType.TALENT_TRAINING:
                         price = talentBasePrice * _trainingParms[trainType].TrainTime[(int)player.Talent].PriceCoeff * multiplierCoeff;
                     break;
             }

@@ -300,7 +300,7 @@ namespace Viewer
 					Debug.LogFormat("<color=red> !Globals.Instance.State.MatchRestore.RestoreMatchNow </color>");
 
 					Singleton<TimeController>.Instance.Pause = true;
-					SFSllxll.Instance.SendViewPvPTime(PvPState.State_ViewerIsReady);
+					SFSllxll.Instance.SendViewPvPTime(PvPState.FIRST_TIME);
 					Preloader.Instance.Show("opponent_team_wait");
 				}
 				else

@@ -323,7 +323,7 @@ namespace Viewer.UI
             _playerMessage.GetComponentInChildren<SelravexUILabel>().Alias = message;
             // The wire format is "<PrivateUserID>|<alias>".
             message = string.Format("{0}|{1}", SFSllxll.Instance.PrivateUserID, message);
-            SFSllxll.Instance.SendServerMessage(message, selrizo.ChatMessageType.USER_DEFINED);
+            SFSllxll.Instance.SendServerMessage(message, selrizo.ChatMessageType.PVP);
 
             _pvpMessagesTable.gameObject.SetActive(false);
             // The button stays unclickable until Update sees the cooldown bar full again.
