@@ -1,6 +1,7 @@
 using UnityEngine;
 using Mobile11x11;
 using selrizo;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Action button on a player card; what it shows and does depends on the screen state set through

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Text;
 using Mobile11x11;
-using Mobile11x11.OuterTap;
 
 /// <summary>
 /// Writes a plain text log of game events and resource totals to a file kept across scenes.

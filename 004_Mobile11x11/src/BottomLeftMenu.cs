@@ -3,7 +3,6 @@ using Selravex;
 using Selravex.Utils;
 using Mobile11x11;
 using Selravex.UI;
-using TutorialSystem;
 
 /// <summary>
 /// Bottom-left menu: the team button with a free-skills badge, and one promo icon per activated

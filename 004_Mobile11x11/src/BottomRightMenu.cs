@@ -1,7 +1,7 @@
 using UnityEngine;
 using Selravex;
 using Mobile11x11;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using System;
 
 /// <summary>

@@ -1,9 +1,6 @@
-using GameEvent;
 using Library11x11;
-using libx;
 using selrizo.pvp;
 using Mobile11x11;
-using Native;
 using Selravex.UI;
 using Selravex.Utils;
 using System.Collections;

@@ -1,13 +1,12 @@
 using UnityEngine;
 using Facebook;
 using Selravex;
-using OAuth;
 using Mobile11x11;
 using System;
 using Random = UnityEngine.Random;
 using System.Collections.Generic;
 using System.Linq;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Owns the club map: building images, selection, centring and the stored pan and zoom.

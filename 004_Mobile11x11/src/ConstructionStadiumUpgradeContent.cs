@@ -1,5 +1,4 @@
 using Mobile11x11;
-using Mobile11x11.Network;
 using UnityEngine;
 using Selravex.UI;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Selravex.UI;
 using Mobile11x11;
-using Mobile11x11.Promo;
 using UnityEngine;
 
 

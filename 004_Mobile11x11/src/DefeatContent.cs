@@ -1,6 +1,5 @@
 using Mobile11x11;
 using Selravex.UI;
-using SelravexLib;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Mobile11x11;
-using Mobile11x11.PushNotifications;
 using Selravex.UI;
 using Selravex.Utils;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Mobile11x11;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 public class EventDebug : MonoBehaviour {
 	// Use this for initialization

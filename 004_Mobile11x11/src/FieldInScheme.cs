@@ -6,7 +6,6 @@ using Mobile11x11;
 using Library11x11;
 using Selravex;
 using Selravex.UI;
-using ANN;
 using UnityEngine;
 
 public class FieldInScheme : ExtentionBehaviour

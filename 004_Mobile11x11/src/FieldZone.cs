@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 
-using textures11x11.common;
 using Mobile11x11;
 
 using Library11x11;

@@ -1,5 +1,4 @@
 using Mobile11x11;
-using Mobile11x11.MatchLogic;
 using Selravex.UI;
 using System;
 using UnityEngine;

@@ -7,7 +7,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using Mobile11x11;
 using Selravex;
 using Selravex.Utils;
-using SimpleJson;
 using Viewer.UI;
 using Object = UnityEngine.Object;
 

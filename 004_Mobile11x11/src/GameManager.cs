@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using common;
-using Selravex.Core;
 using ProtoBuf;
 using Sfs2X.Core;
 using UnityEngine.SceneManagement;

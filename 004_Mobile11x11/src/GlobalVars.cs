@@ -1,4 +1,3 @@
-using MainSpace.Engine.Utils;
 using Selravex.UI;
 using UnityEngine;
 

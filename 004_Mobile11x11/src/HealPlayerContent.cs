@@ -1,6 +1,5 @@
 using selrizo;
 using Mobile11x11;
-using Mobile11x11.Analytics;
 using Selravex.UI;
 using Selravex.Utils;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using System;
 using selrizo;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Selravex.Utils;
 using Mobile11x11;
 

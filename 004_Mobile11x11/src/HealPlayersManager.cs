@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Mobile11x11;
 using System;
-using MemoryExtensions;
 
 /// <summary>
 /// Queues heal dialogs for injured players and shows them one at a time, each opening after the

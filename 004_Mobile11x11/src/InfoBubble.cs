@@ -1,4 +1,4 @@
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Mobile11x11;
 using Selravex;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using textures11x11.common;
 using Mobile11x11;
 
 using Library11x11;

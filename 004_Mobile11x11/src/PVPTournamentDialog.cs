@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using selrizo.pvp;
 using Mobile11x11;
-using UI;
 using UnityEngine;
 
 /// <summary>

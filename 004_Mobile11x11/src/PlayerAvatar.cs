@@ -3,6 +3,7 @@ using Selravex.UI;
 using Selravex;
 using Mobile11x11;
 using selrizo;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Shirt avatar for a player: kit colours, number, level, stamina, cards, injury, substitution

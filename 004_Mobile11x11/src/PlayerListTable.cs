@@ -1,9 +1,7 @@
 using Mobile11x11;
 using Selravex.Extentions;
-using Selravex.Tutorial;
 using Selravex.Utils;
 using UnityEngine;
-using Utils = Selravex.Utils.Utils;
 
 /// <summary>
 /// Player table with one row per player. Column order is fixed; Sort relies on column 5 being

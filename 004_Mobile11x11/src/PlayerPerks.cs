@@ -2,6 +2,7 @@ using UnityEngine;
 using Mobile11x11;
 using System.Collections.Generic;
 using selrizo;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Grid of perk icons; set Type before Player, because the cell size and icon prefab depend on it.

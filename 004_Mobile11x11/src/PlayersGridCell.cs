@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using Mobile11x11;
 using Selravex.UI;
-using llgame.features.world_tour;
-using Selravex.FounSelravex.MVS;
 
 
 /// <summary>

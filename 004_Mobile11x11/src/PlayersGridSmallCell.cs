@@ -4,8 +4,6 @@ using Selravex;
 using Selravex.UI;
 using Selravex.Utils;
 using Mobile11x11;
-using llgame.features.world_tour;
-using Selravex.FounSelravex.MVS;
 
 
 /// <summary>

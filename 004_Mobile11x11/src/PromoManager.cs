@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Mobile11x11;
 using Selravex.Yaml;
-using Selravex.Yaml.Utils;
 
 /// <summary>
 /// One server-driven sale. Active comes from the server. Activated is a per-device PlayerPrefs flag

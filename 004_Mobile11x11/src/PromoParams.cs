@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Selravex.Yaml;
-using Selravex.Yaml.Utils;
 
 /// <summary>
 /// Base for per-promo settings read from YAML config. Type is assigned by

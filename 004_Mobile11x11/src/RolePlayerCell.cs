@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using textures11x11.common;
 
 using Selravex;
 using Selravex.UI;

@@ -4,10 +4,8 @@ using ProtoBuf;
 using UnityEngine;
 using Library11x11;
 using Mobile11x11;
-using SimulationRelation;
 using Selravex;
 using Viewer;
-using selrizo = global::SelravexProtocol;
 
 
 public class SFSllxllProtocol : SFSProtocol

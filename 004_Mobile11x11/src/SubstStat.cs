@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using textures11x11.common;
 
 using Selravex;
 using Selravex.UI;

@@ -1,5 +1,4 @@
 using System;
-using DataManager;
 using Mobile11x11;
 using Selravex.Utils;
 using Viewer;

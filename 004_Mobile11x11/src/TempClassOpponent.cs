@@ -1,6 +1,5 @@
 using Selravex.Utils;
 using Mobile11x11;
-using Struct;
 using UnityEngine;
 
 /// <summary>

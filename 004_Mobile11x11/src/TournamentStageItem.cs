@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Selravex.UI;
-using Selravex.VectorRace.Utility;
 using Mobile11x11;
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Mobile11x11;
-using common = gallaren.ets.lanrenor.shared.logic_server.common;
 using selrizo;
 
 public class TutorialController: MonoBehaviourSingleton<TutorialController>{

@@ -1,4 +1,3 @@
-using Selravex.Vector.Core.Configuration.Serialized;
 using UnityEngine;
 
 using Selravex.Utils;

@@ -6,8 +6,6 @@ using Library11x11;
 using System;
 using System.Reflection;
 using Selravex.UI;
-using Selravex.iOS;
-using LitJson;
 using selrizo;
 using selrizo.pvp;
 using UnityEngine.SceneManagement;
@@ -43,7 +41,7 @@ public static class Utils
         return tile;
     }
 
-	public static BuildingImageBox AddBuildingImageBox(GameObject parent)
+	public static BuildingImageBox AddBuildingImageBox(this GameObject parent)
 	{
 		BuildingImageBox tile = SelravexUtils.AddChild<BuildingImageBox>(parent, GlobalVars.BuildingImageBoxPath);
 		return tile;
@@ -69,7 +67,7 @@ public static class Utils
         return tile;
     }
 
-	public static PlayerProgressBar AddPlayerProgressBar(GameObject parent, Mobile11x11.Player player, PlayerProgressBar.ValueType type)
+	public static PlayerProgressBar AddPlayerProgressBar(this GameObject parent, Mobile11x11.Player player, PlayerProgressBar.ValueType type)
 	{
 		PlayerProgressBar progress = SelravexUtils.AddChild<PlayerProgressBar>(parent, GlobalVars.PlayerProgressBarPath);
 		progress.SetData(player, type);
@@ -837,7 +835,7 @@ public static class Utils
         return num.ToString();
     }
     
-    public static void UpdateAnchors(GameObject rootObject)
+    public static void UpdateAnchors(this GameObject rootObject)
     {
         List<UIRect> anchorsList = new List<UIRect>(rootObject.GetComponentsInChildren<UIRect>(true));
         anchorsList.Sort(CompareByAnchors);

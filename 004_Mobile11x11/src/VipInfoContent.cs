@@ -1,6 +1,6 @@
 using UnityEngine;
 using Mobile11x11;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Selravex.UI;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Selravex.VectorRace.Utility;
 using Mobile11x11;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Selravex;
 using Selravex.UI;
-using Selravex.VectorRace.Utility;
 using Mobile11x11;
 
 public class VipInfoItem : MonoBehaviour {

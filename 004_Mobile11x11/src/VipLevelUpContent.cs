@@ -1,7 +1,6 @@
 using UnityEngine;
 using Selravex;
 using Selravex.UI;
-using Selravex.VectorRace.Utility;
 
 /// <summary>
 /// Content of the VIP level-up dialog: the level's icon plus the bonus list for that level.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Selravex.VectorRace.Utility;
 
 public class VipLevelUpDialog : MainDialog {
 	private VipLevelUpContent vipLevelUpContent;

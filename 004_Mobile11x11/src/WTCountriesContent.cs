@@ -2,7 +2,6 @@ using UnityEngine;
 using Selravex;
 using Selravex.UI;
 using Mobile11x11;
-using ExtentionBehaviour;
 
 /// <summary>
 /// World-map screen for one zone: country buttons on a zoomable map and a side panel with the

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Selravex.VectorRace.Utility;
 using Selravex.UI;
 using Mobile11x11;
-using ExtentionBehaviour;
 
 public class WTCountriesDialog : WorldTourDialog {
 	

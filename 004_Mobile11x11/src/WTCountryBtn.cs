@@ -1,7 +1,6 @@
 using UnityEngine;
 using Selravex.UI;
 using Mobile11x11;
-using ExtentionBehaviour;
 
 public class WTCountryBtn : MonoBehaviour
 {

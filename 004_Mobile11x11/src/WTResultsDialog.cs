@@ -1,5 +1,4 @@
 using System;
-using ExtentionBehaviour;
 using Mobile11x11;
 using Selravex.UI;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ExtentionBehaviour;
 using Selravex;
 using Selravex.UI;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using ExtentionBehaviour;
 using Mobile11x11;
 using UnityEngine;
 

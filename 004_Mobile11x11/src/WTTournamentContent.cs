@@ -4,7 +4,7 @@ using Selravex.UI;
 using UnityEngine;
 using System;
 using Mobile11x11;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Knockout bracket: stage headers across the top, a column of match pairs per stage, fork

@@ -1,5 +1,5 @@
 using Mobile11x11;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Selravex;
 using UnityEngine;
 using System.Collections.Generic;

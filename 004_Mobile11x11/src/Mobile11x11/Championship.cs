@@ -1,6 +1,5 @@
 using UnityEngine;
 using selrizo;
-using TorsaVel.BaseDomain.ValueObjects;
 
 namespace Mobile11x11
 {

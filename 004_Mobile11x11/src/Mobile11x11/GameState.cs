@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using selrizo;
 using Viewer;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Library11x11;
 using Facebook.Unity;
 using selrizo.pvp;

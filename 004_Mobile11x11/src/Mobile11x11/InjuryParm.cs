@@ -1,4 +1,3 @@
-using BestHTTP;
 using UnityEngine;
 using Selravex.Yaml;
 using common;
@@ -6,7 +5,6 @@ using common;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using Library11x11;
-using Mobile11x11.Tutorial;
 
 namespace Mobile11x11
 {

@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using selrizo.pvp;
 using System;
 using Library11x11;
-using viewer11x11;
 using Mobile11x11;
-using nrRestKitBindings;
 using selrizo;
 using Viewer;
 using Selravex;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using UnityEngine.SceneManagement;
 using Facebook.Unity;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ExtentionBehaviour;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using selrizo;
 
 namespace Mobile11x11

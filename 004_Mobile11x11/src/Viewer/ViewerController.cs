@@ -9,6 +9,7 @@ using selrizo;
 using selrizo.pvp;
 using Viewer.GameEvents;
 using Viewer.UI;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 
 namespace Viewer

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Mobile11x11;
-using TutorialSystem;
 using UnityEngine;
 
 namespace Viewer.UI
@@ -62,7 +61,7 @@ namespace Viewer.UI
 			// The World Tour tutorial and PvP league or tournament matches (unless DebugUI
 			// overrides) hide the player and skip the click and move hooks. ShowPlayerInPvP and
 			// ShowPlayerInTutorial add them back later.
-			bool isTutorial = TutorialController.Instance.GetCurrentChain() != null && TutorialController.Instance.GetCurrentChain().Type == TutorialSystem.eTutorChain.WORLD_TOUR;
+			bool isTutorial = TutorialController.Instance.GetCurrentChain() != null && TutorialController.Instance.GetCurrentChain().Type == eTutorChain.WORLD_TOUR;
 			
 			if ((Globals.Instance.State.CurrentMatch.Type == eMatchType.PVP_LEAGUE ||
 			    Globals.Instance.State.CurrentMatch.Type == eMatchType.PVP_TOURNAMENT) &&
