@@ -56,6 +56,7 @@ namespace Library11x11
 	/// <summary>Perks, numbered as selrizo.PerkType.</summary>
 	public enum Perk
 	{
+		NULL = -1,
 		PENALTIST = 0,
 		CORNER_MASTER = 1,
 		FREEKICK_MASTER = 2,

@@ -169,12 +169,6 @@ public enum eGameState
 	E_PVP_TOURNMENT_SCHEDULE
 }
 
-public enum eMCState
-{
-	MC_NONE,
-	MC_LEAGUE_OPEN
-}
-
 public enum eNotificationType
 {
 	E_NOTIF_CONSTRUCTION,

@@ -5,6 +5,7 @@ using Library11x11;
 using Mobile11x11;
 using Selravex.Utils;
 using selrizo.pvp;
+using MatchType = selrizo.MatchType;
 
 /// <summary>
 /// Содержит информацию для востановления предматчевых действий.

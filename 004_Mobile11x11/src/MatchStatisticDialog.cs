@@ -194,7 +194,7 @@ public class MatchStatisticDialog : MainTabsDialog
     /// which is shown on the button. At 0 or below the listener is removed, so the auto-continue
     /// fires once.
     /// </summary>
-    private void UpdateTimer(Selravex.Utils.ExtentionBehaviour.CallEventArgs args)
+    private void UpdateTimer(ExtentionBehaviour.CallEventArgs args)
     {
         long remainTime = Singleton<Mobile11x11.Globals>.Instance.TimeInfo.PvPStartTime - Selravex.Utils.GlobalTimer.GetTime;
         btnContinue.Label.Format(remainTime);		

@@ -8,6 +8,7 @@ using Selravex.UI;
 using Selravex.Utils;
 using UnityEngine;
 using selrizo;
+using Skill = Library11x11.Skill;
 
 /// <summary>
 /// Profile window body: skills are edited on _playerCopy and only copied back to _player on save,
@@ -433,31 +434,31 @@ public class PlayerProfileContent : MonoBehaviour
         switch (component.Type)
         {
             case PlayerProgressBar.ValueType.Tackling:
-                _playerCopy.setSkill(Skill.SK_TACKLING, _playerCopy.getSkill(Skill.SK_TACKLING) + 1);
+                _playerCopy.setSkill(Skill.TACKLING, _playerCopy.getSkill(Skill.TACKLING) + 1);
                 break;
             case PlayerProgressBar.ValueType.Passing:
-                _playerCopy.setSkill(Skill.SK_PASSING, _playerCopy.getSkill(Skill.SK_PASSING) + 1);
+                _playerCopy.setSkill(Skill.PASSING, _playerCopy.getSkill(Skill.PASSING) + 1);
                 break;
             case PlayerProgressBar.ValueType.Athleticism:
-                _playerCopy.setSkill(Skill.SK_ATHLETISM, _playerCopy.getSkill(Skill.SK_ATHLETISM) + 1);
+                _playerCopy.setSkill(Skill.ATHLETICISM, _playerCopy.getSkill(Skill.ATHLETICISM) + 1);
                 break;
             case PlayerProgressBar.ValueType.Shooting:
-                _playerCopy.setSkill(Skill.SK_SHOOTING, _playerCopy.getSkill(Skill.SK_SHOOTING) + 1);
+                _playerCopy.setSkill(Skill.SHOOTING, _playerCopy.getSkill(Skill.SHOOTING) + 1);
                 break;
             case PlayerProgressBar.ValueType.Technical:
-                _playerCopy.setSkill(Skill.SK_TECHNICAL, _playerCopy.getSkill(Skill.SK_TECHNICAL) + 1);
+                _playerCopy.setSkill(Skill.DRIBBLING, _playerCopy.getSkill(Skill.DRIBBLING) + 1);
                 break;
             case PlayerProgressBar.ValueType.OneOnOne:
-                _playerCopy.setSkill(Skill.SK_GK_ONE_ON_ONE, _playerCopy.getSkill(Skill.SK_GK_ONE_ON_ONE) + 1);
+                _playerCopy.setSkill(Skill.ONE_ON_ONE, _playerCopy.getSkill(Skill.ONE_ON_ONE) + 1);
                 break;
             case PlayerProgressBar.ValueType.Reaction:
-                _playerCopy.setSkill(Skill.SK_GK_REACTION, _playerCopy.getSkill(Skill.SK_GK_REACTION) + 1);
+                _playerCopy.setSkill(Skill.REACTION, _playerCopy.getSkill(Skill.REACTION) + 1);
                 break;
             case PlayerProgressBar.ValueType.GkTechnical:
-                _playerCopy.setSkill(Skill.SK_GK_TECHNICS, _playerCopy.getSkill(Skill.SK_GK_TECHNICS) + 1);
+                _playerCopy.setSkill(Skill.GK_TECHNICAL, _playerCopy.getSkill(Skill.GK_TECHNICAL) + 1);
                 break;
             case PlayerProgressBar.ValueType.Positioning:
-                _playerCopy.setSkill(Skill.SK_GK_POSITIONING, _playerCopy.getSkill(Skill.SK_GK_POSITIONING) + 1);
+                _playerCopy.setSkill(Skill.POSITIONING, _playerCopy.getSkill(Skill.POSITIONING) + 1);
                 break;
         }
         Player player = _playerCopy;

@@ -2,6 +2,7 @@ using UnityEngine;
 using Mobile11x11;
 using Selravex.UI;
 using selrizo;
+using Quest = Mobile11x11.Quest;
 
 public class QuestMedal : MonoBehaviour {
 

@@ -4,6 +4,7 @@ using Mobile11x11;
 using selrizo;
 using Selravex.Utils;
 using Selravex.UI;
+using Quest = Mobile11x11.Quest;
 
 /// <summary>
 /// Quest list content: builds one row per active quest, filters rows by type, animates reward

@@ -1,6 +1,7 @@
 using selrizo;
 using Mobile11x11;
 using UnityEngine;
+using Building = Mobile11x11.Building;
 
 /// <summary>
 /// Builds the specialist cards inside a scrolling table; some cards depend on buildings, tutorial

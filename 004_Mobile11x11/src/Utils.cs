@@ -9,6 +9,9 @@ using Selravex.UI;
 using selrizo;
 using selrizo.pvp;
 using UnityEngine.SceneManagement;
+using Building = Mobile11x11.Building;
+using Perk = Library11x11.Perk;
+using Position = Library11x11.Position;
 
 public static class Utils
 {
