@@ -3,6 +3,7 @@ using Selravex.UI;
 using Selravex;
 using Mobile11x11;
 using selrizo;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Shirt avatar for a player: kit colours, number, level, stamina, cards, injury, substitution
@@ -190,7 +191,7 @@ public class PlayerAvatar : MonoBehaviour {
 			}
 			if(InjuryIcon != null) {
 				InjuryIcon.gameObject.SetActive(_player.HasInjury);
-				InjuryIcon.spriteName = _player.Injury == InjuryType.LONG ? "Injury_icon" : "Injury_light_icon";
+				InjuryIcon.spriteName = _player.Injury == InjuryType.HEAVY ? "Injury_icon" : "Injury_light_icon";
 				// The out arrow moves down to y 50 when the injury icon is showing and back to 116
 				// otherwise, so the two don't overlap.
 				SubstOutArrow.transform.localPosition = new Vector3(SubstOutArrow.transform.localPosition.x, _player.HasInjury ? 50 : 116);

@@ -6,11 +6,12 @@ using Library11x11;
 using System;
 using System.Reflection;
 using Selravex.UI;
-using Selravex.iOS;
-using LitJson;
 using selrizo;
 using selrizo.pvp;
 using UnityEngine.SceneManagement;
+using Building = Mobile11x11.Building;
+using Perk = Library11x11.Perk;
+using Position = Library11x11.Position;
 
 public static class Utils
 {
@@ -43,7 +44,7 @@ public static class Utils
         return tile;
     }
 
-	public static BuildingImageBox AddBuildingImageBox(GameObject parent)
+	public static BuildingImageBox AddBuildingImageBox(this GameObject parent)
 	{
 		BuildingImageBox tile = SelravexUtils.AddChild<BuildingImageBox>(parent, GlobalVars.BuildingImageBoxPath);
 		return tile;
@@ -69,7 +70,7 @@ public static class Utils
         return tile;
     }
 
-	public static PlayerProgressBar AddPlayerProgressBar(GameObject parent, Mobile11x11.Player player, PlayerProgressBar.ValueType type)
+	public static PlayerProgressBar AddPlayerProgressBar(this GameObject parent, Mobile11x11.Player player, PlayerProgressBar.ValueType type)
 	{
 		PlayerProgressBar progress = SelravexUtils.AddChild<PlayerProgressBar>(parent, GlobalVars.PlayerProgressBarPath);
 		progress.SetData(player, type);
@@ -443,7 +444,7 @@ public static class Utils
 
         switch (income.type)
         {
-            case ResourceType.BOOSTER:
+            case ResourceType.BOOSTERS:
                 incomeType = "booster_icon_big";
                 break;
             case ResourceType.MONEY:
@@ -837,7 +838,7 @@ public static class Utils
         return num.ToString();
     }
     
-    public static void UpdateAnchors(GameObject rootObject)
+    public static void UpdateAnchors(this GameObject rootObject)
     {
         List<UIRect> anchorsList = new List<UIRect>(rootObject.GetComponentsInChildren<UIRect>(true));
         anchorsList.Sort(CompareByAnchors);
@@ -1936,11 +1937,11 @@ public static class Utils
         {
             case Stage.FINAL:
                 return eTourStage.E_FINAL;
-            case Stage.EIGHT_FINALS:
+            case Stage.EIGHTS:
                 return eTourStage.E_EIGHTS;
-            case Stage.SEMI_FINALS:
+            case Stage.SEMI:
                 return eTourStage.E_SEMI;
-            case Stage.QUARTER_FINALS:
+            case Stage.QUARTER:
                 return eTourStage.E_QUATER;
             default:
                 return eTourStage.E_UNDEFINED;
@@ -1984,7 +1985,7 @@ public static class Utils
         eCurrency currencyType = eCurrency.E_BOOST;
         switch (income.type)
         {
-            case ResourceType.BOOSTER:
+            case ResourceType.BOOSTERS:
                 currencyType = eCurrency.E_BOOST;
                 break;
             case ResourceType.MONEY:
