@@ -551,7 +551,7 @@ public class BottomMenu : Module11x11
             if(Globals.Instance.State.Alliance.Local.IsInited)
             {
                 // Any role other than member gets the admin button.
-                if(Globals.Instance.State.Alliance.Role != AllianceMemberRole.member)
+                if(Globals.Instance.State.Alliance.Role != eAllianceRoles.E_MEMBER)
                 {
                     CreateButton(BuildingButtonType.AdminGuild);
 

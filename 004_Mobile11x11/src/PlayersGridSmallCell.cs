@@ -204,7 +204,7 @@ public class PlayersGridSmallCell : PlayersGridCell
     {
         base.UpdateUI();
 
-        if(ShirtInteraction.Shirt.CurrentShirtState != ePlayerPosType.E_NONE)
+        if(ShirtInteraction.Shirt.CurrentShirtState != BuilderShirt.ShirtState.InCell)
         {
             Avatar.ShirtInCell(false);
             ShowFade();

@@ -138,7 +138,7 @@ namespace Mobile11x11
                     Debug.Log("LastTournament != null");
                     // Only a tournament that is neither lost nor finished counts as current;
                     // otherwise the result is null.
-                    if(LastTournament.LastPlayerWon != WTTournamentPod.PlayerTeam.LOSE && !LastTournament.IsFinished)
+                    if(!LastTournament.IsLost && !LastTournament.IsFinished)
                         return LastTournament;
                     Debug.Log(string.Format("LastPlayerWon: {0} IsFinished {1}", LastTournament.LastPlayerWon, LastTournament.IsFinished));
                 }
