@@ -128,7 +128,7 @@ namespace Library11x11
 					{
 						inFlight = false;
 						// A pass keeps rolling a little past its point; anything else drops dead.
-						double speed = kind == KickKind.PASS ? 4 : 1;
+						double speed = kind == KickKind.PASS ? 1.5 : 1;
 						_vx = dx / len * speed * Configuration.TICK_SECONDS;
 						_vy = dy / len * speed * Configuration.TICK_SECONDS;
 						_generator.ballArrived();

@@ -152,7 +152,7 @@ namespace Library11x11
 			public double ratePassPointByDistanceToGate(FootballerOnField passer, FootballerOnField receiver, Coords point)
 			{
 				double reliability = ratePassPointByReliability(passer, receiver, point);
-				if (GMath.Less(reliability, 0.3)) return reliability - 1;
+				if (GMath.Less(reliability, 0.1)) return reliability - 1;
 				double progress = passer.team.depth(point) - passer.team.depth(passer.coords);
 				return progress / 20 + reliability * 0.3;
 			}

@@ -158,7 +158,7 @@ namespace Library11x11
 				}
 				FootballerOnField enemy = team.enemyTeam.nearestTo(coords);
 				bool pressed = enemy != null && GMath.Less(enemy.coords.distanceTo(coords), PRESSURE_DISTANCE);
-				double pForward = team.Tactic.AttackStyle == AttackStyle.AS_FAST_ATTACK ? 0.3 : team.Tactic.AttackStyle == AttackStyle.AS_BALL_CONTROL ? 0.15 : 0.22;
+				double pForward = team.Tactic.AttackStyle == AttackStyle.AS_FAST_ATTACK ? 0.45 : team.Tactic.AttackStyle == AttackStyle.AS_BALL_CONTROL ? 0.3 : 0.38;
 				if (pressed && rnd.NextDouble() < 0.7)
 				{
 					makeReliablePass();

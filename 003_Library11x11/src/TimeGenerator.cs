@@ -71,8 +71,8 @@ namespace Library11x11
 			public const int RESTART_TICKS = 12;
 			public const int GOAL_RESTART_TICKS = 40;
 			public const double TACKLE_DISTANCE = 1.6;
-			public const double CONTROL_DISTANCE = 1.1;
-			public const double STEERED_SKILL_BONUS = 8;
+			public const double CONTROL_DISTANCE = 1.5;
+			public const double STEERED_SKILL_BONUS = 5;
 
 			public readonly System.Random Random;
 			public readonly FieldState CurrentState = new FieldState();
