@@ -121,14 +121,26 @@ namespace Library11x11
 				foreach (TeamOnField team in new[] { CurrentState.teamHome, CurrentState.teamGuest })
 					lineUp(team);
 				CurrentState.teamAttack = number == TimeNumber.SECOND_TIME ? CurrentState.teamGuest : CurrentState.teamHome;
-				// The side a steered result favours plays above itself for the whole period.
+				// The side a steered result favours plays above itself for the whole period: it
+				// makes up what it lacks in mean skill, and a little more.
 				if (steering != null && steering.sign != 0)
-					foreach (FootballerOnField f in CurrentState.team(steering.sign > 0 ? TeamType.HOME : TeamType.GUEST).footballersOnField)
+				{
+					TeamOnField favoured = CurrentState.team(steering.sign > 0 ? TeamType.HOME : TeamType.GUEST);
+					double bonus = (GMath.Max(0, meanSkill(favoured.enemyTeam) - meanSkill(favoured)) + STEERED_SKILL_BONUS) * steering.strength;
+					foreach (FootballerOnField f in favoured.footballersOnField)
 						foreach (Skill skill in System.Enum.GetValues(typeof(Skill)))
-							f.skillsMods.add(skill, STEERED_SKILL_BONUS * steering.strength, int.MaxValue);
+							f.skillsMods.add(skill, bonus, int.MaxValue);
+				}
 			}
 
 			public Scores Scores { get { return _scores; } }
+
+			private static double meanSkill(TeamOnField team)
+			{
+				double sum = 0;
+				foreach (FootballerOnField f in team.footballersOnField) sum += f.getAverageSkill();
+				return team.footballersOnField.Count == 0 ? 0 : sum / team.footballersOnField.Count;
+			}
 
 			/// <summary>
 			/// Puts the order's eleven on the pitch, after the substitutions made at the break,
