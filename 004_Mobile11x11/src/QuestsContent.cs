@@ -4,6 +4,7 @@ using Mobile11x11;
 using selrizo;
 using Selravex.Utils;
 using Selravex.UI;
+using Quest = Mobile11x11.Quest;
 
 /// <summary>
 /// Quest list content: builds one row per active quest, filters rows by type, animates reward
@@ -153,8 +154,8 @@ public class QuestsContent : MonoBehaviour
 		{
 			// Daily rows show for every filter but achievements; achievement rows for every filter
 			// but daily quests.
-			_rows[i].gameObject.SetActive( _rows[i].Quest.Type == QuestType.eDaily && filterType != FilterType.eAchievements ||
-				_rows[i].Quest.Type == QuestType.eAchievement && filterType != FilterType.eDailyQuests);
+			_rows[i].gameObject.SetActive( _rows[i].Quest.Type == QuestType.DAILY && filterType != FilterType.eAchievements ||
+				_rows[i].Quest.Type == QuestType.ACHIEVEMENT && filterType != FilterType.eDailyQuests);
 			if (_rows[i].gameObject.activeSelf)
 				GridItemsCount++;
 		}
