@@ -255,17 +255,20 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
             if (go.isTemplate || deferAwake > 0) return;
-            if (nowActive) { ActivateTree(go); return; }
-            foreach (Transform t in go.transform.SelfAndDescendants())
+            if (nowActive) ActivateTree(go);
+            else DeactivateTree(go);
+        }
+
+        static void DeactivateTree(GameObject go)
+        {
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
             {
-                if (t != go.transform && !t.gameObject.activeSelf) continue;
-                foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().ToArray())
-                {
-                    if (b.destroyed || !b.awoken) continue;
-                    Coroutines.StopAll(b);
-                    if (b.enabled) Messages.Invoke(b, "OnDisable", null);
-                }
+                if (b.destroyed || !b.awoken) continue;
+                Coroutines.StopAll(b);
+                if (b.enabled) Messages.Invoke(b, "OnDisable", null);
             }
+            foreach (Transform child in go.transform.children.ToArray())
+                if (child.gameObject.activeSelf) DeactivateTree(child.gameObject);
         }
 
         static void ActivateTree(GameObject go)
