@@ -1,6 +1,7 @@
 using UnityEngine;
 using Mobile11x11;
 using selrizo;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 /// <summary>
 /// Action button on a player card; what it shows and does depends on the screen state set through
@@ -55,7 +56,7 @@ public class ActionButton : MonoBehaviour {
 				_btn.Type = ButtonType.DialogBlue;
 				if( _player is TransferSlot ) {
 					TransferSlot tslot = _player as TransferSlot;
-					_btn.Label.Format(tslot.PriceType == ResourceType.E_GOLD ? "booster_icon_big" : "money_icon_big" , tslot.Price);
+					_btn.Label.Format(tslot.PriceType == ResourceType.BOOSTERS ? "booster_icon_big" : "money_icon_big" , tslot.Price);
 				} else { 
 					_btn.Label.Format("money_icon_big", _player.SellPrice);
 					// An injured player can't be sold from the transfer screen, so the button is

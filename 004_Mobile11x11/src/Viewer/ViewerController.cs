@@ -9,6 +9,7 @@ using selrizo;
 using selrizo.pvp;
 using Viewer.GameEvents;
 using Viewer.UI;
+using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 
 
 namespace Viewer
@@ -300,7 +301,7 @@ namespace Viewer
 					Debug.LogFormat("<color=red> !Globals.Instance.State.MatchRestore.RestoreMatchNow </color>");
 
 					Singleton<TimeController>.Instance.Pause = true;
-					SFSllxll.Instance.SendViewPvPTime(PvPState.State_ViewerIsReady);
+					SFSllxll.Instance.SendViewPvPTime(PvPState.FIRST_TIME);
 					Preloader.Instance.Show("opponent_team_wait");
 				}
 				else
