@@ -9,7 +9,7 @@ namespace UnityAndroidNotifications
         public static void Init() { }
 
         public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor,
-            bool sound, bool vibrate, bool lights, string bigIcon) { }
+            bool vibrate, bool sound, bool lights, string soundName) { }
 
         public static void CancelNotification(int id) { }
         public static void CancelAllNotifications() { }
