@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using Mobile11x11;
 using Selravex.UI;
-using llgame.features.world_tour;
-using Selravex.FounSelravex.MVS;
 
 
 /// <summary>
@@ -87,7 +85,7 @@ public abstract class PlayersGridCell : MonoBehaviour
 
             var trailPlayer = _player as TransferSlot;
 
-            if (trailPlayer != null && trailPlayer.PriceType == selrizo.ResourceType.ACOIN)
+            if (trailPlayer != null && trailPlayer.PriceType == selrizo.ResourceType.BOOSTERS)
             {
                 _lines.gameObject.SetActive(true);
                 _border.gameObject.SetActive(true);
