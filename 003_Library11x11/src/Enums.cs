@@ -30,6 +30,7 @@ namespace Library11x11
 		STR = 32768,
 		/// <summary>On the bench: no place bit, slot bits or count bits.</summary>
 		SUBSTITUTE = 1 << 24,
+		SCHEME_SECONDARY = 1 << 25,
 		/// <summary>Masks: GROUP keeps the slot bits, CLEAR_NUM and CLEAR_COUNT drop the index or the count.</summary>
 		GROUP = 0x00FF0000,
 		CLEAR_NUM = unchecked((int)0xFFF0FFFF),

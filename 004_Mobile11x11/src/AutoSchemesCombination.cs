@@ -128,7 +128,7 @@ public class AutoSchemesCombination
 			{
 				// Every squad member is taken off the field first, including those who cannot
 				// play, so none keeps an old position.
-				p.CurrentPositionOnField = Positions.INVALID;
+				p.CurrentPositionOnField = Positions.NONE;
 				if(p.CanBeOnField())
 				{
 					PlayerPowers pp = new PlayerPowers(p);
@@ -222,11 +222,11 @@ public class AutoSchemesCombination
 			// When several players share one of these wide or defensive positions,
 			// Position.Generate gives each a distinct slot by index and count.
 			List<Positions> list = new  List<Positions>();
-			list.Add(Positions.LM);
-			list.Add(Positions.LB);
-			list.Add(Positions.CB);
-			list.Add(Positions.RB);
-			list.Add(Positions.RM);
+			list.Add(Positions.AMC);
+			list.Add(Positions.DMC);
+			list.Add(Positions.DC);
+			list.Add(Positions.MC);
+			list.Add(Positions.STC);
 			foreach (var item in list)
 			{
 				var l = Globals.Instance.State.Team.TeamList.FindAll(p => p.CurrentPositionOnField == item);
@@ -266,7 +266,7 @@ public class AutoSchemesCombination
 		List<PlayerPowers> playerpowers = new List<PlayerPowers>();
 		foreach (Player p in Globals.Instance.State.Team.TeamList)
 		{
-			p.CurrentPositionOnField = Positions.INVALID;
+			p.CurrentPositionOnField = Positions.NONE;
 			if(p.CanBeOnField())
 			{
 				PlayerPowers pp = new PlayerPowers(p);
@@ -321,11 +321,11 @@ public class AutoSchemesCombination
 			}
 			
 			List<Positions> list = new  List<Positions>();
-			list.Add(Positions.LM);
-			list.Add(Positions.LB);
-			list.Add(Positions.CB);
-			list.Add(Positions.RB);
-			list.Add(Positions.RM);
+			list.Add(Positions.AMC);
+			list.Add(Positions.DMC);
+			list.Add(Positions.DC);
+			list.Add(Positions.MC);
+			list.Add(Positions.STC);
 			foreach (Positions item in list)
 			{
 				List<Player> l = Globals.Instance.State.Team.TeamList.FindAll(p => p.CurrentPositionOnField == item);

@@ -75,7 +75,7 @@ public class BaseParticipant : TeamInfo {
 		for (int i = 0; i < count; ++i)
 		{
 			ParmTeamPlayer player = Team.WorldTeam.Roster[i];
-			if (player.Position == Positions.GOALKEEPER)
+			if (player.Position == Positions.GK)
 			{
 				if (hasGk)
 				{
@@ -145,7 +145,7 @@ public class BaseParticipant : TeamInfo {
 				if (player.Level < minLevel) minLevel = player.Level;
 			}
 			player.PlayerHead = teamPlayer.PlayerHead;
-			player.TeamType = TeamType.WORLD_TOUR;
+			player.TeamType = TeamType.GUEST;
 			player.KitInfo = _kit;
 			if (i < Globals.PLAYERS_ON_FIELD_MAX)
 			{

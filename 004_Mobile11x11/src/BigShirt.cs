@@ -68,7 +68,7 @@ public class BigShirt : MonoBehaviour {
             // The kit is stored even for goalkeepers, so KitInfo still returns the player's kit.
             _kitInfo = Player.KitInfo;
 
-            if (_player.Position != Library11x11.Positions.GOALKEEPER)
+            if (_player.Position != Library11x11.Positions.GK)
             {
                 // Only RGB comes from the kit; each sprite keeps its current alpha.
                 SetSecondDecor(new Color(Player.KitInfo.ThirdColor.r, Player.KitInfo.ThirdColor.g, Player.KitInfo.ThirdColor.b, _decor2.alpha));

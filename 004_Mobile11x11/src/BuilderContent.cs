@@ -848,7 +848,7 @@ public class BuilderContent : ExtentionBehaviour
         {
             // Every player not in the reserve position is marked as playing, including players
             // moved onto the field this session.
-            var isOnMatch = player.CurrentPositionOnField != Library11x11.Positions.Reserve;
+            var isOnMatch = player.CurrentPositionOnField != Library11x11.Positions.SUBSTITUTE;
             player.SetUpForMatch = isOnMatch;
         }
     }

@@ -127,11 +127,11 @@ public class BuilderOpponentInfo : MonoBehaviour
 	/// </summary>
 	private int PlayerSort(Player p1, Player p2)
 	{
-		if (p1.CurrentPositionOnField == Positions.GameReserve && p2.CurrentPositionOnField != Positions.GameReserve)
+		if (p1.CurrentPositionOnField == Positions.SUBSTITUTE && p2.CurrentPositionOnField != Positions.SUBSTITUTE)
 		{
 			return 1;
 		}
-		if (p1.CurrentPositionOnField != Positions.GameReserve && p2.CurrentPositionOnField == Positions.GameReserve)
+		if (p1.CurrentPositionOnField != Positions.SUBSTITUTE && p2.CurrentPositionOnField == Positions.SUBSTITUTE)
 		{
 			return -1;
 		}

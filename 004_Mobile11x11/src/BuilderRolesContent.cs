@@ -138,7 +138,7 @@ public class BuilderRolesContent : MonoBehaviour
 		this._availablePlayers = new PlayerList();
 		foreach (Footballer footballer in Singleton<Globals>.Instance.State.Team.TeamList)
 		{
-			if (footballer.CurrentPositionOnField != Positions.GameReserve && footballer.CurrentPositionOnField != Positions.Base)
+			if (footballer.CurrentPositionOnField != Positions.SUBSTITUTE && footballer.CurrentPositionOnField != Positions.NONE)
 			{
 				this._availablePlayers.Add((Player)footballer);
 			}
@@ -164,7 +164,7 @@ public class BuilderRolesContent : MonoBehaviour
 	/// </summary>
 	private static bool CheckRole(Player player)
 	{
-		return player != null && player.CurrentPositionOnField != Positions.GameReserve && player.CanBeOnField();
+		return player != null && player.CurrentPositionOnField != Positions.SUBSTITUTE && player.CanBeOnField();
 	}
 
 	private void OnPlayerClick(GameObject go)

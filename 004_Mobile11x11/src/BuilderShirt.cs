@@ -544,8 +544,8 @@ public class BuilderShirt : MonoBehaviour
             if (zone.IsFree == true)
             {
                 // Если на одну из позиций не может встать игрок - вернем его назад на прежнюю позицию
-                if (((zone.PositionZone != Positions.GOALKEEPER && _player.Position == Positions.GOALKEEPER) ||
-                    (zone.PositionZone == Positions.GOALKEEPER && _player.Position != Positions.GOALKEEPER)))
+                if (((zone.PositionZone != Positions.GK && _player.Position == Positions.GK) ||
+                    (zone.PositionZone == Positions.GK && _player.Position != Positions.GK)))
                 {
                     if (LastField != null)
                     {
@@ -623,7 +623,7 @@ public class BuilderShirt : MonoBehaviour
     public void SwapShirt(BuilderShirt subst)
     {
         // Мы не можем заменить вратаря на игрока поля и наоборот
-        if ((Player.Position != Positions.GOALKEEPER && subst.Player.Position == Positions.GOALKEEPER) || (Player.Position == Positions.GOALKEEPER && subst.Player.Position != Positions.GOALKEEPER) || this == subst)
+        if ((Player.Position != Positions.GK && subst.Player.Position == Positions.GK) || (Player.Position == Positions.GK && subst.Player.Position != Positions.GK) || this == subst)
         {
             if (LastShirtState == ShirtState.InCell)
             {

@@ -102,7 +102,7 @@ public class BuilderTableRow : PlayerRow
                     }
                 }
                 else
-                    if (_player.Position != Library11x11.Positions.VRT)
+                    if (_player.Position != Library11x11.Positions.GK)
                     {
                         fieldZone = Field.GetFreeZone();
                     }

@@ -76,22 +76,22 @@ public class EncyclopediaRulesContent : MonoBehaviour
         startInfoTextWidth = _infoText.width;
         positionsList = new List<Positions>()
         {
-            Positions.GoalKeeper,
-            Positions.Defender,
-            Positions.WingBack,
-            Positions.DefensiveMidfielder,
-            Positions.CentralMidfielder,
-            Positions.WideMidfielder,
-            Positions.AttackingMidfielder,
-            Positions.WideForward,
-            Positions.CentralForward,
-            Positions.PointForward,
-            Positions.Sweeper,
-            Positions.DeepLyingForward,
-            Positions.ShadowStriker,
-            Positions.AdvancedForward,
-            Positions.False9,
-            Positions.Striker
+            Positions.GK,
+            Positions.DL,
+            Positions.DC,
+            Positions.DR,
+            Positions.DML,
+            Positions.DMC,
+            Positions.DMR,
+            Positions.ML,
+            Positions.MC,
+            Positions.MR,
+            Positions.AML,
+            Positions.AMC,
+            Positions.AMR,
+            Positions.STL,
+            Positions.STC,
+            Positions.STR
         };
 
         if(string.IsNullOrEmpty(menuAlias)) {
@@ -371,7 +371,7 @@ public class EncyclopediaRulesContent : MonoBehaviour
                 if(isCreated) {
                     var perk = PerksContainer.AddChild<PerkIcon>(GlobalVars.PerkIconBigPath);
                     perk.transform.localPosition = _infoText.ImagesInfo[i].Sprite.transform.localPosition;
-                    perk.SetPerk(new Pair<Perk, int> () {First = Perk.TRAINER, Second = i + 1 });
+                    perk.SetPerk(new Pair<Perk, int> () {First = Perk.PENALTIST, Second = i + 1 });
                     perk.GetComponent<Collider>().enabled = false;
                     perk.gameObject.AdjustDepth(5, true);
                 }

@@ -34,7 +34,7 @@ public class EventRow : MonoBehaviour
     {
 		// True when the initiating team is the local team, whichever side it plays on; CreateShirt
 		// uses it to choose the kit colours.
-		bool home = ((_eventG.InitiatorTeam == TeamType.Home && DataController.Instance.LocalTeamIsHome) || (_eventG.InitiatorTeam == TeamType.Away && !DataController.Instance.LocalTeamIsHome));
+		bool home = ((_eventG.InitiatorTeam == TeamType.HOME && DataController.Instance.LocalTeamIsHome) || (_eventG.InitiatorTeam == TeamType.GUEST && !DataController.Instance.LocalTeamIsHome));
         
 		time.text = GetTimeString(_eventG.Minute, _eventG.AdditionalTime, overrideAddTime);
 	    // The "as" casts yield null for footballers that are not Player; the name lookups below
@@ -43,14 +43,14 @@ public class EventRow : MonoBehaviour
         _second = _eventG.SecondFootballer as Player;
         switch (_eventG.EventType)
         {
-            case GameEventType.CardA:
-            case GameEventType.CardAA:
-            case GameEventType.CardR:
+            case GameEventType.YellowCard:
+            case GameEventType.SecondYellowCard:
+            case GameEventType.RedCard:
                 CreateShirt(_first, true, home);
                 playerName.text = _first.LastName;
-				yellowCardSprite.SetActive(_eventG.EventType == GameEventType.CardA);
-				redCardSprite.SetActive(_eventG.EventType == GameEventType.CardR);
-				secondYellowCardSprite.SetActive(_eventG.EventType == GameEventType.CardAA);
+				yellowCardSprite.SetActive(_eventG.EventType == GameEventType.YellowCard);
+				redCardSprite.SetActive(_eventG.EventType == GameEventType.RedCard);
+				secondYellowCardSprite.SetActive(_eventG.EventType == GameEventType.SecondYellowCard);
                 break;
             case GameEventType.Goal:
 				ballSprite.SetActive(true);
@@ -69,13 +69,13 @@ public class EventRow : MonoBehaviour
                 // "2:1".
                 score.text = _eventG.FirstByte + ":" + _eventG.SecondByte;
                 break;
-            case GameEventType.HardLesion:
+            case GameEventType.HeavyInjury:
                 Debug.Log("Injury !!!!!!");
                 CreateShirt(_first, true, home);
                 playerName.text = _first.LastName;
                 heavyInjurySprite.SetActive(true);
                 break;
-            case GameEventType.SlightLesion:
+            case GameEventType.LightInjury:
                 Debug.Log("Injury !!!!!!");
                 CreateShirt(_first, true, home);
                 playerName.text = _first.LastName;
@@ -108,7 +108,7 @@ public class EventRow : MonoBehaviour
 
         // The Home initiator maps to the player's team here, unlike the live variant, which checks
         // which side the local team is on.
-        ViewerReplay.TeamForReplay t = _eventG.InitiatorTeam == Library11x11.TeamType.Home ? ViewerReplay.ReplayDataController.Instance.GetPlayerTeam : ViewerReplay.ReplayDataController.Instance.GetOpponentTeam;
+        ViewerReplay.TeamForReplay t = _eventG.InitiatorTeam == Library11x11.TeamType.HOME ? ViewerReplay.ReplayDataController.Instance.GetPlayerTeam : ViewerReplay.ReplayDataController.Instance.GetOpponentTeam;
         ViewerReplay.FootballerForReplay p1 = ViewerReplay.ReplayDataController.Instance.GetFootballer(_eventG.FirstFootballerId);
         // p1 is dereferenced without a check, so FirstFootballerId must always resolve to a
         // footballer.
@@ -131,12 +131,12 @@ public class EventRow : MonoBehaviour
         
         switch (_eventG.EventType)
         {
-            case GameEventType.CardA:
-            case GameEventType.CardAA:
-            case GameEventType.CardR:
-                yellowCardSprite.SetActive(_eventG.EventType == GameEventType.CardA);
-                redCardSprite.SetActive(_eventG.EventType == GameEventType.CardR);
-                secondYellowCardSprite.SetActive(_eventG.EventType == GameEventType.CardAA);
+            case GameEventType.YellowCard:
+            case GameEventType.SecondYellowCard:
+            case GameEventType.RedCard:
+                yellowCardSprite.SetActive(_eventG.EventType == GameEventType.YellowCard);
+                redCardSprite.SetActive(_eventG.EventType == GameEventType.RedCard);
+                secondYellowCardSprite.SetActive(_eventG.EventType == GameEventType.SecondYellowCard);
                 CreateShirt(p1, t.KitInfo.Type, colors, true);
                 playerName.text = p1.LastName;
                 break;
@@ -157,13 +157,13 @@ public class EventRow : MonoBehaviour
                 score.text = _eventG.FirstByte + ":" + _eventG.SecondByte;
                 break;
 
-            case GameEventType.HardLesion:
+            case GameEventType.HeavyInjury:
                 CreateShirt(p1, t.KitInfo.Type, colors, true);
                 playerName.text = p1.LastName;
                 heavyInjurySprite.SetActive(true);
                 break;
 
-            case GameEventType.SlightLesion:
+            case GameEventType.LightInjury:
                 CreateShirt(p1, t.KitInfo.Type, colors, true);
                 playerName.text = p1.LastName;
                 lightInjurySprite.SetActive(true);
@@ -192,7 +192,7 @@ public class EventRow : MonoBehaviour
     {
         ShirtCell shirt = Selravex.SelravexUtils.AddChild<ShirtCell>(first ? gameObject : assistPlayer, GlobalVars.ShirtCellPath);
 
-        if (footballer.Position == Library11x11.Positions.Gk)
+        if (footballer.Position == Library11x11.Positions.GK)
             shirt.SetupForGk();
         else
         {

@@ -83,25 +83,25 @@ public class FieldInScheme : ExtentionBehaviour
     void Awake()
     {
         _defencePositions = new List<Positions>();
-        _defencePositions.Add(Positions.Rb);
-        _defencePositions.Add(Positions.Lb);
-        _defencePositions.Add(Positions.Rcd);
-        _defencePositions.Add(Positions.Lcd);
-        _defencePositions.Add(Positions.Cd);
+        _defencePositions.Add(Positions.DR);
+        _defencePositions.Add(Positions.DL);
+        _defencePositions.Add(Positions.DMR);
+        _defencePositions.Add(Positions.DML);
+        _defencePositions.Add(Positions.DC);
 
         _midfieldPositions = new List<Positions>();
-        _midfieldPositions.Add(Positions.Rim);
-        _midfieldPositions.Add(Positions.Lim);
-        _midfieldPositions.Add(Positions.Cm);
-        _midfieldPositions.Add(Positions.Dm);
-        _midfieldPositions.Add(Positions.Am);
-        _midfieldPositions.Add(Positions.Rw);
-        _midfieldPositions.Add(Positions.Lw);
+        _midfieldPositions.Add(Positions.MR);
+        _midfieldPositions.Add(Positions.ML);
+        _midfieldPositions.Add(Positions.MC);
+        _midfieldPositions.Add(Positions.DMC);
+        _midfieldPositions.Add(Positions.AMC);
+        _midfieldPositions.Add(Positions.AMR);
+        _midfieldPositions.Add(Positions.AML);
 
         _attackPositions = new List<Positions>();
-        _attackPositions.Add(Positions.Rs);
-        _attackPositions.Add(Positions.Ls);
-        _attackPositions.Add(Positions.Fw);
+        _attackPositions.Add(Positions.STR);
+        _attackPositions.Add(Positions.STL);
+        _attackPositions.Add(Positions.STC);
 
         initialField = new Dictionary<Positions, List<BuilderShirt>>();
     }
@@ -275,7 +275,7 @@ public class FieldInScheme : ExtentionBehaviour
            
     
             // Check Pos not null
-            if (!MonoBehaviourSingleton<TutorialController>.Instance.IsWorldTour() && pos != Positions.Empty && shirt.Player.CanBeOnField())
+            if (!MonoBehaviourSingleton<TutorialController>.Instance.IsWorldTour() && pos != Positions.NONE && shirt.Player.CanBeOnField())
             {
                 shirt.gameObject.SetActive(true);
                 // Secondary positions are mapped to their primary zone, because zones exist only
@@ -311,7 +311,7 @@ public class FieldInScheme : ExtentionBehaviour
                     // The tutorial points at the first benched, draggable left back; when none
                     // exists, two tutorial steps are skipped so the chain does not stall on a hint
                     // it cannot show.
-                    if(shirt.CurrentField == null && shirt.CanStartDrag() && shirt.Player.Position == Positions.Lb) {
+                    if(shirt.CurrentField == null && shirt.CanStartDrag() && shirt.Player.Position == Positions.DL) {
                         first = shirt;
                         shirt.Cell.Avatar.tag = "TutorialHand1";
                         break;
@@ -323,7 +323,7 @@ public class FieldInScheme : ExtentionBehaviour
                 } else {
                     first = null;
                     foreach (BuilderShirt shirt in _shirts) {
-                        if(shirt.CurrentField != null && shirt.CurrentField.PositionZone == Positions.Lb) {
+                        if(shirt.CurrentField != null && shirt.CurrentField.PositionZone == Positions.DL) {
                             // Stamina is set one below the upper border so the on-field left back
                             // reads as tired, and the change event refreshes its display.
                             shirt.Player.Stamina = Globals.Instance.Parms.StaminaRegeneration.Borders[1] - 1;
@@ -346,13 +346,13 @@ public class FieldInScheme : ExtentionBehaviour
         // to the left back zone.
         if(_builderType == eGameState.E_WORLD_TOUR && TutorialController.Instance.IsInitPosition()) {
             foreach (FieldZone zone in FieldsZone) {
-                if(zone.PositionZone == Positions.Lb) {
+                if(zone.PositionZone == Positions.DL) {
                     zone.tag = "TutorialHand2";
                     break;
                 }
             }
 
-            Player bestOnPos = Globals.Instance.BestForPosition(Positions.Lb, Globals.Instance.State.Team.TeamList);
+            Player bestOnPos = Globals.Instance.BestForPosition(Positions.DL, Globals.Instance.State.Team.TeamList);
 
             foreach (BuilderShirt shirt in _shirts) {
                 if(bestOnPos == shirt.Player) {
@@ -424,8 +424,8 @@ public class FieldInScheme : ExtentionBehaviour
 
         foreach (Player player in  Globals.Instance.State.Team.TeamList)
         {
-            player.CurrentPositionOnField = Positions.Empty;
-            if (player.CanBeOnField() && GetPositionByBuilderType(player) != Positions.Empty)
+            player.CurrentPositionOnField = Positions.NONE;
+            if (player.CanBeOnField() && GetPositionByBuilderType(player) != Positions.NONE)
             {
                 kickers.Add(player);
             } 
@@ -469,7 +469,7 @@ public class FieldInScheme : ExtentionBehaviour
     public bool IsGKValid()
     {
         // Throws if no Gk zone exists, because GetZone returns null there.
-        return !GetZone(Positions.Gk).IsFree;
+        return !GetZone(Positions.GK).IsFree;
     }
 
 
@@ -512,8 +512,8 @@ public class FieldInScheme : ExtentionBehaviour
             }
             else
             {
-                shirt.Player.DefaultPosition = Positions.Empty;
-                shirt.Player.SavedPosition   = Positions.Empty;
+                shirt.Player.DefaultPosition = Positions.NONE;
+                shirt.Player.SavedPosition   = Positions.NONE;
             }
         }
 
@@ -538,7 +538,7 @@ public class FieldInScheme : ExtentionBehaviour
                 }
                 else
                 {
-                    SetPositionByBuilderType(shirt.Player, Positions.Empty);
+                    SetPositionByBuilderType(shirt.Player, Positions.NONE);
                 }
             }
         }
@@ -718,7 +718,7 @@ public class FieldInScheme : ExtentionBehaviour
 
         foreach (BuilderShirt shirt in shirts)
         {
-            if (pos != Positions.Gk && shirt.Player.Position != Positions.Gk)
+            if (pos != Positions.GK && shirt.Player.Position != Positions.GK)
             {
                 shirts.Remove(shirt);
                 return shirt;
@@ -847,7 +847,7 @@ public class FieldInScheme : ExtentionBehaviour
             }
             else
             {
-                SetPositionByBuilderType(shirt.Player, Positions.Empty, saveToTeam);
+                SetPositionByBuilderType(shirt.Player, Positions.NONE, saveToTeam);
             }
             savePlayers.Add(shirt.Player);
         }

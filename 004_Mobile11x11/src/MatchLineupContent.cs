@@ -160,16 +160,16 @@ public class MatchLineupContent : MonoBehaviour
     /// </summary>
     private int CompareByPosOnFild(ViewerReplay.FootballerForReplay x, ViewerReplay.FootballerForReplay y)
     {
-        var px = x.PositionOnField == Positions.NotPlaying ? x.Position : Position.GetPrimaryPosition(x.PositionOnField);
-        var py = y.PositionOnField == Positions.NotPlaying ? y.Position : Position.GetPrimaryPosition(y.PositionOnField);
+        var px = x.PositionOnField == Positions.SUBSTITUTE ? x.Position : Position.GetPrimaryPosition(x.PositionOnField);
+        var py = y.PositionOnField == Positions.SUBSTITUTE ? y.Position : Position.GetPrimaryPosition(y.PositionOnField);
 
         return px.CompareTo(py);
     }
 
     private int CompareByPosOnFild(Mobile11x11.Player x, Mobile11x11.Player y)
     {
-        var px = x.CurrentPositionOnField == Positions.NotPlaying ? x.Position : Position.GetPrimaryPosition(x.CurrentPositionOnField);
-        var py = y.CurrentPositionOnField == Positions.NotPlaying ? y.Position : Position.GetPrimaryPosition(y.CurrentPositionOnField);
+        var px = x.CurrentPositionOnField == Positions.SUBSTITUTE ? x.Position : Position.GetPrimaryPosition(x.CurrentPositionOnField);
+        var py = y.CurrentPositionOnField == Positions.SUBSTITUTE ? y.Position : Position.GetPrimaryPosition(y.CurrentPositionOnField);
 
         return px.CompareTo(py);
     }

@@ -207,7 +207,7 @@ public class MatchRestoreManager
 
         foreach (Player pl in Globals.Instance.State.Team.TeamList)
         {
-            bool setup = pl.CurrentPositionOnField != Positions.SUB;
+            bool setup = pl.CurrentPositionOnField != Positions.SUBSTITUTE;
 
             pl.SetUpForMatch = setup;
         }

@@ -271,7 +271,7 @@ public class MatchStatisticDialog : MainTabsDialog
 					if(InitialPositions.ContainsKey(pl))
 						pl.CurrentPositionOnField = InitialPositions[pl];
 					else
-						pl.CurrentPositionOnField = Library11x11.Positions.eUnknown;
+						pl.CurrentPositionOnField = Library11x11.Positions.NONE;
 				}
 			}
 			

@@ -101,7 +101,7 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
         {
             case GameEventType.Goal:
                 // Goals scored while the current period is PENALTY get no icon.
-                if (Singleton<DataController>.Instance.GetCurrentTimeNumber() != TimeNumber.PENALTY)
+                if (Singleton<DataController>.Instance.GetCurrentTimeNumber() != TimeNumber.PENALTY_TIME)
                     CreateIco(gEvent.InitiatorTeam, goalEvent,gEvent.EventType);  break;
 
             case GameEventType.YellowCard: 
@@ -122,7 +122,7 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
             case GameEventType.LightInjury: 
                 CreateIco(gEvent.InitiatorTeam, lightInjuryEvent, gEvent.EventType); break;
 
-            case GameEventType.StartTimeEvent:
+            case GameEventType.StartTime:
                 AddStartTimeMark();  break;
 
             default: break;
@@ -142,7 +142,7 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
 		switch (gEvent.EventType)
 		{
 		case GameEventType.Goal:
-			if (Singleton<DataController>.Instance.GetCurrentTimeNumber() != TimeNumber.PENALTY)
+			if (Singleton<DataController>.Instance.GetCurrentTimeNumber() != TimeNumber.PENALTY_TIME)
 				CreateIco(gEvent.InitiatorTeam, goalEvent,gEvent.EventType,_frameNumber);  break;
 			
 		case GameEventType.YellowCard: 
@@ -223,7 +223,7 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
         curEventIco.position = new Vector3(Mathf.Lerp(startPos.position.x, endPos.position.x, eventFrame / totalFrame), startPos.transform.position.y, 0);
         // Marks are stored as HOME only so they fit EventIco; their row is always
         // playerEventParent.
-        _eventsList.Add(new EventIco(curEventIco, eventFrame, GameEventType.StartTimeEvent, TeamType.HOME));
+        _eventsList.Add(new EventIco(curEventIco, eventFrame, GameEventType.StartTime, TeamType.HOME));
     }
 
     void UpdateEventPositions()

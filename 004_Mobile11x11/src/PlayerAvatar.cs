@@ -288,7 +288,7 @@ public class PlayerAvatar : MonoBehaviour {
 	public void SetKitInfo(KitInfo kit) {
 		// Goalkeepers ignore the team kit and always get a fixed orange shirt with a grey
 		// decoration.
-		if(_player.Position != Library11x11.Positions.GOAL) {
+		if(_player.Position != Library11x11.Positions.GK) {
 			Shirt.color = new Color(kit.PrimaryColor.r, kit.PrimaryColor.g, kit.PrimaryColor.b, Shirt.alpha);
 			string spriteName = "shirt_part_" + kit.Type;
 			if(Decor.atlas.GetSprite(spriteName) != null) {

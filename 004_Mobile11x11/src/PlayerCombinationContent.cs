@@ -39,7 +39,7 @@ public class CombinationSelector : MonoBehaviour
         set
         {
             _pos = value;
-            _playerPos.SetPositions(_pos, Library11x11.Positions.None);
+            _playerPos.SetPositions(_pos, Library11x11.Positions.NONE);
         }
     }
 
@@ -95,7 +95,7 @@ public class PlayerCombinationContent : MonoBehaviour
             level.transform.localPosition = new Vector3(-155, 440);
 
             PlayerPosition player_position = Selravex.SelravexUtils.AddChild<PlayerPosition>(gameObject, GlobalVars.PlayerPositionBigPath);
-            player_position.SetPositions(_player.Position, Library11x11.Positions.None);
+            player_position.SetPositions(_player.Position, Library11x11.Positions.NONE);
             player_position.transform.localPosition = new Vector3(-116, -450);
             Selravex.SelravexUtils.AdjustDepth(player_position.gameObject, 1, true);
 
@@ -107,7 +107,7 @@ public class PlayerCombinationContent : MonoBehaviour
             // hidden.
             _selectors = new Dictionary<Library11x11.Positions, CombinationSelector>();
 
-            CombinationSelector selector = CreateSelector(Library11x11.Positions.DM);
+            CombinationSelector selector = CreateSelector(Library11x11.Positions.DMC);
             selector.transform.localPosition = new Vector3(-218, -272);
             _selectors[selector.Position] = selector;
 
@@ -115,7 +115,7 @@ public class PlayerCombinationContent : MonoBehaviour
             selector.transform.localPosition = new Vector3(0, -272);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.OM);
+            selector = CreateSelector(Library11x11.Positions.AMC);
             selector.transform.localPosition = new Vector3(218, -272);
             _selectors[selector.Position] = selector;
 
@@ -135,7 +135,7 @@ public class PlayerCombinationContent : MonoBehaviour
             selector.transform.localPosition = new Vector3(-218, -36);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.MM);
+            selector = CreateSelector(Library11x11.Positions.DML);
             selector.transform.localPosition = new Vector3(0, -36);
             _selectors[selector.Position] = selector;
 
@@ -143,15 +143,15 @@ public class PlayerCombinationContent : MonoBehaviour
             selector.transform.localPosition = new Vector3(218, -36);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.FL);
+            selector = CreateSelector(Library11x11.Positions.STL);
             selector.transform.localPosition = new Vector3(-218, 82);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.FM);
+            selector = CreateSelector(Library11x11.Positions.STC);
             selector.transform.localPosition = new Vector3(0, 82);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.FR);
+            selector = CreateSelector(Library11x11.Positions.STR);
             selector.transform.localPosition = new Vector3(218, 82);
             _selectors[selector.Position] = selector;
 
@@ -159,11 +159,11 @@ public class PlayerCombinationContent : MonoBehaviour
             selector.transform.localPosition = new Vector3(-218, 200);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.GC);
+            selector = CreateSelector(Library11x11.Positions.AML);
             selector.transform.localPosition = new Vector3(0, 200);
             _selectors[selector.Position] = selector;
 
-            selector = CreateSelector(Library11x11.Positions.GR);
+            selector = CreateSelector(Library11x11.Positions.AMR);
             selector.transform.localPosition = new Vector3(218, 200);
             _selectors[selector.Position] = selector;
 
@@ -203,7 +203,7 @@ public class PlayerCombinationContent : MonoBehaviour
         }
         _currSelection = go.GetComponent<CombinationSelector>();
         _currSelection.Selected = true;
-        _combination.SetPositions(_currSelection.Position, Library11x11.Positions.None);
+        _combination.SetPositions(_currSelection.Position, Library11x11.Positions.NONE);
     }
 
     public Library11x11.Positions Combination

@@ -119,7 +119,7 @@ public class PlayerHintContent : MonoBehaviour
     skillContPos.x = skillTextPos.x + _skillText.width + skillPad;
     
     // Only the primary position decides between the goalkeeper and outfield skill sets.
-    var vals = Position.GetPrimaryPosition(player.Position) == Positions.GOALKEEPER ? gk_types : types; 
+    var vals = Position.GetPrimaryPosition(player.Position) == Positions.GK ? gk_types : types; 
 		foreach (var t in vals)
 		{
 			var pbar = Utils.AddPlayerProgressBar(_table.gameObject, player, (PlayerProgressBar.ValueType)t);

@@ -120,15 +120,15 @@ public class PlayerPosition : MonoBehaviour
 
         if (pos == Positions.GK)
             color = _colorForPosition[0];
-        else if (pos == Positions.CB || pos == Positions.WB || pos == Positions.SW)
+        else if (pos == Positions.DC || pos == Positions.DL || pos == Positions.DR)
             color = _colorForPosition[1];
-        else if (pos == Positions.CM || pos == Positions.AM)
+        else if (pos == Positions.DML || pos == Positions.DMR)
             color = _colorForPosition[2];
-        else if (pos == Positions.LM || pos == Positions.RM || pos == Positions.DM)
+        else if (pos == Positions.ML || pos == Positions.MR || pos == Positions.MC)
             color = _colorForPosition[3];
-        else if (pos == Positions.LW || pos == Positions.RW || pos == Positions.FM || pos == Positions.SS)
+        else if (pos == Positions.AML || pos == Positions.AMR || pos == Positions.AMC || pos == Positions.DMC)
             color = _colorForPosition[4];
-        else if (pos == Positions.LF || pos == Positions.RF || pos == Positions.CF)
+        else if (pos == Positions.STL || pos == Positions.STR || pos == Positions.STC)
             color = _colorForPosition[5];
 
         sp.color = color;

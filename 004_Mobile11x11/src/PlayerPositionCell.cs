@@ -37,14 +37,14 @@ public class PlayerPositionCell : BaseCell
 			
             // With MainPositionOnly set, only the single badge is shown, even when the player has
             // a combination.
-            SetPositions(player.Position, MainPositionOnly ? Positions.None : player.Combination);
+            SetPositions(player.Position, MainPositionOnly ? Positions.NONE : player.Combination);
             UpdateAlign(); 
 		}
 	}
     
-    public void SetPositions(Positions pos, Positions comb = Positions.None) {
+    public void SetPositions(Positions pos, Positions comb = Positions.NONE) {
         // A combination shows two badges and hides the single one; otherwise the reverse.
-        if (comb != Positions.None)
+        if (comb != Positions.NONE)
 		{
 			BasePosSpr.gameObject.SetActive(true);
 			CombPosSpr.gameObject.SetActive(true);
@@ -76,36 +76,36 @@ public class PlayerPositionCell : BaseCell
         var col = Color.white;
         switch(pos)
         {
-            case Positions.Goalkeeper:
+            case Positions.GK:
                 col = _colorForPosition[0];
                 break;
 
-            case Positions.RightDefender:
-            case Positions.LeftDefender:
-            case Positions.Middle:
+            case Positions.DL:
+            case Positions.DC:
+            case Positions.DR:
                 col = _colorForPosition[1];
                 break;
 
-            case Positions.Attacker:
-            case Positions.Server:
+            case Positions.DML:
+            case Positions.DMR:
                 col = _colorForPosition[2];
                 break;
 
-            case Positions.RightServer:
-            case Positions.LeftServer:
-            case Positions.RightOutAttacker:
+            case Positions.ML:
+            case Positions.MC:
+            case Positions.MR:
                 col = _colorForPosition[3];
                 break;
 
-            case Positions.MiddleServer:
-            case Positions.LeftOuterAttacker:
-            case Positions.MiddleOuterAttacker:
-            case Positions.LeftDefensiveServer:
+            case Positions.DMC:
+            case Positions.AML:
+            case Positions.AMC:
+            case Positions.AMR:
                 col = _colorForPosition[4];
                 break;
-            case Positions.RightOuterAttacker:
-            case Positions.RightDefensiveServer:
-            case Positions.MiddleDefensiveServer:
+            case Positions.STL:
+            case Positions.STC:
+            case Positions.STR:
                 col = _colorForPosition[5];
                 break;
         }
@@ -160,37 +160,37 @@ public class PlayerPositionCell : BaseCell
     {
         switch (pos)
         {
-            case Positions.Goalkeeper:
+            case Positions.GK:
                 return 160;
-            case Positions.RightDefender:
+            case Positions.DL:
                 return 150;
-            case Positions.LeftDefender:
+            case Positions.DC:
                 return 140;
-            case Positions.Middle:
+            case Positions.DR:
                 return 130;
-            case Positions.Attacker:
+            case Positions.DML:
                 return 120;
-            case Positions.MiddleServer:
+            case Positions.DMC:
                 return 110;
-            case Positions.Server:
+            case Positions.DMR:
                 return 100;
-            case Positions.RightServer:
+            case Positions.ML:
                 return 90;
-            case Positions.LeftServer:
+            case Positions.MC:
                 return 80;
-            case Positions.RightOutAttacker:
+            case Positions.MR:
                 return 70;
-            case Positions.LeftOuterAttacker:
+            case Positions.AML:
                 return 60;
-            case Positions.MiddleOuterAttacker:
+            case Positions.AMC:
                 return 50;
-            case Positions.LeftDefensiveServer:
+            case Positions.AMR:
                 return 40;
-            case Positions.RightOuterAttacker:
+            case Positions.STL:
                 return 30;
-            case Positions.RightDefensiveServer:
+            case Positions.STC:
                 return 20;
-            case Positions.MiddleDefensiveServer:
+            case Positions.STR:
                 return 10;
             default:
                 return 0;

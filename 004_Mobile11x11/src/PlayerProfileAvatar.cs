@@ -36,7 +36,7 @@ public class PlayerProfileAvatar : MonoBehaviour
 			_player = value;
 			_bigShirt.Player = value;
 			// Keepers use fixed black and white number colours instead of the kit's colours.
-			if (_player.Position != Positions.Keeper)
+			if (_player.Position != Positions.GK)
 			{
 				_number.color = _player.KitInfo.GetShirtNumberColor();
 				_number.effectColor = _player.KitInfo.GetShirtOutlineColor();

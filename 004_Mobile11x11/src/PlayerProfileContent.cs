@@ -187,7 +187,7 @@ public class PlayerProfileContent : MonoBehaviour
             UIButton uIButton = null;
             PlayerProgressBar playerProgressBar;
             Library11x11.Positions primaryPosition = Library11x11.Position.GetPrimaryPosition(_playerCopy.Position);
-            PlayerProgressBar.ValueType[] array = ((primaryPosition == Library11x11.Positions.E_POSITION_GOALKEEPER) ? gk_types : types);
+            PlayerProgressBar.ValueType[] array = ((primaryPosition == Library11x11.Positions.GK) ? gk_types : types);
             PlayerProgressBar.ValueType[] array2 = array;
             foreach (PlayerProgressBar.ValueType type in array2)
             {

@@ -173,39 +173,39 @@ public class PlayerProgressBar : ProgressBar
             {
                 case ValueType.Tackling:
                     mLabelText.Alias = "tackling";
-                    _skillType = Skill.Slide;
+                    _skillType = Skill.TACKLING;
                     break;
                 case ValueType.Passing:
                     mLabelText.Alias = "passing";
-                    _skillType = Skill.Pass;
+                    _skillType = Skill.PASSING;
                     break;
                 case ValueType.Athleticism:
                     mLabelText.Alias = "athleticism";
-                    _skillType = Skill.Speed;
+                    _skillType = Skill.ATHLETICISM;
                     break;
                 case ValueType.Shooting:
                     mLabelText.Alias = "shooting";
-                    _skillType = Skill.Shot;
+                    _skillType = Skill.SHOOTING;
                     break;
                 case ValueType.Technical:
                     mLabelText.Alias = "technical";
-                    _skillType = Skill.Dribble;
+                    _skillType = Skill.DRIBBLING;
                     break;
                 case ValueType.OneOnOne:
                     mLabelText.Alias = "one_on_one";
-                    _skillType = Skill.OneOnOne;
+                    _skillType = Skill.ONE_ON_ONE;
                     break;
                 case ValueType.Reaction:
                     mLabelText.Alias = "reaction";
-                    _skillType = Skill.Reaction;
+                    _skillType = Skill.REACTION;
                     break;
                 case ValueType.GkTechnical:
                     mLabelText.Alias = "gk_technical";
-                    _skillType = Skill.GkTechnical;
+                    _skillType = Skill.GK_TECHNICAL;
                     break;
                 case ValueType.Positioning:
                     mLabelText.Alias = "positioning";
-                    _skillType = Skill.Positioning;
+                    _skillType = Skill.POSITIONING;
                     break;
             }
 

@@ -30,7 +30,7 @@ public class PlayerShirtBkgCell : BaseCell
 			
 			Num.text = player.Number.ToString();
 			
-			if(player.Position == Positions.Goalkeeper)
+			if(player.Position == Positions.GK)
 			{
 				GkShirt.gameObject.SetActive(true);
 				NotGkShirt.gameObject.SetActive(false);

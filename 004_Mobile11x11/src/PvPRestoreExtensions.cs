@@ -22,16 +22,16 @@ public static class PvPRestoreExtensions {
 		// half.
 		switch (state) {
             case selrizo.pvp.PvPState.FIRST_TIME:
-                return TimeNumber.First;
+                return TimeNumber.FIRST;
             case selrizo.pvp.PvPState.SECOND_TIME:
-                return TimeNumber.Second;
+                return TimeNumber.SECOND_TIME;
             case selrizo.pvp.PvPState.OVERTIME:
-                return TimeNumber.Extended1;
+                return TimeNumber.EXTRA_TIME;
             case selrizo.pvp.PvPState.PENALTY:
-                return TimeNumber.Extended2;
+                return TimeNumber.PENALTY_TIME;
             default:
                 Debug.LogError("Cant convert PvPState to timeNumber!!!");
-                return TimeNumber.First;
+                return TimeNumber.FIRST;
         }
 	}
 

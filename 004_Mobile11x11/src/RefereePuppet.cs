@@ -54,10 +54,10 @@ public class RefereePuppet : MonoBehaviour
         // integer cast means a speed value of 0 divides to infinity.
         float time = 1f/(int)Viewer.TimeController.Instance.TimeSpeed;
         
-        if (type == GameEventType.YELLOW_CARD) { 
+        if (type == GameEventType.YellowCard) { 
             StartCoroutine(MoveCard(_yellowCard, target, time, delay));
         }
-        if (type == GameEventType.RED_CARD)
+        if (type == GameEventType.RedCard)
         {
             StartCoroutine(MoveCard(_redCard, target, time, delay));
         }

@@ -196,12 +196,12 @@ public class ReplayController
 		public void SetTechnicalVictory()
 		{
 			Scores score = new Scores(DataController.Instance.LocalTeamIsHome ? 3 : 0, DataController.Instance.LocalTeamIsHome ? 0 : 3);
-			if (CurrentRecord.AllTimes.ContainsKey(TimeNumber.EXTRA_FIRST_TIME))
-				CurrentRecord.AllTimes[TimeNumber.EXTRA_FIRST_TIME].Stats.Scores = score;
+			if (CurrentRecord.AllTimes.ContainsKey(TimeNumber.EXTRA_TIME))
+				CurrentRecord.AllTimes[TimeNumber.EXTRA_TIME].Stats.Scores = score;
 			else if (CurrentRecord.AllTimes.ContainsKey(TimeNumber.SECOND_TIME))
 				CurrentRecord.AllTimes[TimeNumber.SECOND_TIME].Stats.Scores = score;
 			else
-				CurrentRecord.AllTimes[TimeNumber.FIRST_TIME].Stats.Scores = score;
+				CurrentRecord.AllTimes[TimeNumber.FIRST].Stats.Scores = score;
 		}
 
 		public void StopReplayRecord(Action onSaveFinish = null)

@@ -86,7 +86,7 @@ public class RowLineup : MonoBehaviour
         PlayerPosition pp = this.gameObject.AddChild<PlayerPosition>(GlobalVars.PlayerPositionSmallPath);
 	    // The position in the current match is preferred; when it is eUnknown, the player's listed
 	    // position is used.
-	    pp.SetPositions(player.CurrentPositionOnField != Positions.eUnknown ? Position.GetPrimaryPosition(player.CurrentPositionOnField) : player.Position);
+	    pp.SetPositions(player.CurrentPositionOnField != Positions.NONE ? Position.GetPrimaryPosition(player.CurrentPositionOnField) : player.Position);
 		pp.transform.localPosition = new Vector3(-332f, 0f, 0f);
         pp.gameObject.AdjustDepth(NGUITools.CalculateNextDepth(this.gameObject), true);
         
@@ -115,28 +115,28 @@ public class RowLineup : MonoBehaviour
             return;
         EventGrid.gameObject.SetActive(true);
         
-        int goalEvents = EventCount(events, GameEventType.eGoal);
+        int goalEvents = EventCount(events, GameEventType.Goal);
         Ball.gameObject.SetActive(goalEvents > 0);
         
         GoalCount.text = goalEvents.ToString();
         // The count label appears only for 2 or more goals; a single goal shows just the ball.
         GoalCount.gameObject.SetActive(goalEvents > 1);
 
-        int secondYellowEvents = EventCount(events, GameEventType.eSecondYellow);
+        int secondYellowEvents = EventCount(events, GameEventType.SecondYellowCard);
         SecondYellowCardContainer.gameObject.SetActive(secondYellowEvents > 0);
 
-        int redEvents = EventCount(events, GameEventType.eRedCard);
+        int redEvents = EventCount(events, GameEventType.RedCard);
         // Card priority: a second yellow hides the red card, and either of them hides the plain
         // yellow, so at most one card icon shows.
         RedCardContainer.gameObject.SetActive(redEvents > 0 && secondYellowEvents == 0);
 
-        int yellowEvents = EventCount(events, GameEventType.eYellowCard);
+        int yellowEvents = EventCount(events, GameEventType.YellowCard);
         YellowCardContainer.gameObject.SetActive(yellowEvents > 0 && secondYellowEvents == 0 && redEvents == 0);
         
-        int minorInjuryEvents = EventCount(events, GameEventType.eLightInjury);        
+        int minorInjuryEvents = EventCount(events, GameEventType.LightInjury);        
         LightInjury.gameObject.SetActive(minorInjuryEvents > 0);
 
-        int majorInjuryEvents = EventCount(events, GameEventType.eHeavyInjury);        
+        int majorInjuryEvents = EventCount(events, GameEventType.HeavyInjury);        
         HeavyInjury.gameObject.SetActive(majorInjuryEvents > 0);
         	
 	    int substinEvents = GetSubstitutionEventCount(player, events, false);      
@@ -163,14 +163,14 @@ public class RowLineup : MonoBehaviour
 		_player.KitInfo = kit;
 		
         PlayerPosition pp = this.gameObject.AddChild<PlayerPosition>(GlobalVars.PlayerPositionSmallPath);
-	    pp.SetPositions(footballer.PositionOnField != Positions.eUnknown ? Position.GetPrimaryPosition(footballer.PositionOnField) : footballer.Position);
+	    pp.SetPositions(footballer.PositionOnField != Positions.NONE ? Position.GetPrimaryPosition(footballer.PositionOnField) : footballer.Position);
 		pp.transform.localPosition = new Vector3(-332f, 0f, 0f);
         pp.gameObject.AdjustDepth(NGUITools.CalculateNextDepth(this.gameObject), true);
         
         ShirtCell sc = this.gameObject.AddChild<ShirtCell>(GlobalVars.ShirtCellPath);
 		sc.SetNumber(footballer.Number);
 		// Goalkeepers get the keeper shirt and ignore the team kit.
-		if(footballer.Position == Positions.eGK)
+		if(footballer.Position == Positions.GK)
 			sc.SetupForGk();
 		else
         	sc.KitInfo = kit;
@@ -192,25 +192,25 @@ public class RowLineup : MonoBehaviour
             return;
         EventGrid.gameObject.SetActive(true);
         
-        int goalEvents = EventCount(events, GameEventType.eGoal);
+        int goalEvents = EventCount(events, GameEventType.Goal);
         Ball.gameObject.SetActive(goalEvents > 0);
         
         GoalCount.text = goalEvents.ToString();
         GoalCount.gameObject.SetActive(goalEvents > 1);
 
-        int secondYellowEvents = EventCount(events, GameEventType.eSecondYellow);
+        int secondYellowEvents = EventCount(events, GameEventType.SecondYellowCard);
         SecondYellowCardContainer.gameObject.SetActive(secondYellowEvents > 0);
 
-        int redEvents = EventCount(events, GameEventType.eRedCard);
+        int redEvents = EventCount(events, GameEventType.RedCard);
         RedCardContainer.gameObject.SetActive(redEvents > 0 && secondYellowEvents == 0);
 
-        int yellowEvents = EventCount(events, GameEventType.eYellowCard);
+        int yellowEvents = EventCount(events, GameEventType.YellowCard);
         YellowCardContainer.gameObject.SetActive(yellowEvents > 0 && secondYellowEvents == 0 && redEvents == 0);
         
-        int minorInjuryEvents = EventCount(events, GameEventType.eLightInjury);        
+        int minorInjuryEvents = EventCount(events, GameEventType.LightInjury);        
         LightInjury.gameObject.SetActive(minorInjuryEvents > 0);
 
-        int majorInjuryEvents = EventCount(events, GameEventType.eHeavyInjury);        
+        int majorInjuryEvents = EventCount(events, GameEventType.HeavyInjury);        
         HeavyInjury.gameObject.SetActive(majorInjuryEvents > 0);
         	
 	    // Substitutions in replays match on the footballer Id, cast to int, rather than on the
@@ -291,7 +291,7 @@ public class RowLineup : MonoBehaviour
         int count = 0;
         foreach (GameEvent ev in events)
         {            
-            if (ev.EventType == GameEventType.eSubstitution)
+            if (ev.EventType == GameEventType.Substitution)
             {                
                 // Players are compared by reference, so only the same Player instance counts.
                 if ((substOut && p == ev.FirstFootballer) || (!substOut && p == ev.SecondFootballer))
@@ -307,7 +307,7 @@ public class RowLineup : MonoBehaviour
         int count = 0;
         foreach (GameEventForReplay ev in events)
         {            
-            if (ev.EventType == GameEventType.eSubstitution)
+            if (ev.EventType == GameEventType.Substitution)
             {                
                 if ((substOut && id == ev.FirstFootballerId) || (!substOut && id == ev.SecondFootballerId))
                     count++;

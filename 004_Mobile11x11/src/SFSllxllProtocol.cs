@@ -65,8 +65,8 @@ public class SFSllxllProtocol : SFSProtocol
         prt_k.reds = (int)player.RedCards;
         prt_k.disqual = (int)player.Disqualification;
         prt_k.injury = player.Injury;
-        prt_k.position = player.Position;
-        prt_k.current_position = player.CurrentPositionOnField;
+        prt_k.position = (selrizo.Position)player.Position;
+        prt_k.current_position = (selrizo.Position)player.CurrentPositionOnField;
         return prt_k;
     }
 
@@ -84,10 +84,10 @@ public class SFSllxllProtocol : SFSProtocol
         prt_k.level = player.Level;
         prt_k.stamina = player.StaminaFloat;
         prt_k.country_id = player.CountryID;
-        prt_k.position = player.Position;
-        prt_k.current_position = player.CurrentPositionOnField;
-        prt_k.saved_position = player.SavedPosition; 
-        prt_k.default_position = player.DefaultPosition;
+        prt_k.position = (selrizo.Position)player.Position;
+        prt_k.current_position = (selrizo.Position)player.CurrentPositionOnField;
+        prt_k.saved_position = (selrizo.Position)player.SavedPosition; 
+        prt_k.default_position = (selrizo.Position)player.DefaultPosition;
 
         prt_k.disqual = (int)player.Disqualification;
         prt_k.injury = player.Injury;
@@ -128,7 +128,7 @@ public class SFSllxllProtocol : SFSProtocol
         prt_k.skill.athleticism = player.getSkill(Skill.ATHLETICISM);
         prt_k.extra_skill.athleticism = player.GetExtraSkill(Skill.ATHLETICISM);
         prt_k.skill_points = (int)player.SkillPoints;
-        prt_k.combination = player.Combination;
+        prt_k.combination = (selrizo.Position)player.Combination;
 
         foreach (var p in player.Perks)
         {
@@ -187,7 +187,7 @@ public class SFSllxllProtocol : SFSProtocol
             Debug.LogError(string.Format(" positions.Length != {0}", Globals.PLAYERS_ON_FIELD_MAX));
         }
         for ( int i = 0; i < positions.Count; i++) {
-            prt_a.positions.Add(positions[i]);
+            prt_a.positions.Add((selrizo.Position)positions[i]);
         }
 
         PackDataAsBytes(ref obj, prt_a);
@@ -284,7 +284,7 @@ public class SFSllxllProtocol : SFSProtocol
         // only kicker_id is sent and the perk argument is ignored.
         if (player.MasterClassType == selrizo.MasterClassType.POSITION_TRAINING)
         {
-            prt_req.combination = player.Combination;
+            prt_req.combination = (selrizo.Position)player.Combination;
         }
         else if (player.MasterClassType == selrizo.MasterClassType.PERK_TRAINING)
         {
@@ -458,9 +458,9 @@ public class SFSllxllProtocol : SFSProtocol
         foreach (Player player in players)
         {
             selrizo.KickerArrangement kickerArragne = new selrizo.KickerArrangement();
-            kickerArragne.default_position = player.DefaultPosition;
+            kickerArragne.default_position = (selrizo.Position)player.DefaultPosition;
             kickerArragne.kicker_id = player.PlayerId;
-            kickerArragne.saved_position = player.SavedPosition;
+            kickerArragne.saved_position = (selrizo.Position)player.SavedPosition;
             up.arrangement.Add(kickerArragne);
         }
 
@@ -567,7 +567,7 @@ public class SFSllxllProtocol : SFSProtocol
         profile.club_info.arrangement = new selrizo.Arrangement();
         foreach (Positions p in Singleton<Globals>.Instance.State.DefaultScheme)
         {
-            profile.club_info.arrangement.positions.Add(p);
+            profile.club_info.arrangement.positions.Add((selrizo.Position)p);
         }
         profile.club_info.arrangement.schema_type = (int)Singleton<Globals>.Instance.State.SavedMatchType;
         profile.club_info.xp = Singleton<Globals>.Instance.State.Resources.GetResourceCount(Mobile11x11.eCurrency.E_XP);
@@ -860,7 +860,7 @@ public class SFSllxllProtocol : SFSProtocol
         foreach (Player player in Singleton<Globals>.Instance.State.Team.TeamList)
         {
             selrizo.Kicker prt_kicker = KickerFromState(player);
-            if (player.CurrentPositionOnField != Positions.RES)
+            if (player.CurrentPositionOnField != Positions.SUBSTITUTE)
             {
                 if (!player.CanBeOnField())
                 {

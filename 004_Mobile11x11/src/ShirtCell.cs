@@ -228,7 +228,7 @@ public class ShirtCell : BaseCell
 		if (_shirtInRow)
 		{
 			Num.alpha = 1f;
-			if (player != null && player.Position == Positions.Goalkeeper)
+			if (player != null && player.Position == Positions.GK)
 			{
 				SetupForGk();
 			}

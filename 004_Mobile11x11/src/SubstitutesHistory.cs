@@ -156,7 +156,7 @@ public class SubstitutesHistory : Singleton<SubstitutesHistory>
             _initial = new Dictionary<Player, Positions>();
             foreach(Player p in Globals.Instance.State.Team.TeamList)
             {
-                if (p.CurrentPositionOnField != Positions.POSITION_NONE)
+                if (p.CurrentPositionOnField != Positions.NONE)
                 {
                     _initial.Add(p, p.CurrentPositionOnField);
                 }
@@ -183,8 +183,8 @@ public class SubstitutesHistory : Singleton<SubstitutesHistory>
     {
         get
         {
-            Player pIn = _inList.Find(p => p.Position == Positions.POSITION_GOLKEEPER);
-            Player pOut = _outList.Find(p => p.Position == Positions.POSITION_GOLKEEPER);
+            Player pIn = _inList.Find(p => p.Position == Positions.GK);
+            Player pOut = _outList.Find(p => p.Position == Positions.GK);
             
             // The lists must be equal in length, and a goalkeeper taken off needs a goalkeeper
             // brought on.

@@ -82,53 +82,53 @@ public class TeamProfileContent : MonoBehaviour
 	{
 		switch (pos)
 		{
-		case Positions.Gl:
-		case Positions.Cl:
-		case Positions.Cf:
-		case Positions.RW:
-		case Positions.CheF:
-		case Positions.WarGl:
-		case Positions.Def:
-		case Positions.Lp:
-		case Positions.CIF:
-		case Positions.Defp:
-		case Positions.ATT:
+		case Positions.GK:
+		case Positions.DC:
+		case Positions.DMC:
+		case Positions.MC:
+		case Positions.AMC:
+		case Positions.STC:
+		case (Positions)selrizo.Position.CD_2_3:
+		case (Positions)selrizo.Position.DM_2_3:
+		case (Positions)selrizo.Position.CM_2_3:
+		case (Positions)selrizo.Position.AM_2_3:
+		case (Positions)selrizo.Position.CF_2_3:
 			return 0f;
-		case Positions.DMlc:
-		case Positions.DMll:
-		case Positions.DMl:
-		case Positions.DFlc:
-		case Positions.DFll:
+		case Positions.DL:
+		case Positions.DML:
+		case Positions.ML:
+		case Positions.AML:
+		case Positions.STL:
 			return -270f;
-		case Positions.DMrc:
-		case Positions.DMrl:
-		case Positions.DMr:
-		case Positions.DFrc:
-		case Positions.DFrl:
+		case Positions.DR:
+		case Positions.DMR:
+		case Positions.MR:
+		case Positions.AMR:
+		case Positions.STR:
 			return 270f;
-		case Positions.DMlc11:
-		case Positions.DMll11:
-		case Positions.DMl11:
-		case Positions.DFlc11:
-		case Positions.DFll11:
+		case (Positions)selrizo.Position.CD_1_2:
+		case (Positions)selrizo.Position.DM_1_2:
+		case (Positions)selrizo.Position.CM_1_2:
+		case (Positions)selrizo.Position.AM_1_2:
+		case (Positions)selrizo.Position.CF_1_2:
 			return -75f;
-		case Positions.DMrc11:
-		case Positions.DMrl11:
-		case Positions.DMr11:
-		case Positions.DFrc11:
-		case Positions.DFrl11:
+		case (Positions)selrizo.Position.CD_2_2:
+		case (Positions)selrizo.Position.DM_2_2:
+		case (Positions)selrizo.Position.CM_2_2:
+		case (Positions)selrizo.Position.AM_2_2:
+		case (Positions)selrizo.Position.CF_2_2:
 			return 75f;
-		case Positions.DMlc13:
-		case Positions.DMll13:
-		case Positions.DMl13:
-		case Positions.DFlc13:
-		case Positions.DFll13:
+		case (Positions)selrizo.Position.CD_1_3:
+		case (Positions)selrizo.Position.DM_1_3:
+		case (Positions)selrizo.Position.CM_1_3:
+		case (Positions)selrizo.Position.AM_1_3:
+		case (Positions)selrizo.Position.CF_1_3:
 			return -130f;
-		case Positions.DMrc13:
-		case Positions.DMrl13:
-		case Positions.DMr13:
-		case Positions.DFrc13:
-		case Positions.DFrl13:
+		case (Positions)selrizo.Position.CD_3_3:
+		case (Positions)selrizo.Position.DM_3_3:
+		case (Positions)selrizo.Position.CM_3_3:
+		case (Positions)selrizo.Position.AM_3_3:
+		case (Positions)selrizo.Position.CF_3_3:
 			return 130f;
 		default:
 			return 9999f;
@@ -143,53 +143,53 @@ public class TeamProfileContent : MonoBehaviour
 	{
 		switch (pos)
 		{
-		case Positions.Gl:
+		case Positions.GK:
 			return -420f;
-		case Positions.DMlc:
-		case Positions.DMrc:
+		case Positions.DL:
+		case Positions.DR:
 			return -300f;
-		case Positions.Cl:
-		case Positions.DMlc11:
-		case Positions.DMrc11:
-		case Positions.DMlc13:
-		case Positions.Def:
-		case Positions.DMrc13:
+		case Positions.DC:
+		case (Positions)selrizo.Position.CD_1_2:
+		case (Positions)selrizo.Position.CD_2_2:
+		case (Positions)selrizo.Position.CD_1_3:
+		case (Positions)selrizo.Position.CD_2_3:
+		case (Positions)selrizo.Position.CD_3_3:
 			return -250f;
-		case Positions.DMll:
-		case Positions.Cf:
-		case Positions.DMrl:
-		case Positions.DMll11:
-		case Positions.DMrl11:
-		case Positions.DMll13:
-		case Positions.Lp:
-		case Positions.DMrl13:
+		case Positions.DML:
+		case Positions.DMC:
+		case Positions.DMR:
+		case (Positions)selrizo.Position.DM_1_2:
+		case (Positions)selrizo.Position.DM_2_2:
+		case (Positions)selrizo.Position.DM_1_3:
+		case (Positions)selrizo.Position.DM_2_3:
+		case (Positions)selrizo.Position.DM_3_3:
 			return -75f;
-		case Positions.DMl:
-		case Positions.RW:
-		case Positions.DMr:
-		case Positions.DMl11:
-		case Positions.DMr11:
-		case Positions.DMl13:
-		case Positions.CIF:
-		case Positions.DMr13:
+		case Positions.ML:
+		case Positions.MC:
+		case Positions.MR:
+		case (Positions)selrizo.Position.CM_1_2:
+		case (Positions)selrizo.Position.CM_2_2:
+		case (Positions)selrizo.Position.CM_1_3:
+		case (Positions)selrizo.Position.CM_2_3:
+		case (Positions)selrizo.Position.CM_3_3:
 			return 85f;
-		case Positions.DFlc:
-		case Positions.CheF:
-		case Positions.DFrc:
-		case Positions.DFlc11:
-		case Positions.DFrc11:
-		case Positions.DFlc13:
-		case Positions.Defp:
-		case Positions.DFrc13:
+		case Positions.AML:
+		case Positions.AMC:
+		case Positions.AMR:
+		case (Positions)selrizo.Position.AM_1_2:
+		case (Positions)selrizo.Position.AM_2_2:
+		case (Positions)selrizo.Position.AM_1_3:
+		case (Positions)selrizo.Position.AM_2_3:
+		case (Positions)selrizo.Position.AM_3_3:
 			return 250f;
-		case Positions.DFll:
-		case Positions.WarGl:
-		case Positions.DFrl:
-		case Positions.DFll11:
-		case Positions.DFrl11:
-		case Positions.DFll13:
-		case Positions.ATT:
-		case Positions.DFrl13:
+		case Positions.STL:
+		case Positions.STC:
+		case Positions.STR:
+		case (Positions)selrizo.Position.CF_1_2:
+		case (Positions)selrizo.Position.CF_2_2:
+		case (Positions)selrizo.Position.CF_1_3:
+		case (Positions)selrizo.Position.CF_2_3:
+		case (Positions)selrizo.Position.CF_3_3:
 			return 415f;
 		default:
 			return 0f;

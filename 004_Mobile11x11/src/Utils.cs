@@ -589,7 +589,7 @@ public static class Utils
 	/// </summary>
 	/// <param name="source">Parent</param>
 	/// <param name="target">Child</param>
-	public static Vector3 TransformPoint(Transform source, Transform target, Vector3 point)
+	public static Vector3 TransformPoint(this Transform source, Transform target, Vector3 point)
     {
         return target.InverseTransformPoint(source.TransformPoint(point));
     }
@@ -1255,10 +1255,10 @@ public static class Utils
             serverPlayer.last_name_ru = player.LastNameRus;
             serverPlayer.first_name_en = player.FirstNameEng;
             serverPlayer.last_name_en = player.LastNameEng;
-            serverPlayer.position = player.Position;
-            serverPlayer.current_position = player.CurrentPositionOnField;
-            serverPlayer.saved_position = player.SavedPosition;
-            serverPlayer.default_position = player.DefaultPosition;
+            serverPlayer.position = (selrizo.Position)player.Position;
+            serverPlayer.current_position = (selrizo.Position)player.CurrentPositionOnField;
+            serverPlayer.saved_position = (selrizo.Position)player.SavedPosition;
+            serverPlayer.default_position = (selrizo.Position)player.DefaultPosition;
             serverPlayer.stamina = (float)player.Stamina;
             serverPlayer.country_id = player.CountryID;
             serverPlayer.number = player.Number;
@@ -1284,7 +1284,7 @@ public static class Utils
         return team;
     }
 
-    public static bool CheckSchemePosition(Positions pos, Positions schemeNum)
+    public static bool CheckSchemePosition(this Positions pos, Positions schemeNum)
     {
         return (pos & schemeNum) == (schemeNum);
     }

@@ -1060,7 +1060,7 @@ namespace Mobile11x11
 			for (int i = 0; i < players.Count; i++) 
 			{
 				// Goalkeepers are never considered, and asking for the GK position returns null.
-				if (pos != Positions.POSITION_GK && players [i].Position != Positions.POSITION_GK) 
+				if (pos != Positions.GK && players [i].Position != Positions.GK) 
 				{
 					int t = players [i].getPowerOnPosition (pos);
 					if (t > value) {
@@ -1076,7 +1076,7 @@ namespace Mobile11x11
 		public void UpdatePlayersFromTimeRecord(TimeRecord timeRecord, TeamType ourTeamType)
 		{
             List<AbstractGameEvent> injuryEventList = new List<AbstractGameEvent>();
-            injuryEventList.AddRange(timeRecord.GameEvents.FindAll((e) => e.EventType == GameEventType.GET_YELLOWCART || e.EventType == GameEventType.GET_REDCART));
+            injuryEventList.AddRange(timeRecord.GameEvents.FindAll((e) => e.EventType == GameEventType.YellowCard || e.EventType == GameEventType.RedCard));
 
 
             foreach (AbstractGameEvent evt in injuryEventList)
@@ -1092,11 +1092,11 @@ namespace Mobile11x11
                 {
                     switch (evt.EventType)
 			        {
-				        case GameEventType.GET_YELLOWCART:
+				        case GameEventType.YellowCard:
 					        // Yellow cards become sprains and red cards become broken bones.
 					        player.SetInjury(InjuryType.LIGHT);
 					        break;
-				        case GameEventType.GET_REDCART:
+				        case GameEventType.RedCard:
 					        player.SetInjury(InjuryType.HEAVY);
 					        break;
 				        default:

@@ -193,13 +193,13 @@ namespace Mobile11x11 {
                 time = GetTime(TimeNumber.FIRST, _matchOrder);
                 break;
                 case PvPState.SECOND_TIME:
-                time = GetTime(TimeNumber.SECOND, _matchOrder);
+                time = GetTime(TimeNumber.SECOND_TIME, _matchOrder);
                 break;
                 case PvPState.OVERTIME:
-                time = GetTime(TimeNumber.THIRD, _matchOrder);
+                time = GetTime(TimeNumber.EXTRA_TIME, _matchOrder);
                 break;
                 case PvPState.PENALTY:
-                time = GetTime(TimeNumber.FORTH, _matchOrder);
+                time = GetTime(TimeNumber.PENALTY_TIME, _matchOrder);
                 break;
             }
 
@@ -548,7 +548,7 @@ namespace Mobile11x11 {
                 guestTeam.Tactic = Globals.Instance.State.CurrentMatch.Opponent.Tactic;
             } else {
                 // Used when the opponent has no tactic of its own.
-                guestTeam.Tactic = new Tactic(GeneralTactic.E300_10_80, AttackStyle.E600_10_80, TacklingStyle.E1100_10_80);
+                guestTeam.Tactic = new Tactic(GeneralTactic.GT_NORMAL, AttackStyle.AS_NORMAL, TacklingStyle.TACKLE_NORMAL);
             }
             Debug.LogFormat("opponent general tactic = {0}  attack = {1}  tackling = {2}", guestTeam.Tactic.GeneralTactic, guestTeam.Tactic.AttackStyle, guestTeam.Tactic.TacklingStyle);
 

@@ -536,22 +536,22 @@ namespace Mobile11x11
             {
                 Dictionary<Skill, int> posParams = new Dictionary<Skill, int>();
                 Positions pos = (Positions)Enum.Parse(typeof(Positions), mapping.key);
-                if (pos == Positions.Goalkeeper)
+                if (pos == Positions.GK)
                 {
                     // Weights go through byte.Parse, so each must be an integer from 0 to 255.
-                    posParams[Skill.GoaliePositioning] = byte.Parse(mapping.GetText("OneOnOne").text);
-                    posParams[Skill.GoalieReaction] = byte.Parse(mapping.GetText("Reaction").text);
-                    posParams[Skill.GoalieTechnical] = byte.Parse(mapping.GetText("GkTechnical").text);
-                    posParams[Skill.Positioning] = byte.Parse(mapping.GetText("Positioning").text);
+                    posParams[Skill.ONE_ON_ONE] = byte.Parse(mapping.GetText("OneOnOne").text);
+                    posParams[Skill.REACTION] = byte.Parse(mapping.GetText("Reaction").text);
+                    posParams[Skill.GK_TECHNICAL] = byte.Parse(mapping.GetText("GkTechnical").text);
+                    posParams[Skill.POSITIONING] = byte.Parse(mapping.GetText("Positioning").text);
                 }
                 else
                 {
-                    posParams[Skill.Defense] = byte.Parse(mapping.GetText("Tackling").text);
-                    posParams[Skill.Passing] = byte.Parse(mapping.GetText("Passing").text);
-                    posParams[Skill.Scoring] = byte.Parse(mapping.GetText("Shooting").text);
-                    posParams[Skill.Technical] = byte.Parse(mapping.GetText("Dribbling").text);
+                    posParams[Skill.TACKLING] = byte.Parse(mapping.GetText("Tackling").text);
+                    posParams[Skill.PASSING] = byte.Parse(mapping.GetText("Passing").text);
+                    posParams[Skill.SHOOTING] = byte.Parse(mapping.GetText("Shooting").text);
+                    posParams[Skill.DRIBBLING] = byte.Parse(mapping.GetText("Dribbling").text);
                 }
-                posParams[Skill.Endurance] = byte.Parse(mapping.GetText("Athleticism").text);
+                posParams[Skill.ATHLETICISM] = byte.Parse(mapping.GetText("Athleticism").text);
 
                 // A position listed twice keeps only its last weights.
                 _skillsWeights[(Positions)Enum.Parse(typeof(Positions), mapping.key)] = posParams;
@@ -611,19 +611,19 @@ namespace Mobile11x11
                 Dictionary<Skill, int> posParams = new Dictionary<Skill, int>();
                 if (tempName == "GK")
                 {
-                    posParams[Skill.GoaliePositioning] = byte.Parse(weightsMapping.GetText("OneOnOne").text);
-                    posParams[Skill.GoalieReaction] = byte.Parse(weightsMapping.GetText("Reaction").text);
-                    posParams[Skill.GoalieTechnical] = byte.Parse(weightsMapping.GetText("GkTechnical").text);
-                    posParams[Skill.Positioning] = byte.Parse(weightsMapping.GetText("Positioning").text);
+                    posParams[Skill.ONE_ON_ONE] = byte.Parse(weightsMapping.GetText("OneOnOne").text);
+                    posParams[Skill.REACTION] = byte.Parse(weightsMapping.GetText("Reaction").text);
+                    posParams[Skill.GK_TECHNICAL] = byte.Parse(weightsMapping.GetText("GkTechnical").text);
+                    posParams[Skill.POSITIONING] = byte.Parse(weightsMapping.GetText("Positioning").text);
                 }
                 else
                 {
-                    posParams[Skill.Defense] = byte.Parse(weightsMapping.GetText("Tackling").text);
-                    posParams[Skill.Passing] = byte.Parse(weightsMapping.GetText("Passing").text);
-                    posParams[Skill.Scoring] = byte.Parse(weightsMapping.GetText("Shooting").text);
-                    posParams[Skill.Technical] = byte.Parse(weightsMapping.GetText("Dribbling").text);
+                    posParams[Skill.TACKLING] = byte.Parse(weightsMapping.GetText("Tackling").text);
+                    posParams[Skill.PASSING] = byte.Parse(weightsMapping.GetText("Passing").text);
+                    posParams[Skill.SHOOTING] = byte.Parse(weightsMapping.GetText("Shooting").text);
+                    posParams[Skill.DRIBBLING] = byte.Parse(weightsMapping.GetText("Dribbling").text);
                 }
-                posParams[Skill.Endurance] = byte.Parse(weightsMapping.GetText("Athleticism").text);
+                posParams[Skill.ATHLETICISM] = byte.Parse(weightsMapping.GetText("Athleticism").text);
 
                 WorldTourParms.AddPlayers(tempName, posParams);
             }
@@ -825,19 +825,19 @@ namespace Mobile11x11
                 Dictionary<Skill, int> posParams = new Dictionary<Skill, int>();
                 if (tempName == "GK")
                 {
-                    posParams[Skill.GoaliePositioning] = byte.Parse(weightsMapping.GetText("OneOnOne").text);
-                    posParams[Skill.GoalieReaction] = byte.Parse(weightsMapping.GetText("Reaction").text);
-                    posParams[Skill.GoalieTechnical] = byte.Parse(weightsMapping.GetText("GkTechnical").text);
-                    posParams[Skill.Positioning] = byte.Parse(weightsMapping.GetText("Positioning").text);
+                    posParams[Skill.ONE_ON_ONE] = byte.Parse(weightsMapping.GetText("OneOnOne").text);
+                    posParams[Skill.REACTION] = byte.Parse(weightsMapping.GetText("Reaction").text);
+                    posParams[Skill.GK_TECHNICAL] = byte.Parse(weightsMapping.GetText("GkTechnical").text);
+                    posParams[Skill.POSITIONING] = byte.Parse(weightsMapping.GetText("Positioning").text);
                 }
                 else
                 {
-                    posParams[Skill.Defense] = byte.Parse(weightsMapping.GetText("Tackling").text);
-                    posParams[Skill.Passing] = byte.Parse(weightsMapping.GetText("Passing").text);
-                    posParams[Skill.Scoring] = byte.Parse(weightsMapping.GetText("Shooting").text);
-                    posParams[Skill.Technical] = byte.Parse(weightsMapping.GetText("Dribbling").text);
+                    posParams[Skill.TACKLING] = byte.Parse(weightsMapping.GetText("Tackling").text);
+                    posParams[Skill.PASSING] = byte.Parse(weightsMapping.GetText("Passing").text);
+                    posParams[Skill.SHOOTING] = byte.Parse(weightsMapping.GetText("Shooting").text);
+                    posParams[Skill.DRIBBLING] = byte.Parse(weightsMapping.GetText("Dribbling").text);
                 }
-                posParams[Skill.Endurance] = byte.Parse(weightsMapping.GetText("Athleticism").text);
+                posParams[Skill.ATHLETICISM] = byte.Parse(weightsMapping.GetText("Athleticism").text);
 
                 ChampionshipParms.AddPlayers(tempName, posParams);
             }
@@ -1520,19 +1520,19 @@ namespace Mobile11x11
         private void FillPerks()
         {
             PerksList = new List<Perk>();
-            PerksList.Add(Perk.BargainHunter);
-            PerksList.Add(Perk.Sharpshooter);
-            PerksList.Add(Perk.Devoted);
-            PerksList.Add(Perk.Engine);
-            PerksList.Add(Perk.Vampiric);
-            PerksList.Add(Perk.Recuperation);
-            PerksList.Add(Perk.Enlightenment);
-            PerksList.Add(Perk.EasyMoney);
-            PerksList.Add(Perk.FastBuilding);
-            PerksList.Add(Perk.Cornerman);
-            PerksList.Add(Perk.Maestro);
-            PerksList.Add(Perk.PowerStrike);
-            PerksList.Add(Perk.MagicHands);
+            PerksList.Add(Perk.FREEKICK_MASTER);
+            PerksList.Add(Perk.PENALTIST);
+            PerksList.Add(Perk.STRUGGLE_MASTER);
+            PerksList.Add(Perk.SPRINTER);
+            PerksList.Add(Perk.TACKLING_MASTER);
+            PerksList.Add(Perk.DRIBBLE_MASTER);
+            PerksList.Add(Perk.INTERCEPTOR_MASTER);
+            PerksList.Add(Perk.HEADER);
+            PerksList.Add(Perk.TARGET_MAN);
+            PerksList.Add(Perk.CORNER_MASTER);
+            PerksList.Add(Perk.PLAYMAKER);
+            PerksList.Add(Perk.TERRIBLE_SHOT);
+            PerksList.Add(Perk.GK_ONE_ON_ONE_MASTER);
 
         }
 

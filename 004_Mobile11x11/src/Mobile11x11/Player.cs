@@ -80,7 +80,7 @@ namespace Mobile11x11
 			Disqualification = 0;
 			RedCards = 0;
 			SubstOut = 0;
-			_currentPositionOnField = Positions.NONEPOS;
+			_currentPositionOnField = Positions.NONE;
 			SkillPoints = 0;
 			Talent = 1;
 			_head = new PlayerHead();
@@ -541,12 +541,12 @@ namespace Mobile11x11
 
 
 			CountryID = kicker.country_id;
-			Position = kicker.position;
+			Position = (Positions)kicker.position;
 			_rarityId = kicker.rarity;
 			
-			CurrentPositionOnField = kicker.current_position;
-			SavedPosition = kicker.saved_position;
-			DefaultPosition = kicker.default_position;
+			CurrentPositionOnField = (Positions)kicker.current_position;
+			SavedPosition = (Positions)kicker.saved_position;
+			DefaultPosition = (Positions)kicker.default_position;
 		
 
 			Disqualification = kicker.disqual;
@@ -560,33 +560,33 @@ namespace Mobile11x11
 			
 			if (Position == Positions.GK)
 			{
-				setSkill(Skill.GK_1x1, kicker.skill.one_on_one);
-				setSkill(Skill.GK_REACTION, kicker.skill.reaction);
-				setSkill(Skill.GK_TECHNIC, kicker.skill.gk_technical);
-				setSkill(Skill.GK_POSITIONING, kicker.skill.positioning);
+				setSkill(Skill.ONE_ON_ONE, kicker.skill.one_on_one);
+				setSkill(Skill.REACTION, kicker.skill.reaction);
+				setSkill(Skill.GK_TECHNICAL, kicker.skill.gk_technical);
+				setSkill(Skill.POSITIONING, kicker.skill.positioning);
 				
-				SetExtraSkill (Skill.GK_1x1, kicker.extra_skill.one_on_one);
-				SetExtraSkill (Skill.GK_REACTION, kicker.extra_skill.reaction);
-				SetExtraSkill (Skill.GK_TECHNIC, kicker.extra_skill.gk_technical);
-				SetExtraSkill (Skill.GK_POSITIONING, kicker.extra_skill.positioning);
+				SetExtraSkill (Skill.ONE_ON_ONE, kicker.extra_skill.one_on_one);
+				SetExtraSkill (Skill.REACTION, kicker.extra_skill.reaction);
+				SetExtraSkill (Skill.GK_TECHNICAL, kicker.extra_skill.gk_technical);
+				SetExtraSkill (Skill.POSITIONING, kicker.extra_skill.positioning);
 			}
 			else
 			{
-				setSkill(Skill.DEF_PKZ, kicker.skill.tackling);
-				setSkill(Skill.PAS_KZ, kicker.skill.passing);
-				setSkill(Skill.ATT_RZ, kicker.skill.shooting);
-				setSkill(Skill.DRIBBLE, kicker.skill.dribbling);
+				setSkill(Skill.TACKLING, kicker.skill.tackling);
+				setSkill(Skill.PASSING, kicker.skill.passing);
+				setSkill(Skill.SHOOTING, kicker.skill.shooting);
+				setSkill(Skill.DRIBBLING, kicker.skill.dribbling);
 				
-				SetExtraSkill (Skill.DEF_PKZ, kicker.extra_skill.tackling);
-				SetExtraSkill (Skill.PAS_KZ, kicker.extra_skill.passing);
-				SetExtraSkill (Skill.ATT_RZ, kicker.extra_skill.shooting);
-				SetExtraSkill (Skill.DRIBBLE, kicker.extra_skill.dribbling);
+				SetExtraSkill (Skill.TACKLING, kicker.extra_skill.tackling);
+				SetExtraSkill (Skill.PASSING, kicker.extra_skill.passing);
+				SetExtraSkill (Skill.SHOOTING, kicker.extra_skill.shooting);
+				SetExtraSkill (Skill.DRIBBLING, kicker.extra_skill.dribbling);
 			}
-			setSkill(Skill.BODY, kicker.skill.athleticism);
-			SetExtraSkill (Skill.BODY, kicker.extra_skill.athleticism);
+			setSkill(Skill.ATHLETICISM, kicker.skill.athleticism);
+			SetExtraSkill (Skill.ATHLETICISM, kicker.extra_skill.athleticism);
 			SkillPoints = kicker.skill_points;
 			
-			Combination = kicker.combination;
+			Combination = (Positions)kicker.combination;
 			
 			Perks.Clear();
 			foreach(var p in kicker.perks)

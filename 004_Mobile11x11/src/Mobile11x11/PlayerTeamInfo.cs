@@ -52,8 +52,8 @@ namespace Mobile11x11
             _list = new PlayerList();
             _kit = new KitInfo();
             _type = eMatchType.PVP_LEAGUE;
-            _tactic = new Tactic(GeneralTactic.NORMAL, AttackStyle.NORMAL
-                , TacklingStyle.MODERATE);
+            _tactic = new Tactic(GeneralTactic.GT_NORMAL, AttackStyle.AS_NORMAL
+                , TacklingStyle.TACKLE_NORMAL);
 
             FreeKickList = new List<Footballer>();
             CornerList  = new List<Footballer>();

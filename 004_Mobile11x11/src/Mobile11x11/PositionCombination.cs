@@ -54,7 +54,7 @@ namespace Mobile11x11
 		/// </summary>
 		public bool CanReceiveCombination(Player p)
 		{
-			return p.Combination == Positions.POS_NONE && _allowedPositions.ContainsKey(p.Position) &&
+			return p.Combination == Positions.NONE && _allowedPositions.ContainsKey(p.Position) &&
 			       _allowedPositions[p.Position].Count > 0;
 		}
 	}

@@ -19,19 +19,19 @@ namespace Mobile11x11
             // Values outside ZERO to THREE fall to Error rather than throwing.
             switch (state)
             {
-                case Library11x11.TimeNumber.ZERO:
+                case Library11x11.TimeNumber.FIRST:
                     rst = PvPState.FIRST_TIME;
                     break;
 
-                case Library11x11.TimeNumber.ONE:
+                case Library11x11.TimeNumber.SECOND_TIME:
                     rst = PvPState.SECOND_TIME;
                     break;
 
-                case Library11x11.TimeNumber.TWO:
+                case Library11x11.TimeNumber.EXTRA_TIME:
                     rst = PvPState.OVERTIME;
                     break;
 
-                case Library11x11.TimeNumber.THREE:
+                case Library11x11.TimeNumber.PENALTY_TIME:
                     rst = PvPState.PENALTY;
                     break;
                

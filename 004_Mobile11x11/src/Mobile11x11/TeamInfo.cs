@@ -66,7 +66,7 @@ namespace Mobile11x11
 			var other = new List<Player>();
 			foreach (Player p in TeamList)
 			{
-				if (p.Position != Positions.POS_GK)
+				if (p.Position != Positions.GK)
 					other.Add(p);
 				else
 					gk.Add(p);
@@ -102,7 +102,7 @@ namespace Mobile11x11
 			int skill = 0;
 			foreach (var p in TeamList)
 			{
-				if (p.CurrentPositionOnField != Positions.POS_NONE && p.CanBeOnField())
+				if (p.CurrentPositionOnField != Positions.NONE && p.CanBeOnField())
 					skill += p.LevelWhisBonuses;
 			}
 			return skill;
@@ -112,7 +112,7 @@ namespace Mobile11x11
 		{
 			// Win share excluding draws, from the own team's view against this team; e.g. 0.3 win
 			// and 0.5 loss gives 0.375.
-			OutcomeProbabilities p = Autobalance.getOutcomeProbabilities(Globals.Instance.State.Team.GetSkill(), GetSkill(), TimeNumber.T_90MIN);
+			OutcomeProbabilities p = Autobalance.getOutcomeProbabilities(Globals.Instance.State.Team.GetSkill(), GetSkill(), TimeNumber.FIRST);
 			return (float)(p.winProbability / (p.winProbability + p.loseProbability));
 		}
 

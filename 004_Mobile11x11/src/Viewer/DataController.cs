@@ -153,7 +153,7 @@ namespace Viewer
             int num2 = (int)Mathf.Lerp((float)this.GetFrameByNumber(frame).currentGameSeconds, (float)this.GetFrameByNumber(num).currentGameSeconds, Singleton<TimeController>.Instance.FrameBias);
             switch (timeNumberNumberFrame)
             {
-                case TimeNumber.FIRST_HALF_TIME:
+                case TimeNumber.FIRST:
                     // Each period's frames count seconds from its own start; 2700 seconds is 45
                     // minutes, and later values are shown as stoppage time.
                     if (num2 > 2700)
@@ -166,7 +166,7 @@ namespace Viewer
                         result = num2;
                     }
                     break;
-                case TimeNumber.SECOND_HALF_TIME:
+                case TimeNumber.SECOND_TIME:
                     if (num2 > 2700)
                     {
                         result = 2700;
@@ -218,7 +218,7 @@ namespace Viewer
             this._gameInfo[_number].type = _number;
             this._gameInfo[_number].addedMinutes = _record.AddedMinutes;
             // Match-level info is read from global state only when the first half arrives.
-            if (_number == TimeNumber.FIRST_HALF_TIME)
+            if (_number == TimeNumber.FIRST)
             {
                 this._matchType = Singleton<Globals>.Instance.State.CurrentMatch.Opponent.Type;
                 switch (this._matchType)
@@ -262,10 +262,10 @@ namespace Viewer
             }
             switch (_number)
             {
-                case TimeNumber.FIRST_HALF_TIME:
+                case TimeNumber.FIRST:
                     this._gameInfo[_number].endMainTime = 45;
                     break;
-                case TimeNumber.SECOND_HALF_TIME:
+                case TimeNumber.SECOND_TIME:
                     this._gameInfo[_number].endMainTime = 90;
                     break;
                 case TimeNumber.EXTRA_TIME:
@@ -286,16 +286,16 @@ namespace Viewer
                         GameEvent gameEvent = current as GameEvent;
                         switch (current.EventType)
                         {
-                            case GameEventType.GOAL:
-                            case GameEventType.SHIRT_RED_CARD:
-                            case GameEventType.SHIRT_YELLOW_CARD:
-                            case GameEventType.SHIRT_INJURY:
+                            case GameEventType.Goal:
+                            case GameEventType.RedCard:
+                            case GameEventType.YellowCard:
+                            case GameEventType.LightInjury:
                             case GameEventType.SHOOTOUT_GOAL:
                             case GameEventType.SHOOTOUT_MISS:
-                            case GameEventType.SECOND_SHIRT_YELLOW_CARD:
+                            case GameEventType.SecondYellowCard:
                                 this._gameEvents[_number].Add(gameEvent);
                                 break;
-                            case GameEventType.START_MAIN_TIME:
+                            case GameEventType.StartTime:
                                 this._gameInfo[_number].startMainTime = gameEvent.Minute;
                                 // Example: previous periods hold 500 frames and play starts at
                                 // frame 40 of this one, so with 10 key frames per second this
@@ -318,7 +318,7 @@ namespace Viewer
             SubstitutesHistory.OldSubstCount = Singleton<Globals>.Instance.Parms.MaxSubstCount - (this.LocalTeamIsHome ? this.MatchStatistic.SubstitutionsRemains.Home : this.MatchStatistic.SubstitutionsRemains.Guest);
             // Every period after the first gets a skip marker on its first frame before the record
             // is passed to the replay controller.
-            if (_number != TimeNumber.FIRST_HALF_TIME)
+            if (_number != TimeNumber.FIRST)
             {
                 GameEvent gEvent = new GameEvent(GameEventType.REPLAY_SKIP_TIME);
                 _record.Frames[0].GameEvents.Add(gEvent);
@@ -341,13 +341,13 @@ namespace Viewer
                     {
                         switch (current.EventType)
                         {
-                            case GameEventType.GOAL:
-                            case GameEventType.SHIRT_RED_CARD:
-                            case GameEventType.SHIRT_YELLOW_CARD:
-                            case GameEventType.SHIRT_INJURY:
+                            case GameEventType.Goal:
+                            case GameEventType.RedCard:
+                            case GameEventType.YellowCard:
+                            case GameEventType.LightInjury:
                             case GameEventType.SHOOTOUT_GOAL:
                             case GameEventType.SHOOTOUT_MISS:
-                            case GameEventType.SECOND_SHIRT_YELLOW_CARD:
+                            case GameEventType.SecondYellowCard:
                                 {
                                     // The cast throws InvalidCastException if a listed event type
                                     // is not a GameEvent.
@@ -379,9 +379,9 @@ namespace Viewer
                     {
                         switch (current.EventType)
                         {
-                            case GameEventType.SHIRT_RED_CARD:
-                            case GameEventType.SHIRT_YELLOW_CARD:
-                            case GameEventType.SHIRT_INJURY:
+                            case GameEventType.RedCard:
+                            case GameEventType.YellowCard:
+                            case GameEventType.LightInjury:
                             case GameEventType.SHOOTOUT_GOAL:
                             case GameEventType.SHOOTOUT_MISS:
                                 {
@@ -716,7 +716,7 @@ namespace Viewer
                         dictionary[(Player)(object)current2.FirstFootballer].Add(current2);
                     }
                     // A second yellow is also listed under its second footballer.
-                    if (current2.EventType == GameEventType.SECOND_SHIRT_YELLOW_CARD && dictionary.ContainsKey((Player)(object)current2.SecondFootballer))
+                    if (current2.EventType == GameEventType.SecondYellowCard && dictionary.ContainsKey((Player)(object)current2.SecondFootballer))
                     {
                         dictionary[(Player)(object)current2.SecondFootballer].Add(current2);
                     }

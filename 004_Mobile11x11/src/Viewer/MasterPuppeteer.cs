@@ -44,23 +44,23 @@ namespace Viewer
                     GetPlayer (perkEvent.Footballer).GetComponent<FootballerPuppet> ().Init (perkEvent.Perk);
                     break;
 
-                case GameEventType.BALL_IN_GOAL:
+                case GameEventType.Goal:
                     // Makes the next Update jump the ball instead of lerping, so it does not glide
                     // back out of the goal.
                     ballTeleportation = true;
                     break;
-                case GameEventType.HEAVY_INJURY:
+                case GameEventType.HeavyInjury:
                     // GetPlayer throws KeyNotFoundException if the footballer was never added
                     // through AddPlayer.
                     GetPlayer((((GameEvent) _event).FirstFootballer)).SendMessage("ShowHeavyInjury", Singleton<TimeController>.Instance.Frame);
                     break;
-                case GameEventType.LIGHT_INJURY:
+                case GameEventType.LightInjury:
                     GetPlayer(((GameEvent) _event).FirstFootballer).SendMessage("ShowLightInjury", Singleton<TimeController>.Instance.Frame);
                     break;
-                case GameEventType.YELLOW_CARD:
+                case GameEventType.YellowCard:
                     GetPlayer(((GameEvent) _event).FirstFootballer).SendMessage("ShowYellowCard", Singleton<TimeController>.Instance.Frame);
                     break;
-                case GameEventType.RED_CARD:
+                case GameEventType.RedCard:
                     GetPlayer(((GameEvent) _event).FirstFootballer).SendMessage("ShowRedCard", Singleton<TimeController>.Instance.Frame);
                     break;
 
@@ -88,12 +88,12 @@ namespace Viewer
             _clickNameHideTween = namePanel.GetComponent<TweenAlpha> ();
 
             Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.PERK, this);
-            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.BALL_IN_GOAL, this);
-            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.YELLOW_CARD, this);
-            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.SECOND_YELLOW_CARD, this);
-            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.RED_CARD, this);
-            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.HEAVY_INJURY, this);
-            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.LIGHT_INJURY, this);
+            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.Goal, this);
+            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.YellowCard, this);
+            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.SecondYellowCard, this);
+            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.RedCard, this);
+            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.HeavyInjury, this);
+            Singleton<Viewer.GameEvents.GameEventObserver>.Instance.AddListener (GameEventType.LightInjury, this);
 
             MonoBehaviourSingleton<MediaPlayerModuleController>.Instance.atRewindSlider += HandleAtRewindSlider;
 
@@ -110,16 +110,16 @@ namespace Viewer
             foreach (var e in events) {
                 Transform tr = GetPlayer (e.gEvent.FirstFootballer);
                 switch (e.gEvent.EventType) {
-                    case GameEventType.HEAVY_INJURY:
+                    case GameEventType.HeavyInjury:
                         tr.SendMessage ("ShowHeavyInjury", e.frame);
                         break;
-                    case GameEventType.LIGHT_INJURY:
+                    case GameEventType.LightInjury:
                         tr.SendMessage ("ShowLightInjury", e.frame);
                         break;
-                    case GameEventType.YELLOW_CARD:
+                    case GameEventType.YellowCard:
                         tr.SendMessage ("ShowYellowCard", e.frame);
                         break;
-                    case GameEventType.RED_CARD:
+                    case GameEventType.RedCard:
                         tr.SendMessage ("ShowRedCard", e.frame);
                         break;
                 }

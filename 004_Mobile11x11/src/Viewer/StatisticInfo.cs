@@ -114,7 +114,7 @@ namespace Viewer
                 {
                     switch (gameEvent.EventType)
                     {
-                        case GameEventType.GOAL:
+                        case GameEventType.Goal:
                             // Any team other than HOME counts as guest; the cast gives null if the
                             // event is not a GameEvent, and that throws.
                             if ((gameEvent as GameEvent).InitiatorTeam == TeamType.HOME)
@@ -146,7 +146,7 @@ namespace Viewer
                                 HitOnTargetGuest++;
                             }
                             break;
-                        case GameEventType.YELLOW_CARD:
+                        case GameEventType.YellowCard:
                             if ((gameEvent as GameEvent).InitiatorTeam == TeamType.HOME)
                             {
                                 YellowCardHome++;
@@ -156,7 +156,7 @@ namespace Viewer
                                 YellowCardGuest++;
                             }
                             break;
-                        case GameEventType.RED_CARD:
+                        case GameEventType.RedCard:
                             if ((gameEvent as GameEvent).InitiatorTeam == TeamType.HOME)
                             {
                                 RedCardHome++;

@@ -155,7 +155,7 @@ namespace Viewer
 				sh.SetTarget = fPuppet.Leg;
 				
 				fPuppet.SetData(Globals.Instance.State.Team.Kit, player.Number, 
-					player.Position == Positions.GOALKEEPER ? FootballerPuppet.ePosType.GOALKEEPER : FootballerPuppet.ePosType.DEFAULT); 				
+					player.Position == Positions.GK ? FootballerPuppet.ePosType.GOALKEEPER : FootballerPuppet.ePosType.DEFAULT); 				
 				fPuppet.percController = percController;
 				fPuppet.name = string.Format("{0} {1}", player.FirstName, player.LastName);
 				fPuppet.transform.parent = playersTransform;			
@@ -173,7 +173,7 @@ namespace Viewer
 				sh.SetTarget = fPuppet.Leg;
 				
 				fPuppet.SetData(Globals.Instance.State.CurrentMatch.Opponent.Kit, player.Number, 
-					 player.Position == Positions.GOALKEEPER ? FootballerPuppet.ePosType.VRATAR : FootballerPuppet.ePosType.DEFAULT );
+					 player.Position == Positions.GK ? FootballerPuppet.ePosType.VRATAR : FootballerPuppet.ePosType.DEFAULT );
 				
 				fPuppet.percController = percController;
 				fPuppet.name = string.Format("{0} {1}", player.FirstName, player.LastName);
@@ -216,7 +216,7 @@ namespace Viewer
 			{
 				Player player = Globals.Instance.State.Team.TeamList[i];
 
-				if(player.CurrentPositionOnField != Positions.RESERVED)
+				if(player.CurrentPositionOnField != Positions.SUBSTITUTE)
 				{
 					_homeTeam.Add(player);
 				}
@@ -233,7 +233,7 @@ namespace Viewer
 			{
 				Player player = Globals.Instance.State.CurrentMatch.Opponent.TeamList[i];
 				
-				if(player.CurrentPositionOnField != Positions.RESERVED)
+				if(player.CurrentPositionOnField != Positions.SUBSTITUTE)
 				{
 					_guestTeam.Add(player);
 				}
@@ -339,8 +339,8 @@ namespace Viewer
 		private void GetTutorialFrames()
 		{
 			DataController.Instance.onNewTimeAdd -= GetTutorialFrames;
-			List<Frame> frames01 = DataController.Instance.gameFrames[TimeNumber.Time_1];
-			int frameIndex = frames01.FindIndex (f=> f.GameEvents.Find (e=>e.EventType == GameEventType.GameEvent_KickOff) != null);
+			List<Frame> frames01 = DataController.Instance.gameFrames[TimeNumber.FIRST];
+			int frameIndex = frames01.FindIndex (f=> f.GameEvents.Find (e=>e.EventType == GameEventType.StartTime) != null);
 	
 			_viewerControlsTutorialFrame = frameIndex - 1;
 			_pvpLoudspeakerTutorialFrame = _viewerControlsTutorialFrame - 6;
@@ -562,17 +562,17 @@ namespace Viewer
 		
 		private void UpdatePlayersData()
 		{
-			List<GameEvent> evts = DataController.Instance.GetGameEvents(GameEventType.GameEvent_RedCard);
-			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.GameEvent_YellowCard));
+			List<GameEvent> evts = DataController.Instance.GetGameEvents(GameEventType.RedCard);
+			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.YellowCard));
 			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.GameEvent_Warning));
-			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.GameEvent_Injury));
+			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.Injury));
 			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.GameEvent_Heal));
 				
 			foreach (GameEvent evt in evts)
 			{
 				// Works out the team from the event's initiator: TEAM_2 belongs to the home side
 				// only when the local team is away.
-				bool hasHomeTeam = DataController.Instance.LocalTeamIsHome ^ evt.InitiatorTeam == TeamType.TEAM_2;
+				bool hasHomeTeam = DataController.Instance.LocalTeamIsHome ^ evt.InitiatorTeam == TeamType.GUEST;
 				
 				PlayerList list = hasHomeTeam ? Globals.Instance.State.Team.TeamList : Globals.Instance.State.CurrentMatch.Opponent.TeamList;
 				
@@ -585,10 +585,10 @@ namespace Viewer
 						switch (evt.EventType)
 						{
 						
-							case GameEventType.GameEvent_RedCard:
+							case GameEventType.RedCard:
 								player.TempRedCards++;
 								break;
-							case GameEventType.GameEvent_YellowCard:
+							case GameEventType.YellowCard:
 								player.TempYellowCards++;
 								break;
 						}

@@ -163,7 +163,7 @@ namespace ViewerReplay
 		public TeamType TeamType
 		{
 			// Ids of 100 and above belong to the Outer team.
-			get { return (_id < 100 ? TeamType.Inner : TeamType.Outer); }
+			get { return (_id < 100 ? TeamType.HOME : TeamType.GUEST); }
 		}
 
 		public Positions Position
@@ -257,7 +257,7 @@ namespace ViewerReplay
 		/// </summary>
 		public static byte GetId(Footballer f)
 		{
-			return (byte)(f.Number + (f.TeamType == TeamType.Inner ? 0 : 100));
+			return (byte)(f.Number + (f.TeamType == TeamType.HOME ? 0 : 100));
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace ViewerReplay
 
 		public PerkEventForReplay(PerkEvent perkEvent)
 		{
-			_eventType = GameEventType.PERK_UPGRADE;
+			_eventType = GameEventType.PERK;
 			_footballerId = FootballerForReplay.GetId(perkEvent.Footballer);
 			_perk = perkEvent.Perk;
 		}
@@ -22,7 +22,7 @@ namespace ViewerReplay
 		{
 			// The type is set here rather than read; the caller must already know this record is a
 			// perk event.
-			_eventType = GameEventType.PERK_UPGRADE;
+			_eventType = GameEventType.PERK;
 			_footballerId = br.ReadByte();
 			_perk = new Pair<Perk, int>();
 			_perk.First = Utils.GetGeneratorPerkType(br.ReadString());

@@ -67,12 +67,12 @@ namespace ViewerReplay
 						switch ((GameEventType)gEvents.EventType)
 						{
 						case GameEventType.GAMEPLAY_RESULT:
-						case GameEventType.LIGHTING_CARD:
-						case GameEventType.YELLOW_CARD:
-						case GameEventType.RED_CARD:
-						case GameEventType.DOUBLE_YELLOW_CARD:
+						case GameEventType.LightInjury:
+						case GameEventType.YellowCard:
+						case GameEventType.RedCard:
+						case GameEventType.SecondYellowCard:
 						case GameEventType.PENALTY:
-						case GameEventType.SUBSTITUTION:
+						case GameEventType.Substitution:
 							// Global frame = the frame's index within its period plus the frame
 							// counts of all earlier periods.
 							_gameEvents.Add(new GameEventAtFrame((GameEventForReplay) gEvents, frameNum + globalFrameNum));
@@ -91,7 +91,7 @@ namespace ViewerReplay
 			for (int i = 0; i < _team.Count; i++) 
 			{
 				// Players with no field position count as substitutes.
-				if (_team[i].PositionOnField != Positions.UNKNOWN)
+				if (_team[i].PositionOnField != Positions.SUBSTITUTE)
 				{
 					_homeTeam.Add (_team[i]);
 				} 
@@ -106,7 +106,7 @@ namespace ViewerReplay
 			_team = _matchRecord.GuestTeam.PlayerTeam;
 			for (int i = 0; i < _team.Count; i++) 
 			{
-				if (_team[i].PositionOnField != Positions.UNKNOWN)
+				if (_team[i].PositionOnField != Positions.SUBSTITUTE)
 				{
 					_guestTeam.Add (_team[i]);
 				} 
@@ -137,7 +137,7 @@ namespace ViewerReplay
 
 			switch (timeNum)
 			{
-			case TimeNumber.FIRST_TIME:
+			case TimeNumber.FIRST:
 				if (seconds2 > matchFirtsTimeMaxSeconds)
 				{
 					seconds = matchFirtsTimeMaxSeconds;
@@ -160,7 +160,7 @@ namespace ViewerReplay
 				}
 				seconds += matchFirtsTimeMaxSeconds; //offset for second half of match
 				break;
-			case TimeNumber.EXTRA_FIRST_TIME:
+			case TimeNumber.EXTRA_TIME:
 				if (seconds2 > extraTimeMaxSeconds)
 				{
 					seconds = extraTimeMaxSeconds;
@@ -172,7 +172,7 @@ namespace ViewerReplay
 				}
 				seconds += matchSecondTimeMaxSeconds;//offset for both halves of match
 				break;
-			case TimeNumber.EXTRA_SECOND_TIME:
+			case TimeNumber.PENALTY_TIME:
 				// Extra second time always shows 7200 s, whatever the frame.
 				seconds = extraTimeMaxSeconds;
 				seconds += matchSecondTimeMaxSeconds;//offset for both halves of match + offset for first half extra time
@@ -198,7 +198,7 @@ namespace ViewerReplay
 					return time.Key;
 				}
 			}
-			return TimeNumber.EXTRA_SECOND_TIME;
+			return TimeNumber.PENALTY_TIME;
 		}
 
 		public int GetAdditionalMinutesByFrame(int frame)
@@ -274,12 +274,12 @@ namespace ViewerReplay
 						switch ((GameEventType)gEvents.EventType)
 						{
 						case GameEventType.GAMEPLAY_RESULT:
-						case GameEventType.LIGHTING_CARD:
-						case GameEventType.YELLOW_CARD:
-						case GameEventType.RED_CARD:
-						case GameEventType.DOUBLE_YELLOW_CARD:
+						case GameEventType.LightInjury:
+						case GameEventType.YellowCard:
+						case GameEventType.RedCard:
+						case GameEventType.SecondYellowCard:
 						case GameEventType.PENALTY:
-						case GameEventType.SUBSTITUTION:
+						case GameEventType.Substitution:
 						case GameEventType.TURNAMENT_WINNER:
 							tmpList.Add(new GameEventAtFrame((GameEventForReplay) gEvents, frameNum + globalFrameNum));
 							break;
@@ -308,10 +308,10 @@ namespace ViewerReplay
 					{	
 						switch ((GameEventType)gEvents.EventType)
 						{
-						case GameEventType.LIGHTING_CARD:
-						case GameEventType.YELLOW_CARD:
-						case GameEventType.RED_CARD:
-						case GameEventType.DOUBLE_YELLOW_CARD:
+						case GameEventType.LightInjury:
+						case GameEventType.YellowCard:
+						case GameEventType.RedCard:
+						case GameEventType.SecondYellowCard:
 						case GameEventType.PENALTY:
 							tmpList.Add(new GameEventAtFrame((GameEventForReplay) gEvents, frameNum + globalFrameNum));
 							break;
@@ -349,7 +349,7 @@ namespace ViewerReplay
 
 		public string GetCurScore (){
 			// In extra second time the final score is shown instead of the frame's score.
-			if (GetCurrentTimeNumber () == TimeNumber.EXTRA_SECOND_TIME)
+			if (GetCurrentTimeNumber () == TimeNumber.PENALTY_TIME)
 				return string.Format ("{0}:{1}", GetFinalScores ().Home, GetFinalScores ().Guest);
 			return string.Format ("{0}:{1}", GetFrameByNumber (ReplayTimeController.Instance.Frame).Scores.Home,
 				GetFrameByNumber (ReplayTimeController.Instance.Frame).Scores.Guest);
@@ -377,7 +377,7 @@ namespace ViewerReplay
 					return item.Key;
 				}
 			}
-			return TimeNumber.EXTRA_SECOND_TIME;
+			return TimeNumber.PENALTY_TIME;
 		}
 
 		/// <summary>
@@ -396,7 +396,7 @@ namespace ViewerReplay
 			{
 				foreach (var gameEvent in frame.GameEvents) 
 				{
-					if (gameEvent.EventType == GameEventType.START_TIME) 
+					if (gameEvent.EventType == GameEventType.StartTime) 
 					{
 						startTimeFrame = frameSeeker;
 					}
@@ -494,7 +494,7 @@ namespace ViewerReplay
 				{
 					_res[footballerById].Add(current.gEvent);
 				}
-				if (current.gEvent.EventType == GameEventType.SUBSTITUTION)
+				if (current.gEvent.EventType == GameEventType.Substitution)
 				{
 					FootballerForReplay footballerById2 = _matchRecord.FootballerById(current.gEvent.SecondFootballerId);
 					if (_res.ContainsKey(footballerById2))

@@ -35,7 +35,7 @@ namespace ViewerReplay
                 this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.OpponentYellowCard,
                 this);
-            ReplayGameEventObserver.Instance.AddListener(GameEventType.Change,
+            ReplayGameEventObserver.Instance.AddListener(GameEventType.Substitution,
                 this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.OpponentCorner,
                 this);
@@ -63,7 +63,7 @@ namespace ViewerReplay
                 this);
             ReplayGameEventObserver.Instance.RemoveListener(GameEventType.OpponentYellowCard,
                 this);
-            ReplayGameEventObserver.Instance.RemoveListener(GameEventType.Change,
+            ReplayGameEventObserver.Instance.RemoveListener(GameEventType.Substitution,
                 this);
             ReplayGameEventObserver.Instance.RemoveListener(GameEventType.OpponentCorner,
                 this);

@@ -67,14 +67,14 @@ namespace ViewerReplay
         {
             switch (_event.EventType)
             {
-                case GameEventType.Perk:
+                case GameEventType.PERK:
                     {
                         PerkEventForReplay pEvent = (PerkEventForReplay) _event;
                         // Throws if the perk belongs to an id not yet added through AddPlayer.
                         _players[pEvent.FootballerId].GetComponent<FootballerPuppet>().Init(pEvent.Perk);
                         break;
                     }
-                case GameEventType.Shoot:
+                case GameEventType.SHOT:
                     ballTeleportation = true;
                     break;
                 case GameEventType.LightInjury:
@@ -121,8 +121,8 @@ namespace ViewerReplay
             _nameLabel = new Pair<UIFollowTarget, UILabel>(nameObj.parent.GetComponent<UIFollowTarget>(), 
                                                            nameObj.GetComponent<UILabel>());
 
-            ReplayGameEventObserver.Instance.AddListener(GameEventType.Perk, this);
-            ReplayGameEventObserver.Instance.AddListener(GameEventType.Shoot, this);
+            ReplayGameEventObserver.Instance.AddListener(GameEventType.PERK, this);
+            ReplayGameEventObserver.Instance.AddListener(GameEventType.SHOT, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.RedCard, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.OpponentYellowCard, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.YellowCard, this);

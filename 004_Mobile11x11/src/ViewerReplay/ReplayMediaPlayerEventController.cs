@@ -95,7 +95,7 @@ namespace ViewerReplay
 	        {
 	            case GameEventType.Goal:
                     // Goals recorded in the post-match period get no icon.
-                    if (ReplayDataController.Instance.GetTimeNumberByNumberFrame((int)_frameNumber) != TimeNumber.PostMatch)
+                    if (ReplayDataController.Instance.GetTimeNumberByNumberFrame((int)_frameNumber) != TimeNumber.PENALTY_TIME)
 	                    CreateIco(gEvent.InitiatorTeam, goalEvent, gEvent.EventType, _frameNumber);
 	                break;
 	            case GameEventType.YellowCard:
@@ -107,7 +107,7 @@ namespace ViewerReplay
 	            case GameEventType.RedCard:
 	                CreateIco(gEvent.InitiatorTeam, redCardEvent, gEvent.EventType, _frameNumber);
 	                break;
-	            case GameEventType.Change:
+	            case GameEventType.Substitution:
 	                CreateIco(gEvent.InitiatorTeam, substitutionEvent, gEvent.EventType, _frameNumber);
 	                break;
 	            case GameEventType.HeavyInjury:
@@ -128,7 +128,7 @@ namespace ViewerReplay
 		/// </summary>
 		private void CreateIco(TeamType team, GameObject prefab, GameEventType _type, float eventFrame = float.MinValue)
         {
-            if (_type == GameEventType.Change)
+            if (_type == GameEventType.Substitution)
             {
                 AbstractGameEvent abstractEvent;
                 // A substitution in the same frame as a heavy injury of the same team gets no
@@ -146,7 +146,7 @@ namespace ViewerReplay
             float totalFrame = ReplayDataController.Instance.TottalCountFrame;
             
             // icon position based on team 
-            if (team == TeamType.Opponent)
+            if (team == TeamType.GUEST)
             {
                 ico = NGUITools.AddChild(opponentEventParent, prefab).transform;
                 // Opponent icons are flipped so that they face the opposite side of the timeline

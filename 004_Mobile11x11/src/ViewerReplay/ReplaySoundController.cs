@@ -19,7 +19,7 @@ namespace ViewerReplay
             // ambience and event sounds play.
             SoundManager.Instance.AllowBGE = false;
             SoundManager.Instance.ReInit();
-            ReplayGameEventObserver.Instance.AddListener(GameEventType.Sound, this);
+            ReplayGameEventObserver.Instance.AddListener(GameEventType.PLAY_SOUND, this);
             fansAmbience = SoundManager.Instance.PlayFX(
                                 string.Format("{0}{1}.wav", GlobalVars.ViewerSoundFolder, "fans_ambience"),
                                  true, fansAmbienceVolume

@@ -86,19 +86,19 @@ namespace ViewerReplay
                 // fixed at 120.
                 switch (tmp.type)
                 {
-                    case TimeNumber.FirstTime:
+                    case TimeNumber.FIRST:
                         tmp.startTime = 0f;
                         tmp.endMainTime = 45;
                         break;
-                    case TimeNumber.SecondTime:
+                    case TimeNumber.SECOND_TIME:
                         tmp.startTime = 45f;
                         tmp.endMainTime = 90;
                         break;
-                    case TimeNumber.Extratime1:
+                    case TimeNumber.EXTRA_TIME:
                         tmp.startTime = 90f;
                         tmp.endMainTime = 120;
                         break;
-                    case TimeNumber.PostMatch:
+                    case TimeNumber.PENALTY_TIME:
                         tmp.startTime = 120f;
                         tmp.endMainTime = 120;
                         break;
@@ -108,7 +108,7 @@ namespace ViewerReplay
                 {
                     foreach (var gEvent in frame.GameEvents)
                     {
-                        if (gEvent.EventType == GameEventType.KickOff)
+                        if (gEvent.EventType == GameEventType.StartTime)
                         {
                             // Records the frame of the kick-off as the zero point of the period's
                             // clock; frameCount counts across all periods in order.

@@ -148,7 +148,7 @@ namespace ViewerReplay {
 
 			// Shootout dots and the shootout score are shown only while the current period is the
 			// shootout.
-			if ( ReplayDataController.Instance.GetCurrentTimeNumber() == Library11x11.TimeNumber.PenaltyShootout ) {
+			if ( ReplayDataController.Instance.GetCurrentTimeNumber() == Library11x11.TimeNumber.PENALTY_TIME ) {
 				var homeScoring = 0;
 				var homeScoringSeries = ReplayDataController.Instance.GetHomePenaltyShootoutAtFrame( ReplayTimeController.Instance.Frame );
 				foreach (var recordScoring in homeScoringSeries)
@@ -209,8 +209,8 @@ namespace ViewerReplay {
 
 		void OnNewTime() {
 			var redCards = ReplayDataController.Instance.GetAllVisibleGameEvents().FindAll( evt => evt.gEvent.EventType == Library11x11.GameEventType.RedCard );
-			homeRedCardEvents = redCards.FindAll( evt => evt.gEvent.InitiatorTeam == Library11x11.TeamType.Home ).ToArray();
-			guestRedCardEvents = redCards.FindAll( evt => evt.gEvent.InitiatorTeam == Library11x11.TeamType.Guest ).ToArray();
+			homeRedCardEvents = redCards.FindAll( evt => evt.gEvent.InitiatorTeam == Library11x11.TeamType.HOME ).ToArray();
+			guestRedCardEvents = redCards.FindAll( evt => evt.gEvent.InitiatorTeam == Library11x11.TeamType.GUEST ).ToArray();
 		}
 
 		/// <summary>

@@ -25,7 +25,7 @@ namespace ViewerReplay
             _frames = new List<FrameForReplay>();
             // Every frame of a Penalty period is cast to PenaltyShootoutFrame, so a plain Frame
             // there fails the cast.
-            if (_timeNumber == TimeNumber.Penalty)
+            if (_timeNumber == TimeNumber.PENALTY_TIME)
             {
                 foreach (PenaltyShootoutFrame frame in source.Frames)
                     _frames.Add(new PenaltyShootoutFrameForReplay(frame));
@@ -47,7 +47,7 @@ namespace ViewerReplay
             // The frame type is chosen from the period number read just above, which is why the
             // number is written before the frames.
             int n = br.ReadInt32();
-            if (_timeNumber == TimeNumber.Penalty)
+            if (_timeNumber == TimeNumber.PENALTY_TIME)
             {
                 for (int i = 0; i < n; i++)
                 {
@@ -183,7 +183,7 @@ namespace ViewerReplay
             for (int n = br.ReadInt32(), i = 0; i < n; i++)
             {
                 TimeNumber time = (TimeNumber)br.ReadInt32();
-                if (time == TimeNumber.Penalty)
+                if (time == TimeNumber.PENALTY_TIME)
                     _allTimes[time] = new PenaltyShootoutRecordForReplay(br);
                 else
                     _allTimes[time] = new TimeRecordForReplay(br);
@@ -206,11 +206,11 @@ namespace ViewerReplay
         {
             get
             {
-                Scores scores = _allTimes[TimeNumber.FirstTime].Stats.Scores;
-                if (_allTimes.ContainsKey(TimeNumber.ExtraTime))
-                    scores = _allTimes[TimeNumber.ExtraTime].Stats.Scores;
-                else if (_allTimes.ContainsKey(TimeNumber.SecondTime))
-                    scores = _allTimes[TimeNumber.SecondTime].Stats.Scores;
+                Scores scores = _allTimes[TimeNumber.FIRST].Stats.Scores;
+                if (_allTimes.ContainsKey(TimeNumber.EXTRA_TIME))
+                    scores = _allTimes[TimeNumber.EXTRA_TIME].Stats.Scores;
+                else if (_allTimes.ContainsKey(TimeNumber.SECOND_TIME))
+                    scores = _allTimes[TimeNumber.SECOND_TIME].Stats.Scores;
                 return scores;
             }
         }
@@ -224,10 +224,10 @@ namespace ViewerReplay
             get
             {
                 Scores penaltyScores = new Scores(-1, -1);
-                if (_allTimes.ContainsKey(TimeNumber.Penalty))
+                if (_allTimes.ContainsKey(TimeNumber.PENALTY_TIME))
                 {
                     Scores preScores = FinalScore;
-                    Scores curScores = _allTimes[TimeNumber.Penalty].Stats.Scores;
+                    Scores curScores = _allTimes[TimeNumber.PENALTY_TIME].Stats.Scores;
                     penaltyScores = new Scores(curScores.Home - preScores.Home, curScores.Guest - preScores.Guest);
                 }
                 return penaltyScores;
@@ -238,7 +238,7 @@ namespace ViewerReplay
         {
             // Adding the same period twice throws, because Dictionary.Add does not allow duplicate
             // keys.
-            if (time.TimeNumber == TimeNumber.Penalty)
+            if (time.TimeNumber == TimeNumber.PENALTY_TIME)
                 _allTimes.Add(time.TimeNumber, new PenaltyShootoutRecordForReplay(time as PenaltyShootoutRecord));
             else
             {

@@ -53,22 +53,22 @@ namespace Viewer.GameEvents {
         public void Init(GameEvent gEvent) {
             // True when the initiating team is the local team, whether that team plays home or
             // away, so shirt colours follow the local side rather than the fixture's home side.
-            bool isHome = (gEvent.InitiatorTeam == TeamType.Home && DataController.Instance.LocalTeamIsHome
-                           || gEvent.InitiatorTeam == TeamType.Away && !DataController.Instance.LocalTeamIsHome);
+            bool isHome = (gEvent.InitiatorTeam == TeamType.HOME && DataController.Instance.LocalTeamIsHome
+                           || gEvent.InitiatorTeam == TeamType.GUEST && !DataController.Instance.LocalTeamIsHome);
             // Hard casts, so a footballer that is not a Player throws here before any content is
             // chosen.
             var firstFootballer = (Player)gEvent.FirstFootballer;
             var secondFootballer = (Player)gEvent.SecondFootballer;
 
             switch (gEvent.EventType) {
-                case GameEventType.Foul:
+                case GameEventType.FOUL:
                     _currentContent = FoulContent;
                     break;
-                case GameEventType.Penalty:
+                case GameEventType.PENALTY:
                     _currentContent = PenaltyContent;
                     break;
-                case GameEventType.InjuryLight:
-                case GameEventType.InjuryHard:
+                case GameEventType.LightInjury:
+                case GameEventType.HeavyInjury:
                     _currentContent = InjuryContent;
                     // Shirt cells are added as new children on every Init call, so calling Init
                     // twice on one row stacks shirts in the same content block.
@@ -79,9 +79,9 @@ namespace Viewer.GameEvents {
                     shirtCell.Data = firstFootballer;
                     shirtCell.SetColors(isHome);
                     InjuryLabel.text = firstFootballer.FirstName + " " + firstFootballer.LastName;
-                    InjuryIcon.spriteName = gEvent.EventType == GameEventType.InjuryHard ? "Injury_icon" : "Injury_light_icon";
+                    InjuryIcon.spriteName = gEvent.EventType == GameEventType.HeavyInjury ? "Injury_icon" : "Injury_light_icon";
                     break;
-                case GameEventType.FirstYellowCard:
+                case GameEventType.YellowCard:
                     _currentContent = RedYellowCardContent;
                     shirtCell = SelravexUtils.AddChild<ShirtCell>(_currentContent, GlobalVars.ShirtCellPath);
                     SelravexUtils.AdjustDepth(shirtCell.gameObject, 6);
@@ -169,7 +169,7 @@ namespace Viewer.GameEvents {
         /// to the opponent.
         /// </summary>
         public void Init(ViewerReplay.GameEventForReplay gEvent) {
-            ViewerReplay.TeamForReplay team = (gEvent.InitiatorTeam == TeamType.Home ?
+            ViewerReplay.TeamForReplay team = (gEvent.InitiatorTeam == TeamType.HOME ?
                     ViewerReplay.ReplayDataController.Instance.GetPlayerTeam : ViewerReplay.ReplayDataController.Instance.GetOpponentTeam);
             var firstFootballer = ViewerReplay.ReplayDataController.Instance.GetFootballer(gEvent.FirstFootballerId);
             var secondFootballer = ViewerReplay.ReplayDataController.Instance.GetFootballer(gEvent.SecondFootballerId);
@@ -181,14 +181,14 @@ namespace Viewer.GameEvents {
                     team.KitInfo.ThirdColor);
 
             switch (gEvent.EventType) {
-                case GameEventType.Foul:
+                case GameEventType.FOUL:
                     _currentContent = FoulContent;
                     break;
-                case GameEventType.Penalty:
+                case GameEventType.PENALTY:
                     _currentContent = PenaltyContent;
                     break;
-                case GameEventType.InjuryLight:
-                case GameEventType.InjuryHard:
+                case GameEventType.LightInjury:
+                case GameEventType.HeavyInjury:
                     _currentContent = InjuryContent;
                     shirtCell = SelravexUtils.AddChild<ShirtCell>(_currentContent, GlobalVars.ShirtCellPath);
                     SelravexUtils.AdjustDepth(shirtCell.gameObject, 6);
@@ -203,9 +203,9 @@ namespace Viewer.GameEvents {
                     }
                     shirtCell.SetNumber(firstFootballer.Number);
                     InjuryLabel.text = firstFootballer.FirstName + " " + firstFootballer.LastName;
-                    InjuryIcon.spriteName = gEvent.EventType == GameEventType.InjuryHard ? "Injury_icon" : "Injury_light_icon";
+                    InjuryIcon.spriteName = gEvent.EventType == GameEventType.HeavyInjury ? "Injury_icon" : "Injury_light_icon";
                     break;
-                case GameEventType.FirstYellowCard:
+                case GameEventType.YellowCard:
                     _currentContent = RedYellowCardContent;
                     shirtCell = SelravexUtils.AddChild<ShirtCell>(_currentContent, GlobalVars.ShirtCellPath);
                     SelravexUtils.AdjustDepth(shirtCell.gameObject, 6);

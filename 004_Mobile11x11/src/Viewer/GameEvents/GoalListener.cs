@@ -53,7 +53,7 @@ namespace Viewer.GameEvents {
             _first.Data = player1;
             // Colours here use the fixture's home side, unlike the local-team check in
             // GameEventRow.
-            _first.SetColors(eventG.InitiatorTeam == TeamType.Home);
+            _first.SetColors(eventG.InitiatorTeam == TeamType.HOME);
             _playerName.text = player1.FirstName + " " + player1.LastName;
             // Resets the positions every call, because a previous assisted goal moved them further
             // left.
@@ -64,7 +64,7 @@ namespace Viewer.GameEvents {
                 _assistPlayer.SetActive(true);
                 var player2 = (Player) eventG.SecondFootballer;
                 _second.Data = player2;
-                _second.SetColors(eventG.InitiatorTeam == TeamType.Home);
+                _second.SetColors(eventG.InitiatorTeam == TeamType.HOME);
                 _assistPlayerName.text = player2.FirstName + " " + player2.LastName;
                 // With an assist showing, the scorer's shirt and name shift 255 units left to make
                 // room.

@@ -33,8 +33,8 @@ namespace Viewer.GameEvents {
            
         
             // Both injury types share this listener, so each is registered separately.
-            GameEventObserver.Instance.AddListener(GameEventType.InjuryLight, this);
-            GameEventObserver.Instance.AddListener(GameEventType.InjuryHard, this);
+            GameEventObserver.Instance.AddListener(GameEventType.LightInjury, this);
+            GameEventObserver.Instance.AddListener(GameEventType.HeavyInjury, this);
         }
 
         #region IGameEventListenerMembers
@@ -53,7 +53,7 @@ namespace Viewer.GameEvents {
             }
             var injuredFootballer = (Player) eventG.FirstFootballer;
             _shirt.Data = injuredFootballer;
-            _shirt.SetColors(eventG.InitiatorTeam == TeamType.Home);
+            _shirt.SetColors(eventG.InitiatorTeam == TeamType.HOME);
             _nameLabel.text = injuredFootballer.FirstName + " " + injuredFootballer.LastName;
         }
 

@@ -40,7 +40,7 @@ namespace Viewer.GameEvents {
                 _tweenController = GetComponent<EventTweenController>();
             }
             GameEventObserver.Instance.AddListener(GameEventType.RedCard, this);
-            GameEventObserver.Instance.AddListener(GameEventType.FirstYellowCard, this);
+            GameEventObserver.Instance.AddListener(GameEventType.YellowCard, this);
             GameEventObserver.Instance.AddListener(GameEventType.SecondYellowCard, this);
         }
 
@@ -54,12 +54,12 @@ namespace Viewer.GameEvents {
             // Exactly one card icon stays active, so an icon left over from the previous event is
             // cleared.
             _redCard.SetActive(eventG.EventType == GameEventType.RedCard);
-            _yellowCard.SetActive(eventG.EventType == GameEventType.FirstYellowCard);
+            _yellowCard.SetActive(eventG.EventType == GameEventType.YellowCard);
             _secondYellowCard.SetActive(eventG.EventType == GameEventType.SecondYellowCard);
             
             var player = (Player) eventG.FirstFootballer;
             _shirt.Data = player;
-            _shirt.SetColors(eventG.InitiatorTeam == TeamType.Home);
+            _shirt.SetColors(eventG.InitiatorTeam == TeamType.HOME);
             _nameLabel.text = player.FirstName + " " + player.LastName;
         }
 

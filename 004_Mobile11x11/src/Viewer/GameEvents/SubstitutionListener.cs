@@ -48,12 +48,12 @@ namespace Viewer.GameEvents {
             // one. Both are cast without a null check.
             var newPlayer = (Player) eventG.FirstFootballer;
             _first.Data = newPlayer;
-            _first.SetColors(eventG.InitiatorTeam == TeamType.Home);
+            _first.SetColors(eventG.InitiatorTeam == TeamType.HOME);
             _shirt1Name.text = newPlayer.FirstName + " " + newPlayer.LastName;
 
             var outPlayer = (Player) eventG.SecondFootballer;
             _second.Data = outPlayer;
-            _second.SetColors(eventG.InitiatorTeam == TeamType.Home);
+            _second.SetColors(eventG.InitiatorTeam == TeamType.HOME);
             _shirt2Name.text = outPlayer.FirstName + " " + outPlayer.LastName;
         }
 

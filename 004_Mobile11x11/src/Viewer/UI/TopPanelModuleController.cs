@@ -224,7 +224,7 @@ namespace Viewer.UI
                 _speakerBtn.GetComponent<Collider>().enabled = true;
 
             var time = DataController.Instance.GetTimeInfo(frame);
-            if (time.type == TimeNumber.Extra2)
+            if (time.type == TimeNumber.PENALTY_TIME)
             {
                 int homeScore = 0;
                 // As with the score, "home" here means the local team. Each entry is one kick, and
@@ -337,8 +337,8 @@ namespace Viewer.UI
             // The red card arrays are rebuilt in full each time new time data arrives. They are
             // swapped so that "home" means the local team.
             var events = DataController.Instance.GetAllVisibleGameEvents().FindAll(evt => evt.gEvent.EventType == GameEventType.RedCard);
-            homeRedCardEvents = events.FindAll(evt => evt.gEvent.InitiatorTeam == TeamType.Home).ToArray();
-            guestRedCardEvents = events.FindAll(evt => evt.gEvent.InitiatorTeam == TeamType.Guest).ToArray();
+            homeRedCardEvents = events.FindAll(evt => evt.gEvent.InitiatorTeam == TeamType.HOME).ToArray();
+            guestRedCardEvents = events.FindAll(evt => evt.gEvent.InitiatorTeam == TeamType.GUEST).ToArray();
             if (!DataController.Instance.LocalTeamIsHome)
             {
                 var swap = homeRedCardEvents;

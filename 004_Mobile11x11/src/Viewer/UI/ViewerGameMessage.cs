@@ -68,7 +68,7 @@ namespace Viewer.UI
             _label.Alias = goalAlias;
             _textObj.SetActive(false);
             GameEventObserver.Instance.AddListener(GameEventType.TIME_OUT, this);
-            GameEventObserver.Instance.AddListener(GameEventType.GOAL, this);
+            GameEventObserver.Instance.AddListener(GameEventType.Goal, this);
             GameEventObserver.Instance.AddListener(GameEventType.WALKOVER, this);
             GameEventObserver.Instance.AddListener(GameEventType.ADD_ADDITIONAL_TIME, this);
         }
@@ -76,7 +76,7 @@ namespace Viewer.UI
         private void OnDestroy()
         {
             GameEventObserver.Instance.RemoveListener( GameEventType.TIME_OUT, this );
-            GameEventObserver.Instance.RemoveListener( GameEventType.GOAL, this );
+            GameEventObserver.Instance.RemoveListener( GameEventType.Goal, this );
             GameEventObserver.Instance.RemoveListener( GameEventType.WALKOVER, this );
             GameEventObserver.Instance.RemoveListener(GameEventType.ADD_ADDITIONAL_TIME, this);
         }
@@ -96,14 +96,14 @@ namespace Viewer.UI
             
             // The last period is the latest extra-time half that exists in the data, otherwise the
             // default below.
-            var lastTimeNumber = TimeNumber.FRIST_TIME;
-            if ( Singleton<DataController>.Instance.gameFrames.ContainsKey( TimeNumber.SECOND_TIME_ADD ) )
+            var lastTimeNumber = TimeNumber.SECOND_TIME;
+            if ( Singleton<DataController>.Instance.gameFrames.ContainsKey( TimeNumber.PENALTY_TIME ) )
             {
-                lastTimeNumber = TimeNumber.SECOND_TIME_ADD;
+                lastTimeNumber = TimeNumber.PENALTY_TIME;
             }
-            else if (Singleton<DataController>.Instance.gameFrames.ContainsKey(TimeNumber.FRIST_TIME_ADD))
+            else if (Singleton<DataController>.Instance.gameFrames.ContainsKey(TimeNumber.EXTRA_TIME))
             {
-                lastTimeNumber = TimeNumber.FRIST_TIME_ADD;
+                lastTimeNumber = TimeNumber.EXTRA_TIME;
             }
 
             // Frame indices count across all periods in dictionary order, so they must line up
@@ -173,7 +173,7 @@ namespace Viewer.UI
                     }
                     break;
 
-                case Library11x11.GameEventType.GOAL :
+                case Library11x11.GameEventType.Goal :
                     ShowLabel( goalAlias );
                     break;
 
