@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Selravex.UI;
 using Selravex.Utils;
 using Selravex.Yaml;
 using UnityEngine;
@@ -93,6 +94,87 @@ public class FrameworkTests : IDisposable
         {
             Localization.LanguageSwitched -= onSwitch;
         }
+    }
+
+    [Fact]
+    public void LabelAliasIsLocalizedAndFormatInsertsValuesAndImages()
+    {
+        var label = new GameObject("label").AddComponent<SelravexUILabel>();
+
+        label.Alias = "google_achievements";
+        label.Format("achievement_icon");
+
+        Assert.Single(label.ImagesInfo);
+        Assert.Equal("achievement_icon", label.ImagesInfo[0].Sprite.spriteName);
+        Assert.EndsWith(" Achievements", label.text);
+        Assert.DoesNotContain("{", label.text);
+
+        label.Alias = "preloader_bundle_text";
+        label.Format(2, 5);
+        Assert.Equal("Loading data 2 of 5", label.text);
+
+        // A localized label is rebuilt, values included, when the language changes.
+        Localization.SetTargetLanguage(SystemLanguage.Russian);
+        Assert.Equal("Загрузка данных 2 из 5", label.text);
+
+        // Literal text is left alone.
+        label.Type = SelravexUILabel.Types.Text;
+        label.text = "Dbg on";
+        Localization.SetTargetLanguage(SystemLanguage.English);
+        Assert.Equal("Dbg on", label.text);
+    }
+
+    private class TestRoot : SelravexUIRoot
+    {
+        public void Use(SelravexUIRootModules modules)
+        {
+            Modules = modules;
+        }
+    }
+
+    private class ProbeDialog : SelravexUIDialog
+    {
+        public int Inits;
+        public int Refreshes;
+
+        protected override void Init()
+        {
+            Inits++;
+        }
+
+        protected override void OnRefresh()
+        {
+            Refreshes++;
+        }
+    }
+
+    [Fact]
+    public void RootMountsRegisteredModulesUnderItselfAndUnmountsThem()
+    {
+        var registry = new GameObject("modules").AddComponent<SelravexUIRootModules>();
+        var template = new GameObject("probe_dialog");
+        template.SetActive(false);
+        template.transform.parent = registry.transform;
+        template.AddComponent<ProbeDialog>();
+        var root = new GameObject("UI Root").AddComponent<TestRoot>();
+        root.Use(registry);
+
+        ProbeDialog dialog = root.Mount<ProbeDialog>("probe_dialog");
+
+        // Mount returns after the dialog's Awake; its layout is refreshed a frame later.
+        Assert.Equal(1, dialog.Inits);
+        Assert.Equal(0, dialog.Refreshes);
+        Assert.Same(root.transform, dialog.transform.parent);
+        Assert.Equal("probe_dialog", dialog.Module.ModuleName);
+        Assert.Same(dialog, root.GetModuleComponent<ProbeDialog>());
+        Assert.Null(root.Mount<ProbeDialog>("no_such_dialog"));
+        Host.Tick(0.1f);
+        Assert.Equal(1, dialog.Refreshes);
+
+        dialog.DestroyDialogNow();
+        Host.Tick(0.1f);
+        Assert.Empty(root.GetModules());
+        Assert.True(dialog == null);
     }
 
     [Fact]
