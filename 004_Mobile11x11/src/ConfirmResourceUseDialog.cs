@@ -22,7 +22,7 @@ public class ConfirmResourceUseDialog : MainDialog
     /// Mounts the dialog and initialises it; Awake has already run, so the content and continue
     /// button exist before Init uses them.
     /// </summary>
-    public static ConfirmResourceUseDialog Show(ConfirmResourceUseDialog.ConfirmType type, Action action)
+    public static ConfirmResourceUseDialog Show(ConfirmResourceUseDialog.ConfirmType type, Action action = null)
     {
         ConfirmResourceUseDialog component = SelravexUIRoot.Instance.Mount<ConfirmResourceUseDialog>("confirm_resource_use_dialog", (object) null);
         component.Init(type, action);

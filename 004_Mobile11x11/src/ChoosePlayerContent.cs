@@ -1,0 +1,28 @@
+using System;
+using Mobile11x11;
+using UnityEngine;
+
+/// <summary>
+/// The players grid of the player chooser, with its position filter.
+/// </summary>
+public class ChoosePlayerContent : MonoBehaviour
+{
+	[SerializeField]
+	private PlayersGrid _grid;
+
+	/// <summary>
+	/// A tap on a player's cell hands the player to onSelect.
+	/// </summary>
+	public void Init(PlayerList players, Action<Player> onSelect, FilterType filter)
+	{
+		// The masterclass grid is the one that hands a tapped player on instead of opening a profile.
+		_grid.CreateGrid(players, eGameState.E_MASTERCLASS);
+		_grid.CellClickAction = onSelect;
+		_grid.Script.GridFilter.OnSelect(filter);
+	}
+
+	public FilterType Filter
+	{
+		get { return _grid.Script.GridFilter.CurrentType; }
+	}
+}
