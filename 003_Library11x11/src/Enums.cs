@@ -30,6 +30,8 @@ namespace Library11x11
 		STR = 32768,
 		/// <summary>On the bench: no place bit, slot bits or count bits.</summary>
 		SUBSTITUTE = 1 << 24,
+		/// <summary>Marks a place of the secondary scheme in a saved arrangement.</summary>
+		SCHEME_SECONDARY = 1 << 25,
 		/// <summary>Masks: GROUP keeps the slot bits, CLEAR_NUM and CLEAR_COUNT drop the index or the count.</summary>
 		GROUP = 0x00FF0000,
 		CLEAR_NUM = unchecked((int)0xFFF0FFFF),
@@ -56,6 +58,7 @@ namespace Library11x11
 	/// <summary>Perks, numbered as selrizo.PerkType.</summary>
 	public enum Perk
 	{
+		/// <summary>No perk (a name the generator does not know).</summary>
 		NULL = -1,
 		PENALTIST = 0,
 		CORNER_MASTER = 1,
@@ -130,6 +133,7 @@ namespace Library11x11
 		HandToHand = 31,
 		GameEvent_Warning = 32,
 		GameEvent_Heal = 33,
+		LIGHTING_CARD = 34,
 	}
 
 	public enum GeneralTactic
