@@ -133,7 +133,6 @@ namespace Library11x11
 		HandToHand = 31,
 		GameEvent_Warning = 32,
 		GameEvent_Heal = 33,
-		LIGHTING_CARD = 34,
 	}
 
 	public enum GeneralTactic
