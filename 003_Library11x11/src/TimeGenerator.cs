@@ -663,7 +663,6 @@ namespace Library11x11
 							FootballerOnField keeper = attackers.enemyTeam.goalkeeper;
 							if (keeper != null)
 							{
-								keeper.coords = ball.coords.flat();
 								gainPossession(keeper);
 								return;
 							}
@@ -694,10 +693,10 @@ namespace Library11x11
 						duel += (receiver.getCurrentSkill(Skill.ATHLETICISM) - marker.getCurrentSkill(Skill.ATHLETICISM)) * 0.02 - 0.15;
 					if (receiver.tryPerk(Perk.TARGET_MAN, 3) || receiver.tryPerk(Perk.STRUGGLE_MASTER, 4) || Random.NextDouble() < duel)
 					{
-						receiver.coords = ball.coords.flat();
 						if (attackers.inEnemyBox(receiver.coords) && Random.NextDouble() < 0.7)
 						{
 							ball.takeBy(receiver);
+							ball.coords.Z = 1.8;
 							shoot(receiver, ShotSituation.HEADER);
 						}
 						else gainPossession(receiver);
@@ -705,7 +704,6 @@ namespace Library11x11
 					}
 					if (marker != null && GMath.Less(marker.coords.distanceTo(ball.coords.flat()), 3))
 					{
-						marker.coords = ball.coords.flat();
 						gainPossession(marker);
 						marker.knockBallAway();
 					}
@@ -806,7 +804,6 @@ namespace Library11x11
 				_restart = null;
 				ball.stop(r.spot);
 				FootballerOnField taker = r.taker;
-				taker.coords = new Coords(r.spot);
 				gainPossession(taker);
 				sound(PlaySound.WHISTLE, 0.7f);
 				switch (r.type)
