@@ -368,7 +368,7 @@ public abstract class BaseDialog : SelravexUIDialog
             var title = (dlgScript as BaseDialogScript).Title;
             if (title.Type == SelravexUILabel.Types.Text)
             {
-                title.Type = SelravexUILabel.Types.Alias;
+                title.Type = SelravexUILabel.Types.Localized;
             }
             title.Alias = value;
             title.text = title.text.ToUpper();
@@ -382,7 +382,7 @@ public abstract class BaseDialog : SelravexUIDialog
         {
             var title = (dlgScript as BaseDialogScript).Title;
             // Switches to literal text so an alias does not overwrite the value.
-            if (title.Type == SelravexUILabel.Types.Alias)
+            if (title.Type == SelravexUILabel.Types.Localized)
             {
                 title.Type = SelravexUILabel.Types.Text;
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Mobile11x11;
+using Selravex;
 
 /// <summary>
 /// _participants, _score and _penaltyScore are parallel lists and must grow together.

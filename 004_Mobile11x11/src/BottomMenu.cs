@@ -63,7 +63,7 @@ public class BottomMenu : Module11x11
         
         EventDelegate.Add(infoButton.onClick, OnInfoBtnClick);
 
-        GlobalTimer.Instnce.addEventListener(GlobalTimer.TICK_EVENT, OnTimerTick);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
         EventManager.Instance.addEventListener( 
             new InGameEvent[] 
             { 
@@ -85,7 +85,7 @@ public class BottomMenu : Module11x11
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        GlobalTimer.Instnce.removeEventListener(GlobalTimer.TICK_EVENT, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
         EventManager.Instance.removeEventListener(InGameEvent.BUILDING_UPGRADE_START, OnBuildingProcessChange);
         EventManager.Instance.removeEventListener(InGameEvent.BUILDING_UPGRADE_END, OnBuildingProcessChange);
         EventManager.Instance.removeEventListener(InGameEvent.BUILDING_UPGRADE_CANCEL, OnBuildingProcessChange);

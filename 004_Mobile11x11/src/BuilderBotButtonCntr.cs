@@ -168,7 +168,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 	private void OnDestroy()
 	{
 		EventManager.Instance.removeEventListener(InGameEvent.TEAM_DATA_CHANGED, TeamChanged);
-		GlobalTimer.Instnce.removeEventListener(CallEvent.TIMER_TICK, OnTimerTick);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 	}
 
 	/// <summary>Вызывается при каждом изменении команды и обрабатывает вид конструктора в зависимости от формации, вратаря и прочего.</summary>
@@ -457,7 +457,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 			_timerBtn.gameObject.SetActive(false);
 			_waitingBtn.gameObject.SetActive(true);
 			// Removing the tick listener means the timeout branch runs only once per countdown.
-			GlobalTimer.Instnce.removeEventListener(CallEvent.TIMER_TICK, OnTimerTick);
+			GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		}
 	}
 
@@ -618,7 +618,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 		// The first tick runs immediately so the label shows the remaining time before the global
 		// timer's next tick.
 		OnTimerTick(null);
-		GlobalTimer.Instnce.addEventListener(CallEvent.TIMER_TICK, OnTimerTick);
+		GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 	}
 
 	private IEnumerator BlockBuilderChanges() //Враппер для выключения_dragarea - после блокировки конструктора

@@ -3,6 +3,7 @@ using Mobile11x11;
 using Selravex.UI;
 using Library11x11;
 using System;
+using Selravex;
 
 /// <summary>
 /// A draggable shirt that carries one player between a squad grid cell and a field zone, driven by

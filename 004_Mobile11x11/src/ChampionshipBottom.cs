@@ -132,7 +132,7 @@ public class ChampionshipBottom : MonoBehaviour
             UpdateTimerLabel();
             // Listeners may be added again on repeated calls. Removal happens when the timer
             // reaches zero, in the other branch, or in OnDestroy.
-            GlobalTimer.Instnce.addEventListener( GlobalTimer.DELAY_ACTION_EVENT, UpdateTimerLabel );
+            GlobalTimer.Instnce.addEventListener( GlobalTimer.EVENT_TICK, UpdateTimerLabel );
         }
         else
         {
@@ -145,7 +145,7 @@ public class ChampionshipBottom : MonoBehaviour
 			
 			Utils.UpdateAnchors( _info.gameObject );
 
-            GlobalTimer.Instnce.removeEventListener( GlobalTimer.DELAY_ACTION_EVENT, UpdateTimerLabel );
+            GlobalTimer.Instnce.removeEventListener( GlobalTimer.EVENT_TICK, UpdateTimerLabel );
         }
     }
 
@@ -163,7 +163,7 @@ public class ChampionshipBottom : MonoBehaviour
 
     void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener( GlobalTimer.DELAY_ACTION_EVENT, UpdateTimerLabel );
+        GlobalTimer.Instnce.removeEventListener( GlobalTimer.EVENT_TICK, UpdateTimerLabel );
     }
 
     public void OnChampionshipInfoClick()

@@ -1,6 +1,7 @@
 using Mobile11x11;
 using UnityEngine;
 using Selravex.UI;
+using Selravex;
 
 /// <summary>
 /// Shows the next level of one stadium upgrade: name, level, build time and one bonus bar per bonus

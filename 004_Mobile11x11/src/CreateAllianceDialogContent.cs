@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Selravex.UI;
 using Mobile11x11;
 using UnityEngine;
+using Selravex;
 
 
 public class CreateAllianceDialogContent : MonoBehaviour

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Selravex;
 
 public class CursorSetter : MonoBehaviour {
 	

@@ -1,6 +1,7 @@
 using Mobile11x11;
 using Selravex.UI;
 using UnityEngine;
+using Selravex;
 
 /// <summary>
 /// Fills the defeat dialog table with three suggestion panels: training, master class and

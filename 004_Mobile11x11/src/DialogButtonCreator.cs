@@ -30,7 +30,7 @@ public class DialogButtonCreator : UIWidget
     public Color LabelColor = Color.white;
     
     [System.NonSerialized]
-    public LocaleImport.LocaleString LocaleString;
+    public Localization.LocalizedString LocaleString;
     public string[] LastReplacement;
     public List<SelravexUILabel.ImageData> ImagesInfo;
     [SerializeField] protected UIAtlas Low;
@@ -132,7 +132,7 @@ public class DialogButtonCreator : UIWidget
             
             button.Label.Type = LabelType;
             
-            if (LabelType == SelravexUILabel.Types.Locale)
+            if (LabelType == SelravexUILabel.Types.Localized)
             {
                 button.Label.Alias = LabelAlias;
                 if(ImagesAtlas != null)

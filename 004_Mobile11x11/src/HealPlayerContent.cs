@@ -60,8 +60,8 @@ public class HealPlayerContent : MonoBehaviour
 
     private void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TIMER, UpdatePrice);
-        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TIMER, UpdateHealTime);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdatePrice);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateHealTime);
     }
 
     /// <summary>
@@ -126,14 +126,14 @@ public class HealPlayerContent : MonoBehaviour
 
 
         // Removed first so repeated UpdateData calls never register the price handler twice.
-        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TIMER, UpdatePrice);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdatePrice);
         // Price and count refresh only while the heal block is visible; its listener is removed in
         // OnDestroy.
         if (healInfoContainer.activeSelf)
         {
             UpdateCount();
             UpdatePrice();
-            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TIMER, UpdatePrice);
+            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdatePrice);
 
             StartCoroutine(FormatPrice());
         }
@@ -146,8 +146,8 @@ public class HealPlayerContent : MonoBehaviour
         {
             UpdateHealTime();
             // Removed before adding so repeated calls keep exactly one timer listener.
-            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TIMER, UpdateHealTime);
-            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TIMER, UpdateHealTime);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateHealTime);
+            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateHealTime);
         }
     }
 

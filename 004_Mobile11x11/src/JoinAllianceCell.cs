@@ -1,6 +1,7 @@
 using Mobile11x11;
 using Selravex.UI;
 using UnityEngine;
+using Selravex;
 
 /// <summary>
 /// One row of the guild list, showing the emblem, stats and a single action: cancel the request,

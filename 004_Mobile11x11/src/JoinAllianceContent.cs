@@ -5,6 +5,7 @@ using common;
 using selrizo;
 using Selravex.UI;
 using Mobile11x11;
+using Selravex;
 
 /// <summary>
 /// The guild list is paged and loaded as the scroll nears the bottom; a title search replaces the

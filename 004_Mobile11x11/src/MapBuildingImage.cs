@@ -5,6 +5,7 @@ using UnityEngine;
 using Selravex.UI;
 using Selravex.Utils;
 using Mobile11x11;
+using Selravex;
 
 public class MapBuildingImage : BuildingImage
 {

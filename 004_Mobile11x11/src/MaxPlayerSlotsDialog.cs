@@ -1,5 +1,6 @@
 using UnityEngine;
 using Selravex.UI;
+using Mobile11x11;
 
 public class MaxPlayerSlotsDialog : MainDialog {
 

@@ -152,8 +152,8 @@ public class PVPTournamentGridCell : MonoBehaviour
           _btn.Label.Alias = "string_image_value58";
           UpdateCooldown();
           // Removing before adding keeps a single timer listener when UpdateData runs repeatedly.
-          Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_ONESEC, UpdateCooldown);
-          Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_ONESEC, UpdateCooldown);
+          Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateCooldown);
+          Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateCooldown);
           EventDelegate.Set(_btn.Button.onClick, OnCooldownSkipClick);
         }
         else
@@ -204,7 +204,7 @@ public class PVPTournamentGridCell : MonoBehaviour
     // At zero the timer listener is dropped and the button switches back to join.
     if (time <= 0)
     {
-      Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_ONESEC, UpdateCooldown);
+      Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateCooldown);
       UpdateData();
     }
   }
@@ -235,7 +235,7 @@ public class PVPTournamentGridCell : MonoBehaviour
     EventManager.Instance.removeEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_JOIN, UpdateData);
     EventManager.Instance.removeEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_LEAVE, UpdateData);
     EventManager.Instance.removeEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_LIST_UPDATE, UpdatePaticipants);
-    Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_ONESEC, UpdateCooldown);
+    Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateCooldown);
   }
 
   private IEnumerator RotateIndicator()

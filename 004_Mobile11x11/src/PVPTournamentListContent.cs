@@ -41,7 +41,7 @@ public class PVPTournamentListContent : MonoBehaviour
 
         // Called once directly so the label is filled before the first SECOND_CHANGE tick.
         CheckSection(null);
-        GlobalTimer.Instnce.addEventListener(GlobalTimer.SECOND_CHANGE, CheckSection);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, CheckSection);
 
     }
 
@@ -52,7 +52,7 @@ public class PVPTournamentListContent : MonoBehaviour
     {
         EventManager.Instance.removeEventListener(InGameEvent.MONEY_COUNT_CHANGE, UpdateData);
         EventManager.Instance.removeEventListener(InGameEvent.BOOST_COUNT_CHANGE, UpdateData);
-        GlobalTimer.Instnce.removeEventListener(GlobalTimer.SECOND_CHANGE, CheckSection);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, CheckSection);
     }
 
     private void UpdateData(ExtentionBehaviour.CallEventArgs callEventArgs = null)

@@ -107,7 +107,7 @@ public class PaymentsContent : MonoBehaviour
         itemCreate._itemNameLong.gameObject.SetActive(true);
         itemCreate._itemNameLong.Alias = itemCreate.PackInfo.Alias;
 
-        itemCreate._buyButton.Label.Type = Selravex.UI.SelravexUILabel.Types.ALIAS;
+        itemCreate._buyButton.Label.Type = Selravex.UI.SelravexUILabel.Types.Localized;
         itemCreate._buyButton.Label.Alias = "boosters_free";
 
         EventDelegate.Add(itemCreate._buyButton.Button.onClick, OnFreeBoostersAndroidIosClick);

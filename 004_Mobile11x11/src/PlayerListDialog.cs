@@ -63,7 +63,7 @@ public class PlayerListContent : MonoBehaviour
 		// Called once directly so the regeneration timer shows a value before the first seconds
 		// event.
 		OnTimerTick();
-		GlobalTimer.Instnce.addEventListener(GlobalTimer.SECONDS_EVENT, OnTimerTick);
+		GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		EventManager.Instance.addEventListener(
 			new[]
 			{
@@ -81,7 +81,7 @@ public class PlayerListContent : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		GlobalTimer.Instnce.removeEventListener(GlobalTimer.SECONDS_EVENT, OnTimerTick);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		EventManager.Instance.removeEventListener(InGameEvent.XP_COUNT_CHANGE, UpdateData);
 		// MONEY_COUNT_CHANGE is never registered in Start, so this removal has no listener to
 		// match.

@@ -89,7 +89,7 @@ public class PlayersGridSmallCell : PlayersGridCell
             _lockLabel.gameObject.SetActive(true);
             // Called straight away so the label shows the time before the first timer tick.
             OnTimerTick(null);
-            GlobalTimer.Instnce.addEventListener(Timer.EVENT, OnTimerTick);
+            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
         }
         else if (!Player.NotAllowedOnFieldByInjury && _lockLabel.gameObject.activeSelf)
         {
@@ -101,7 +101,7 @@ public class PlayersGridSmallCell : PlayersGridCell
     private void DisableTimeLockLabel()
     {
         _lockLabel.gameObject.SetActive(false);
-        GlobalTimer.Instnce.removeEventListener(Timer.EVENT, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
     }
 
     public void OnTimerTick(ExtentionBehaviour.CallEventArgs callEventArgs)
@@ -293,6 +293,6 @@ public class PlayersGridSmallCell : PlayersGridCell
         base.OnDestroy();
         // The timer listener may still be attached if the cell is destroyed while its lock label
         // is shown.
-        GlobalTimer.Instnce.removeEventListener(Timer.EVENT, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
     }
 }

@@ -26,10 +26,10 @@ public class PromoIcon : MonoBehaviour
     /// </summary>
     public void ShowTimer()
     {
-        Label.Type = SelravexUILabel.Types.TimerFormat;
+        Label.Type = SelravexUILabel.Types.Time;
         // The per-second subscription is only added here and only removed in OnDestroy, so each
         // extra call adds another listener.
-        GlobalTimer.Instnce.addEventListener(GlobalTimer.SECOND_TICK, OnTimerTick);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
         // Fill the label right away instead of waiting up to a second for the first tick.
         OnTimerTick(null);
     }
@@ -67,6 +67,6 @@ public class PromoIcon : MonoBehaviour
 
     private void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener(GlobalTimer.SECOND_TICK, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
     }
 }

@@ -63,7 +63,7 @@ public class PromoMiniPackContent : PromoContent
         _promoTime.Format("clock_icon", Utils.FormatTime(offer.TimeLeft, null, "time", false, null, false, 2));
         // Registers with a global timer, so OnDestroy must remove this listener or ticks keep
         // reaching a destroyed component.
-        Selravex.Utils.GlobalTimer.Instnce.addEventListener (Selravex.Utils.TimerEvent.TIMER, OnTimerTick);
+        Selravex.Utils.GlobalTimer.Instnce.addEventListener (Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimerTick);
 
         PromoPlayerCell cell = SelravexUtils.AddChild<PromoPlayerCell> (_promoBack, GlobalVars.PromoPlayerCellPath + "PromoPlayerCell.prefab");
         SelravexUtils.AdjustDepth(cell.gameObject, 3, true);
@@ -86,7 +86,7 @@ public class PromoMiniPackContent : PromoContent
     
     private void OnDestroy()
     {
-        Selravex.Utils.GlobalTimer.Instnce.removeEventListener (Selravex.Utils.TimerEvent.TIMER, OnTimerTick);
+        Selravex.Utils.GlobalTimer.Instnce.removeEventListener (Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimerTick);
 
         // A profile dialog opened from the player card would outlive this dialog, so it is closed
         // together with it.

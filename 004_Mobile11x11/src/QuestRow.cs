@@ -423,7 +423,7 @@ public class QuestRow : MonoBehaviour
         case "UNION":
             if (Globals.Instance.State.Alliance.Local.IsInited)
             {
-                Alliance alliance = Globals.Instance.State.Alliance;
+                AllianceManager alliance = Globals.Instance.State.Alliance;
                 if (alliance.Role == eAllianceRoles.E_ADMIN || alliance.Role == eAllianceRoles.E_OWNER)
                 {
                     AllianceDialog.Show();

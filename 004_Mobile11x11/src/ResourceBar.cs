@@ -1,6 +1,7 @@
 using Mobile11x11;
 using Selravex.UI;
 using UnityEngine;
+using Selravex;
 
 /// <summary>
 /// One row of the upgrade preview: the bar shows the bonus already reached and, in front, the bonus

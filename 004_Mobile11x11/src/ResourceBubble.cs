@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Mobile11x11;
 using Selravex.Utils;
+using Selravex;
 
 public class ResourceBubble : MonoBehaviour
 {

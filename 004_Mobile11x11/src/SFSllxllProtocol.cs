@@ -754,14 +754,14 @@ public class SFSllxllProtocol : SFSProtocol
         // A draw counts as not won.
         finish_req.isWon = match.ScorePlayer > match.ScoreOpponent;
         finish_req.country = Globals.Instance.State.WorldTour.LastTournament.Country.CountryId;
-        Debug.Log(string.Format("{0} - {1}", (int)Tournament.MatchStage.Final, (int)Globals.Instance.State.WorldTour.LastTournament.LastPlayerStage));
+        Debug.Log(string.Format("{0} - {1}", (int)eTourStage.E_FINAL, (int)Globals.Instance.State.WorldTour.LastTournament.LastPlayerStage));
         if (finish_req.isWon)
         {
-            finish_req.stage = (int)Tournament.MatchStage.Final - (int)Globals.Instance.State.WorldTour.LastTournament.CompletedStage;
+            finish_req.stage = (int)eTourStage.E_FINAL - (int)Globals.Instance.State.WorldTour.LastTournament.CompletedStage;
         }
         else
         {
-            finish_req.stage = (int)Tournament.MatchStage.Final - (int)Globals.Instance.State.WorldTour.LastTournament.LastPlayerStage;
+            finish_req.stage = (int)eTourStage.E_FINAL - (int)Globals.Instance.State.WorldTour.LastTournament.LastPlayerStage;
         }
         finish_req.zone = Globals.Instance.State.WorldTour.LastTournament.Country.Zone.Alias;
         finish_req.matches.AddRange(Globals.Instance.State.WorldTour.LastTournament.GetLastStageMatchesInfo());

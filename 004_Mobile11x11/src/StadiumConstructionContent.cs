@@ -1,6 +1,7 @@
 using Selravex.UI;
 using Mobile11x11;
 using UnityEngine;
+using Selravex;
 
 /// <summary>
 /// Construction step shown once the fan requirement is met, so the bar is drawn full.

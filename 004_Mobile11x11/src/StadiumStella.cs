@@ -3,6 +3,7 @@ using UnityEngine;
 using Mobile11x11;
 using Selravex.UI;
 using Selravex.Utils;
+using Selravex;
 
 public class StadiumStella : MonoBehaviour
 {

@@ -5,6 +5,7 @@ using Mobile11x11;
 using Selravex.UI;
 using UnityEngine;
 using Selravex.Utils;
+using Selravex;
 
 /// <summary>
 /// Lists the stadium upgrades open at the current stadium level, plus the fan bar and the money and

@@ -4,6 +4,7 @@ using Selravex.UI;
 using UnityEngine;
 using Selravex.Utils;
 using Mobile11x11;
+using Selravex;
 
 /// <summary>
 /// One row per stadium upgrade type: the next level, its fan, experience, money and cup rewards,

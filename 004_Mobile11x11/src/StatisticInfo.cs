@@ -24,7 +24,7 @@ public class StatisticInfo : MainDialog
         button.Type = ButtonType.DialogGreen;
         EventDelegate.Add(button.Button.onClick, ResetGameButtonClick);
 
-        button.Label.Type = global::Selravex.UI.SelravexUILabel.Types.Plain;
+        button.Label.Type = global::Selravex.UI.SelravexUILabel.Types.Text;
         button.Label.text = "Reset game";
 
         DialogButton[] buttons = new DialogButton[]

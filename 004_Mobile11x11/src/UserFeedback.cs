@@ -52,7 +52,7 @@ public static class UserFeedback
 				};
 				feedbackDialog.CloseOnButtons = true;
 				
-				UITutorialDialog messageDialog = TutorialDialog.Show(feedbackDialog);
+				TutorialDialog messageDialog = TutorialDialog.Show(feedbackDialog);
 				// Kept above other windows, since the prompt can arrive over any screen.
 				messageDialog.AlwaysOnTop = true;
 				UIRoot11x11.MountingInProcess = false;
@@ -83,7 +83,7 @@ public static class UserFeedback
 		};
 		feedbackDialog.CloseOnButtons = true;
 		
-		UITutorialDialog messageDialog = TutorialDialog.Show(feedbackDialog);
+		TutorialDialog messageDialog = TutorialDialog.Show(feedbackDialog);
 		messageDialog.AlwaysOnTop = true;
 		UIRoot11x11.MountingInProcess = false;
 	}
@@ -112,7 +112,7 @@ public static class UserFeedback
 		};
 		feedbackDialog.CloseOnButtons = true;
 		
-		UITutorialDialog messageDialog = TutorialDialog.Show(feedbackDialog);
+		TutorialDialog messageDialog = TutorialDialog.Show(feedbackDialog);
 		messageDialog.AlwaysOnTop = true;
 		UIRoot11x11.MountingInProcess = false;
 	}

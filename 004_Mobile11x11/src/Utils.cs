@@ -172,7 +172,7 @@ public static class Utils
                 title = "attention";
 
             messageDialog.Title = title;
-            messageDialog.Label.Type = SelravexUILabel.Types.Simple;
+            messageDialog.Label.Type = SelravexUILabel.Types.Text;
             messageDialog.Label.text = text;
 
             if (ok)
@@ -205,14 +205,14 @@ public static class Utils
                 title = "attention";
 
             messageDialog.TitleText = title;
-            messageDialog.Label.Type = SelravexUILabel.Types.Simple;
+            messageDialog.Label.Type = SelravexUILabel.Types.Text;
             messageDialog.Label.text = text;
 
             if (ok)
             {
                 DialogButton okButton = Utils.CreateDialogButton();
                 okButton.Type = ButtonType.DialogGreen;
-                okButton.Label.Type = SelravexUILabel.Types.Simple;
+                okButton.Label.Type = SelravexUILabel.Types.Text;
                 okButton.Label.text = okText;
 
                 DialogButton[] buttons = {

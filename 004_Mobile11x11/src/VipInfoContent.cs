@@ -2,6 +2,7 @@ using UnityEngine;
 using Mobile11x11;
 using CallEventArgs = ExtentionBehaviour.CallEventArgs;
 using Selravex.UI;
+using Selravex;
 
 /// <summary>
 /// Pages through VIP ranks, one grid item for each rank after index 0, moved by swipes or buttons.

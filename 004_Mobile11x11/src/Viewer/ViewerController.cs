@@ -10,6 +10,7 @@ using selrizo.pvp;
 using Viewer.GameEvents;
 using Viewer.UI;
 using CallEventArgs = ExtentionBehaviour.CallEventArgs;
+using Selravex;
 
 
 namespace Viewer
