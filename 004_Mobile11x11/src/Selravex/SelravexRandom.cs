@@ -1,4 +1,5 @@
-// The maker's random source: whole random numbers and integers below an exclusive bound.
+// The maker's random source: whole random numbers, integers below an exclusive bound and fractions
+// in [0, 1).
 namespace Selravex
 {
     public class SelravexRandom
@@ -16,6 +17,14 @@ namespace Selravex
         public uint randomInt(uint max)
         {
             return (uint)_random.NextInt64(0, max);
+        }
+
+        /// <summary>
+        /// 0 &lt;= result &lt; 1.
+        /// </summary>
+        public float randomFloat()
+        {
+            return (float)_random.NextDouble();
         }
 
         /// <summary>
