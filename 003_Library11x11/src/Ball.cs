@@ -35,8 +35,6 @@ namespace Library11x11
 				_generator = generator;
 			}
 
-			public bool isLoose { get { return ownerUnit == null && !inFlight; } }
-
 			public void stop(Coords at)
 			{
 				ownerUnit = null;
@@ -139,16 +137,6 @@ namespace Library11x11
 				_vx *= FRICTION;
 				_vy *= FRICTION;
 				spin = new Coords3d(spin.X * FRICTION, spin.Y * FRICTION, 0);
-			}
-
-			/// <summary>Lets the ball roll loose from where it is, in a direction and at a speed (m/s).</summary>
-			public void release(double angle, double speed)
-			{
-				ownerUnit = null;
-				inFlight = false;
-				receiver = null;
-				_vx = GMath.Cos(angle) * speed * Configuration.TICK_SECONDS;
-				_vy = GMath.Sin(angle) * speed * Configuration.TICK_SECONDS;
 			}
 
 			public bool isOut

@@ -56,8 +56,6 @@ namespace Library11x11
 	{
 		public double winProbability;
 		public double loseProbability;
-
-		public double drawProbability { get { return 1 - winProbability - loseProbability; } }
 	}
 
 	/// <summary>

@@ -65,10 +65,5 @@ namespace Library11x11
 		{
 			return c.X >= X1 && c.X <= X2 && c.Y >= Y1 && c.Y <= Y2;
 		}
-
-		public Coords clamp(Coords c)
-		{
-			return new Coords(Geometry.clamp(c.X, X1, X2), Geometry.clamp(c.Y, Y1, Y2));
-		}
 	}
 }

@@ -81,7 +81,6 @@ namespace Library11x11
 		public static bool Less(double a, double b) { return a < b - EPSILON; }
 		public static bool Greater(double a, double b) { return a > b + EPSILON; }
 		public static bool LessOrEqual(double a, double b) { return a <= b + EPSILON; }
-		public static bool GreaterOrEqual(double a, double b) { return a >= b - EPSILON; }
 		public static bool Equal(double a, double b) { return Math.Abs(a - b) <= EPSILON; }
 	}
 
@@ -90,11 +89,6 @@ namespace Library11x11
 		public static double clamp(double value, double min, double max)
 		{
 			return value < min ? min : (value > max ? max : value);
-		}
-
-		public static double distance(Coords a, Coords b)
-		{
-			return a.distanceTo(b);
 		}
 
 		/// <summary>The point at distance `step` from `from` toward `to`, or `to` itself when nearer.</summary>

@@ -66,10 +66,5 @@ namespace Library11x11
 			Seed = seed;
 			MatchType = matchType;
 		}
-
-		public Order getOrder(TeamType team)
-		{
-			return team == TeamType.HOME ? OrderHome : OrderGuest;
-		}
 	}
 }

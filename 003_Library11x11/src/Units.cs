@@ -113,8 +113,6 @@ namespace Library11x11
 				_generator = generator;
 			}
 
-			public State CurrentUnitState { get { return _state; } }
-
 			internal virtual void setState(State newState)
 			{
 				_state = newState;
