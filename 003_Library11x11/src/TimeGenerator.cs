@@ -361,7 +361,7 @@ namespace Library11x11
 			public void gainPossession(FootballerOnField f)
 			{
 				Ball ball = CurrentState.ball;
-				bool passReceived = !ball.inFlight && ball.kind == KickKind.PASS && ball.lastTouchTeam == f.team && ball.kicker != null && ball.kicker != f && ball.receiver != null;
+				bool passReceived = !ball.inFlight && (ball.kind == KickKind.PASS || ball.kind == KickKind.CROSS) && ball.lastTouchTeam == f.team && ball.kicker != null && ball.kicker != f && ball.receiver != null;
 				if (passReceived) _accurate = _accurate.add(f.team.teamType);
 				ball.takeBy(f);
 				ball.kind = KickKind.CLEARANCE;
