@@ -67,6 +67,8 @@ namespace UnityEngine
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 }
