@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using Sfs2X.Core;
+using Sfs2X.Requests;
 using Selravex.UI;
 using Selravex.Utils;
 using Selravex.Yaml;
@@ -10,6 +13,8 @@ using Xunit;
 [Collection("Engine")]
 public class FrameworkTests : IDisposable
 {
+    private readonly string _assets;
+
     public FrameworkTests()
     {
         string dir = AppContext.BaseDirectory;
@@ -19,6 +24,7 @@ public class FrameworkTests : IDisposable
         }
         Host.Reset();
         Host.AssetsRoot = Path.Combine(dir, "004_Mobile11x11", "Assets");
+        _assets = Host.AssetsRoot;
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.FrameworkTests");
         PlayerPrefs.DeleteAll();
         Localization.Reset();
@@ -175,6 +181,69 @@ public class FrameworkTests : IDisposable
         Host.Tick(0.1f);
         Assert.Empty(root.GetModules());
         Assert.True(dialog == null);
+    }
+
+    private class LobbyConnection : SFSConnection
+    {
+        public string LoginError;
+
+        protected override void Init()
+        {
+            _zoneName = "selrizo-lobby";
+        }
+
+        // As SFSllxll logs in: protocol version 169 in the login parameters.
+        public override void RequestLogin()
+        {
+            _sfs.Send(new LoginRequest(string.Empty, string.Empty, _zoneName, new SFSProtocol().GetLoginRequest(169)));
+        }
+
+        protected override void OnLoginError(BaseEvent e)
+        {
+            base.OnLoginError(e);
+            LoginError = (string)e.Params["errorMessage"];
+        }
+
+        private void Update()
+        {
+            if (_sfs != null)
+            {
+                _sfs.ProcessEvents();
+            }
+        }
+    }
+
+    [Fact]
+    public void ConnectionLogsInAndItsPingSynchronizesTheTimer()
+    {
+        var server = GameServer.GameServerHost.Start(0, 0, _assets);
+        // The server's clock runs a day ahead of this machine's.
+        server.Game.TimeOffset = 24 * 3600 * 1000L;
+        long serverNow = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 24 * 3600;
+        try
+        {
+            var connection = new GameObject("SFS").AddComponent<LobbyConnection>();
+            connection.ConnectionSetup("127.0.0.1", server.SfsPort);
+            connection.Connect();
+            // GameManager polls GlobalTimer.Init and IsSynchronized while loading.
+            for (int i = 0; i < 300 && GlobalTimer.GetTime < serverNow - 60; i++)
+            {
+                Host.Tick(0.02f);
+                GlobalTimer.Init();
+                Thread.Sleep(10);
+            }
+
+            Assert.Null(connection.LoginError);
+            Assert.True(connection.IsLoggedIn);
+            Assert.True(GlobalTimer.IsSynchronized);
+            Assert.InRange(GlobalTimer.GetTime, serverNow - 60, serverNow + 60);
+            connection.Disconnect();
+            Assert.False(connection.IsLoggedIn);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 
     [Fact]
