@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UICamera (outside code that can't be had): raises the screen-resize event when
-// the screen size changes, and delivers clicks that the host hands it (Click) as NGUI does: the
-// generic onPress/onClick listeners first, then OnPress/OnClick messages to the clicked object.
+// the screen size changes and the mouse-move event when the mouse moves, and delivers the clicks that
+// the host hands it (Click) as NGUI does: the generic onPress/onClick listeners first, then
+// OnPress/OnClick messages to the clicked object.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,6 +47,9 @@ public class UICamera : MonoBehaviour
 	static readonly List<UICamera> sList = new List<UICamera>();
 	static int sScreenWidth = -1;
 	static int sScreenHeight = -1;
+	static Vector2 sLastMouse;
+	static GameObject sLastClicked;
+	static float sLastClickTime = -1f;
 
 	/// <summary>The ray from the camera through the current pointer.</summary>
 	public static Ray currentRay
@@ -65,6 +69,7 @@ public class UICamera : MonoBehaviour
 		{
 			sScreenWidth = Screen.width;
 			sScreenHeight = Screen.height;
+			sLastMouse = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 		}
 	}
 
@@ -81,6 +86,13 @@ public class UICamera : MonoBehaviour
 			sScreenWidth = Screen.width;
 			sScreenHeight = Screen.height;
 			if (onScreenResize != null) onScreenResize();
+		}
+		Vector2 mouse = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		if (mouse != sLastMouse)
+		{
+			Vector2 delta = mouse - sLastMouse;
+			sLastMouse = mouse;
+			if (onMouseMove != null) onMouseMove(delta);
 		}
 	}
 
@@ -104,8 +116,8 @@ public class UICamera : MonoBehaviour
 		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>A tap on the object, as the host's input gives it: press, release, click. Objects with a
-	/// disabled collider get nothing.</summary>
+	/// <summary>A tap on the object, as the host's input gives it: press, release, click (and double click after
+	/// a click just before). Objects with a disabled collider get nothing.</summary>
 	public static void Click(GameObject go)
 	{
 		if (go == null || !go.activeInHierarchy) return;
@@ -123,6 +135,11 @@ public class UICamera : MonoBehaviour
 			Notify(go, "OnPress", true);
 			Notify(go, "OnPress", false);
 			Notify(go, "OnClick", null);
+			// A second click on the same object within a quarter second is also a double click.
+			bool twice = sLastClicked == go && Time.time - sLastClickTime < 0.25f;
+			sLastClicked = twice ? null : go;
+			sLastClickTime = Time.time;
+			if (twice) Notify(go, "OnDoubleClick", null);
 		}
 		finally
 		{
