@@ -100,7 +100,7 @@ public class BaseWTPod : BasePod {
 	/// Simulates only pods without the user's team and uses participants 0 and 1. If both teams
 	/// have a skill sum of 0, the division by zero gives NaN.
 	/// </summary>
-	public virtual void AutoPlay(bool canBeDraw) {
+	public virtual void AutoPlay(bool canBeDraw = false) {
 		if (HasPlayer == false) {
 			int skillSumFirstTeam = 0;
 			int skillSumSecondTeam = 0;

@@ -62,7 +62,7 @@ public class BuilderDialog : FullscreenContentDialog
 		// substitution.
 		if (this.BuilderType != eGameState.E_TEAM_SUBSTITUTION)
 		{
-			MonoBehaviourSingleton<TutorialController>.Instance.OnTrigger(eTutorTrigger.BUILDER_OPEN, null);
+			MonoBehaviourSingleton<TutorialController>.Instance.OnTrigger(eTutorTrigger.BUILDER_OPEN);
 		}
 	}
 }

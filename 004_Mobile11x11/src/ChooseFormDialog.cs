@@ -39,7 +39,7 @@ public class ChooseFormDialog : MainTabsDialog
 			tabButtons[1].Button.enabled = false;
 		}
 		SetContentPad(0, 0, 56, 15);
-		SetFixedTabContentPad(fixedTop: true, fixedBottom: true);
+		SetFixedTabContentPad(left: false, right: false, bottom: true, top: true);
 		DialogButton dialogButton = Utils.CreateDialogButton();
 		dialogButton.tag = "TutorialSave";
 		dialogButton.Type = ButtonType.DialogGreen;

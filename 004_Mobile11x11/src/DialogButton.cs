@@ -184,7 +184,7 @@ public class DialogButton : MonoBehaviour
         UpdateImagesGrayscale();
     }
 
-    public void AdjustDepth(int value, bool setPanels)
+    public void AdjustDepth(int value, bool setPanels = false)
     {
         gameObject.AdjustDepth(value, setPanels);
     }

@@ -65,7 +65,7 @@ public class HealPlayerDialog : MainDialog
 		
 		// Removed before rebuilding so a repeat call never leaves two timer listeners, and so the
 		// old heal button is not updated after it is destroyed.
-		GlobalTimer.Instnce.removeEventListener(GlobalVars.TIMER_INTERVAL_EVENT, UpdateHealButton);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateHealButton);
 		if (buttons != null)
 		{
 			foreach (var button in buttons)
@@ -106,7 +106,7 @@ public class HealPlayerDialog : MainDialog
 			AddButtons(heal, specialists);
 			
 			UpdateHealButton();
-			GlobalTimer.Instnce.addEventListener(GlobalVars.TIMER_INTERVAL_EVENT, UpdateHealButton);
+			GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateHealButton);
 		}
 		
 	}
@@ -181,7 +181,7 @@ public class HealPlayerDialog : MainDialog
 				else
 				{
 					DestroyDialog();
-					Utils.ShowProblemDialog(problem, showTransferButton: false, player: healPlayerContent.Player);
+					Utils.ShowProblemDialog(problem, param: healPlayerContent.Player);
 				}
 			}
 		}
@@ -207,7 +207,7 @@ public class HealPlayerDialog : MainDialog
 		EventManager.Instance.removeEventListener(InGameEvent.SFS_BUY_SPECIALIST, UpdateData);
 		EventManager.Instance.removeEventListener(InGameEvent.PLAYER_HEALING_END, OnCurrentTimerEnd);
 		EventManager.Instance.removeEventListener(InGameEvent.PLAYER_INJURY_TYPE_CHANGE, OnInjuryTypeChange);
-		GlobalTimer.Instnce.removeEventListener(GlobalVars.TIMER_INTERVAL_EVENT, UpdateHealButton);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateHealButton);
 		
 		base.OnDestroy();
 	}

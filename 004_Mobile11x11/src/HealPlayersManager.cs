@@ -62,6 +62,16 @@ public class HealPlayersManager : Singleton<HealPlayersManager>
         }
     }
 
+    /// <summary>
+    /// Drops the queued players who are no longer injured; heal dialogs are needed only while one
+    /// is left.
+    /// </summary>
+    public void UpdatePlayersWithInjury()
+    {
+        playersWithInjury.RemoveAll(p => !p.HasInjury);
+        NeedToShow = playersWithInjury.Count > 0;
+    }
+
     public void AddPlayerToList(Player plr)
     {
         playersWithInjury.Add(plr);

@@ -24,6 +24,14 @@ public class PlayerListActionCell : TimerCell
         Heal
     };
 
+    /// <summary>
+    /// Event ids of the button's click, which OnClick raises as (int)Type with the row as content.
+    /// </summary>
+    public const int INSUFFICIENT_COACH = (int)ActionType.InsufficientCoach;
+    public const int FINISH_PLAYER = (int)ActionType.Finish;
+    public const int TRAIN_PLAYER = (int)ActionType.Train;
+    public const int HEAL_PLAYER = (int)ActionType.Heal;
+
     private ActionType type;
 
     public ActionType Type

@@ -142,7 +142,7 @@ public class PlayerListContent : MonoBehaviour
 	private void OnTimerTick(ExtentionBehaviour.CallEventArgs callEventArgs = null)
 	{
 		int seconds = Globals.Instance.State.Team.GetRegenerationTime();
-		Utils.FormatTime(seconds, valuesObj.TimeItem.Label, "time", true, paddingLeft:2);
+		Utils.FormatTime(seconds, valuesObj.TimeItem.Label, "time", true, maxUnitsCount: 2);
 	}
 
 	/// <summary>

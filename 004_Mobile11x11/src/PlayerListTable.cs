@@ -175,7 +175,7 @@ public class PlayerListTable : BaseTable
 	private void InsufficientCoach(ExtentionBehaviour.CallEventArgs args)
 	{
 		Debug.Log("Insufficient coach");
-		Utils.ShowProblemDialog(eShopProblems.E_NOT_ENOUGH_COACH, callback: null);
+		Utils.ShowProblemDialog(eShopProblems.E_NOT_ENOUGH_COACH);
 	}
 
 	private void FinishPlayer(ExtentionBehaviour.CallEventArgs args)

@@ -501,7 +501,7 @@ public class QuestRow : MonoBehaviour
         switch (inGameEvent)
         {
         case InGameEvent.BUILDING_UPGRADE_END:
-            CenterMenu.Instance.SelectBuilding(bld, force: false);
+            CenterMenu.Instance.SelectBuilding(bld, keepSelection: false);
             _content.CloseDialog();
             break;
         case InGameEvent.SFS_TEAM_STAMINA_REFRESH:
@@ -549,7 +549,7 @@ public class QuestRow : MonoBehaviour
         }
         if (bld != null)
         {
-            CenterMenu.Instance.SelectBuilding(bld, force: false);
+            CenterMenu.Instance.SelectBuilding(bld, keepSelection: false);
             _content.CloseDialog();
         }
         else if (pl != null)
@@ -568,7 +568,7 @@ public class QuestRow : MonoBehaviour
         GetMinBoostCostBuilding(out bld);
         if (bld != null)
         {
-            CenterMenu.Instance.SelectBuilding(bld, force: false);
+            CenterMenu.Instance.SelectBuilding(bld, keepSelection: false);
             _content.CloseDialog();
         }
         else
@@ -723,7 +723,7 @@ public class QuestRow : MonoBehaviour
         }
         if (building != null)
         {
-            CenterMenu.Instance.SelectBuilding(building, force: false);
+            CenterMenu.Instance.SelectBuilding(building, keepSelection: false);
         }
         _content.CloseDialog();
     }

@@ -483,7 +483,7 @@ public static class Utils
         }
     }
 
-    public static SelravexUILabel SetManagerLevelText(SelravexUISprite icon, int level, int fontSize, bool italic, int dx)
+    public static SelravexUILabel SetManagerLevelText(SelravexUISprite icon, int level, int fontSize = 50, bool italic = false, int dx = 0)
     {
         SelravexUILabel levelLabel = NGUITools.AddChild<SelravexUILabel>(icon.gameObject);
         levelLabel.name = "ManagerLevel";
@@ -501,7 +501,7 @@ public static class Utils
         return levelLabel;
     }
 
-    public static SelravexUILabel SetPvPMulctText(SelravexUILabel parent, long mulct, int fontSize, bool italic, int dx)
+    public static SelravexUILabel SetPvPMulctText(SelravexUILabel parent, long mulct, int fontSize = 50, bool italic = false, int dx = 0)
     {
         SelravexUILabel mulctLabel = NGUITools.AddChild<SelravexUILabel>(parent.gameObject);
         mulctLabel.name = "PvPMulctLabel";
@@ -813,6 +813,16 @@ public static class Utils
             return string.Empty;
         }
         return Localization.Format(aliasPart + postfix, tmpParam.ToArray());
+    }
+
+    /// <summary>
+    /// The duration as localized text under pFontAlias's aliases: in its two highest units when
+    /// trancate is set, else in every unit down to seconds; checkTimeParts drops the units that
+    /// are zero (FormatTime's showZero unset).
+    /// </summary>
+    public static string FormatTime(long seconds, bool checkTimeParts = true, bool trancate = true, string pFontAlias = "time")
+    {
+        return FormatTime(seconds, null, pFontAlias, !checkTimeParts, null, false, trancate ? 2 : timeMax.Length + 1);
     }
 
 	public static string FormatTimeDoubleDots(long seconds)
