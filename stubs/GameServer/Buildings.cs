@@ -111,6 +111,7 @@ namespace GameServer
             else
                 return new Refusal(selrizo.BuildErrorCode.NO_CONFIGURED_RESOURCES);
             b.available_money = b.available_xp = b.available_union_points = 0;
+            Did(a, "COLLECT_" + type, delta);
             a.CollectedAt[b.id] = Now;
             long total = type == selrizo.ResourceType.MONEY ? a.Club.money : type == selrizo.ResourceType.XP ? a.Club.xp : a.Club.union_points;
             return new selrizo.WithdrawBuildingResource { building_id = b.id, resource_type = type, resource = new selrizo.Int64ValueAndDelta { value = total, delta = delta } };
@@ -120,6 +121,7 @@ namespace GameServer
         private void Settle(Account a)
         {
             long now = Now;
+            SettleSquad(a);
             foreach (selrizo.Building b in a.Detailed.buildings)
             {
                 if (b.build_finish_time != 0 && b.build_finish_time <= now)

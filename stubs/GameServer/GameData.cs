@@ -1,6 +1,6 @@
 // Part of the game server stand-in: the parameter data the answers are computed from, read from
 // the client's own YAML under Assets/Parameters (buildings, stadium parts, builders, manager levels,
-// countries, players' starting level).
+// countries, players' starting level); the other sections are read on first use (Section).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,16 +17,35 @@ namespace GameServer
         public readonly List<Dictionary<object, object>> ManagerLevels;
         public readonly List<Dictionary<object, object>> Countries;
         public readonly int TeamLevel;
+        private readonly string _dir;
+        private readonly Dictionary<string, Dictionary<object, object>> _sections = new Dictionary<string, Dictionary<object, object>>();
 
         public GameData(string assetsRoot)
         {
-            string dir = Path.Combine(assetsRoot, "Parameters");
+            string dir = _dir = Path.Combine(assetsRoot, "Parameters");
             Buildings = Maps(Read(dir, "Buildings")["Buildings"]);
             StadiumParts = Maps(Read(dir, "StadiumUpgrades")["StadiumUpgrades"]);
             BuildersAtOnce = (List<object>)Map(Map(Read(dir, "Specialists")["Specialists"])["Builder"])["BuildingsAtTheSameTime"];
             ManagerLevels = Maps(Read(dir, "ManagerProgress")["Levels"]);
             Countries = Maps(Read(dir, "Countries")["Countries"]);
             TeamLevel = Int(Map(Read(dir, "PlayersProgress")["Initial"]), "TeamLevel");
+        }
+
+        /// <summary>The root mapping of a parameter file (Parameters/NAME.yaml), read once.</summary>
+        public Dictionary<object, object> Section(string name)
+        {
+            if (!_sections.TryGetValue(name, out Dictionary<object, object> root))
+                _sections[name] = root = Read(_dir, name);
+            return root;
+        }
+
+        /// <summary>A mapping found by its path of keys from a file's root.</summary>
+        public Dictionary<object, object> Section(string name, params string[] path)
+        {
+            Dictionary<object, object> map = Section(name);
+            foreach (string key in path)
+                map = Map(map[key]);
+            return map;
         }
 
         public Dictionary<object, object> Building(int id)
@@ -55,6 +74,27 @@ namespace GameServer
                     if (p.ContainsKey(key))
                         return Int(p, key);
             return 0;
+        }
+
+        public static double Number(Dictionary<object, object> map, string key)
+        {
+            return map.TryGetValue(key, out object v) ? double.Parse(v.ToString(), CultureInfo.InvariantCulture) : 0;
+        }
+
+        /// <summary>A list of numbers (a YAML sequence of scalars).</summary>
+        public static List<double> Numbers(object seq)
+        {
+            List<double> list = new List<double>();
+            if (seq is List<object> items)
+                foreach (object o in items)
+                    list.Add(double.Parse(o.ToString(), CultureInfo.InvariantCulture));
+            return list;
+        }
+
+        /// <summary>The entry <paramref name="index"/> of a list, or its last entry past the end.</summary>
+        public static double At(List<double> list, int index)
+        {
+            return list[Math.Max(0, Math.Min(index, list.Count - 1))];
         }
 
         public static string Text(Dictionary<object, object> map, string key)

@@ -36,6 +36,18 @@ namespace GameServer
         public Session Session;
         /// <summary>When each resource building was last emptied (unix ms).</summary>
         public readonly Dictionary<int, long> CollectedAt = new Dictionary<int, long>();
+        /// <summary>When the daily counters (healings, stamina refreshes, transfer refreshes, daily quests) reset next (unix ms).</summary>
+        public long DailyResetAt;
+        /// <summary>When the players' stamina was last brought up to date (unix ms).</summary>
+        public long StaminaAt;
+        /// <summary>What the user has done towards the quests, by quest target (COLLECT_MONEY, WORLD_TOUR, ...).</summary>
+        public readonly Dictionary<string, long> Done = new Dictionary<string, long>();
+        /// <summary>The choices a finished master class offers, by player.</summary>
+        public readonly Dictionary<int, selrizo.MasterClassResult> Offers = new Dictionary<int, selrizo.MasterClassResult>();
+        /// <summary>The quests as last sent, to push them again only when they change.</summary>
+        public string QuestsSent;
+        /// <summary>A temporary season reward pushed and not yet confirmed (temp_season_reward).</summary>
+        public selrizo.Income PendingReward;
 
         public selrizo.DetailedProfile Detailed { get { return Profile.detailed_profile; } }
         public selrizo.ClubInfo Club { get { return Profile.detailed_profile.club_info; } }
@@ -87,6 +99,32 @@ namespace GameServer
             // Team.cs
             On<selrizo.GenerateTeamRequest>("generate_team", GenerateTeam);
             On<selrizo.UpdateCommonInfo>("update_common_info", UpdateCommonInfo);
+            // Squad.cs, Transfers.cs, Specialists.cs, MasterClass.cs, Quests.cs, Economy.cs, Debug.cs (jobs 8-13, 24-28, 33-34)
+            On<selrizo.SaveArrangementRequest>("save_arrangement", SaveArrangement);
+            On<selrizo.Arrangement>("update_team_arrangement", UpdateArrangement);
+            On<selrizo.Strategy>("update_team_tactics", UpdateTactics);
+            On<selrizo.TeamRoles>("update_team_roles", UpdateRoles);
+            On<common.NullDTO>("refresh_team_stamina", RefreshTeamStamina);
+            On<common.Int32>("refresh_kicker_stamina", RefreshKickerStamina);
+            On<selrizo.UpdateKicker>("update_kicker", UpdateKicker);
+            On<common.Int32>("training", Training);
+            On<common.Int32>("boost_training", BoostTraining);
+            On<common.Int32>("sell_kicker", SellKicker);
+            On<selrizo.HealInjuryRequest>("heal_kicker_injury", HealInjury);
+            On<common.NullDTO>("init_transfers", InitTransfers);
+            On<selrizo.GenerateTransfer>("generate_transfers", GenerateTransfers);
+            On<common.Int32>("purchase_transfer", PurchaseTransfer);
+            On<selrizo.PurchaseSpecialist>("purchase_specialist", PurchaseSpecialist);
+            On<selrizo.MasterClassStartRequest>("mc_start", StartMasterClass);
+            On<common.Int32>("mc_boost", BoostMasterClass);
+            On<common.Int32>("mc_result", MasterClassResult);
+            On<selrizo.MasterClassComplete>("mc_complete", CompleteMasterClass);
+            On<common.Int32>("reward_quest", RewardQuest);
+            On<common.NullDTO>("purchase_quest", PurchaseQuest);
+            On<selrizo.ExchangeBoosters>("exchange_boosters", ExchangeBoosters);
+            On<selrizo.UpdateCommonInfo>("purchase_nickname", PurchaseNickname);
+            On<common.NullDTO>("temp_season_reward", ConfirmSeasonReward);
+            On<selrizo.DebugResources>("debug", Debug);
         }
 
         private void On<T>(string cmd, Func<Account, T, object> handler) where T : class
@@ -99,6 +137,7 @@ namespace GameServer
                 object reply = request == null ? new Refusal((int)common.RequestErrorCode.SECURITY_ERROR, "no " + typeof(T).Name + " under \"b\"") : handler(a, request);
                 if (reply != null)
                     session.Send(cmd, reply is Refusal r ? Proto.Error(r.Code, r.Message) : Proto.Pack(reply));
+                PushQuests(a);
             };
         }
 
@@ -173,6 +212,8 @@ namespace GameServer
         private void SendProfile(Account a, string cmd)
         {
             Settle(a);
+            a.QuestsSent = null;
+            PushQuests(a);
             a.Send(cmd, ProfileMessage(a));
         }
 

@@ -1,0 +1,32 @@
+// Part of the game server stand-in: hiring specialists (purchase_specialist). The price in boosters
+// and the VIP rank of each level come from Specialists.yaml (lists indexed by level, from level 1).
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public partial class GameService
+    {
+        /// <summary>purchase_specialist: the specialist's next level, for its boosters, at the VIP rank it needs.</summary>
+        private object PurchaseSpecialist(Account a, selrizo.PurchaseSpecialist request)
+        {
+            string name = request.specialist.ToString();
+            selrizo.Specialist s = a.Detailed.specialists.Find(x => x.name == name);
+            Dictionary<object, object> parm = SpecialistParams(name);
+            if (s == null || parm == null)
+                return new Refusal(selrizo.RejectedReason.COULD_NOT_FIND_SPECIALIST);
+            List<double> prices = GameData.Numbers(GameData.Map(parm["Prices"])["Boosters"]);
+            List<double> ranks = GameData.Numbers(GameData.Map(parm["Thresholds"])["VipRanks"]);
+            int next = s.level + 1;
+            if (next > prices.Count)
+                return new Refusal(selrizo.CommonError.MAX_LEVEL);
+            if (a.Club.vip_level < GameData.At(ranks, next - 1))
+                return new Refusal(selrizo.CommonError.NOT_ENOUGH_VIP_LEVEL);
+            long price = (long)prices[next - 1];
+            if (a.Club.boosters < price)
+                return new Refusal(selrizo.CommonError.NOT_ENOUGH_BOOSTERS);
+            a.Club.boosters -= price;
+            s.level = next;
+            return new selrizo.PurchaseSpecialist { specialist = request.specialist, boosters = new selrizo.Int64ValueAndDelta { value = a.Club.boosters, delta = -price } };
+        }
+    }
+}
