@@ -368,6 +368,7 @@ public class SFSllxll : SFSConnection
     protected override void OnLogin(BaseEvent e)
     {
         base.OnLogin(e);
+        StartCoroutine(PingServerCoroutine());
     }
 
     protected override void OnLoginError(BaseEvent e)
@@ -461,10 +462,8 @@ public class SFSllxll : SFSConnection
             pingCounter += 1;
             yield return new WaitForSeconds(10);
 
-            // Three pings are sent before this check can trip; pingCounter is only reset here, so
-            // something outside this loop must zero it when the server answers, or every session
-            // ends after about 30 seconds. Example: ping at 0s (counter 1), 10s (2), 20s (3), and
-            // the check after the 30s wait disconnects.
+            // Three unanswered pings trip this check; the ping reply (OnExtensionResponse) zeroes
+            // the counter.
             if (pingCounter > 2)
             {
                 pingCounter = 0;
@@ -769,6 +768,173 @@ public class SFSllxll : SFSConnection
         Debug.Log(" SendAppsFlyerData = " + conversionData);
         _sfs.Send(new ExtensionRequest("apps_flyer_ads", _protocol.GetCommonStr(conversionData)));
     }
+    /// <summary>
+    /// Replies and pushes of the zone's extension: each command's message (under "b") goes to its
+    /// handler or is raised as its event. A reply comes under its request's command, and so does a
+    /// push that tells other users of the same change; the other pushes are profile, kick, income,
+    /// boosters, subscription, quests, quest_stamina_refresh, pvp_league, pvp_season,
+    /// pvp_season_end, pvp_tech_result, pvp_tournament_match, pvp_tournament_start,
+    /// alliance_anticipant, alliance_anticipant_removed and alliance_level.
+    /// </summary>
+    protected override void OnExtensionResponse(BaseEvent e)
+    {
+        base.OnExtensionResponse(e);
+        string cmd = (string)e.Params["cmd"];
+        SFSObject p = (SFSObject)e.Params["params"];
+        var ret = _protocol.DecodeResponse(p);
+        if (ret.Code != common.RequestErrorCode.Ok)
+        {
+            RequestFailed(cmd, ret);
+            return;
+        }
+        Mobile11x11.GameState state = Mobile11x11.Globals.Instance.State;
+        switch (cmd)
+        {
+            case "profile":
+            case "link_account":
+            case "create_profile":
+            case "get_profile":
+                _profileInfo.Init(_protocol.UnpackData<selrizo.Profile>(p));
+                Raise(InGameEvent.SFS_PROFILE_RECIEVED, _profileInfo.Profile);
+                break;
+            case PingCommand:
+                pingCounter = 0;
+                var ping = _protocol.UnpackData<common.PingResponse>(p);
+                Mobile11x11.Globals.Instance.TimeInfo.SetServerTimeFromPing(ping);
+                Raise(InGameEvent.PING_RECIEVED, ping);
+                break;
+            case "kick": Raise(InGameEvent.SFS_USER_KICKED, _protocol.UnpackData<common.KickEvent>(p)); break;
+            case "income": MainGUI.incomeFromAdmin = _protocol.UnpackData<selrizo.Income>(p); break;
+            case "update_tutorial_progress": Raise(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, _protocol.UnpackData<common.Str>(p)); break;
+            case "purchase_nickname": Raise(InGameEvent.SFS_CHANGE_NAME_OK, null); break;
+            case "complete_payment":
+                Raise(InGameEvent.SFS_BOOSTER_PAYMENT_CHANGE, _protocol.UnpackData<selrizo.PaymentBoostersChange>(p));
+                Raise(InGameEvent.SFS_COMPLETE_PAYMENT, true);
+                break;
+            case "subscription": Raise(InGameEvent.SFS_SUBSCRIPTION_BOUGHT, _protocol.UnpackData<selrizo.PaymentBoostersChange>(p)); break;
+            case "boosters": Raise(InGameEvent.SFS_BOOSTER_CHANGE, _protocol.UnpackData<selrizo.BoostersChange>(p)); break;
+            case "exchange_boosters":
+                Raise(InGameEvent.SFS_BOOSTER_CHANGE, _protocol.UnpackData<selrizo.BoostersChange>(p));
+                Raise(InGameEvent.BOOSTER_EXCHANGE_SUCCESS, null);
+                break;
+            case "build":
+                Raise(InGameEvent.BUILDING_SERVER_APPROVE, null);
+                Raise(InGameEvent.SFS_BUILD_RESPONSE, _protocol.UnpackData<selrizo.LevelUpResponse>(p));
+                break;
+            case "get_building_resource": Raise(InGameEvent.SFS_GET_RESOURCES, _protocol.UnpackData<selrizo.WithdrawBuildingResource>(p)); break;
+            case "purchase_specialist": Raise(InGameEvent.SFS_BUY_SPECIALIST, _protocol.UnpackData<selrizo.PurchaseSpecialist>(p)); break;
+            case "generate_team": Raise(InGameEvent.SFS_TEAM_GENERATED, _protocol.UnpackData<selrizo.InitialTeam>(p)); break;
+            case "update_kickers": Mobile11x11.Globals.Instance.UpdateKickersFromResponse(_protocol.UnpackData<selrizo.InjuryKickersResponse>(p)); break;
+            case "refresh_team_stamina": Raise(InGameEvent.SFS_TEAM_STAMINA_REFRESH, null); break;
+            case "quest_stamina_refresh": Raise(InGameEvent.SFS_QUEST_STAMINA_REFRESH, null); break;
+            case "training": Mobile11x11.Globals.Instance.TrainPlayer(_protocol.UnpackData<selrizo.LevelUpResponse>(p)); break;
+            case "boost_training":
+                var trained = _protocol.UnpackData<selrizo.Kicker>(p);
+                TeamPlayer(trained.id).EndTraining(trained, _tryBoostTraining);
+                _tryBoostTraining = false;
+                break;
+            case "sell_kicker": Raise(InGameEvent.SFS_PLAYER_SELL_CONFIRM, _protocol.UnpackData<selrizo.SellKickerResponse>(p)); break;
+            case "heal_kicker_injury": state.Staff.UpdateHealingsData(_protocol.UnpackData<selrizo.HealInjuryResponse>(p)); break;
+            case "mc_start": Mobile11x11.Globals.Instance.MasterclassTrainPlayer(_protocol.UnpackData<selrizo.MasterClassStartResponse>(p)); break;
+            case "mc_boost": TeamPlayer(_protocol.UnpackData<common.Int32>(p).value).BoostMasterClassTraining(); break;
+            case "mc_result":
+                var result = _protocol.UnpackData<selrizo.MasterClassResult>(p);
+                TeamPlayer(result.kicker_id).SetMasterClassResult(result);
+                break;
+            case "mc_complete":
+                var completed = _protocol.UnpackData<selrizo.Kicker>(p);
+                TeamPlayer(completed.id).EndMasterClassTraining(completed);
+                break;
+            case "init_transfers":
+            case "generate_transfers":
+                Raise(InGameEvent.SFS_TRANSFER_GENERATED, _protocol.UnpackData<selrizo.Transfer>(p));
+                break;
+            case "purchase_transfer": Raise(InGameEvent.SFS_TRANSFER_BUY_SUCCESS, _protocol.UnpackData<selrizo.PurchaseKicker>(p)); break;
+            case "generate_championship_schedule":
+                state.Championship.Update(_protocol.UnpackData<selrizo.Championship>(p));
+                Raise(InGameEvent.SFS_CHAMPIONSHIP_DIVISION_SCHEDULED, null);
+                break;
+            case "buy_championship_match": Raise(InGameEvent.SFS_BUY_CHAMPIONSHIP_MATCH, null); break;
+            case "complete_championship_tour": Raise(InGameEvent.SFS_CHAMPIONSHIP_TOUR_COMPLETED, _protocol.UnpackData<selrizo.CompleteChampionshipTourResponse>(p)); break;
+            case "join_pvp":
+            case "start_pvp_time":
+                PvPReadyEvent(p, Mobile11x11.ePvPMatchType.League);
+                break;
+            case "pvp_tournament_match": PvPReadyEvent(p, Mobile11x11.ePvPMatchType.Tournament); break;
+            case "view_pvp_time":
+            case "end_view_pvp_time":
+                Raise(InGameEvent.PVP_OPPONENT_READY, null);
+                break;
+            case "pvp_tech_result": Raise(InGameEvent.PVP_OPPONENT_TECH_WIN_LOST, _protocol.UnpackData<common.Bool>(p).value); break;
+            case "restore_pvp_match": state.MatchRestore.SetRestoreMatch(_protocol.UnpackData<selrizo.pvp.MatchRestore>(p)); break;
+            case "season_reward": Raise(InGameEvent.SFS_PVP_SEASON_REWARD_RECEIVED, _protocol.UnpackData<selrizo.pvp.SeasonReward>(p)); break;
+            case "get_pvp_league": Raise(InGameEvent.SFS_PVP_LEAGUE_RESPONSE, _protocol.UnpackData<selrizo.pvp.PvPLeague>(p)); break;
+            case "pvp_league": Raise(InGameEvent.SFS_PVP_LEAGUE_CHANGE, _protocol.UnpackData<selrizo.pvp.PvPLeague>(p)); break;
+            case "pvp_season": Raise(InGameEvent.SFS_PVP_SEASON_ASSIGN, _protocol.UnpackData<selrizo.pvp.PvpSeason>(p)); break;
+            case "pvp_season_end": Raise(InGameEvent.SFS_PVP_SEASON_END, null); break;
+            case "pvp_tournaments_list": state.PvPTournamentManager.UpdateTournamentListData(_protocol.UnpackData<selrizo.pvp.WaitingPvPTournaments>(p)); break;
+            case "pvp_tournaments_join": state.PvPTournamentManager.OnJoinTournament(_protocol.UnpackData<common.Int32>(p).value); break;
+            case "pvp_tournaments_leave": state.PvPTournamentManager.OnLeaveTournament(); break;
+            case "pvp_tournament_cooldown": state.PvPTournamentManager.OnSkipCooldown(_protocol.UnpackData<common.Int32>(p).value); break;
+            case "pvp_tournament_get_state": state.PvPTournamentManager.OnGetPvPTournamentUserState(_protocol.UnpackData<selrizo.pvp.PvPTournamentSchedule>(p)); break;
+            case "debug_pvp_tournaments_schedule": state.PvPTournamentManager.UpdateTournamentScheduleData(_protocol.UnpackData<selrizo.pvp.PvPTournamentSchedule>(p)); break;
+            case "pvp_tournament_start": state.PvPTournamentManager.OnTournamentStart(_protocol.UnpackData<selrizo.pvp.PvPTournamentSchedule>(p)); break;
+            case "chat":
+            case "give_ads":
+                var message = _protocol.UnpackData<selrizo.ChatMessage>(p);
+                Raise(message.type == selrizo.ChatMessageType.PVP ? InGameEvent.PVP_MESSAGE_RECIEVED : InGameEvent.CHAT_MESSAGE_RECIEVED, message);
+                break;
+            case "create_alliance": state.Alliance.InitAlliance(_protocol.UnpackData<selrizo.FullAllianceInfo>(p)); break;
+            case "get_alliances": state.Alliance.UpdateAllianceList(_protocol.UnpackData<selrizo.AllianceList>(p)); break;
+            case "get_alliance": state.Alliance.ProcessAllianceInfo(_protocol.UnpackData<selrizo.FullAllianceInfo>(p)); break;
+            case "join_to_alliance": state.Alliance.AllianceResponseJoinRequest(_protocol.UnpackData<selrizo.JoinToAllianceResponse>(p)); break;
+            case "leave_alliance": state.Alliance.AllianceResponseLeave(); break;
+            case "update_alliance": Raise(InGameEvent.SFS_ALLIANCE_UPDATED_EVENT, _protocol.UnpackData<selrizo.Alliance>(p)); break;
+            case "alliance_level": Raise(InGameEvent.ALLIANCE_LEVEL_UPDATE_EVENT, _protocol.UnpackData<selrizo.Alliance>(p)); break;
+            case "disband_alliance": Raise(InGameEvent.SFS_ALLIANCE_REMOVED_EVENT, _protocol.UnpackData<common.Int64>(p).value); break;
+            case "approve_joining_to_alliance":
+            case "update_alliance_role":
+                Raise(InGameEvent.SFS_ALLIANCE_MEMBER_UPDATED_EVENT, _protocol.UnpackData<selrizo.AllianceMemberInfo>(p));
+                break;
+            case "evict_alliance_member": Raise(InGameEvent.SFS_ALLIANCE_MEMBER_REMOVED_EVENT, _protocol.UnpackData<common.Int64>(p).value); break;
+            case "alliance_anticipant": state.Alliance.AddAllianceAnticipant(_protocol.UnpackData<selrizo.AllianceAnticipantInfo>(p)); break;
+            case "alliance_anticipant_removed": state.Alliance.RemoveAllianceAnticipant(_protocol.UnpackData<common.Int64>(p).value); break;
+            case "purchase_quest": state.Quests.OnPurchaseQuest(_protocol.UnpackData<selrizo.PurchaseQuest>(p)); break;
+            case "generate_daily_quests": state.Quests.UpdateDailyQuests(_protocol.UnpackData<selrizo.Quests>(p)); break;
+            case "quests": state.Quests.UpdateAllQuests(_protocol.UnpackData<selrizo.Quests>(p)); break;
+        }
+    }
+
+    /// <summary>
+    /// A refused request: the commands whose callers wait for an answer hear of the failure.
+    /// </summary>
+    private void RequestFailed(string cmd, SFSProtocolResponse ret)
+    {
+        SFSLogError(string.Format("{0} failed: {1} {2}", cmd, ret.Code, ret.Message));
+        switch (cmd)
+        {
+            case "build": Raise(InGameEvent.SFS_BUILD_FAILED, ret); break;
+            case "complete_payment": Raise(InGameEvent.SFS_COMPLETE_PAYMENT, false); break;
+            case "get_alliance": Raise(InGameEvent.SFS_ALLIANCE_INFO_RECIEVE_ERROR, ret); break;
+            case "join_to_alliance":
+                if ((int)ret.Code == (int)selrizo.AllianceError.MAX_MEMBERS_LIMIT)
+                    Raise(InGameEvent.UI_MAX_MEMBERS_LIMIT, ret);
+                else if ((int)ret.Code == (int)selrizo.AllianceError.PLAYER_ALREADY_IN_ALLIANCE)
+                    Raise(InGameEvent.UI_PLAYER_ALREADY_IN_ALLIANCE, ret);
+                break;
+        }
+    }
+
+    private static void Raise(InGameEvent evt, object content)
+    {
+        EventManager.Instance.callEvent(evt, content);
+    }
+
+    private static Mobile11x11.Player TeamPlayer(int id)
+    {
+        return Mobile11x11.Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == id);
+    }
+
     /// <summary>
     /// Handles a server push for a PvP match; typeMatch picks which listener gets a found match,
     /// League or tournament.

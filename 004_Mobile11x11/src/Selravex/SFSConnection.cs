@@ -120,7 +120,7 @@ public class SFSConnection : MonoBehaviour
         _sfs.AddEventListener(SFSEvent.CONNECTION_LOST, OnConnectionLost);
         _sfs.AddEventListener(SFSEvent.LOGIN, OnLogin);
         _sfs.AddEventListener(SFSEvent.LOGIN_ERROR, OnLoginError);
-        _sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnPingResponse);
+        _sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
         _sfs.Connect(_serverIP, _tcpServerPort);
     }
 
@@ -174,7 +174,10 @@ public class SFSConnection : MonoBehaviour
         }
     }
 
-    private void OnPingResponse(BaseEvent e)
+    /// <summary>
+    /// A reply or push of the zone's extension; the base reads the ping's server clock.
+    /// </summary>
+    protected virtual void OnExtensionResponse(BaseEvent e)
     {
         if ((string)e.Params["cmd"] != PingCommand)
         {
