@@ -120,7 +120,7 @@ public class ActionButton : MonoBehaviour {
 		case eGameState.E_PLAYER_LIST:
 			// The order of checks matters: healing comes first, then unspent skill points, then
 			// starting a new training.
-			if( _player.Process == ePlayerProcessType.E_NOT_PROCESSING ) {
+			if( _player.Process == ePlayerProcessType.E_READY ) {
 				if(Player.HasInjury) {
 					Utils.ShowHealPlayerDialog(Player);
 					return;

@@ -274,7 +274,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 			case eGameState.E_TEAM_SUBSTITUTION:
 				_cancelBtn.ButtonEnabled = Singleton<SubstitutesHistory>.Instance.HistoryCount > 0;
 				DialogButton btn = null;
-				if (Singleton<Globals>.Instance.State.CurrentMatch.Opponent.Type == eMatchType.PVE || Singleton<Globals>.Instance.State.CurrentMatch.Opponent.Type == eMatchType.CHAMPIONSHIP)
+				if (Singleton<Globals>.Instance.State.CurrentMatch.Opponent.Type == eMatchType.WORLD_TOUR || Singleton<Globals>.Instance.State.CurrentMatch.Opponent.Type == eMatchType.CHAMPIONSHIP)
 				{
 					btn = _readySubstBtn;
 				}

@@ -624,7 +624,7 @@ public class FieldInScheme : ExtentionBehaviour
         }
 
         foreach (BuilderShirt shirt in _shirts) {
-            if(!subst.ContainsKey(shirt.Player) && shirt.CurrentShirtState != BuilderShirt.ShirtState.OnCell) {
+            if(!subst.ContainsKey(shirt.Player) && shirt.CurrentShirtState != BuilderShirt.ShirtState.InCell) {
                 shirt.CurrentShirtState = BuilderShirt.ShirtState.MoveToCell;
             }
 
@@ -647,7 +647,7 @@ public class FieldInScheme : ExtentionBehaviour
             // while it returns to its cell.
             shirt.CurrentField = shirt.LastField = null;
             shirt.IsOutOfPosition = false;
-            if (shirt.CurrentShirtState != BuilderShirt.ShirtState.OnCell) shirt.CurrentShirtState = BuilderShirt.ShirtState.MoveToCell;
+            if (shirt.CurrentShirtState != BuilderShirt.ShirtState.InCell) shirt.CurrentShirtState = BuilderShirt.ShirtState.MoveToCell;
         }
         if (_builderType == eGameState.E_TEAM_TACTICS)
         {
@@ -667,7 +667,7 @@ public class FieldInScheme : ExtentionBehaviour
         {
             shirt.CurrentField = shirt.LastField = null;
             shirt.IsOutOfPosition = false;
-            if (shirt.CurrentShirtState != BuilderShirt.ShirtState.OnCell) shirt.CurrentShirtState = BuilderShirt.ShirtState.MoveToCell;
+            if (shirt.CurrentShirtState != BuilderShirt.ShirtState.InCell) shirt.CurrentShirtState = BuilderShirt.ShirtState.MoveToCell;
         }
 
         Globals.Instance.State.SchemesCombination.AutoSetupTeamScheme(AddPlayerOnField);

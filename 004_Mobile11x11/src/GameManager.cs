@@ -354,7 +354,7 @@ public class GameManager : GameInit
                 showDialog = PaymentsDialog.Show();
                 break;
             case eGameState.E_MATCH_CENTRE:
-                var state = stateData.data != null ? (eMCState)stateData.data : eMCState.MC_STARTING_INPUT;
+                var state = stateData.data != null ? (eMCState)stateData.data : eMCState.MC_NONE;
 
                 showDialog = MatchCentreDialog.Show(state);
                 break;

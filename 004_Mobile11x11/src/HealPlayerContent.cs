@@ -171,7 +171,7 @@ public class HealPlayerContent : MonoBehaviour
             PlayerRarity rarity = Globals.Instance.Parms.RarityParams.GetPlayerRarityById(Player.RarityId);
             // Rarity lookup result is assumed non-null; only the NONE rarity hides the border and
             // stripes.
-            if (rarity.Rarity != eRarity.NONE)
+            if (rarity.Rarity != eRarity.REGULAR)
             {
                 _lines.gameObject.SetActive(true);
                 _coloredBorder.gameObject.SetActive(true);

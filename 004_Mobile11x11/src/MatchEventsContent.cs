@@ -17,7 +17,7 @@ public class MatchEventsContent : MonoBehaviour
     public void Init(MatchStatisticDialog.DialogType type)
     {
         EventRow newRow;
-        if (type == MatchStatisticDialog.DialogType.LiveMatch)
+        if (type == MatchStatisticDialog.DialogType.Match)
         {
             List<GameEvent> events = Viewer.DataController.Instance.GetAllGameEvents();
 

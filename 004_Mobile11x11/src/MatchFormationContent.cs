@@ -14,7 +14,7 @@ public class MatchFormationContent : MonoBehaviour
         teamsInfo.Container.width = 1610;
         Utils.UpdateAnchors(teamsInfo.gameObject);
 
-        if (type == MatchStatisticDialog.DialogType.LiveMatch)
+        if (type == MatchStatisticDialog.DialogType.Match)
         {
             teamsInfo.Init();
         }

@@ -19,7 +19,7 @@ public class MatchLineupContent : MonoBehaviour
         teamsInfo.Container.width = 1610;
         Utils.UpdateAnchors(teamsInfo.gameObject);
 
-        if (type == MatchStatisticDialog.DialogType.LiveMatch)
+        if (type == MatchStatisticDialog.DialogType.Match)
         {
             teamsInfo.Init();
             Viewer.DataController DC = Viewer.DataController.Instance;

@@ -36,7 +36,7 @@ public class MatchPlayerRow : BaseRow
         PlayerRarity rarity = Globals.Instance.Parms.RarityParams.GetPlayerRarityById(player.RarityId);
         // Standard rarity leaves the prefab's look untouched. Every other tier turns on the
         // stripes and a border in its rarity colour.
-        if (rarity.Rarity != eRarity.STANDARD)
+        if (rarity.Rarity != eRarity.REGULAR)
         {
             switch (rarity.Rarity)
             {

@@ -70,7 +70,7 @@ public class MatchResultContent : MonoBehaviour
 	public void Init(MatchStatisticDialog.DialogType type)
 	{
 		IViewerDataController viewerDataController;
-		if (type == MatchStatisticDialog.DialogType.COMPLETE_MATCH)
+		if (type == MatchStatisticDialog.DialogType.Match)
 		{
 			viewerDataController = Singleton<Viewer.DataController>.Instance;
 		}
@@ -135,7 +135,7 @@ public class MatchResultContent : MonoBehaviour
 		}
 		// The time label starts as the time number of the current viewer frame. The reward branch
 		// below replaces it with an end-of-game alias.
-		if (type == MatchStatisticDialog.DialogType.COMPLETE_MATCH)
+		if (type == MatchStatisticDialog.DialogType.Match)
 		{
 			_timeNumberLbl.Alias = Singleton<Viewer.DataController>.Instance.GetTimeNumberByNumberFrame(Singleton<Viewer.TimeController>.Instance.Frame).ToString();
 			_homeFlag.CountryID = Singleton<Mobile11x11.Globals>.Instance.State.Team.CountryID;

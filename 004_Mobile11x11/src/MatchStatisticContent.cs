@@ -38,7 +38,7 @@ public class MatchStatisticContent : MonoBehaviour
 		component.transform.localPosition = new Vector3(0f, 385f);
 		int possession1;
 		int possession2;
-		if (type == MatchStatisticDialog.DialogType.COMPLETE_MATCH)
+		if (type == MatchStatisticDialog.DialogType.Match)
 		{
 			component.Init();
 			Statistics matchStatistic = Singleton<Viewer.DataController>.Instance.MatchStatistic;

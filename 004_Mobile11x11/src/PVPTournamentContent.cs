@@ -647,7 +647,7 @@ public class PVPTournamentContent : WTMapHolder
             UpdateButtons(eState.E_COMPLETED);
         }
         else if ((!Singleton<Mobile11x11.Globals>.Instance.State.PvPTournamentManager.IsInTournament || (Singleton<Mobile11x11.Globals>.Instance.State.PvPTournamentManager.IsInTournament && !IsThisTour))
-            && reason == Mobile11x11.eShopProblems.OK)
+            && reason == Mobile11x11.eShopProblems.E_NONE)
         {
             UpdateButtons(eState.E_NOT_JOINED);
         }

@@ -104,7 +104,7 @@ public class PVPTournamentGridCell : MonoBehaviour
     eShopProblems info = _tour.CheckRequirements();
     // The current tournament keeps its button even when requirements fail, so the player can still
     // leave.
-    if (info == eShopProblems.NONE || Globals.Instance.State.PvPTournamentManager.CurrentTournamentsID == _tour.id)
+    if (info == eShopProblems.E_NONE || Globals.Instance.State.PvPTournamentManager.CurrentTournamentsID == _tour.id)
     {
       _mgrLvlNeedGO.SetActive(false);
       _btn.gameObject.SetActive(true);
@@ -189,7 +189,7 @@ public class PVPTournamentGridCell : MonoBehaviour
     if (Globals.Instance.Parms.PvPTournamentParams.GetSectionParams(_tour.Section).IsItOpen())
     {
       eShopProblems info = _tour.CheckRequirements();
-      if (info == eShopProblems.NONE || Globals.Instance.State.PvPTournamentManager.CurrentTournamentsID == _tour.id)
+      if (info == eShopProblems.E_NONE || Globals.Instance.State.PvPTournamentManager.CurrentTournamentsID == _tour.id)
         _btn.gameObject.SetActive(true);
     }
     else

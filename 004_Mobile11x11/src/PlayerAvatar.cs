@@ -205,7 +205,7 @@ public class PlayerAvatar : MonoBehaviour {
 				var rarity = Globals.Instance.Parms.RarityParams.GetPlayerRarityById(_player.RarityId);
 				// EMPTY rarity means no highlight; BLACK rarity gets the gold silhouette, every
 				// other rarity the plain one.
-				if(rarity.Rarity != eRarity.EMPTY) {
+				if(rarity.Rarity != eRarity.REGULAR) {
 					if(rarity.Rarity == eRarity.BLACK) {
 						Highlight.spriteName = "silhouette_gold_head";
 					} else {

@@ -94,7 +94,7 @@ public class PlayerInfoContent : MonoBehaviour
         PlayerRarity rarity = Singleton<Mobile11x11.Globals>.Instance.Parms.RarityParams.GetPlayerRarityById(player.RarityId);
         // Unknown rarity keeps the default background and font; the label text is still set from
         // its alias.
-        if (rarity.Rarity != PlayerRarity.ePlayerRarity.Unknown)
+        if (rarity.Rarity != eRarity.REGULAR)
         {
             _rarityBack.gameObject.SetActive(true);
             _rarityBack.spriteName = "rarity_back_" + player.RarityId;

@@ -126,7 +126,7 @@ public class PlayerProfileAvatar : MonoBehaviour
 		_bg.color = rarity.ProfileAvatarColor;
 
 		// Stripes and border stay in their prefab state for white rarity.
-		if (rarity.Rarity != eRarity.WHITE)
+		if (rarity.Rarity != eRarity.REGULAR)
 		{
 			_stripes.gameObject.SetActive(true);
 			_coloredBorder.gameObject.SetActive(true);

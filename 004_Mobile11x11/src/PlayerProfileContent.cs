@@ -278,7 +278,7 @@ public class PlayerProfileContent : MonoBehaviour
         string text = Localization.Get(playerRarityById.Alias).String.ToLower();
         // Only non-common rarities get the bold label, coloured back and rarity bonus level;
         // common hides the bonus label.
-        if (playerRarityById.Rarity != eRarity.COMMON)
+        if (playerRarityById.Rarity != eRarity.REGULAR)
         {
             text = "[b]" + text + "[/b]";
             _rarityBack.gameObject.SetActive(true);

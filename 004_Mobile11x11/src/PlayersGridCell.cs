@@ -128,7 +128,7 @@ public abstract class PlayersGridCell : MonoBehaviour
 
         // White rarity leaves lines and border in their current state. Because cells are reused, a
         // cell that earlier showed a higher rarity keeps them active.
-        if (rarity.Rarity != eRarity.WHITE)
+        if (rarity.Rarity != eRarity.REGULAR)
         {
             _lines.gameObject.SetActive(true);
             _border.gameObject.SetActive(true);

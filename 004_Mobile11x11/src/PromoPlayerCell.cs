@@ -73,7 +73,7 @@ public class PromoPlayerCell : MonoBehaviour {
 		
 		// Common players keep the prefab look; stripes and border are only switched on for other
 		// rarities.
-		if (rarity.Rarity != eRarity.COMMON)
+		if (rarity.Rarity != eRarity.REGULAR)
 		{
 			_lines.gameObject.SetActive(true);
 			_border.gameObject.SetActive(true);

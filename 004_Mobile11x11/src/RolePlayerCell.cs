@@ -161,9 +161,9 @@ public class RolePlayerCell : ExtentionBehaviour
         }
 
         _noPerks.gameObject.SetActive(_player != null && _player.Perks.Count == 0);
-        // The side label appears only for the Defender and Corner roles. Index 0 means left and
+        // The side label appears only for the FreeKick and Corner roles. Index 0 means left and
         // any other index means right.
-        _side.gameObject.SetActive(Role == FootballerRole.Defender || Role == FootballerRole.Corner);
+        _side.gameObject.SetActive(Role == FootballerRole.FreeKick || Role == FootballerRole.Corner);
         _side.Alias = Index == 0 ? "corner_left_role" : "corner_right_role";
 
         // The cancel button depends on both the blocked flag and the player, so it is refreshed
@@ -187,7 +187,7 @@ public class RolePlayerCell : ExtentionBehaviour
             var playerParams = Globals.Instance.Parms.RarityParams.GetPlayerRarityById(_player.RarityId);
             _surnameLabel.color = Color.black; 
             
-            if (playerParams.Rarity != eRarity.COMMON)
+            if (playerParams.Rarity != eRarity.REGULAR)
             {
                 _lines.gameObject.SetActive(true);
                 _coloredBorder.gameObject.SetActive(true);

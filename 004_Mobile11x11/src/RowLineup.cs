@@ -236,7 +236,7 @@ public class RowLineup : MonoBehaviour
 			PlayerRarity rarity = Singleton<Globals>.Instance.Parms.RarityParams.GetPlayerRarityById(_player.RarityId);
 			// WHITE rarity keeps the default look; only BLACK and PURPLE swap the background
 			// sprite, and every non-white rarity gets its colours.
-			if (rarity.Rarity != eRarity.WHITE)
+			if (rarity.Rarity != eRarity.REGULAR)
 			{
 				Lines.gameObject.SetActive(true);
                 Border.gameObject.SetActive(true);

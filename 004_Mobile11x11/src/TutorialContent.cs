@@ -222,7 +222,7 @@ public class TutorialContent : MonoBehaviour
 			}
 		}
 
-		if (this._chain.Type == eTutorChain.INIT_MONEY && this._step.Type == eTutorStep.MESSAGE)
+		if (this._chain.Type == eTutorChain.INIT_MONEY && this._step.Type == eTutorStep.TEXT)
 		{
 			this.BlinkMessage.Format(Localization.Get("tutor_tap_txt").String);
 		}
@@ -268,7 +268,7 @@ public class TutorialContent : MonoBehaviour
 			SelravexUISprite sprite = this.Message.GetComponentInChildren<SelravexUISprite>();
 			sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, 8f);
 		}
-		else if (this._chain.Type == eTutorChain.HELP_US && this._step.Type == eTutorStep.USER_FEEDBACK)
+		else if (this._chain.Type == eTutorChain.NONE && this._step.Type == eTutorStep.USER_FEEDBACK)
 		{
 			this.Message.Margin = new Vector2(0, this._step.MessageLineSpacing);
 			this.Message.overflowMethod = UILabel.Overflow.ShrinkContent;
@@ -777,7 +777,8 @@ public class TutorialContent : MonoBehaviour
 
 	/// <summary>
 	/// This sets _ready to false right away, so no further clicks or drags are forwarded during the
-	/// fade. For HELP_US the step is not marked done here; the button callback does that instead.
+	/// fade. For a lone step (its chain is NONE, as for the feedback message) the step is not
+	/// marked done here; the button callback does that instead.
 	/// </summary>
 	public void StartHideTween()
 	{
@@ -785,7 +786,7 @@ public class TutorialContent : MonoBehaviour
 		this.Tween.delay = 0;
 		this.Tween.PlayReverse();
 		this._ready = false;
-		if (this._chain.Type == eTutorChain.HELP_US)
+		if (this._chain.Type == eTutorChain.NONE)
 		{
 			return;
 		}
@@ -816,13 +817,13 @@ public class TutorialContent : MonoBehaviour
 	public void OnEndTweenEnd()
 	{
 		if (this._chain.Type == eTutorChain.CHOOSE_COMMAND
-			&& this._step.Type == eTutorStep.MESSAGE)
+			&& this._step.Type == eTutorStep.TEXT)
 		{
 			ChooseCommandDialog.Show();
 		}
 
 		if (this._chain.Type == eTutorChain.CHOOSE_FORM
-			&& this._step.Type == eTutorStep.MESSAGE)
+			&& this._step.Type == eTutorStep.TEXT)
 		{
 			ChooseFormDialog.Show();
 		}

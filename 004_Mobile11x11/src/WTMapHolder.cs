@@ -16,7 +16,7 @@ public class WTMapHolder : MonoBehaviour {
 				Map.gameObject.name = "Map";
 			}
 			
-			if(value != eWTZones.E_UNSPECIFIED) {
+			if(value != eWTZones.E_WORLD) {
 				WTParmZone wtZoneParm = Globals.Instance.Parms.WorldTourParms.GetZone(value);
 				Map.mainTexture = GlobalLoad.Get<Texture>(GlobalVars.WTMapsPath + wtZoneParm.MapTextureName + ".png");
 			}

@@ -186,6 +186,7 @@ namespace Mobile11x11
 	[Flags]
 	public enum eCurrency
 	{
+		E_NONE				= 0,
 		E_MONEY				= 1 << 0,
 		E_XP				= 1 << 1,
 		E_BOOST				= 1 << 2,

@@ -394,7 +394,7 @@ namespace Mobile11x11
 			// Storage buildings are returned without the currency filter. Every other result is
 			// cast to ResourceKeeper, so non-storage buildings of this resource type must be
 			// keepers.
-			if (resourceType == eBuildResourceType.STORAGE)
+			if (resourceType == eBuildResourceType.E_RESOURCE_KEEPER)
 				return tmp;
 			var tmp2 = tmp.FindAll(delegate(Building b) {
 				return (b as ResourceKeeper).Currency == currency;

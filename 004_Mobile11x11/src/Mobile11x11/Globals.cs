@@ -375,7 +375,7 @@ namespace Mobile11x11
 			Debug.Log ("User was kicked!");
 			// A KICK reason means another connection took over. Any other reason is shown as
 			// maintenance.
-			ReconnectDialog.Show(content.reason == KickReason.ANOTHER_SESSION_LOGIN ? ReconnectDialog.ReconnectReason.OTHER_CONNECTION : ReconnectDialog.ReconnectReason.MAINTENANCE);
+			ReconnectDialog.Show(content.reason == KickReason.ANOTHER_SESSION_LOGIN ? ReconnectDialog.ReconnectReason.ANOTHER_SESSION_LOGIN : ReconnectDialog.ReconnectReason.MAINTANANCE);
 			EventManager.Instance.callEvent (InGameEvent.SFS_CONNECTION_ERROR);
 		}
 

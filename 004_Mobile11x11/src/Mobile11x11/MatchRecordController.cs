@@ -556,7 +556,7 @@ namespace Mobile11x11 {
             // simulated as FRIENDLY.
             Library11x11.MatchType matchType = Library11x11.MatchType.CUP;
 
-            if (Globals.Instance.State.CurrentMatch.Opponent.Type == eMatchType.PVP_PEER) {
+            if (Globals.Instance.State.CurrentMatch.Opponent.Type == eMatchType.FAKE_PVP_LEAGUE) {
                 matchType = Library11x11.MatchType.FRIENDLY;
             }
 

@@ -484,14 +484,14 @@ namespace Mobile11x11
 		public void GetCurrentMatchPrize(out int money, out int xp)
 		{
 			// The match counts as won only when the last stage played is also the last stage won.
-			eMatchResultType result = (LastPlayerStage == LastPlayerWon) ? eMatchResultType.E_WIN_MATCH : eMatchResultType.E_LOSE_MATCH;
+			eMatchResultType result = (LastPlayerStage == LastPlayerWon) ? eMatchResultType.E_VICTORY : eMatchResultType.E_LOSE;
 			GetCurrentMatchPrize(result, out money, out xp);
 		}
 
 		public void GetCurrentMatchPrize(eMatchResultType result, out int money, out int xp)
 		{
 			xp = AwardManager.Instance.CalcAwardXP(result, 1f);
-			money = (result == eMatchResultType.E_WIN_MATCH ? (Globals.Instance.State.StadiumUpgrades.MoneyBonus + Globals.Instance.State.VipRank.MoneyBonus) : 0);
+			money = (result == eMatchResultType.E_VICTORY ? (Globals.Instance.State.StadiumUpgrades.MoneyBonus + Globals.Instance.State.VipRank.MoneyBonus) : 0);
 		}
 
 		public void GetCurrentTournamentPrize(out int money, out int boosters)

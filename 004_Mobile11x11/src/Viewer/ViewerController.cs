@@ -156,7 +156,7 @@ namespace Viewer
 				sh.SetTarget = fPuppet.Leg;
 				
 				fPuppet.SetData(Globals.Instance.State.Team.Kit, player.Number, 
-					player.Position == Positions.GK ? FootballerPuppet.ePosType.GOALKEEPER : FootballerPuppet.ePosType.DEFAULT); 				
+					player.Position == Positions.GK ? FootballerPuppet.ePosType.PLAYER_GK : FootballerPuppet.ePosType.NOT_GK); 				
 				fPuppet.percController = percController;
 				fPuppet.name = string.Format("{0} {1}", player.FirstName, player.LastName);
 				fPuppet.transform.parent = playersTransform;			
@@ -174,7 +174,7 @@ namespace Viewer
 				sh.SetTarget = fPuppet.Leg;
 				
 				fPuppet.SetData(Globals.Instance.State.CurrentMatch.Opponent.Kit, player.Number, 
-					 player.Position == Positions.GK ? FootballerPuppet.ePosType.VRATAR : FootballerPuppet.ePosType.DEFAULT );
+					 player.Position == Positions.GK ? FootballerPuppet.ePosType.OPPONENT_GK : FootballerPuppet.ePosType.NOT_GK );
 				
 				fPuppet.percController = percController;
 				fPuppet.name = string.Format("{0} {1}", player.FirstName, player.LastName);

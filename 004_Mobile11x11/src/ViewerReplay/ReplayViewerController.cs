@@ -47,7 +47,7 @@ namespace ViewerReplay {
 				var shirt = Selravex.SelravexUtils.Instantiate<Viewer.FootballerPuppet>( GlobalVars.FootballerShirtPath );
 				var shadow = Selravex.SelravexUtils.Instantiate<Shadow>(GlobalVars.PlayerShadowPath);
 				shadow.SetTarget = shirt.Leg;
-				shirt.SetData( team.KitInfo, player.Number, player.Position == Positions.GK ? Viewer.FootballerPuppet.ePosType.Midfielder : Viewer.FootballerPuppet.ePosType.Player );
+				shirt.SetData( team.KitInfo, player.Number, player.Position == Positions.GK ? Viewer.FootballerPuppet.ePosType.PLAYER_GK : Viewer.FootballerPuppet.ePosType.NOT_GK );
 				shirt.percController = percController;
 				shirt.transform.position = new Vector3( 0, 0, -50 );
 				ReplayMasterPuppeteer.Instance.AddPlayer( player.Id, shirt.transform );
@@ -57,9 +57,8 @@ namespace ViewerReplay {
 				var shirt = Selravex.SelravexUtils.Instantiate<Viewer.FootballerPuppet>( GlobalVars.FootballerShirtPath );
 				var shadow = Selravex.SelravexUtils.Instantiate<Shadow>(GlobalVars.PlayerShadowPath);
 				shadow.SetTarget = shirt.Leg;
-				// Opponent midfielders use the Opponent pose type, while home midfielders use
-				// Midfielder.
-				shirt.SetData( team.KitInfo, player.Number, player.Position == Positions.GK ? Viewer.FootballerPuppet.ePosType.Opponent : Viewer.FootballerPuppet.ePosType.Player );
+				// The opponent's goalkeeper wears the opponent's goalkeeper kit, the user's the user's.
+				shirt.SetData( team.KitInfo, player.Number, player.Position == Positions.GK ? Viewer.FootballerPuppet.ePosType.OPPONENT_GK : Viewer.FootballerPuppet.ePosType.NOT_GK );
 				shirt.percController = percController;
 				shirt.transform.position = new Vector3( 0, 0, -50 );
 				ReplayMasterPuppeteer.Instance.AddPlayer( player.Id, shirt.transform );
