@@ -107,6 +107,7 @@ namespace GameServer
             On<common.NullDTO>("refresh_team_stamina", RefreshTeamStamina);
             On<common.Int32>("refresh_kicker_stamina", RefreshKickerStamina);
             On<selrizo.UpdateKicker>("update_kicker", UpdateKicker);
+            On<selrizo.UpdateKickers>("update_kickers", UpdateSquad);
             On<common.Int32>("training", Training);
             On<common.Int32>("boost_training", BoostTraining);
             On<common.Int32>("sell_kicker", SellKicker);

@@ -1,11 +1,12 @@
 // Part of the game server stand-in: the squad (save_arrangement, update_team_arrangement,
 // update_team_tactics, update_team_roles, refresh_team_stamina, refresh_kicker_stamina,
-// update_kicker, training, boost_training, sell_kicker, heal_kicker_injury). Training levels,
+// update_kicker, update_kickers, training, boost_training, sell_kicker, heal_kicker_injury). Training levels,
 // times and XP costs, stamina prices and healing prices come from Assets/Parameters
 // (PlayersProgress.yaml, Specialists.yaml, Injuries.yaml, Buildings.yaml, VipRanks.yaml), priced as
 // the client prices them; trainings and injuries end with time, and stamina comes back with time.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
@@ -242,6 +243,43 @@ namespace GameServer
             k.injury_update_time = 0;
             k.stamina = MaxStamina;
             return new selrizo.HealInjuryResponse { light_injury_count = a.Club.injury.light_injury_count, heavy_injury_count = a.Club.injury.heavy_injury_count };
+        }
+
+        /// <summary>
+        /// update_kickers: after each simulated half the players' stamina, cards and injuries. A new
+        /// injury gets its time (and stamina) drawn by weight from Injuries.yaml; the answer holds
+        /// every injured player's injury, its end and his stamina.
+        /// </summary>
+        private object UpdateSquad(Account a, selrizo.UpdateKickers request)
+        {
+            Dictionary<object, object> injuries = Data.Section("Injuries", "Injury");
+            Random random = new Random(unchecked((int)Now));
+            selrizo.InjuryKickersResponse response = new selrizo.InjuryKickersResponse();
+            foreach (selrizo.UpdateKickers.UpdatedKicker u in request.kickers)
+            {
+                selrizo.Kicker k = Kicker(a, u.kicker_id);
+                if (k == null)
+                    continue;
+                k.stamina = Math.Max(0, Math.Min(MaxStamina, u.stamina));
+                k.reds = u.reds;
+                k.disqual = u.disqual;
+                k.current_position = u.current_position;
+                bool injured = u.injury != selrizo.InjuryType.NONE && u.injury != 0;
+                if (injured && !Injured(k))
+                {
+                    List<Dictionary<object, object>> kinds = GameData.Maps(injuries[u.injury == selrizo.InjuryType.HEAVY ? "HeavyInjury" : "LightInjury"]);
+                    double roll = random.NextDouble() * kinds.ConvertAll(x => GameData.Number(x, "Weight")).Sum();
+                    Dictionary<object, object> kind = kinds.Find(x => (roll -= GameData.Number(x, "Weight")) < 0) ?? kinds[kinds.Count - 1];
+                    k.injury_update_time = Now + Duration(a, GameData.Int(kind, "InjuryTime"));
+                    k.stamina = kind.ContainsKey("SetStamina") ? GameData.Int(kind, "SetStamina") : Math.Max(0, k.stamina - GameData.Int(kind, "StaminaLoss"));
+                }
+                if (injured)
+                {
+                    k.injury = u.injury;
+                    response.kickers.Add(new selrizo.InjuryKickersResponse.InjuryKicker { kicker_id = k.id, injury = k.injury, injury_update_time = k.injury_update_time, stamina = k.stamina });
+                }
+            }
+            return response;
         }
 
         /// <summary>Brings the squad up to now: trainings and injuries over, stamina back, the day's counters reset.</summary>
