@@ -36,7 +36,7 @@ public class UIWidget : UIRect
 	[SerializeField] protected int mDepth = 0;
 
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;
+	[SerializeField] protected float mAspectRatio = 1f;
 
 	[System.NonSerialized] UIPanel mPanel;
 
@@ -50,6 +50,13 @@ public class UIWidget : UIRect
 	{
 		get { return mHeight; }
 		set { SetDimensions(keepAspectRatio == AspectRatioSource.BasedOnHeight ? Mathf.RoundToInt(value * aspectRatio) : mWidth, value); }
+	}
+
+	/// <summary>Width over height: the current one while the size is free, else the one the size keeps.</summary>
+	public float aspectRatio
+	{
+		get { return keepAspectRatio == AspectRatioSource.Free ? (float)mWidth / mHeight : mAspectRatio; }
+		set { mAspectRatio = value; }
 	}
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
@@ -76,7 +83,6 @@ public class UIWidget : UIRect
 		}
 		mWidth = w;
 		mHeight = h;
-		if (keepAspectRatio == AspectRatioSource.Free) aspectRatio = (float)w / h;
 		MarkAsChanged();
 		if (onChange != null) onChange();
 	}
