@@ -111,7 +111,8 @@ namespace GameServer
             for (int i = 0; i < count; i++)
             {
                 int country = countries.Count > 0 ? GameData.Int(countries[random.Next(countries.Count)], "id") : a.Club.country_id;
-                selrizo.Kicker k = NewKicker(random, 0, MarketPositions[random.Next(MarketPositions.Length)], country);
+                // A market player goes by his slot's id; he gets the squad's next id and number when bought.
+                selrizo.Kicker k = NewKicker(random, i + 1, MarketPositions[random.Next(MarketPositions.Length)], country);
                 k.level = Math.Max(1, level + random.Next(-1, 2));
                 k.talent = random.Next(1, 4);
                 int roll = random.Next(100);
