@@ -35,8 +35,8 @@ namespace Library11x11
 		public Positions CombinationPosition { get { return _combination; } set { _combination = value; } }
 		public TeamType TeamType { get; set; }
 
-		public List<Pair<Perk, int>> Perks { get { return _perks; } }
-		public List<Pair<Skill, int>> Skills { get { return _skillsList; } }
+		public List<Pair<Perk, int>> Perks { get { return _perks; } set { _perks = value; } }
+		public List<Pair<Skill, int>> Skills { get { return _skillsList; } set { _skillsList = value; } }
 
 		public List<Pair<Skill, int>> getSkillsList()
 		{

@@ -8,6 +8,7 @@ namespace Library11x11
 		public GeneralTactic GeneralTactic { get; set; }
 		public AttackStyle AttackStyle { get; set; }
 		public TacklingStyle TacklingStyle { get; set; }
+		public byte Attack { get { return (byte)AttackStyle; } }
 
 		public Tactic(GeneralTactic general, AttackStyle attack, TacklingStyle tackling)
 		{

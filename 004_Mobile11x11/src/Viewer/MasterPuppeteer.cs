@@ -145,8 +145,8 @@ namespace Viewer
             }
 
             if (Referee) {
-                Referee.position = Vector3.Lerp (new Vector3 (frame1.refereeCoords.X, _height , frame1.refereeCoords.Y),
-                    new Vector3 (frame2.refereeCoords.X, _height , frame2.refereeCoords.Y),
+                Referee.position = Vector3.Lerp (new Vector3 ((float)frame1.refereeCoords.X, _height , (float)frame1.refereeCoords.Y),
+                    new Vector3 ((float)frame2.refereeCoords.X, _height , (float)frame2.refereeCoords.Y),
                     bias);
             }
 	
@@ -155,21 +155,21 @@ namespace Viewer
                 {
                     // On teleport the ball takes the next frame's spot and the clone keeps the
                     // previous one, for one frame only.
-                    Ball.position = new Vector3( frame2.ballCoords.X, frame2.ballCoords.Z + _ballHeight, frame2.ballCoords.Y);
-                    BallClone.position = new Vector3( frame1.ballCoords.X, frame1.ballCoords.Z + _ballHeight, frame1.ballCoords.Y);
+                    Ball.position = new Vector3( (float)frame2.ballCoords.X, (float)frame2.ballCoords.Z + _ballHeight, (float)frame2.ballCoords.Y);
+                    BallClone.position = new Vector3( (float)frame1.ballCoords.X, (float)frame1.ballCoords.Z + _ballHeight, (float)frame1.ballCoords.Y);
                     ballTeleportation = false;
                 }
                 else if(!lockBallMove)
                 {
-                    Ball.position = Vector3.Lerp(new Vector3(frame1.ballCoords.X, frame1.ballCoords.Z + _ballHeight, frame1.ballCoords.Y),
-                        new Vector3(frame2.ballCoords.X, frame2.ballCoords.Z + _ballHeight, frame2.ballCoords.Y),
+                    Ball.position = Vector3.Lerp(new Vector3((float)frame1.ballCoords.X, (float)frame1.ballCoords.Z + _ballHeight, (float)frame1.ballCoords.Y),
+                        new Vector3((float)frame2.ballCoords.X, (float)frame2.ballCoords.Z + _ballHeight, (float)frame2.ballCoords.Y),
                         bias);
                 }
                 if(!Singleton<TimeController>.Instance.Pause)
                 {
                     // Spin is applied once per rendered frame, so its visible speed depends on the
                     // frame rate.
-                    Ball.Rotate(new Vector3(frame2.ballSpin.X, frame2.ballSpin.Y, frame2.ballSpin.Z));
+                    Ball.Rotate(new Vector3((float)frame2.ballSpin.X, (float)frame2.ballSpin.Y, (float)frame2.ballSpin.Z));
                 }
                 else
                 {
@@ -180,8 +180,8 @@ namespace Viewer
 
             foreach (var item in _players) {
                 if (frame1.FootballersCoords.ContainsKey (item.Key) && frame2.FootballersCoords.ContainsKey (item.Key)) {
-                    _players [item.Key].position = Vector3.Lerp (new Vector3 (frame1.FootballersCoords [item.Key].X, _height, frame1.FootballersCoords [item.Key].Y),
-                        new Vector3 (frame2.FootballersCoords [item.Key].X, _height, frame2.FootballersCoords [item.Key].Y),
+                    _players [item.Key].position = Vector3.Lerp (new Vector3 ((float)frame1.FootballersCoords [item.Key].X, _height, (float)frame1.FootballersCoords [item.Key].Y),
+                        new Vector3 ((float)frame2.FootballersCoords [item.Key].X, _height, (float)frame2.FootballersCoords [item.Key].Y),
                         bias);
                 } else {
                     // Players missing from either frame are parked off the pitch at z = -50.

@@ -189,8 +189,8 @@ namespace ViewerReplay
             {
                 // bias is the fraction between the two frames; for example 0.25 puts the referee a
                 // quarter of the way from prevFrame to nextFrame.
-                Referee.position = Vector3.Lerp(new Vector3(prevFrame.RefereeCoords.X, _height, prevFrame.RefereeCoords.Y),
-                                               new Vector3(nextFrame.RefereeCoords.X, _height, nextFrame.RefereeCoords.Y),
+                Referee.position = Vector3.Lerp(new Vector3((float)prevFrame.RefereeCoords.X, _height, (float)prevFrame.RefereeCoords.Y),
+                                               new Vector3((float)nextFrame.RefereeCoords.X, _height, (float)nextFrame.RefereeCoords.Y),
                                                bias);
             }
             
@@ -200,20 +200,20 @@ namespace ViewerReplay
                 // previous one, so the jump isn't drawn as a slide.
                 if (ballTeleportation)
                 {
-                    Ball.position = new Vector3(nextFrame.BallCoords.X, nextFrame.BallCoords.Z + _ballHeight, nextFrame.BallCoords.Y);
-                    BallClone.position = new Vector3(prevFrame.BallCoords.X, prevFrame.BallCoords.Z + _ballHeight, prevFrame.BallCoords.Y);
+                    Ball.position = new Vector3((float)nextFrame.BallCoords.X, (float)nextFrame.BallCoords.Z + _ballHeight, (float)nextFrame.BallCoords.Y);
+                    BallClone.position = new Vector3((float)prevFrame.BallCoords.X, (float)prevFrame.BallCoords.Z + _ballHeight, (float)prevFrame.BallCoords.Y);
                     ballTeleportation = false;
                 }
                 else
                 {
-                    Ball.position = Vector3.Lerp(new Vector3(prevFrame.BallCoords.X, prevFrame.BallCoords.Z + _ballHeight, prevFrame.BallCoords.Y),
-                                    new Vector3(nextFrame.BallCoords.X, nextFrame.BallCoords.Z + _ballHeight, nextFrame.BallCoords.Y),
+                    Ball.position = Vector3.Lerp(new Vector3((float)prevFrame.BallCoords.X, (float)prevFrame.BallCoords.Z + _ballHeight, (float)prevFrame.BallCoords.Y),
+                                    new Vector3((float)nextFrame.BallCoords.X, (float)nextFrame.BallCoords.Z + _ballHeight, (float)nextFrame.BallCoords.Y),
                                     bias);
                 }
 
                 if (!ReplayTimeController.Instance.Pause)
                 {
-                    Ball.Rotate(new Vector3(nextFrame.BallSpin.X, nextFrame.BallSpin.Y, nextFrame.BallSpin.Z), Space.World);
+                    Ball.Rotate(new Vector3((float)nextFrame.BallSpin.X, (float)nextFrame.BallSpin.Y, (float)nextFrame.BallSpin.Z), Space.World);
                 }
                 else
                 {
@@ -226,8 +226,8 @@ namespace ViewerReplay
             {
                 if (prevFrame.FootballersCoords.ContainsKey(player.Key) && nextFrame.FootballersCoords.ContainsKey(player.Key))
                 {
-                    _players[player.Key].position = Vector3.Lerp(new Vector3(prevFrame.FootballersCoords[player.Key].X, _height, prevFrame.FootballersCoords[player.Key].Y),
-                                                                new Vector3(nextFrame.FootballersCoords[player.Key].X, _height, nextFrame.FootballersCoords[player.Key].Y),
+                    _players[player.Key].position = Vector3.Lerp(new Vector3((float)prevFrame.FootballersCoords[player.Key].X, _height, (float)prevFrame.FootballersCoords[player.Key].Y),
+                                                                new Vector3((float)nextFrame.FootballersCoords[player.Key].X, _height, (float)nextFrame.FootballersCoords[player.Key].Y),
                                                                 bias);
                 }
                 else
