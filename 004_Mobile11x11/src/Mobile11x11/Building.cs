@@ -203,6 +203,11 @@ namespace Mobile11x11
 					_timeLeft = 0.0f;
 				}
 			}
+			// An upgrade whose time is over (or was over at load) reaches its level.
+			if (_timeLeft <= 0.0f)
+			{
+				Finish();
+			}
 		}
 		public virtual void EndUpgrading()
 		{

@@ -78,7 +78,7 @@ namespace Mobile11x11
 
 			TimeLeft -= dt;
 			if (TimeLeft <= 0)
-				TimeLeft = 0;
+				EndUpgrading();
 		}
 
 		/// <summary>
