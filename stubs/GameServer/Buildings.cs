@@ -133,8 +133,12 @@ namespace GameServer
         private void Complete(Account a, selrizo.Building b)
         {
             b.level++;
+            Dictionary<object, object> part = Data.StadiumPart(b.id);
+            if (part != null)
+                a.Club.fans += GameData.Int(GameData.Level(part, b.level), "Fans");
+            // It produces from the end of its upgrade (now when it is ended early).
+            a.CollectedAt[b.id] = b.build_finish_time != 0 && b.build_finish_time < Now ? b.build_finish_time : Now;
             b.build_finish_time = 0;
-            a.CollectedAt[b.id] = Now;
         }
 
         /// <summary>Sets what a building holds: production since it was last emptied, capped by its capacity.</summary>
