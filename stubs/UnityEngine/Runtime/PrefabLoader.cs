@@ -128,18 +128,42 @@ namespace UnityEngine
             {
                 if (typeCache.TryGetValue(name, out Type found) && found != null) return found;
                 List<Type> matches = new List<Type>();
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (Assembly a in Assemblies())
                 {
                     Type[] types;
                     try { types = a.GetTypes(); }
                     catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                    matches.AddRange(types.Where(t => typeof(Component).IsAssignableFrom(t) && (t.FullName == name || t.Name == name)));
+                    matches.AddRange(types.Where(t => typeof(Component).IsAssignableFrom(t) && (TypeName(t) == name || t.Name == name)));
                 }
-                found = matches.FirstOrDefault(t => t.FullName == name) ?? (matches.Count == 1 ? matches[0] : null);
+                found = matches.FirstOrDefault(t => TypeName(t) == name) ?? (matches.Count == 1 ? matches[0] : null);
                 if (found == null && matches.Count > 1)
                     throw new FormatException("component type " + name + " is ambiguous: " + string.Join(", ", matches.Select(t => t.FullName)));
                 return typeCache[name] = found;
             }
+        }
+
+        static string TypeName(Type t) { return t.FullName.Replace('+', '.'); }
+
+        // The loaded assemblies and, as the engine loads every script assembly at start, those they reference.
+        static IEnumerable<Assembly> Assemblies()
+        {
+            Dictionary<string, Assembly> seen = new Dictionary<string, Assembly>();
+            Queue<Assembly> queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            if (Assembly.GetEntryAssembly() != null) queue.Enqueue(Assembly.GetEntryAssembly());
+            while (queue.Count > 0)
+            {
+                Assembly a = queue.Dequeue();
+                string name = a.GetName().Name;
+                if (seen.ContainsKey(name) || name.StartsWith("System") || name.StartsWith("Microsoft")) continue;
+                seen[name] = a;
+                foreach (AssemblyName r in a.GetReferencedAssemblies())
+                {
+                    if (seen.ContainsKey(r.Name)) continue;
+                    try { queue.Enqueue(Assembly.Load(r)); }
+                    catch (Exception) { }
+                }
+            }
+            return seen.Values;
         }
 
         static void Assign(Object target, string member, string value, GameObject root, string where)
