@@ -69,6 +69,7 @@ public abstract class UIBasicSprite : UIWidget
 }
 
 /// <summary>Where one sprite sits in its atlas's texture, in pixels.</summary>
+[System.Serializable]
 public class UISpriteData
 {
 	public string name = "Sprite";
