@@ -247,6 +247,24 @@ public class FrameworkTests : IDisposable
     }
 
     [Fact]
+    public void EventManagerQueuesTheMainScreenEventsCalledOutsideTheMainScreen()
+    {
+        GameManager.Delete();
+        var quest = new object();
+
+        // EventManager listens to its own main-screen events and queues them elsewhere.
+        EventManager.Instance.callEvent(InGameEvent.QUEST_COMPLETE, quest);
+
+        ExtentionBehaviour.CallEventArgs queued = Assert.Single(EventManager.Instance.DelayedEvents);
+        Assert.Same(quest, queued.Content);
+        Assert.Equal((int)InGameEvent.QUEST_COMPLETE, queued.Event);
+
+        EventManager.Instance.removeEvent(InGameEvent.QUEST_COMPLETE);
+        EventManager.Instance.callEvent(InGameEvent.QUEST_COMPLETE, quest);
+        Assert.Single(EventManager.Instance.DelayedEvents);
+    }
+
+    [Fact]
     public void GlobalTimerTicksEverySecondAndKeepsServerTime()
     {
         long serverMs = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds + 3600 * 1000L;
