@@ -78,7 +78,9 @@ namespace UnityEngine
         // Destroys every object and forgets scenes' state, timers, caches and prefs, for a fresh start.
         public static void Reset()
         {
-            foreach (GameObject root in roots.ToArray()) DestroyNow(root);
+            // What OnDestroy creates (a singleton fetched to unsubscribe) goes as well.
+            for (GameObject[] left = Roots(); left.Length > 0; left = Roots())
+                foreach (GameObject root in left) DestroyNow(root);
             roots.Clear(); pendingStart.Clear(); destroyQueue.Clear();
             Coroutines.Clear(); Invokes.Clear(); Resources.Clear(); PlayerPrefs.Unload();
             pendingScene = null; ActiveSceneName = ""; ActiveSceneIndex = -1; QuitRequested = false;
