@@ -16,6 +16,7 @@ public class NotEnoughResourcesContent : MonoBehaviour
     public SelravexUILabel msgLbl;
 
     private selrizo.ResourceType resourceType;
+    private Mobile11x11.eCurrency currency;
     private int missingResourceCount;
     private int boosterCost;
 
@@ -77,6 +78,7 @@ public class NotEnoughResourcesContent : MonoBehaviour
 
     public void Init(Mobile11x11.eCurrency type, long resourceCost, string msgAlias)
     {
+        currency = type;
         if (type == Mobile11x11.eCurrency.E_MONEY)
         {
             resourceType = selrizo.ResourceType.MONEY;
@@ -132,6 +134,8 @@ public class NotEnoughResourcesContent : MonoBehaviour
         // Unsubscribing first means a later success event for another exchange does not run this
         // handler again.
         EventManager.Instance.removeEventListener(InGameEvent.BOOSTER_EXCHANGE_SUCCESS, OnExchangeSuccess);
+        // The server has added what the boosters bought; the client's balance follows before the action is retried.
+        Mobile11x11.Globals.Instance.State.Resources.AddResourceCount(currency, missingResourceCount);
 
         if (OnExchange != null)
         {

@@ -52,7 +52,6 @@ namespace Selravex.UI
         public bool ChangeFontForBoldTag;
         public Vector2 Margin;
 
-        [NonSerialized]
         public List<ImageData> ImagesInfo;
         [NonSerialized]
         public Func<string, string> PreFormatFunc;
