@@ -1,6 +1,7 @@
 // Part of the game server stand-in: the parameter data the answers are computed from, read from
 // the client's own YAML under Assets/Parameters (buildings, stadium parts, builders, manager levels,
-// countries, players' starting level).
+// countries, players' starting level; the championship, world tour, PvP leagues and tournaments,
+// alliances).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +18,14 @@ namespace GameServer
         public readonly List<Dictionary<object, object>> ManagerLevels;
         public readonly List<Dictionary<object, object>> Countries;
         public readonly int TeamLevel;
+        // Matches and alliances (Championship.cs, WorldTour.cs, Pvp.cs, PvpTournaments.cs, Alliances.cs).
+        public readonly Dictionary<object, object> Championship;
+        public readonly List<Dictionary<object, object>> WorldTourZones;
+        public readonly List<Dictionary<object, object>> Leagues;
+        public readonly List<object> LeaguePoints;
+        public readonly List<Dictionary<object, object>> PvpTournaments;
+        public readonly int LeavePvpTourMinutes;
+        public readonly Dictionary<object, object> Alliance;
 
         public GameData(string assetsRoot)
         {
@@ -27,6 +36,15 @@ namespace GameServer
             ManagerLevels = Maps(Read(dir, "ManagerProgress")["Levels"]);
             Countries = Maps(Read(dir, "Countries")["Countries"]);
             TeamLevel = Int(Map(Read(dir, "PlayersProgress")["Initial"]), "TeamLevel");
+            Championship = Map(Read(dir, "ChampionshipParms")["Championship"]);
+            WorldTourZones = Maps(Maps(Read(dir, "WorldTourParms")["WorldTour"])[0]["Zones"]);
+            Dictionary<object, object> leagues = Map(Read(dir, "LeaguesInfo")["Pvpyaml"]);
+            Leagues = Maps(leagues["Leagues"]);
+            LeaguePoints = (List<object>)leagues["PointsRewardFunction"];
+            Dictionary<object, object> tours = Read(dir, "PvPTourParms");
+            PvpTournaments = Maps(tours["PvpTournaments"]);
+            LeavePvpTourMinutes = Int(tours, "LeavePvPTourMinutes");
+            Alliance = Map(Read(dir, "Alliance")["Alliance"]);
         }
 
         public Dictionary<object, object> Building(int id)

@@ -87,6 +87,42 @@ namespace GameServer
             // Team.cs
             On<selrizo.GenerateTeamRequest>("generate_team", GenerateTeam);
             On<selrizo.UpdateCommonInfo>("update_common_info", UpdateCommonInfo);
+            // Matches, leagues, tournaments, alliances and chat (Championship.cs, WorldTour.cs, Pvp.cs,
+            // PvpTournaments.cs, Alliances.cs, Chat.cs); at login the season is checked and ads shown.
+            On<common.NullDTO>("generate_championship_schedule", GenerateChampionship);
+            On<selrizo.ChampionshipMatchResult>("complete_championship_tour", CompleteChampionshipTour);
+            On<common.NullDTO>("buy_championship_match", BuyChampionshipMatch);
+            On<selrizo.CompleteStageRequest>("complete_wt_stage", CompleteWtStage);
+            On<selrizo.pvp.Team>("join_pvp", JoinPvp);
+            On<common.NullDTO>("leave_pvp", LeavePvp);
+            On<selrizo.pvp.PvPTimeInfo>("start_pvp_time", StartPvpTime);
+            On<selrizo.pvp.PvPTimeView>("view_pvp_time", ViewPvpTime);
+            On<selrizo.pvp.PvPTimeView>("end_view_pvp_time", EndViewPvpTime);
+            On<selrizo.pvp.PvPTimeResult>("finish_pvp", FinishPvp);
+            On<common.Int64>("restore_pvp_match", RestorePvpMatch);
+            On<common.NullDTO>("season_reward", SeasonRewardFor);
+            On<common.NullDTO>("get_pvp_league", GetPvpLeague);
+            On<common.NullDTO>("pvp_tournaments_list", PvpTournamentsList);
+            On<common.Int32>("pvp_tournaments_join", PvpTournamentsJoin);
+            On<common.NullDTO>("pvp_tournaments_leave", PvpTournamentsLeave);
+            On<common.Int32>("pvp_tournament_cooldown", PvpTournamentCooldown);
+            On<common.NullDTO>("pvp_tournament_get_state", PvpTournamentState);
+            On<common.NullDTO>("debug_pvp_tournaments_schedule", PvpTournamentState);
+            On<common.NullDTO>("pvp_tournament_unsubscribe", PvpTournamentUnsubscribe);
+            On<common.NullDTO>("pvp_tournament_reset_backlog", PvpTournamentResetBacklog);
+            On<selrizo.AllianceShort>("create_alliance", CreateAlliance);
+            On<selrizo.GetAlliancesRequest>("get_alliances", GetAlliances);
+            On<common.Int64>("get_alliance", GetAlliance);
+            On<common.Int64>("join_to_alliance", JoinToAlliance);
+            On<common.NullDTO>("leave_alliance", LeaveAlliance);
+            On<selrizo.AllianceShort>("update_alliance", UpdateAlliance);
+            On<selrizo.ProfileAllianceRole>("update_alliance_role", UpdateAllianceRole);
+            On<selrizo.ApproveJoiningToAlliance>("approve_joining_to_alliance", ApproveJoining);
+            On<common.Int64>("evict_alliance_member", EvictAllianceMember);
+            On<common.NullDTO>("disband_alliance", DisbandAlliance);
+            On<selrizo.ChatRequest>("give_ads", GiveAds);
+            On<selrizo.ChatRequest>("chat", Chat);
+            _sfs.LoggedIn += s => { CheckSeason((Account)s.State); ShowAds((Account)s.State); };
         }
 
         private void On<T>(string cmd, Func<Account, T, object> handler) where T : class
