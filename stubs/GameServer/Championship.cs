@@ -174,7 +174,7 @@ namespace GameServer
             selrizo.Reward r = to ?? new selrizo.Reward();
             a.Club.money += GameData.Int(prize, "Money");
             a.Club.xp += GameData.Int(prize, "Exp");
-            a.Club.manager_xp += GameData.Int(prize, "ManagerExp");
+            AddManagerXp(a, GameData.Int(prize, "ManagerExp"));
             a.Club.boosters += GameData.Int(prize, "Boosters");
             r.money = Delta(a.Club.money, GameData.Int(prize, "Money") + (r.money == null ? 0 : r.money.delta));
             r.xp = Delta(a.Club.xp, GameData.Int(prize, "Exp") + (r.xp == null ? 0 : r.xp.delta));

@@ -40,7 +40,7 @@ namespace GameServer
             cup.history.Add(history);
             wt.last_match_time = Now;
 
-            selrizo.CountryProgress progress = Progress(wt, request.zone, request.country);
+            selrizo.CountryProgress progress = CountryMedal(wt, request.zone, request.country);
             // The best stage reached before, counted back from the final; the stages count when none.
             int best = progress.stage == 0 ? stages : progress.stage - 1;
             if (request.isWon && request.stage < best)
@@ -62,7 +62,7 @@ namespace GameServer
         }
 
         /// <summary>The medal entry of a country, made when the club has none there yet.</summary>
-        private static selrizo.CountryProgress Progress(selrizo.WorldTour wt, string zoneName, int country)
+        private static selrizo.CountryProgress CountryMedal(selrizo.WorldTour wt, string zoneName, int country)
         {
             selrizo.Zone zone = wt.zones.Find(z => z.zone == zoneName);
             if (zone == null)
