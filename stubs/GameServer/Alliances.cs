@@ -142,6 +142,7 @@ namespace GameServer
             if (a.Club.boosters < GameData.Int(Data.Alliance, "BoosterPrice"))
                 return new Refusal(selrizo.CommonError.NOT_ENOUGH_BOOSTERS);
             a.Club.boosters -= GameData.Int(Data.Alliance, "BoosterPrice");
+            WithdrawCandidacy(a);
             info.emblem = info.emblem ?? DefaultEmblem();
             AllianceState s = new AllianceState { Info = NewAlliance(++_lastAllianceId, info, a.Club.country_id) };
             s.Members.Add(MemberInfo(a, selrizo.AllianceRole.A_OWNER));
@@ -216,6 +217,7 @@ namespace GameServer
                 return new Refusal(selrizo.AllianceError.MAX_MEMBERS_LIMIT);
             if (a.Club.manager_level < s.Info.alliance_short.min_manager_level)
                 return new Refusal(selrizo.CommonError.LOW_MANAGER_LEVEL);
+            WithdrawCandidacy(a);
             bool approval = s.Info.alliance_short.approval;
             a.Club.profile_alliance = new selrizo.ProfileAlliance { alliance_id = s.Info.aliance_id, role = selrizo.AllianceRole.A_MEMEBER, wait_for_approval = approval };
             a.Send("join_to_alliance", new selrizo.JoinToAllianceResponse { alliace_id = s.Info.aliance_id, need_to_approval = approval });
@@ -233,6 +235,16 @@ namespace GameServer
             }
             AddMember(s, a);
             return null;
+        }
+
+        /// <summary>A user's request to join another alliance is withdrawn: its admins hear of it.</summary>
+        private void WithdrawCandidacy(Account a)
+        {
+            long id = a.Profile.short_profile.profile_id;
+            foreach (AllianceState s in Alliances.Values)
+                if (s.Anticipants.RemoveAll(c => c.player_id == id) > 0)
+                    foreach (Account m in Online(s, true))
+                        m.Send(AllianceAnticipantRemovedPush, new common.Int64 { value = id });
         }
 
         /// <summary>A user becomes a member: the members hear of it (the user too), and the event row goes to the alliance chat.</summary>

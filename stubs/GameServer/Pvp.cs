@@ -170,7 +170,10 @@ namespace GameServer
             if (m == null || m.Id != view.match_id)
                 return new Refusal(selrizo.RejectedReason.BAD_REQUEST);
             m.StartViewTime = -1;
-            a.Send(PvpPrepareTeamPush, new common.Int64 { value = Now / 1000 + HalfTimeSeconds });
+            // The half's order then says when the next half starts, as a restore reads it.
+            long start = Now / 1000 + HalfTimeSeconds;
+            m.Orders[m.Orders.Count - 1].time_order.timeout_end = start * 1000;
+            a.Send(PvpPrepareTeamPush, new common.Int64 { value = start });
             return null;
         }
 
