@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using Mobile11x11;
@@ -18,14 +19,18 @@ public class EconomyJobsTests : IDisposable
     public EconomyJobsTests()
     {
         Host.Reset();
+        // A run that stopped in the frame a dialog was mounted leaves the mount block's reset waiting on a root now gone.
+        typeof(UIRoot11x11).GetField("mountCheckCoroutine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        UIRoot11x11.MountingInProcess = false;
         Host.AssetsRoot = Program.FindAssets();
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.EconomyJobsTests");
         PlayerPrefs.DeleteAll();
         _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
         GlobalPaths.ServerPort = _server.HttpPort;
         Program.RegisterScenes();
-        SceneManager.LoadScene("InitScene");
-        for (int i = 0; i < 1500 && CenterMenu.Instance == null; i++)
+        // The game's own restart (ReinitScene) drops what an earlier run in this process left, then loads InitScene.
+        SceneManager.LoadScene("ReinitScene");
+        for (int i = 0; i < 1500 && UnityEngine.Object.FindObjectOfType<CenterMenu>() == null; i++)
         {
             Tick(0.02f);
         }
