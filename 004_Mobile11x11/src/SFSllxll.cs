@@ -900,7 +900,10 @@ public class SFSllxll : SFSConnection
             case "alliance_anticipant": state.Alliance.AddAllianceAnticipant(_protocol.UnpackData<selrizo.AllianceAnticipantInfo>(p)); break;
             case "alliance_anticipant_removed": state.Alliance.RemoveAllianceAnticipant(_protocol.UnpackData<common.Int64>(p).value); break;
             case "purchase_quest": state.Quests.OnPurchaseQuest(_protocol.UnpackData<selrizo.PurchaseQuest>(p)); break;
-            case "generate_daily_quests": state.Quests.UpdateDailyQuests(_protocol.UnpackData<selrizo.Quests>(p)); break;
+            case "generate_daily_quests":
+                state.Quests.UpdateDailyQuests(_protocol.UnpackData<selrizo.Quests>(p));
+                Raise(InGameEvent.QUESTS_RESET, null);
+                break;
             case "quests": state.Quests.UpdateAllQuests(_protocol.UnpackData<selrizo.Quests>(p)); break;
         }
     }

@@ -17,6 +17,9 @@ public class StartTests : IDisposable
 
     public StartTests()
     {
+        // The game's restart clean-up (ReinitGame) drops the singletons an earlier run in this
+        // process left, so the program starts as a new one.
+        new GameObject("ReinitGame").AddComponent<ReinitGame>();
         Host.Reset();
         Host.AssetsRoot = Program.FindAssets();
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.StartTests");
@@ -34,13 +37,7 @@ public class StartTests : IDisposable
     [Fact]
     public void StartReachesTheMainScreenShowingTheProfileAndAsksForATeam()
     {
-        Program.RegisterScenes();
-        SceneManager.LoadScene("InitScene");
-        for (int i = 0; i < 1500 && SelravexUIRoot.Instance?.GetModuleComponent<ChooseCommandDialog>() == null; i++)
-        {
-            Host.Tick(0.02f);
-            Thread.Sleep(2);
-        }
+        RunToMainScreen();
 
         Assert.Equal(eGameState.E_MAIN_SCREEN, GameManager.Instance.CurrentState.state);
         Assert.Equal("main_gui", SceneManager.GetActiveScene().name);
@@ -51,6 +48,36 @@ public class StartTests : IDisposable
         Assert.Equal(club.manager_level.ToString(), Label("managerLvlLbl"));
         Assert.Empty(Globals.Instance.State.Team.TeamList);
         Assert.NotNull(SelravexUIRoot.Instance.GetModuleComponent<ChooseCommandDialog>());
+    }
+
+    [Fact]
+    public void KickPushedByTheServerShowsTheReconnectDialog()
+    {
+        RunToMainScreen();
+        _server.Kick(SFSllxll.Instance.UserData.Auth.DeviceID, common.KickReason.ANOTHER_SESSION_LOGIN);
+        Run(() => SelravexUIRoot.Instance.GetModuleComponent<ReconnectDialog>() != null);
+
+        Assert.NotNull(SelravexUIRoot.Instance.GetModuleComponent<ReconnectDialog>());
+        Assert.False(SFSllxll.Instance.IsConnected);
+    }
+
+    /// <summary>
+    /// The program's scenes from InitScene until the main screen asks for a team.
+    /// </summary>
+    private static void RunToMainScreen()
+    {
+        Program.RegisterScenes();
+        SceneManager.LoadScene("InitScene");
+        Run(() => SelravexUIRoot.Instance?.GetModuleComponent<ChooseCommandDialog>() != null);
+    }
+
+    private static void Run(Func<bool> until)
+    {
+        for (int i = 0; i < 1500 && !until(); i++)
+        {
+            Host.Tick(0.02f);
+            Thread.Sleep(2);
+        }
     }
 
     private static string Label(string name)
