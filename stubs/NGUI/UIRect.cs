@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIRect (outside code that can't be had): the common base of widgets and
 // panels, holding the four anchors that tie a rectangle's sides to other objects.
+using System.Linq;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -56,8 +57,9 @@ public abstract class UIRect : MonoBehaviour
 	{
 		get
 		{
+			// The nearest rect above, active or not, as NGUITools.FindInParents finds it.
 			Transform p = cachedTransform.parent;
-			return p != null ? p.GetComponentInParent<UIRect>() : null;
+			return p != null ? p.GetComponentsInParent<UIRect>(true).FirstOrDefault() : null;
 		}
 	}
 
