@@ -95,20 +95,18 @@ public static class Program
         });
         Host.RegisterScene("Viewer", () =>
         {
+            // The panels (media player, top panel, events ticker, messages, names) are the modules the UI root
+            // mounts on start, before the controller's Start looks them up.
+            UIRoot().GetComponent<UIRoot11x11>().SetModules(Resources.Load<GameObject>(GlobalVars.ModulesPath + "Viewer.prefab").GetComponent<SelravexUIRootModules>());
             Root("Main Camera", typeof(Camera), typeof(CameraManager)).tag = "MainCamera";
-            Root("ViewerController", typeof(ViewerController), typeof(MediaPlayerModuleController), typeof(MediaPlayerEventController),
-                typeof(ViewerGameMessage), typeof(ViewerSoundListener), typeof(AnimKeyCameraUIController),
-                typeof(TopPanelModuleController), typeof(GameNotificationsController), typeof(PuppetFadeController));
-            UIRoot();
+            Root("ViewerController", typeof(ViewerController), typeof(ViewerSoundListener));
         });
         Host.RegisterScene("ReplayViewer", () =>
         {
+            UIRoot().GetComponent<UIRoot11x11>().SetModules(Resources.Load<GameObject>(GlobalVars.ModulesPath + "ReplayViewer.prefab").GetComponent<SelravexUIRootModules>());
             Root("Main Camera", typeof(Camera), typeof(CameraManager)).tag = "MainCamera";
-            Root("ReplayViewerController", typeof(ReplayViewerController), typeof(ReplayMediaPlayerModuleController),
-                typeof(ReplayMediaPlayerEventController), typeof(ReplayMasterPuppeteer), typeof(ReplayGameMessage),
-                typeof(ReplaySoundController), typeof(ReplayDataController), typeof(ReplayTopPanelModuleController),
-                typeof(ReplayGameNotificationsController));
-            UIRoot();
+            Root("ReplayViewerController", typeof(ReplayViewerController), typeof(ReplayMasterPuppeteer), typeof(ReplaySoundController),
+                typeof(ReplayDataController));
         });
         Host.RegisterScene("ReinitScene", () => Root("ReinitGame", typeof(ReinitGame)));
     }
