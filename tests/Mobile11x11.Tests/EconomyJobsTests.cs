@@ -54,6 +54,7 @@ public class EconomyJobsTests : IDisposable
     {
         Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
         Pass(31);
+        Until(() => Globals.Instance.State.Quests.ActiveAchievementQuests.Exists(q => q.Id == 1 && q.Completed));
         BottomRightMenu.Instance.ShowQuests();
         Tick(1);
 
@@ -61,7 +62,7 @@ public class EconomyJobsTests : IDisposable
         Assert.True(shop.Quest.Completed);
         long money = Resources.GetResourceCount(eCurrency.E_MONEY);
         Click(shop.transform.Find("claim").gameObject);
-        Tick(2);
+        Until(() => Club.money == money + 500);
         Assert.Equal(money + 500, Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(Club.money, Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.DoesNotContain(Globals.Instance.State.Quests.ActiveAchievementQuests, q => q.Id == 1);
@@ -72,7 +73,7 @@ public class EconomyJobsTests : IDisposable
         MessageDialog warning = UnityEngine.Object.FindObjectsOfType<MessageDialog>().Last();
         Assert.Equal("quest_purchase_warning", warning.Label.Alias);
         Click(warning.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "buy").gameObject);
-        Tick(2);
+        Until(() => Row(GameService.PaidQuestId) != null);
         Assert.Contains(Globals.Instance.State.Quests.ActiveDailyQuests, q => q.Id == GameService.PaidQuestId);
         Assert.NotNull(Row(GameService.PaidQuestId));
         Assert.Equal(GameService.StartBoosters - 10, Resources.GetResourceCount(eCurrency.E_BOOST));
@@ -97,8 +98,8 @@ public class EconomyJobsTests : IDisposable
         Assert.Equal("500", content.countResourceLbl.text);
         Assert.Equal("10", content.countBusterLbl.text);
         Click(ExchangeButton());
+        Until(() => retried);
         Tick(1);
-        Assert.True(retried);
         Assert.Equal(5000, Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(Club.money, Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(GameService.StartBoosters - 10, Resources.GetResourceCount(eCurrency.E_BOOST));
@@ -138,6 +139,16 @@ public class EconomyJobsTests : IDisposable
     {
         _server.Game.TimeOffset += (long)(seconds * 1000);
         Tick(seconds, 2);
+    }
+
+    /// <summary>Ticks until the server's answer has come and done its work.</summary>
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            Tick(0.05f);
+        }
+        Assert.True(done());
     }
 
     private static void Tick(float seconds, float step = 0.1f)
