@@ -188,9 +188,10 @@ namespace GameServer
             Comparison<selrizo.Alliance> by = request.sort_property == selrizo.AllianceSortProperty.points
                 ? (x, y) => x.points.CompareTo(y.points) : (Comparison<selrizo.Alliance>)((x, y) => x.creation_date.CompareTo(y.creation_date));
             found.Sort((x, y) => request.sort_order == common.SortOrder.DESC ? by(y, x) : by(x, y));
-            int size = request.items_per_page > 0 ? request.items_per_page : 20;
+            // Pages count from 1, as the client asks for them.
+            int size = request.items_per_page > 0 ? request.items_per_page : 20, skip = Math.Min(found.Count, Math.Max(0, request.page - 1) * size);
             selrizo.AllianceList list = new selrizo.AllianceList();
-            list.alliances.AddRange(found.GetRange(Math.Min(found.Count, Math.Max(0, request.page) * size), Math.Max(0, Math.Min(size, found.Count - Math.Max(0, request.page) * size))));
+            list.alliances.AddRange(found.GetRange(skip, Math.Min(size, found.Count - skip)));
             return list;
         }
 

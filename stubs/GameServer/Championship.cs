@@ -10,6 +10,8 @@ namespace GameServer
 {
     public partial class GameService
     {
+        /// <summary>The user's club in a table, as the client names it (its shown name stands in for it).</summary>
+        public const string PlayerPlaceholder = "%PLAYER%";
         /// <summary>Minutes to wait after a championship match, unless the next one is bought.</summary>
         public const int ChampionshipCooldownMinutes = 30;
 
@@ -18,7 +20,7 @@ namespace GameServer
             get { return GameData.Maps(Data.Championship["Divisions"]); }
         }
 
-        /// <summary>The user's club in a championship table.</summary>
+        /// <summary>The user's club's name as other clubs see it.</summary>
         private static string ClubName(Account a)
         {
             return string.IsNullOrEmpty(a.Detailed.display_name) ? "FC " + a.Profile.short_profile.profile_id : a.Detailed.display_name;
@@ -50,7 +52,7 @@ namespace GameServer
             if (a.Club.manager_level < GameData.Int(division, "Manager level"))
                 return new Refusal(selrizo.RejectedReason.NOT_ENOUGH_MANAGER_LEVEL);
             c = new selrizo.Championship { current_division_number = number, current_tour = 1 };
-            List<string> clubs = new List<string> { ClubName(a) };
+            List<string> clubs = new List<string> { PlayerPlaceholder };
             c.participants.Add(new selrizo.Participant { name = clubs[0], is_player = true });
             foreach (Dictionary<object, object> team in GameData.Maps(division["Teams"]))
             {

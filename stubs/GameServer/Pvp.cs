@@ -46,8 +46,12 @@ namespace GameServer
         {
             if (team.main_kickers.Count < StartingEleven)
                 return new Refusal(selrizo.RejectedReason.BAD_REQUEST);
-            if (a.Detailed.pvp_league.mulct_end > Now || CurrentMatch(a) != null)
+            PvpMatch old = CurrentMatch(a);
+            if (a.Detailed.pvp_league.mulct_end > Now || (old != null && (old.State != PvPState.LINE_UP || old.TournamentId >= 0)))
                 return new Refusal(selrizo.RejectedReason.NEXT_MATCH_TIME);
+            // A league match left at its line-up gives way to the new one.
+            if (old != null)
+                EndMatch(a, old);
             return StartMatch(a, team, selrizo.MatchType.PVP_LEAGUE, -1).time_order;
         }
 
@@ -121,12 +125,12 @@ namespace GameServer
             return team;
         }
 
-        /// <summary>leave_pvp: gives up a match not yet begun (the search or the line-up).</summary>
+        /// <summary>
+        /// leave_pvp: the user leaves the search, which the client also does once its opponent is
+        /// found; the pairing is made at once, so there is no search to leave and a found match stays.
+        /// </summary>
         private object LeavePvp(Account a, common.NullDTO request)
         {
-            PvpMatch m = CurrentMatch(a);
-            if (m != null && m.State == PvPState.LINE_UP && m.TournamentId < 0)
-                EndMatch(a, m);
             return null;
         }
 
