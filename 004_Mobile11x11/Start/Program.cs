@@ -73,14 +73,14 @@ public static class Program
     {
         Host.RegisterScene("InitScene", () =>
         {
-            // SFSllxll lives on GameApp's object, which alone of the two is kept across loads.
+            // SFSllxll sits on GameApp's object, which GameApp keeps across scene loads.
             Root("GameApp", typeof(GameApp), typeof(SFSllxll));
             Root("SoundManager", typeof(SoundManager));
             Root("TutorialController", typeof(TutorialController));
             Root("ActionLogManager", typeof(ActionLogManager));
             Root("AdsController", typeof(AdsController));
             Root("AppsFlyerHandler", typeof(AppsFlyerHandler));
-            Root("Facebook", typeof(FacebookHandler));
+            Root("FacebookHandler", typeof(FacebookHandler));
             Root("MatchGeneratorInit", typeof(MatchGeneratorInit));
             GameObject ui = UIRoot();
             Wire(Child(ui, typeof(LoadingIndicator)), "loadingLbl", "messageLbl", "progress", "idLbl");
