@@ -39,14 +39,19 @@ public class UIEventTrigger : MonoBehaviour
 	public static UIEventTrigger current;
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
+	public List<EventDelegate> onDoubleClick = new List<EventDelegate>();
 
-	void OnClick()
+	void OnClick() { Run(onClick); }
+
+	void OnDoubleClick() { Run(onDoubleClick); }
+
+	void Run(List<EventDelegate> list)
 	{
 		if (current != null) return;
 		current = this;
 		try
 		{
-			EventDelegate.Execute(onClick);
+			EventDelegate.Execute(list);
 		}
 		finally
 		{

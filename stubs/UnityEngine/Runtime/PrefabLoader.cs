@@ -19,7 +19,7 @@
 //   "Path/art.png"             for a texture, sprite, font, sound or material field: Resources.Load of that path
 //   "Path/Other.prefab"        for a GameObject or component field: that prefab (its root, or the root's component)
 // Then, as the engine gives a prefab's unset serialized fields their defaults, every serialized field of the
-// project's scripts (not of the other stand-ins) that is still unset gets one: a component or GameObject
+// project's scripts (not of the other stand-ins) that the file left unset (one it set to null stays null) gets one: a component or GameObject
 // reference a blank child named after the field (with a component of the field's type, itself filled the same way
 // down to three levels), an art reference a blank asset, a string "", a list or array an empty one, a
 // [Serializable] class a new instance.
@@ -46,10 +46,13 @@ namespace UnityEngine
         const int FillDepth = 3;
         const BindingFlags MemberFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
+        // The fields the file sets (null included), which keep their value rather than get a default.
+        [ThreadStatic] static HashSet<KeyValuePair<object, string>> given;
 
         internal static GameObject Load(string file, string name)
         {
             GameObject root = new GameObject(name, true);
+            given = new HashSet<KeyValuePair<object, string>>();
             GameObject current = root;
             Object target = null;
             List<Action> assignments = new List<Action>();
@@ -173,7 +176,7 @@ namespace UnityEngine
                 for (Type t = target.GetType(); t != null; t = t.BaseType)
                 {
                     FieldInfo f = t.GetField(member, MemberFlags | BindingFlags.DeclaredOnly);
-                    if (f != null) { f.SetValue(target, new ValueReader(value, root).ReadTop(f.FieldType)); return; }
+                    if (f != null) { f.SetValue(target, new ValueReader(value, root).ReadTop(f.FieldType)); given.Add(new KeyValuePair<object, string>(target, f.Name)); return; }
                     PropertyInfo p = t.GetProperty(member, MemberFlags | BindingFlags.DeclaredOnly);
                     if (p != null && p.CanWrite) { p.SetValue(target, new ValueReader(value, root).ReadTop(p.PropertyType)); return; }
                 }
@@ -191,7 +194,7 @@ namespace UnityEngine
             if (target is Component && Serialization.IsStandIn(target.GetType())) return;
             foreach (FieldInfo f in Serialization.Fields(target.GetType()))
             {
-                if (Serialization.IsStandIn(f.DeclaringType)) continue;
+                if (Serialization.IsStandIn(f.DeclaringType) || given.Contains(new KeyValuePair<object, string>(target, f.Name))) continue;
                 object value = f.GetValue(target);
                 Type ft = f.FieldType;
                 if (typeof(Object).IsAssignableFrom(ft))
