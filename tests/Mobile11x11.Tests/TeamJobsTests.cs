@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using Mobile11x11;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 7-13 from the program's start against the game server stand-in: the new club's team, the team
+// builder, the players, transfers, specialists, master class, kit and name.
+[Collection("Engine")]
+public class TeamJobsTests : IDisposable
+{
+    private readonly GameServerHost _server;
+
+    public TeamJobsTests()
+    {
+        Host.Reset();
+        Host.AssetsRoot = Program.FindAssets();
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.TeamJobsTests");
+        PlayerPrefs.DeleteAll();
+        _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
+        GlobalPaths.ServerPort = _server.HttpPort;
+        Program.RegisterScenes();
+        // The game's own restart (ReinitScene) drops what an earlier run in this process left, then loads InitScene.
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => Dialog<ChooseCommandDialog>() != null);
+        Tick(0.5f);
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        _server.Stop();
+    }
+
+    private Account Account { get { return _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID); } }
+
+    [Fact]
+    public void NewClubNamesItsTeamAndGetsItsSquad()
+    {
+        ChooseCommandDialog dialog = Dialog<ChooseCommandDialog>();
+        Click(dialog, "save");
+        Assert.Equal("command_name_empty", Dialog<MessageDialog>().Label.Alias);
+        Assert.Empty(Account.Detailed.kickers);
+        UICamera.Click(Dialog<MessageDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+
+        dialog.GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "dynamo";
+        Click(dialog, "save");
+        Until(() => Dialog<ChooseCommandDialog>() == null);
+
+        Assert.Equal(18, Globals.Instance.State.Team.TeamList.Count);
+        Assert.Equal(Account.Detailed.kickers.Select(k => k.id), Globals.Instance.State.Team.TeamList.Select(p => p.PlayerId));
+        Assert.Equal("Dynamo", Account.Detailed.display_name);
+        Assert.Equal(Globals.Instance.State.Team.CountryID, Account.Club.country_id);
+    }
+
+    [Fact]
+    public void BuilderSwapsTheGoalkeeperAndSavesTacticsAndLineUp()
+    {
+        CreateTeam();
+        GameManager.Instance.SetState(eGameState.E_TEAM_TACTICS);
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        BuilderDialog builder = Dialog<BuilderDialog>();
+
+        UICamera.Click(Find(builder, "btnTactics"));
+        UICamera.Click(Find(builder, "Attack/Trigger"));
+        UICamera.Click(Find(builder, "Attack/List/0"));
+        UICamera.Click(Find(builder, "btnScheme"));
+        // A double tap takes the first goalkeeper off the pitch, and one on the reserve's card puts him on.
+        DoubleClick(builder.GetComponentsInChildren<BuilderShirt>().First(s => s.Player.PlayerId == 1).gameObject);
+        DoubleClick(builder.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 12).gameObject);
+        Click(builder, "save");
+        Until(() => Account.Detailed.strategy.general_tactic == (int)Library11x11.GeneralTactic.GT_ALL_IN_ATTACK);
+        Assert.NotNull(Account.Club.roles);
+
+        UICamera.Click(Find(builder, "btnClose"));
+        Until(() => Account.Detailed.kickers[11].saved_position == selrizo.Position.GK);
+        Assert.Equal(selrizo.Position.UNDEFINED_POSITION, Account.Detailed.kickers[0].saved_position);
+        Assert.Equal(Library11x11.Positions.GK, Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 12).SavedPosition);
+    }
+
+    private void CreateTeam()
+    {
+        Dialog<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        Click(Dialog<ChooseCommandDialog>(), "save");
+        Until(() => Dialog<ChooseCommandDialog>() == null);
+        Tick(0.5f);
+    }
+
+    private static T Dialog<T>() where T : Component
+    {
+        return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModules().Select(m => m.GetComponent<T>()).LastOrDefault(c => c != null);
+    }
+
+    /// <summary>Taps the dialog's button that shows <paramref name="alias"/>.</summary>
+    private static void Click(Component dialog, string alias)
+    {
+        UICamera.Click(dialog.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == alias).Button.gameObject);
+        Tick(0.2f);
+    }
+
+    private static void DoubleClick(GameObject go)
+    {
+        UICamera.Click(go);
+        UICamera.Click(go);
+        Tick(0.5f);
+    }
+
+    /// <summary>The descendant at the end of <paramref name="path"/>.</summary>
+    private static GameObject Find(Component root, string path)
+    {
+        return root.GetComponentsInChildren<Transform>(true).First(t =>
+        {
+            string full = t.name;
+            for (Transform p = t.parent; p != null; p = p.parent) full = p.name + "/" + full;
+            return ("/" + full).EndsWith("/" + path);
+        }).gameObject;
+    }
+
+    private static void Tick(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.05f)
+        {
+            Host.Tick(0.05f);
+            Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>Runs the game until <paramref name="done"/> holds, the server answering meanwhile.</summary>
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 2000 && !done(); i++)
+        {
+            Host.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+}
