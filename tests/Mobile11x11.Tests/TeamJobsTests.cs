@@ -32,6 +32,8 @@ public class TeamJobsTests : IDisposable
 
     public void Dispose()
     {
+        // The restart's clean-up (ReinitGame) again, so that the next test's program starts as a new one.
+        new GameObject("ReinitGame").AddComponent<ReinitGame>();
         Host.Reset();
         _server.Stop();
     }
