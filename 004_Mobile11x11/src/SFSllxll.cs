@@ -773,7 +773,7 @@ public class SFSllxll : SFSConnection
     /// handler or is raised as its event. A reply comes under its request's command, and so does a
     /// push that tells other users of the same change; the other pushes are profile, kick, income,
     /// boosters, subscription, quests, quest_stamina_refresh, pvp_league, pvp_season,
-    /// pvp_season_end, pvp_tech_result, pvp_tournament_match, pvp_tournament_start,
+    /// pvp_season_end, pvp_prepare_team, pvp_tech_result, pvp_tournament_match, pvp_tournament_start,
     /// alliance_anticipant, alliance_anticipant_removed and alliance_level.
     /// </summary>
     protected override void OnExtensionResponse(BaseEvent e)
@@ -865,6 +865,7 @@ public class SFSllxll : SFSConnection
             case "end_view_pvp_time":
                 Raise(InGameEvent.PVP_OPPONENT_READY, null);
                 break;
+            case "pvp_prepare_team": Raise(InGameEvent.SFS_PVP_PREPARE_TEAM_EVENT, _protocol.UnpackData<common.Int64>(p).value); break;
             case "pvp_tech_result": Raise(InGameEvent.PVP_OPPONENT_TECH_WIN_LOST, _protocol.UnpackData<common.Bool>(p).value); break;
             case "restore_pvp_match": state.MatchRestore.SetRestoreMatch(_protocol.UnpackData<selrizo.pvp.MatchRestore>(p)); break;
             case "season_reward": Raise(InGameEvent.SFS_PVP_SEASON_REWARD_RECEIVED, _protocol.UnpackData<selrizo.pvp.SeasonReward>(p)); break;
