@@ -27,6 +27,9 @@ public class StartTests : IDisposable
 
     public void Dispose()
     {
+        // Two frames first, so that what waits for the next frame (a blocked mount) is done.
+        Host.Tick(0.02f);
+        Host.Tick(0.02f);
         Host.Reset();
         _server.Stop();
     }
