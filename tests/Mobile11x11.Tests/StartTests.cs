@@ -41,6 +41,8 @@ public class StartTests : IDisposable
     public void StartReachesTheMainScreenShowingTheProfileAndAsksForATeam()
     {
         RunToMainScreen();
+        // The top menu's counters count up to the profile's values.
+        Host.Tick(1.5f);
 
         Assert.Equal(eGameState.E_MAIN_SCREEN, GameManager.Instance.CurrentState.state);
         Assert.Equal("main_gui", SceneManager.GetActiveScene().name);
