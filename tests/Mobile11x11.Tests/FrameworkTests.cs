@@ -130,59 +130,6 @@ public class FrameworkTests : IDisposable
         Assert.Equal("Dbg on", label.text);
     }
 
-    private class TestRoot : SelravexUIRoot
-    {
-        public void Use(SelravexUIRootModules modules)
-        {
-            Modules = modules;
-        }
-    }
-
-    private class ProbeDialog : SelravexUIDialog
-    {
-        public int Inits;
-        public int Refreshes;
-
-        protected override void Init()
-        {
-            Inits++;
-        }
-
-        protected override void OnRefresh()
-        {
-            Refreshes++;
-        }
-    }
-
-    [Fact]
-    public void RootMountsRegisteredModulesUnderItselfAndUnmountsThem()
-    {
-        var registry = new GameObject("modules").AddComponent<SelravexUIRootModules>();
-        var template = new GameObject("probe_dialog");
-        template.SetActive(false);
-        template.transform.parent = registry.transform;
-        template.AddComponent<ProbeDialog>();
-        var root = new GameObject("UI Root").AddComponent<TestRoot>();
-        root.Use(registry);
-
-        ProbeDialog dialog = root.Mount<ProbeDialog>("probe_dialog");
-
-        // Mount returns after the dialog's Awake; its layout is refreshed a frame later.
-        Assert.Equal(1, dialog.Inits);
-        Assert.Equal(0, dialog.Refreshes);
-        Assert.Same(root.transform, dialog.transform.parent);
-        Assert.Equal("probe_dialog", dialog.Module.ModuleName);
-        Assert.Same(dialog, root.GetModuleComponent<ProbeDialog>());
-        Assert.Null(root.Mount<ProbeDialog>("no_such_dialog"));
-        Host.Tick(0.1f);
-        Assert.Equal(1, dialog.Refreshes);
-
-        dialog.DestroyDialogNow();
-        Host.Tick(0.1f);
-        Assert.Empty(root.GetModules());
-        Assert.True(dialog == null);
-    }
-
     private class LobbyConnection : SFSConnection
     {
         public string LoginError;
@@ -244,6 +191,36 @@ public class FrameworkTests : IDisposable
         {
             server.Stop();
         }
+    }
+
+    [Fact]
+    public void MessageDialogIsMountedThroughTheRootWithItsContentAndTextsFromTheData()
+    {
+        // The scene's UI root, as the start builds it.
+        var rootObject = new GameObject("UI Root");
+        rootObject.AddComponent<UIRoot>();
+        var root = rootObject.AddComponent<UIRoot11x11>();
+        root.SetModules(GlobalLoad.Get<GameObject>(GlobalVars.ModulesPath + "InitScene.prefab").GetComponent<SelravexUIRootModules>());
+
+        MessageDialog dialog = Utils.ShowMessageDialog("error", "server_error", true);
+
+        Assert.Same(root.transform, dialog.transform.parent);
+        Assert.Same(dialog, root.GetModuleComponent<MessageDialog>());
+        Assert.Equal("ERROR", dialog.TitleText);
+        Assert.Equal("No connection to the server.", dialog.Label.text);
+        // Mounting is blocked for the rest of the frame the dialog was built in.
+        Assert.Null(root.Mount<MessageDialog>("message_dialog"));
+
+        // A frame later the dialog is fitted around its content.
+        Host.Tick(0.1f);
+        Assert.True(dialog.GetComponentInChildren<MainDialogScript>().Bg.height >= dialog.MinHeight);
+        Assert.Equal("OK", dialog.GetComponentInChildren<DialogButton>().Label.text);
+        Localization.SetTargetLanguage(SystemLanguage.Russian);
+        Assert.Equal("Нет связи с сервером.", dialog.Label.text);
+
+        dialog.DestroyDialogNow(true);
+        Host.Tick(0.1f);
+        Assert.Null(root.GetModuleComponent<MessageDialog>());
     }
 
     [Fact]
