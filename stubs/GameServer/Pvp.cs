@@ -323,8 +323,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// restore_pvp_match: the match under way after a restart, with its orders; a match whose
-        /// line-up time ran out without the user's team is lost technically.
+        /// restore_pvp_match: the match under way after a restart, with its orders (a line-up whose
+        /// time ran out goes on at once with the team the builder has).
         /// </summary>
         private object RestorePvpMatch(Account a, common.Int64 matchId)
         {
@@ -333,11 +333,6 @@ namespace GameServer
             {
                 a.Detailed.login_notifications.pvp_match_id_to_restore = 0;
                 return new Refusal(selrizo.RejectedReason.BAD_REQUEST);
-            }
-            if (m.State == PvPState.LINE_UP && m.Orders[0].time_order.timeout_end < Now && m.TournamentId < 0)
-            {
-                TechnicalResult(a, m, false);
-                return new Refusal(selrizo.RejectedReason.NEXT_MATCH_TIME);
             }
             MatchRestore restore = new MatchRestore { type = m.Type, start_view_time = m.StartViewTime, need_send_request = !m.Viewed };
             restore.time_orders.AddRange(m.Orders);

@@ -39,12 +39,16 @@ namespace GameServer
             return GameData.Map(GameData.Maps(parm["Tours"])[0]["Parameters"]);
         }
 
-        /// <summary>pvp_tournaments_list: each tournament with the clubs waiting in it (half its seats).</summary>
+        /// <summary>pvp_tournaments_list: each tournament with its clubs: half its seats wait, all are taken while the user plays it.</summary>
         private object PvpTournamentsList(Account a, common.NullDTO request)
         {
             WaitingPvPTournaments list = new WaitingPvPTournaments();
+            _tournaments.TryGetValue(a.Profile.short_profile.profile_id, out PvpTournament mine);
             foreach (Dictionary<object, object> t in Data.PvpTournaments)
-                list.tournaments.Add(new WaitingPvPTournament { id = GameData.Int(t, "Id"), participants_cnt = GameData.Int(t, "Participants") / 2 });
+            {
+                int id = GameData.Int(t, "Id"), seats = GameData.Int(t, "Participants");
+                list.tournaments.Add(new WaitingPvPTournament { id = id, participants_cnt = mine != null && mine.Id == id ? seats : seats / 2 });
+            }
             return list;
         }
 
