@@ -1,7 +1,7 @@
 // Part of the game server stand-in: the profile of a new club. It has the buildings of the
 // parameter data (the stadium and the club base built, the other plots empty, the stadium parts
 // not yet upgraded), every specialist at level 1, starting money, XP and boosters, and no team:
-// the tutorial's chains up to FINISH are done, so the client asks for a team first.
+// the tutorial's chains up to FINISH are done (unless NewClubsPassTutorial is off), so the client asks for a team first.
 using System;
 
 namespace GameServer
@@ -17,6 +17,9 @@ namespace GameServer
             "BUILD_FIELD", "COLLECT_XP", "TRAIN", "SUBSTITUTION", "BUILD_SHOP", "COLLECT_MONEY",
             "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH",
         };
+
+        /// <summary>Whether a new club starts with the ordered chains passed; off, it starts the tutorial from its first chain.</summary>
+        public bool NewClubsPassTutorial = true;
 
         public static readonly string[] Specialists = { "BUILDER", "COACH", "SCOUT", "VETERAN", "DOCTOR", "SURGEON" };
 
@@ -63,7 +66,8 @@ namespace GameServer
                 p.buildings.Add(new selrizo.Building { id = GameData.Int(part, "Id") });
             foreach (string name in Specialists)
                 p.specialists.Add(new selrizo.Specialist { name = name, level = 1 });
-            p.tutorials.AddRange(PassedTutorial);
+            if (NewClubsPassTutorial)
+                p.tutorials.AddRange(PassedTutorial);
             return new selrizo.PublicProfile
             {
                 short_profile = new selrizo.ShortProfile { profile_id = id },

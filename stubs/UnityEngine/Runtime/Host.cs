@@ -135,6 +135,7 @@ namespace UnityEngine
             try { scenes[ActiveSceneIndex].Value?.Invoke(); }
             finally { deferAwake--; }
             foreach (GameObject root in roots.ToArray()) Awaken(root);
+            RunDestroyQueue(); // what the scene's Awake destroyed is gone before its first Update, as in the player
             if (first) return; // as in the player, the first scene gets no OnLevelWasLoaded
             foreach (MonoBehaviour b in LiveBehaviours()) Messages.Invoke(b, "OnLevelWasLoaded", ActiveSceneIndex);
         }

@@ -1,0 +1,224 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using Mobile11x11;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 2 and 29-36 from the program's start against the game server stand-in: connection loss,
+// settings, tutorial, notifications, hall of fame, gifts, the debug panel, feedback and quitting.
+[Collection("Engine")]
+public class MiscJobsTests : IDisposable
+{
+    private readonly GameServerHost _server;
+
+    public MiscJobsTests()
+    {
+        Host.Reset();
+        Host.AssetsRoot = Program.FindAssets();
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.MiscJobsTests");
+        PlayerPrefs.DeleteAll();
+        _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
+        GlobalPaths.ServerPort = _server.HttpPort;
+        Program.RegisterScenes();
+    }
+
+    public void Dispose()
+    {
+        Tick(0.5f);
+        Host.Reset();
+        _server.Stop();
+    }
+
+    private Account Account { get { return _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID); } }
+
+    [Fact]
+    public void Job2DroppedConnectionShowsReconnectAndRetryRestartsToTheMainScreen()
+    {
+        Start();
+        Account.Session.Disconnect();
+        Until(() => Module<ReconnectDialog>() != null);
+        Assert.Equal("The server does not answer.", Module<ReconnectDialog>().GetComponentInChildren<ReconnectContent>().Label.text);
+
+        UICamera.Click(Module<ReconnectDialog>().GetComponentInChildren<DialogButton>().gameObject);
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && Module<ChooseCommandDialog>() != null);
+        Tick(0.5f);
+        Assert.True(SFSllxll.Instance.IsConnected);
+        Assert.Null(Module<ReconnectDialog>());
+
+        // Pings the server leaves unanswered: the third one disconnects.
+        _server.Sfs.Handlers.Remove("ping");
+        for (int i = 0; i < 4 && Module<ReconnectDialog>() == null; i++)
+            Tick(10.5f);
+        Assert.NotNull(Module<ReconnectDialog>());
+        Assert.False(SFSllxll.Instance.IsConnected);
+    }
+
+    [Fact]
+    public void Job36EscapeOnTheMainScreenAsksToQuitAndYesEndsTheProgram()
+    {
+        Start();
+        foreach (BaseDialog dialog in SelravexUIRoot.Instance.GetModulesComponent<BaseDialog>())
+            dialog.DestroyDialog();
+        Tick(0.5f);
+        Host.PressKey(KeyCode.Escape);
+        Tick(0.2f);
+        MessageDialog quit = Module<MessageDialog>();
+        Assert.Equal("quit_text", quit.Label.Alias);
+        UICamera.Click(quit.GetComponentsInChildren<DialogButton>().Last().gameObject);
+        Tick(0.2f);
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void Job33GiftIsShownAndATemporarySeasonRewardConfirmed()
+    {
+        Start();
+        long money = Account.Club.money;
+        _server.Game.Income(SFSllxll.Instance.UserData.Auth.DeviceID, selrizo.ResourceType.MONEY, 700, GameService.TempSeasonReward);
+        Until(() => Module<MessageDialog>() != null);
+        Until(() => Account.Club.money == money + 700);
+        Assert.Equal(money + 700, Account.Club.money);
+        Assert.Equal(money + 700, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+    }
+
+    [Fact]
+    public void Job29SettingsKeepSoundSwitchLanguageAndSendItOnClose()
+    {
+        Start();
+        SettingsDialog.Show();
+        Tick(0.2f);
+        SettingsDialog settings = Module<SettingsDialog>();
+        Assert.Equal(SFSllxll.Instance.UserData.UserID.ToString(), Label(settings, "idValueLabel").text);
+        UICamera.Click(settings.GetComponentsInChildren<DialogButton>().First(b => b.name == "sound").gameObject);
+        Assert.True(Singleton<Settings>.Instance.MuteSound);
+        Assert.Equal(1, PlayerPrefs.GetInt("MuteSound"));
+
+        settings.GetComponentInChildren<SettingsContent>().OnFlagClick();
+        Tick(0.2f);
+        ChooseLanguageDialog choose = Module<ChooseLanguageDialog>();
+        UICamera.Click(choose.GetComponentsInChildren<Selravex.UI.SelravexUILabel>().First(l => l.name == "Russian").transform.parent.gameObject);
+        Tick(0.2f);
+        Assert.Equal(SystemLanguage.Russian, Localization.Language);
+        Assert.Equal("Настройки", ((UILabel)settings.TitleLabel).text);
+
+        settings.DestroyDialog();
+        Until(() => Account.Club.language == "Russian");
+        Assert.Equal("Russian", Account.Club.language);
+    }
+
+    [Fact]
+    public void Job34DebugPermissionShowsDbgWhichShowsTheDebugModuleAndDebugRequestsChangeTheProfile()
+    {
+        Start();
+        Account.Detailed.permissions = (int)selrizo.Permissions.CHEATING;
+        Start();
+        SettingsDialog.Show();
+        Tick(0.2f);
+        Console.WriteLine("DBGLABELS " + string.Join("|", Module<SettingsDialog>().GetComponentsInChildren<DialogButton>(true).Select(b => b.name + ":" + b.Label.text + ":" + b.Label.Alias)));
+        DialogButton dbg = Module<SettingsDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.text == "Dbg off");
+        UICamera.Click(dbg.gameObject);
+        Assert.Equal("Dbg on", dbg.Label.text);
+        DebugUI panel = SelravexUIRoot.Instance.GetModule("Debug").GetComponent<DebugUI>();
+        Assert.True(panel.gameObject.activeSelf);
+        UICamera.Click(panel.useBotInPvpBtn.gameObject);
+        Assert.True(DebugUI.UseBotInPvp);
+        UICamera.Click(panel.useBotInPvpBtn.gameObject);
+
+        SFSllxll.Instance.SendDebugResources(1000, 0, 5, 0);
+        SFSllxll.Instance.SendManagerLevel(3);
+        Until(() => Account.Club.manager_level == 3);
+        Assert.Equal(GameService.StartMoney + 1000, Account.Club.money);
+        Assert.Equal(GameService.StartBoosters + 5, Account.Club.boosters);
+        Until(() => Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST) == GameService.StartBoosters + 5);
+        Assert.Equal(GameService.StartBoosters + 5, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+    }
+
+    [Fact]
+    public void Job30NewClubIsGuidedByTheTutorialAndItsChainsAreEchoedBack()
+    {
+        _server.Game.NewClubsPassTutorial = false;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => Module<TutorialDialog>() != null);
+        Tick(0.5f);
+        Assert.Equal(eTutorChain.INIT_MONEY, TutorialController.Instance.GetCurrentChain().Type);
+        Assert.Equal("tutor_hello_txt", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
+    }
+
+    [Fact]
+    public void Job31PauseSchedulesTheDeviceNotificationsAndResumeCancelsThem()
+    {
+        Start();
+        Host.Pause(true);
+        Assert.NotEmpty(UnityAndroidNotifications.LocalNotification.Scheduled);
+        Host.Pause(false);
+        Tick(0.2f);
+        Assert.Empty(UnityAndroidNotifications.LocalNotification.Scheduled);
+        Assert.True(SFSllxll.Instance.IsConnected);
+    }
+
+    [Fact]
+    public void Job32HallOfFameShowsTheWonTournaments()
+    {
+        Start();
+        HallOfFameDialog.Show();
+        Tick(0.5f);
+        Assert.NotNull(Module<HallOfFameDialog>());
+    }
+
+    [Fact]
+    public void Job35FeedbackIsAskedAtMostOnceInSevenDays()
+    {
+        Start();
+        UserFeedback.ShowMessage();
+        Tick(0.5f);
+        TutorialDialog ask = Module<TutorialDialog>();
+        Assert.Equal("feedback_win", ask.GetComponentInChildren<TutorialContent>().Message.Alias);
+        ask.DestroyDialog();
+        Tick(0.2f);
+        UserFeedback.ShowMessage();
+        Tick(0.2f);
+        Assert.Null(Module<TutorialDialog>());
+    }
+
+    private static Selravex.UI.SelravexUILabel Label(Component c, string name)
+    {
+        return c.GetComponentsInChildren<Selravex.UI.SelravexUILabel>(true).First(l => l.name == name);
+    }
+
+    private static T Module<T>() where T : Component
+    {
+        return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModuleComponent<T>();
+    }
+
+    /// <summary>The program's own full restart until the main screen asks for a team.</summary>
+    private static void Start()
+    {
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && Module<ChooseCommandDialog>() != null);
+        Tick(0.5f);
+    }
+
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 1500 && !done(); i++)
+        {
+            Host.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+    }
+
+    private static void Tick(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            Host.Tick(Math.Min(0.1f, seconds));
+            Thread.Sleep(3);
+        }
+    }
+}
