@@ -119,11 +119,14 @@ public class MiscJobsTests : IDisposable
         Start();
         SettingsDialog.Show();
         Tick(0.2f);
-        Console.WriteLine("DBGLABELS " + string.Join("|", Module<SettingsDialog>().GetComponentsInChildren<DialogButton>(true).Select(b => b.name + ":" + b.Label.text + ":" + b.Label.Alias)));
-        DialogButton dbg = Module<SettingsDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.text == "Dbg off");
-        UICamera.Click(dbg.gameObject);
-        Assert.Equal("Dbg on", dbg.Label.text);
+        // With the debug bit the panel starts shown; "Dbg" hides it and shows it again.
+        DialogButton dbg = Module<SettingsDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.text == "Dbg on");
         DebugUI panel = SelravexUIRoot.Instance.GetModule("Debug").GetComponent<DebugUI>();
+        Assert.True(panel.gameObject.activeSelf);
+        UICamera.Click(dbg.gameObject);
+        Assert.Equal("Dbg off", dbg.Label.text);
+        Assert.False(panel.gameObject.activeSelf);
+        UICamera.Click(dbg.gameObject);
         Assert.True(panel.gameObject.activeSelf);
         UICamera.Click(panel.useBotInPvpBtn.gameObject);
         Assert.True(DebugUI.UseBotInPvp);
