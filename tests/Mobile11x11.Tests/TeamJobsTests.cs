@@ -85,6 +85,72 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(Library11x11.Positions.GK, Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 12).SavedPosition);
     }
 
+    [Fact]
+    public void PlayersAreTrainedBoostedImprovedAndSold()
+    {
+        CreateTeam();
+        UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
+        Until(() => Dialog<PlayerListDialog>() != null);
+        Tick(0.5f);
+        PlayerListDialog list = Dialog<PlayerListDialog>();
+        PlayersGridCell cell = list.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 2);
+        UICamera.Click(cell.Button.Button.gameObject);
+        Until(() => cell.Player.Process == ePlayerProcessType.E_TRAINING);
+        Assert.NotEqual(0, Account.Detailed.kickers[1].training_end_date);
+        // The one coach trains one player at a time.
+        PlayersGridCell other = list.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 3);
+        UICamera.Click(other.Button.Button.gameObject);
+        Tick(0.5f);
+        Assert.NotNull(Dialog<InsufficientSpecDialog>());
+        Assert.Equal(0, Account.Detailed.kickers[2].training_end_date);
+        UICamera.Click(Dialog<InsufficientSpecDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+        Tick(0.5f);
+        // Boosters finish the training at once: the player levels up with skill points to spend.
+        int level = cell.Player.Level;
+        UICamera.Click(cell.Button.Button.gameObject);
+        Until(() => cell.Player.Process == ePlayerProcessType.E_READY);
+        Assert.Equal(level + 1, cell.Player.Level);
+        Assert.Equal(level + 1, Account.Detailed.kickers[1].level);
+        Assert.True(cell.Player.SkillPoints > 0);
+        // With skill points the button opens the player's card, where its points go to the first skill.
+        UICamera.Click(cell.Button.Button.gameObject);
+        Until(() => Dialog<PlayerProfileDialog>() != null);
+        Tick(0.5f);
+        PlayerProfileDialog profile = Dialog<PlayerProfileDialog>();
+        PlayerProgressBar bar = profile.GetComponentsInChildren<PlayerProgressBar>().First();
+        int skills = SkillSum(Account.Detailed.kickers[1]);
+        UIButton plus = bar.GetComponentInChildren<UIButton>();
+        int points = cell.Player.SkillPoints;
+        // Save waits until every point is spent.
+        for (int i = 0; i < points; i++)
+        {
+            UICamera.Click(plus.gameObject);
+            Tick(0.3f);
+        }
+        Click(profile, "save");
+        Until(() => SkillSum(Account.Detailed.kickers[1]) == skills + points);
+        Assert.Equal(0, Account.Detailed.kickers[1].skill_points);
+        Assert.Equal(Account.Detailed.kickers[1].skill.tackling, cell.Player.getSkill(Library11x11.Skill.TACKLING));
+
+        // The player is sold from his card, after the confirmation, for his price.
+        long money = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY);
+        long price = cell.Player.SellPrice;
+        Click(profile, "sell");
+        Click(Dialog<ConfirmSellDialog>(), "sell");
+        Until(() => Globals.Instance.State.Team.TeamList.Count == 17);
+        Assert.Equal(17, Account.Detailed.kickers.Count);
+        Assert.Equal(money + price, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Tick(0.5f);
+        Assert.Null(Dialog<PlayerProfileDialog>());
+    }
+
+    private static int SkillSum(selrizo.Kicker k)
+    {
+        return k.skill.tackling + k.skill.passing + k.skill.dribbling + k.skill.shooting + k.skill.athleticism
+            + k.skill.one_on_one + k.skill.reaction + k.skill.gk_technical + k.skill.positioning;
+    }
+
     private void CreateTeam()
     {
         Dialog<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
