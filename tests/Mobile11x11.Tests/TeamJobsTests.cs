@@ -151,6 +151,63 @@ public class TeamJobsTests : IDisposable
             + k.skill.one_on_one + k.skill.reaction + k.skill.gk_technical + k.skill.positioning;
     }
 
+    [Fact]
+    public void MarketPlayersAreBoughtWhileTheMoneyLasts()
+    {
+        CreateTeam();
+        BuildOffice();
+        Press(BuildingButtonType.Transfer);
+        Until(() => Dialog<TransferDialog>() != null && Globals.Instance.State.Transfer.Players.Count > 0);
+        Tick(0.5f);
+        TransferDialog market = Dialog<TransferDialog>();
+        Assert.Equal(Account.Detailed.transfer.kickers.Count, market.GetComponentsInChildren<PlayersGridCell>().Length);
+        // Players are bought while the money lasts.
+        for (int bought = 1; ; bought++)
+        {
+            TransferSlot slot = Globals.Instance.State.Transfer.Players.Where(p => p.PriceType == selrizo.ResourceType.MONEY).OrderBy(p => p.Price).First();
+            long money = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY);
+            UICamera.Click(market.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == slot).Button.Button.gameObject);
+            Tick(0.5f);
+            if (money < slot.Price)
+            {
+                Assert.NotNull(Dialog<NotEnoughResourcesDialog>());
+                break;
+            }
+            UICamera.Click(Dialog<ConfirmTransferDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "image_value58").Button.gameObject);
+            Until(() => Globals.Instance.State.Team.TeamList.Count == 18 + bought);
+            Assert.Equal(money - slot.Price, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+            Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+            Assert.Equal(18 + bought, Account.Detailed.kickers.Count);
+        }
+    }
+
+    /// <summary>The office is built, its time paid with boosters; it stays selected.</summary>
+    private static void BuildOffice()
+    {
+        Open(eBuildingType.OFFICE, BuildingButtonType.Build);
+        UICamera.Click(Dialog<ConstructionDialog>().GetComponentInChildren<DialogButton>().Button.gameObject);
+        Until(() => Globals.Instance.State.GetBuilding(eBuildingType.OFFICE).Process == eBuildProcessType.E_UPGRADING);
+        Tick(2);
+        Press(BuildingButtonType.FinishNow);
+        Until(() => Globals.Instance.State.GetBuilding(eBuildingType.OFFICE).Level == 1);
+        Tick(2);
+    }
+
+    /// <summary>Taps the building on the map, then its button in the bottom menu.</summary>
+    private static void Open(eBuildingType building, BuildingButtonType button)
+    {
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<MapBuildingImage>().First(m => m.BuildingData.Type == building).gameObject);
+        Tick(3);
+        Press(button);
+    }
+
+    /// <summary>Taps the bottom menu's button of the building shown.</summary>
+    private static void Press(BuildingButtonType button)
+    {
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<BuildingButton>().First(b => b.Type == button).gameObject);
+        Tick(1.5f);
+    }
+
     private void CreateTeam()
     {
         Dialog<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
