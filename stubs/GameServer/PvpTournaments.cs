@@ -53,15 +53,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// pvp_tournaments_join: the entry, for its price in boosters, when the club meets the
-        /// requirements, has won the tournaments it unlocks after, is in no other and waits out
-        /// no cooldown or penalty. The answer is the id (or -1); the tournament then starts.
+        /// pvp_tournaments_join: the entry, for its price in boosters, while its section takes
+        /// entries, when the club meets the requirements, has won the tournaments it unlocks after,
+        /// is in no other and waits out no cooldown or penalty. The answer is the id (or -1); the tournament then starts.
         /// </summary>
         private object PvpTournamentsJoin(Account a, common.Int32 id)
         {
             Dictionary<object, object> parm = TourParm(id.value);
             selrizo.PvPTournaments state = a.Detailed.pvp_tournaments;
-            if (parm == null || state.state != selrizo.PvPTournaments.PvPTournamentState.NONE || state.mulct_end > Now
+            if (parm == null || !SectionOpen(GameData.Text(parm, "Section")) || state.state != selrizo.PvPTournaments.PvPTournamentState.NONE || state.mulct_end > Now
                 || state.cooldowns.Exists(c => c.id == id.value && c.end_time > Now) || CurrentMatch(a) != null)
                 return new common.Int32 { value = JoinRefused };
             Dictionary<object, object> req = GameData.Map(parm["Requirements"]);
@@ -77,6 +77,17 @@ namespace GameServer
             a.Send("pvp_tournaments_join", new common.Int32 { value = id.value });
             StartTournament(a, parm);
             return null;
+        }
+
+        /// <summary>
+        /// Whether a section takes entries now: its tournaments open every PeriodBetweenTournaments
+        /// seconds from StartDelayFromZero after midnight, for FillingTime seconds, as the client counts.
+        /// </summary>
+        private bool SectionOpen(string section)
+        {
+            Dictionary<object, object> s = GameData.Maps(Data.Section("PvPTourParms")["Sections"]).Find(x => GameData.Text(x, "Section") == section);
+            int fromZero = (int)(Now / 1000 % 86400) - GameData.Int(s, "StartDelayFromZero");
+            return fromZero % GameData.Int(s, "PeriodBetweenTournaments") <= GameData.Int(s, "FillingTime");
         }
 
         /// <summary>The seats are full: the bracket is drawn and pushed, and the user's first match ordered.</summary>
