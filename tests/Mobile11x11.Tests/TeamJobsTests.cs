@@ -181,6 +181,33 @@ public class TeamJobsTests : IDisposable
         }
     }
 
+    [Fact]
+    public void SpecialistsAreHiredForBoosters()
+    {
+        CreateTeam();
+        BuildOffice();
+        Press(BuildingButtonType.Specialists);
+        Until(() => Dialog<SpecialistsDialog>() != null);
+        Tick(0.5f);
+        SpecialistsDialog dialog = Dialog<SpecialistsDialog>();
+        long boosters = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST);
+        SpecialistPanel coach = dialog.GetComponentsInChildren<SpecialistPanel>()[1];
+        UICamera.Click(coach.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Tick(0.5f);
+        UICamera.Click(Dialog<BuySpecDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "image_value58").Button.gameObject);
+        Until(() => Globals.Instance.State.Staff.Coaches.Level == 2);
+        Assert.Equal(2, Account.Detailed.specialists.Find(x => x.name == "COACH").level);
+        Assert.True(Account.Club.boosters < boosters);
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        Tick(0.5f);
+        // The next coach costs more boosters than are left: the dialog says so and nothing is sent.
+        UICamera.Click(coach.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Tick(0.5f);
+        Assert.NotNull(Dialog<AvailabilityDialog>());
+        Assert.Null(Dialog<BuySpecDialog>());
+        Assert.Equal(2, Account.Detailed.specialists.Find(x => x.name == "COACH").level);
+    }
+
     /// <summary>The office is built, its time paid with boosters; it stays selected.</summary>
     private static void BuildOffice()
     {
