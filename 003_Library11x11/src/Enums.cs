@@ -28,8 +28,8 @@ namespace Library11x11
 		STL = 8192,
 		STC = 16384,
 		STR = 32768,
-		/// <summary>On the bench: no place bit, slot bits or count bits.</summary>
-		SUBSTITUTE = 1 << 24,
+		/// <summary>On the bench: no place bit, slot bits or count bits, as the builders leave a reserve (NONE) and the wire sends it (UNDEFINED_POSITION).</summary>
+		SUBSTITUTE = NONE,
 		/// <summary>Marks a place of the secondary scheme in a saved arrangement.</summary>
 		SCHEME_SECONDARY = 1 << 25,
 		/// <summary>Masks: GROUP keeps the slot bits, CLEAR_NUM and CLEAR_COUNT drop the index or the count.</summary>

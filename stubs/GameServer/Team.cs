@@ -39,9 +39,11 @@ namespace GameServer
                 selrizo.Kicker k = NewKicker(random, i + 1, NewTeam[i], request.country_id);
                 if (i < StartingEleven)
                 {
-                    k.current_position = k.saved_position = NewTeam[i];
+                    k.current_position = k.saved_position = k.default_position = NewTeam[i];
                     a.Club.arrangement.positions.Add(NewTeam[i]);
                 }
+                else
+                    k.default_position = selrizo.Position.UNDEFINED_POSITION;
                 a.Detailed.kickers.Add(k);
                 team.kickers.Add(k);
             }

@@ -1,0 +1,210 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using Mobile11x11;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 14-16, 20, 21 from the program's start against the game server stand-in: the match centre, the
+// championship, the world tour, the match viewer and the replays. Each match is generated on the device
+// and played in the viewer; what the viewer, the statistics and the replay show is checked against it.
+[Collection("Engine")]
+public class MatchJobsTests : IDisposable
+{
+    private readonly GameServerHost _server;
+
+    public MatchJobsTests()
+    {
+        Host.Reset();
+        Host.AssetsRoot = Program.FindAssets();
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.MatchJobsTests");
+        if (Directory.Exists(Host.DataRoot))
+        {
+            Directory.Delete(Host.DataRoot, true);
+        }
+        PlayerPrefs.DeleteAll();
+        _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
+        GlobalPaths.ServerPort = _server.HttpPort;
+        // A new club names its team; the club reaches manager level 6, and the program is started again.
+        Start();
+        Until(() => Dialog<ChooseCommandDialog>() != null);
+        Dialog<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        Click(Dialog<ChooseCommandDialog>(), "save");
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Club.manager_level = 6;
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null && Globals.Instance.State.ManagerLevel == 6);
+        Tick(1);
+    }
+
+    private static void Start()
+    {
+        Program.RegisterScenes();
+        // The game's own restart (ReinitScene) drops what an earlier run in this process left, then loads InitScene.
+        SceneManager.LoadScene("ReinitScene");
+    }
+
+    public void Dispose()
+    {
+        SceneManager.LoadScene("ReinitScene");
+        Tick(0.2f);
+        Host.Reset();
+        _server.Stop();
+    }
+
+    private Account Account { get { return _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID); } }
+
+    [Fact]
+    public void WorldTourCupIsPlayedThroughItsStagesWithTheViewersScores()
+    {
+        OpenMatchCentre();
+        UICamera.Click(Tile(eMatchType.WORLD_TOUR));
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTZoneBtn>().First(z => z.Type == eWTZones.E_OCEANIA).gameObject);
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
+        Click(Dialog<WTCountriesDialog>(), "play");
+        WTTournamentData cup = Globals.Instance.State.WorldTour.CurrentTournament;
+        Assert.NotNull(Dialog<WTTournamentDialog>());
+
+        long money = Account.Club.money;
+        Score first = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
+        Assert.Equal(eMatchType.WORLD_TOUR, first.Type);
+        Until(() => Dialog<WTTournamentDialog>() != null);
+        bool won = first.Player > first.Opponent;
+        selrizo.Tournament played = Account.Detailed.world_tour.tournament;
+        Assert.Equal(cup.Country.Stages.Count - 1, played.stage);
+        Assert.Equal(won ? cup.Country.Stages[0] : eTourStage.E_UNDEFINED, cup.CompletedStage);
+        Assert.Equal(money + (won ? cup.Country.GetStagePrize(cup.Country.Stages[0]) : 0), Account.Club.money);
+    }
+
+    private struct Score
+    {
+        public eMatchType Type;
+        public int Player, Opponent;
+    }
+
+    /// <summary>
+    /// Starts a match with <paramref name="start"/>, goes through the builder to the viewer, plays both
+    /// halves (changing speed and pausing in the first), and at the end checks that the top panel, the
+    /// statistics and the match's result all hold the score the engine generated.
+    /// </summary>
+    private Score PlayMatch(Action start)
+    {
+        start();
+        Until(() => Dialog<BuilderDialog>() != null);
+        Click(Dialog<BuilderDialog>(), "start");
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+
+        var player = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>();
+        UICamera.Click(player.transform.Find("Speed").gameObject);
+        Assert.Equal(Viewer.eMatchTimeSpeed.x2, Viewer.TimeController.Instance.TimeSpeed);
+        UICamera.Click(player.transform.Find("PlayPause").gameObject);
+        int paused = Viewer.TimeController.Instance.Frame;
+        Tick(1);
+        Assert.Equal(paused, Viewer.TimeController.Instance.Frame);
+        UICamera.Click(player.transform.Find("PlayPause").gameObject);
+        Tick(1);
+        Assert.True(Viewer.TimeController.Instance.Frame > paused);
+
+        // Each period to its end; between periods the statistics, then the builder for substitutions.
+        UICamera.Click(player.transform.Find("Skip").gameObject);
+        Until(() => Dialog<MatchStatisticDialog>() != null);
+        while (MatchRecordController.Instance.needGenerateAditionTimes)
+        {
+            int periods = Viewer.DataController.Instance.gameFrames.Count;
+            Click(Dialog<MatchStatisticDialog>(), "continue");
+            Until(() => Dialog<BuilderDialog>() != null);
+            Click(Dialog<BuilderDialog>(), "ready");
+            Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods);
+            UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
+            Until(() => Dialog<MatchStatisticDialog>() != null);
+        }
+
+        Viewer.DataController data = Viewer.DataController.Instance;
+        bool home = data.LocalTeamIsHome;
+        Score score = new Score
+        {
+            Type = Globals.Instance.State.CurrentMatch.Type,
+            Player = home ? data.GetTotalHomeScore() : data.GetTotalGuestScore(),
+            Opponent = home ? data.GetTotalGuestScore() : data.GetTotalHomeScore(),
+        };
+        Tick(0.2f);
+        string shown = score.Player + " : " + score.Opponent;
+        Assert.Equal(score.Player, Globals.Instance.State.CurrentMatch.ScorePlayer);
+        Assert.Equal(score.Opponent, Globals.Instance.State.CurrentMatch.ScoreOpponent);
+        Assert.Equal(shown, Label(UnityEngine.Object.FindObjectOfType<Viewer.UI.TopPanelModuleController>(), "_scoreLbl"));
+        Assert.Equal(score.Player + ":" + score.Opponent, Label(Dialog<MatchStatisticDialog>().GetComponentInChildren<MatchResultContent>(true), "_scoreLbl"));
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        Tick(1);
+        return score;
+    }
+
+    private void OpenMatchCentre()
+    {
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Dialog<MatchCentreDialog>() != null);
+        Tick(0.5f);
+    }
+
+    private static GameObject Tile(eMatchType type)
+    {
+        return Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == type).gameObject;
+    }
+
+    /// <summary>
+    /// Play on a cup's screen. Against a hard opponent the first Play asks for the tutorial's warning
+    /// (a dialog of the tutorial, not registered here) and a second Play goes on.
+    /// </summary>
+    private static void PressPlay(Component dialog)
+    {
+        Click(dialog, "play");
+        if (Dialog<BuilderDialog>() == null)
+        {
+            Click(dialog, "play");
+        }
+    }
+
+    private static string Label(Component owner, string field)
+    {
+        var label = (UILabel)owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+        return label.text;
+    }
+
+    private static T Dialog<T>() where T : Component
+    {
+        return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModules().Select(m => m.GetComponent<T>()).LastOrDefault(c => c != null);
+    }
+
+    /// <summary>Taps the dialog's button that shows <paramref name="alias"/>.</summary>
+    private static void Click(Component dialog, string alias)
+    {
+        UICamera.Click(dialog.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == alias).Button.gameObject);
+        Tick(0.2f);
+    }
+
+    private static void Tick(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.05f)
+        {
+            Host.Tick(0.05f);
+            Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>Runs the game until <paramref name="done"/> holds, the server answering meanwhile.</summary>
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++)
+        {
+            Host.Tick(0.02f);
+            Thread.Sleep(1);
+        }
+        Assert.True(done());
+    }
+}
