@@ -52,6 +52,17 @@ public class UIRoot11x11 : SelravexUIRoot
         }
     }
 
+    /// <summary>
+    /// The check runs on the root, so a root destroyed before the next frame (a scene change)
+    /// ends the block with it.
+    /// </summary>
+    protected override void OnDestroy()
+    {
+        _mountingInProcess = false;
+        mountCheckCoroutine = null;
+        base.OnDestroy();
+    }
+
     private static IEnumerator MountingChecked()
     {
         // Waits one frame so every mount attempt in the blocking frame is refused.

@@ -35,6 +35,7 @@ public class MatchJobsTests : IDisposable
         Click(Dialog<ChooseCommandDialog>(), "save");
         Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
         Account.Club.manager_level = 6;
+        Tick(1);
         Host.Reset();
         Start();
         Until(() => CenterMenu.Instance != null && Globals.Instance.State.ManagerLevel == 6);
