@@ -30,6 +30,9 @@ public class StartTests : IDisposable
 
     public void Dispose()
     {
+        // Two frames first, so that what waits for the next frame (a blocked mount) is done.
+        Host.Tick(0.02f);
+        Host.Tick(0.02f);
         Host.Reset();
         _server.Stop();
     }
@@ -38,6 +41,8 @@ public class StartTests : IDisposable
     public void StartReachesTheMainScreenShowingTheProfileAndAsksForATeam()
     {
         RunToMainScreen();
+        // The top menu's counters count up to the profile's values.
+        Host.Tick(1.5f);
 
         Assert.Equal(eGameState.E_MAIN_SCREEN, GameManager.Instance.CurrentState.state);
         Assert.Equal("main_gui", SceneManager.GetActiveScene().name);
