@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using GameServer;
 using Mobile11x11;
+using Selravex.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -19,16 +20,23 @@ public class EconomyJobsTests : IDisposable
     public EconomyJobsTests()
     {
         Host.Reset();
-        // A run that stopped in the frame a dialog was mounted leaves the mount block's reset waiting on a root now gone.
-        typeof(UIRoot11x11).GetField("mountCheckCoroutine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        UIRoot11x11.MountingInProcess = false;
         Host.AssetsRoot = Program.FindAssets();
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.EconomyJobsTests");
         PlayerPrefs.DeleteAll();
         _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
         GlobalPaths.ServerPort = _server.HttpPort;
         Program.RegisterScenes();
-        // The game's own restart (ReinitScene) drops what an earlier run in this process left, then loads InitScene.
+        Launch();
+    }
+
+    /// <summary>Launches the game anew (what an earlier run in this process left is dropped) and lets it reach the main screen.</summary>
+    private static void Launch()
+    {
+        Host.Reset();
+        // A run that stopped in the frame a dialog was mounted leaves the mount block's reset waiting on a root now gone.
+        typeof(UIRoot11x11).GetField("mountCheckCoroutine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        UIRoot11x11.MountingInProcess = false;
+        // The game's own restart (ReinitScene) drops the game's singletons, then loads InitScene.
         SceneManager.LoadScene("ReinitScene");
         for (int i = 0; i < 1500 && UnityEngine.Object.FindObjectOfType<CenterMenu>() == null; i++)
         {
@@ -78,6 +86,62 @@ public class EconomyJobsTests : IDisposable
         Assert.NotNull(Row(GameService.PaidQuestId));
         Assert.Equal(GameService.StartBoosters - 10, Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.Equal(Club.boosters, Resources.GetResourceCount(eCurrency.E_BOOST));
+    }
+
+    [Fact]
+    public void Job26PacksAreListedWithTheirPricesAndABuyEndsUnpaidWithNothingGranted()
+    {
+        TopMenu.Instance.ShowPaymentsBooster();
+        Tick(1);
+        PaymentItem[] items = UnityEngine.Object.FindObjectOfType<PaymentsDialog>().GetComponentsInChildren<PaymentItem>();
+        Assert.Equal(new[] { 1, 2, 3, 4, 10, 21, 30 }, items.Select(i => i.PackInfo.ID).OrderBy(id => id));
+        PaymentItem small = items.First(i => i.PackInfo.ID == 1);
+        Assert.Equal("0.99 " + Localization.Get("currency_default").String, small._buyButton.Label.text);
+
+        Click(small._buyButton.gameObject);
+        Tick(0.05f);
+        Assert.True(InApp.PaymentInProcess);
+        Assert.True(Preloader.Instance.gameObject.activeInHierarchy);
+        Tick(1);
+        Assert.False(InApp.PaymentInProcess);
+        Assert.False(Preloader.Instance.gameObject.activeInHierarchy);
+        Assert.Equal(GameService.StartBoosters, Resources.GetResourceCount(eCurrency.E_BOOST));
+        Assert.Equal(GameService.StartBoosters, Club.boosters);
+        Assert.Equal(0, Club.vip_boosters);
+    }
+
+    [Fact]
+    public void Job27OfferwallHasNoOffersAndAnOffersIncomeShowsTheAward()
+    {
+        Utils.ShowTapjoy();
+        Tick(1);
+        Assert.Equal("offerwall_not_available", UnityEngine.Object.FindObjectsOfType<MessageDialog>().Last().Label.Alias);
+
+        Assert.True(_server.Game.Income(Account.Login, selrizo.ResourceType.BOOSTERS, 25, "tapjoy"));
+        Until(() => MainGUI.incomeFromAdmin != null);
+        // The user comes back to the game later: it starts anew and its main screen tells of the award.
+        Launch();
+        Until(() => UnityEngine.Object.FindObjectsOfType<MessageDialog>().Any(d => d.Label.Alias == "offerwall_award"));
+        Assert.Equal(GameService.StartBoosters + 25, Club.boosters);
+    }
+
+    [Fact]
+    public void Job25VipRankRisesWithTheBoostersThatCountTowardsIt()
+    {
+        VipInfoDialog.Show();
+        Tick(1);
+        Assert.Equal(4, UnityEngine.Object.FindObjectOfType<VipInfoDialog>().GetComponentsInChildren<VipInfoItem>().Length);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<SelravexUILabel>(), l => l.text == "0/100");
+
+        // The debug panel of a profile allowed to cheat sets the rank; the server pushes the boosters it took.
+        Account.Detailed.permissions |= (int)selrizo.Permissions.CHEATING;
+        SFSllxll.Instance.SendVipLevel(2);
+        Until(() => Globals.Instance.State.VipRank.Level == 2);
+        Assert.Equal(500, Globals.Instance.State.VipRank.CurrentCountBooster);
+        Assert.True(VipLevelUpDialog.NeedToShow);
+        TopMenu.Instance.ShowPaymentsBooster();
+        Tick(3);
+        Assert.Contains(UnityEngine.Object.FindObjectOfType<PaymentsDialog>().GetComponentsInChildren<SelravexUILabel>(), l => l.text == "500/1500");
     }
 
     [Fact]
