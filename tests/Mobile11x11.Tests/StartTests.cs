@@ -14,6 +14,7 @@ using Xunit;
 public class StartTests : IDisposable
 {
     private readonly GameServerHost _server;
+    private readonly StringWriter _log = new StringWriter();
 
     public StartTests()
     {
@@ -24,6 +25,7 @@ public class StartTests : IDisposable
         Host.AssetsRoot = Program.FindAssets();
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.StartTests");
         PlayerPrefs.DeleteAll();
+        Host.LogWriter = _log;
         _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
         GlobalPaths.ServerPort = _server.HttpPort;
     }
@@ -31,6 +33,7 @@ public class StartTests : IDisposable
     public void Dispose()
     {
         Host.Reset();
+        Host.LogWriter = Console.Out;
         _server.Stop();
     }
 
@@ -48,6 +51,7 @@ public class StartTests : IDisposable
         Assert.Equal(club.manager_level.ToString(), Label("managerLvlLbl"));
         Assert.Empty(Globals.Instance.State.Team.TeamList);
         Assert.NotNull(SelravexUIRoot.Instance.GetModuleComponent<ChooseCommandDialog>());
+        Assert.DoesNotContain("Exception", _log.ToString());
     }
 
     [Fact]
