@@ -73,14 +73,14 @@ public static class Program
     {
         Host.RegisterScene("InitScene", () =>
         {
-            // SFSllxll lives on GameApp's object, which alone of the two is kept across loads.
+            // SFSllxll sits on GameApp's object, which GameApp keeps across scene loads.
             Root("GameApp", typeof(GameApp), typeof(SFSllxll));
             Root("SoundManager", typeof(SoundManager));
             Root("TutorialController", typeof(TutorialController));
             Root("ActionLogManager", typeof(ActionLogManager));
             Root("AdsController", typeof(AdsController));
             Root("AppsFlyerHandler", typeof(AppsFlyerHandler));
-            Root("Facebook", typeof(FacebookHandler));
+            Root("FacebookHandler", typeof(FacebookHandler));
             Root("MatchGeneratorInit", typeof(MatchGeneratorInit));
             GameObject ui = UIRoot();
             Wire(Child(ui, typeof(LoadingIndicator)), "loadingLbl", "messageLbl", "progress", "idLbl");
@@ -95,20 +95,18 @@ public static class Program
         });
         Host.RegisterScene("Viewer", () =>
         {
+            // The panels (media player, top panel, events ticker, messages, names) are the modules the UI root
+            // mounts on start, before the controller's Start looks them up.
+            UIRoot().GetComponent<UIRoot11x11>().SetModules(Resources.Load<GameObject>(GlobalVars.ModulesPath + "Viewer.prefab").GetComponent<SelravexUIRootModules>());
             Root("Main Camera", typeof(Camera), typeof(CameraManager)).tag = "MainCamera";
-            Root("ViewerController", typeof(ViewerController), typeof(MediaPlayerModuleController), typeof(MediaPlayerEventController),
-                typeof(ViewerGameMessage), typeof(ViewerSoundListener), typeof(AnimKeyCameraUIController),
-                typeof(TopPanelModuleController), typeof(GameNotificationsController), typeof(PuppetFadeController));
-            UIRoot();
+            Root("ViewerController", typeof(ViewerController), typeof(ViewerSoundListener));
         });
         Host.RegisterScene("ReplayViewer", () =>
         {
+            UIRoot().GetComponent<UIRoot11x11>().SetModules(Resources.Load<GameObject>(GlobalVars.ModulesPath + "ReplayViewer.prefab").GetComponent<SelravexUIRootModules>());
             Root("Main Camera", typeof(Camera), typeof(CameraManager)).tag = "MainCamera";
-            Root("ReplayViewerController", typeof(ReplayViewerController), typeof(ReplayMediaPlayerModuleController),
-                typeof(ReplayMediaPlayerEventController), typeof(ReplayMasterPuppeteer), typeof(ReplayGameMessage),
-                typeof(ReplaySoundController), typeof(ReplayDataController), typeof(ReplayTopPanelModuleController),
-                typeof(ReplayGameNotificationsController));
-            UIRoot();
+            Root("ReplayViewerController", typeof(ReplayViewerController), typeof(ReplayMasterPuppeteer), typeof(ReplaySoundController),
+                typeof(ReplayDataController));
         });
         Host.RegisterScene("ReinitScene", () => Root("ReinitGame", typeof(ReinitGame)));
     }
