@@ -29,7 +29,7 @@ namespace GameServer
         private long _lastAllianceId = 100;
 
         /// <summary>The alliances, the server's own made on first use: one full, one open, one that approves.</summary>
-        private Dictionary<long, AllianceState> Alliances
+        public Dictionary<long, AllianceState> Alliances
         {
             get
             {
@@ -190,7 +190,7 @@ namespace GameServer
             found.Sort((x, y) => request.sort_order == common.SortOrder.DESC ? by(y, x) : by(x, y));
             int size = request.items_per_page > 0 ? request.items_per_page : 20;
             selrizo.AllianceList list = new selrizo.AllianceList();
-            list.alliances.AddRange(found.GetRange(Math.Min(found.Count, Math.Max(0, request.page) * size), Math.Max(0, Math.Min(size, found.Count - Math.Max(0, request.page) * size))));
+            list.alliances.AddRange(found.GetRange(Math.Min(found.Count, Math.Max(0, request.page - 1) * size), Math.Max(0, Math.Min(size, found.Count - Math.Max(0, request.page - 1) * size))));
             return list;
         }
 

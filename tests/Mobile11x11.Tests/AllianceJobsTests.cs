@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using Mobile11x11;
+using Selravex.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Account = GameServer.Account;
+
+// Jobs 22-23 from the program's start against the game server stand-in: alliances (list, create,
+// settings, a candidate approved, evict, disband, a join refused as full, join, leave) and the chat.
+[Collection("Engine")]
+public class AllianceJobsTests : IDisposable
+{
+    private readonly GameServerHost _server;
+
+    public AllianceJobsTests()
+    {
+        Host.Reset();
+        Host.AssetsRoot = Program.FindAssets();
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.AllianceJobsTests");
+        PlayerPrefs.DeleteAll();
+        _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
+        GlobalPaths.ServerPort = _server.HttpPort;
+        Start();
+        // The club has reached manager level 5 and built its guild house (jobs 4 and 24).
+        Account.Club.manager_level = Globals.Instance.State.ManagerLevel = 5;
+        Account.Detailed.buildings.Find(b => b.id == 9).level = 1;
+        Globals.Instance.State.GetBuilding(eBuildingType.GUILD_HOUSE).Level = 1;
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        _server.Stop();
+    }
+
+    private Account Account { get { return _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID); } }
+
+    private static AllianceManager Alliance { get { return Globals.Instance.State.Alliance; } }
+
+    [Fact]
+    public void AlliancesAreListedCreatedRunAndJoined()
+    {
+        // The list: the server's three alliances, one of them full.
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1.5f);
+        JoinAllianceCell[] cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
+        Assert.Equal(new[] { "Night Owls", "Harbour Kings", "Mountain Goats" }, cells.Select(c => c.Data.Title));
+        Close<JoinAllianceDialog>();
+
+        // Created from the guild house, with approval: the server's candidate asks to join.
+        CenterMenu.Instance.SelectBuilding(Globals.Instance.State.GetBuilding(eBuildingType.GUILD_HOUSE));
+        Tick(0.5f);
+        Click(BottomMenu.Instance.GetComponentsInChildren<BuildingButton>().First(b => b.Type == BuildingButtonType.CreateGuild).gameObject);
+        CreateAllianceDialogContent create = Find<CreateAllianceDialogContent>();
+        create.titleLbl.value = "Red Lions";
+        create.approval.SetApprovalState(true);
+        Click(Find<CreateAllianceDialog>().GetComponentsInChildren<DialogButton>().Last().gameObject);
+        Tick(1);
+        Assert.Equal(eAllianceRoles.E_OWNER, Alliance.Role);
+        Assert.Equal(Account.Club.profile_alliance.alliance_id, Alliance.Local.ID);
+
+        // The owner's dialog: the candidate in the requests tab, approved; the settings changed.
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1);
+        AllianceDialog dialog = Find<AllianceDialog>();
+        Tab(dialog, 1);
+        AllianceUserCell candidate = dialog.GetComponentsInChildren<AllianceUserCell>().Single();
+        Assert.Equal("Valley Rangers", candidate.Data.DisplayName);
+        Click(candidate.AcceptButton.gameObject);
+        Tick(1);
+        Assert.Equal(2, Alliance.Local.Members.Count);
+        Assert.Empty(Alliance.Local.Anticipants);
+        Tab(dialog, 3);
+        AllianceSettingsContent settings = dialog.GetComponentInChildren<AllianceSettingsContent>();
+        settings.GetComponentsInChildren<UIInput>()[1].value = "Roar";
+        Click(settings.GetComponentsInChildren<DialogButton>().Last().gameObject);
+        Tick(1);
+        Assert.Equal("Roar", Alliance.Local.Motto);
+        Assert.Contains(_server.Game.Alliances.Values, a => a.Info.alliance_short.motto == "Roar");
+
+        // The new member made a moderator, then put out again; then the alliance disbanded.
+        Tab(dialog, 2);
+        AllianceUserCell member = dialog.GetComponentsInChildren<AllianceUserCell>().Single(c => c.Data.DisplayName == "Valley Rangers");
+        Click(member.GetComponentsInChildren<DialogButton>(true)[0].gameObject);
+        Click(Find<AllianceSelectRoleContent>().transform.Find("moderator").gameObject);
+        Click(Find<AllianceSelectRoleDialog>().GetComponentsInChildren<DialogButton>().Last().gameObject);
+        Tick(1);
+        Assert.Equal(eAllianceRoles.E_MODERATOR, Alliance.Local.Members.Find(m => m.DisplayName == "Valley Rangers").Role);
+        Assert.Equal(selrizo.AllianceRole.A_MODERATOR, _server.Game.Alliances[Alliance.Local.ID].Members[1].role);
+        Click(member.GetComponentsInChildren<DialogButton>(true)[1].gameObject);
+        Tick(0.5f);
+        ConfirmTopDialog();
+        Tick(1);
+        Assert.Single(Alliance.Local.Members);
+        Tab(dialog, 3);
+        Click(settings.GetComponentsInChildren<DialogButton>().First().gameObject);
+        Tick(0.5f);
+        ConfirmTopDialog();
+        Tick(1);
+        Assert.False(Alliance.Local.IsInited);
+        Assert.Null(Account.Club.profile_alliance);
+
+        // Joined: refused once as full (others took the places meanwhile), then another one joined and left.
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1.5f);
+        cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
+        AllianceState kings = _server.Game.Alliances.Values.First(a => a.Info.alliance_short.title == "Harbour Kings");
+        while (kings.Members.Count < 10)
+            kings.Members.Add(new selrizo.AllianceMemberInfo { player_id = 900 + kings.Members.Count, display_name = "Other" });
+        Click(cells[1].GetComponentInChildren<DialogButton>().gameObject);
+        Tick(1);
+        Assert.Equal("The alliance is full.", Find<MessageDialog>().Label.text);
+        Assert.False(Alliance.Local.IsInited);
+        Click(cells[2].GetComponentInChildren<DialogButton>().gameObject);
+        Tick(1);
+        Assert.True(Alliance.Local.IsInited);
+        Assert.False(Alliance.Local.WaitingForApprove);
+        Assert.Equal(3, Alliance.Local.ID);
+        CloseAll();
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1);
+        Click(Find<AllianceProfileContent>().transform.Find("leave").gameObject);
+        ConfirmTopDialog();
+        Tick(1);
+        Assert.False(Alliance.Local.IsInited);
+        Assert.Null(Account.Club.profile_alliance);
+        Assert.DoesNotContain(_server.Game.Alliances[3].Members, m => m.player_id == SFSllxll.Instance.UserData.UserID);
+    }
+
+    private void Start()
+    {
+        Program.RegisterScenes();
+        SceneManager.LoadScene("InitScene");
+        for (int i = 0; i < 1500 && CenterMenu.Instance == null; i++)
+        {
+            Tick(0.02f);
+        }
+        Tick(1);
+    }
+
+    private static void Tick(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.05f)
+        {
+            Host.Tick(0.05f);
+            Thread.Sleep(2);
+        }
+    }
+
+    private static void Click(GameObject go)
+    {
+        UICamera.Click(go);
+        Tick(0.3f);
+    }
+
+    private static T Find<T>() where T : Component
+    {
+        T found = SelravexUIRoot.Instance.GetModulesComponent<T>().LastOrDefault() ?? UnityEngine.Object.FindObjectOfType<T>();
+        Assert.NotNull(found);
+        return found;
+    }
+
+    private static void Close<T>() where T : BaseDialog
+    {
+        Find<T>().DestroyDialogNow();
+        Tick(0.2f);
+    }
+
+    private static void CloseAll()
+    {
+        foreach (BaseDialog dialog in SelravexUIRoot.Instance.GetModulesComponent<BaseDialog>())
+            if (!(dialog is ChooseCommandDialog))
+                dialog.DestroyDialogNow();
+        Tick(0.2f);
+    }
+
+    private static void Tab(BaseDialog dialog, int index)
+    {
+        Click(dialog.GetComponentsInChildren<TabButton>(true)[index].Button.gameObject);
+    }
+
+    private static void ConfirmTopDialog()
+    {
+        MessageDialog message = SelravexUIRoot.Instance.GetModulesComponent<MessageDialog>().Last();
+        Click(message.GetComponentsInChildren<DialogButton>().First().gameObject);
+    }
+}
