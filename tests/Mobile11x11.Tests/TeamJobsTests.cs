@@ -208,6 +208,55 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(2, Account.Detailed.specialists.Find(x => x.name == "COACH").level);
     }
 
+    [Fact]
+    public void KitIsSavedAndTheClubRenamed()
+    {
+        CreateTeam();
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<StadiumStella>().gameObject);
+        Until(() => Dialog<ChooseFormDialog>() != null);
+        Tick(0.5f);
+        ChooseFormDialog dialog = Dialog<ChooseFormDialog>();
+        // A new colour for the shirt, picked from the colour picker, and the kit saved.
+        int color = Account.Detailed.tshirt.primary_color;
+        UICamera.Click(Find(dialog, "Colors/First"));
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<ColorItem>()[1].gameObject);
+        Tick(0.5f);
+        Click(dialog, "save");
+        Until(() => Account.Detailed.tshirt.primary_color != color);
+        Until(() => Dialog<ChooseFormDialog>() == null);
+
+        // The first new name is free; the server's word brings the message.
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<StadiumStella>().gameObject);
+        Until(() => Dialog<ChooseFormDialog>() != null);
+        Tick(0.5f);
+        dialog = Dialog<ChooseFormDialog>();
+        UICamera.Click(dialog.GetComponentsInChildren<TabButton>()[1].gameObject);
+        Tick(0.5f);
+        dialog.GetComponentInChildren<ChangeNameContent>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Real Dynamo";
+        Click(dialog, "change_free");
+        Until(() => Dialog<MessageDialog>() != null);
+        Assert.Equal("change_name_message_ok", Dialog<MessageDialog>().Label.Alias);
+        Assert.Equal("Real Dynamo", Account.Detailed.display_name);
+        Assert.Equal("Real Dynamo", Globals.Instance.State.Team.RealName);
+        Click(Dialog<MessageDialog>(), "continue");
+        Tick(0.5f);
+
+        // The next one costs 300 boosters, which the club has not got.
+        long boosters = Account.Club.boosters;
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<StadiumStella>().gameObject);
+        Until(() => Dialog<ChooseFormDialog>() != null);
+        Tick(0.5f);
+        dialog = Dialog<ChooseFormDialog>();
+        UICamera.Click(dialog.GetComponentsInChildren<TabButton>()[1].gameObject);
+        Tick(0.5f);
+        dialog.GetComponentInChildren<ChangeNameContent>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo Two";
+        Click(dialog, "image_value58");
+        Assert.NotNull(Dialog<AvailabilityDialog>());
+        Assert.Equal("Real Dynamo", Account.Detailed.display_name);
+        Assert.Equal(boosters, Account.Club.boosters);
+    }
+
     /// <summary>The office is built, its time paid with boosters; it stays selected.</summary>
     private static void BuildOffice()
     {
