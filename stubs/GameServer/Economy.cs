@@ -90,6 +90,26 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Offers the user of a login the mini pack of Promo.yaml (a player of the club's country and
+        /// resources, for a day); the client hears of it with the profile of its next login. False
+        /// when the login is unknown.
+        /// </summary>
+        public bool OfferMiniPack(string login)
+        {
+            lock (_sfs.Sync)
+            {
+                Account a;
+                if (!_accounts.TryGetValue(login, out a))
+                    return false;
+                Dictionary<object, object> item = GameData.Maps(Data.Section("Promo", "Promo", "MINIPACK")["Items"])[0];
+                selrizo.KickersPromoDetails details = new selrizo.KickersPromoDetails { pack_id = GameData.Int(item, "PackID"), end_time = Now + 24L * 3600 * 1000 };
+                details.kickers.Add(NewKicker(new Random(unchecked((int)Now)), 1000, selrizo.Position.CF, a.Club.country_id > 0 ? a.Club.country_id : 1));
+                a.Detailed.login_notifications.promo_notification = new selrizo.PromoNotification { mini_pack = new selrizo.KickersPromo { details = details } };
+                return true;
+            }
+        }
+
         /// <summary>temp_season_reward: the client has applied the pushed season reward; the server credits it too.</summary>
         private object ConfirmSeasonReward(Account a, common.NullDTO request)
         {

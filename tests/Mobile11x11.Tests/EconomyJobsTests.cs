@@ -111,6 +111,31 @@ public class EconomyJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job26PromoOfferShowsItsPricesAndItsBuyEndsUnpaid()
+    {
+        Assert.True(_server.Game.OfferMiniPack(Account.Login));
+        Launch();
+        Assert.NotNull(Globals.Instance.State.PromoManager.GetOffer(PromoType.MINIPACK));
+        PromoDialog.Show(PromoType.MINIPACK);
+        Tick(1);
+        PromoMiniPackContent content = UnityEngine.Object.FindObjectOfType<PromoMiniPackContent>();
+        SelravexUILabel[] labels = content.GetComponentsInChildren<SelravexUILabel>();
+        string currency = Localization.Get("currency_default").String;
+        Assert.Contains(labels, l => l.text == currency + "1.99");
+        Assert.Contains(labels, l => l.text == currency + "0.99");
+        Assert.Contains(labels, l => l.text == "5000");
+
+        Click(content.transform.Find("buy").gameObject);
+        Tick(1);
+        Assert.Equal(ePackType.CONSUMABLE, Globals.Instance.PaymentManager.currentPackInfo.PackType);
+        Assert.Equal(21, Globals.Instance.PaymentManager.currentPackInfo.ID);
+        Assert.False(InApp.PaymentInProcess);
+        Assert.False(Preloader.Instance.gameObject.activeInHierarchy);
+        Assert.Equal(GameService.StartMoney, Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(GameService.StartMoney, Club.money);
+    }
+
+    [Fact]
     public void Job27OfferwallHasNoOffersAndAnOffersIncomeShowsTheAward()
     {
         Utils.ShowTapjoy();
