@@ -29,7 +29,7 @@ namespace GameServer
         private long _lastAllianceId = 100;
 
         /// <summary>The alliances, the server's own made on first use: one full, one open, one that approves.</summary>
-        private Dictionary<long, AllianceState> Alliances
+        public Dictionary<long, AllianceState> Alliances
         {
             get
             {
