@@ -444,7 +444,7 @@ namespace GameServer
         }
 
         /// <summary>At login: a user with no alliance sees the recruitment ads of the server's alliances that have room.</summary>
-        private void ShowAds(Account a)
+        public void ShowAds(Account a)
         {
             if (MyAlliance(a) != null)
                 return;

@@ -19,6 +19,8 @@ public class AllianceJobsTests : IDisposable
 
     public AllianceJobsTests()
     {
+        // The game's restart clean-up drops the singletons an earlier run in this process left.
+        new GameObject("ReinitGame").AddComponent<ReinitGame>();
         Host.Reset();
         Host.AssetsRoot = Program.FindAssets();
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.AllianceJobsTests");
@@ -110,8 +112,9 @@ public class AllianceJobsTests : IDisposable
         Tick(1.5f);
         cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
         AllianceState kings = _server.Game.Alliances.Values.First(a => a.Info.alliance_short.title == "Harbour Kings");
-        while (kings.Members.Count < 10)
-            kings.Members.Add(new selrizo.AllianceMemberInfo { player_id = 900 + kings.Members.Count, display_name = "Other" });
+        lock (_server.Sfs.Sync)
+            while (kings.Members.Count < 10)
+                kings.Members.Add(new selrizo.AllianceMemberInfo { player_id = 900 + kings.Members.Count, display_name = "Other" });
         Click(cells[1].GetComponentInChildren<DialogButton>().gameObject);
         Tick(1);
         Assert.Equal("The alliance is full.", Find<MessageDialog>().Label.text);
@@ -130,6 +133,42 @@ public class AllianceJobsTests : IDisposable
         Assert.False(Alliance.Local.IsInited);
         Assert.Null(Account.Club.profile_alliance);
         Assert.DoesNotContain(_server.Game.Alliances[3].Members, m => m.player_id == SFSllxll.Instance.UserData.UserID);
+    }
+
+    [Fact]
+    public void ChatShowsAdsAllianceEventsAndMessagesAndSendsCommonMessages()
+    {
+        // Without an alliance the chat shows the recruitment ads the alliances with room post.
+        lock (_server.Sfs.Sync)
+            _server.Game.ShowAds(Account);
+        Tick(1);
+        ChatLayout chat = ChatLayout.Instance;
+        Assert.Equal(new[] { "Harbour Kings is recruiting", "Mountain Goats is recruiting" },
+            chat.GetComponentsInChildren<ChatAdsRow>().Select(r => r.transform.Find("title").GetComponent<UILabel>().text));
+
+        // An ad's alliance joined from its profile: the ads go, the join shows as an event row.
+        Click(chat.GetComponentsInChildren<ChatAdsRow>()[0].transform.Find("more").gameObject);
+        Tick(1);
+        Click(Find<AllianceProfileContent>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "join_the_guild").gameObject);
+        Tick(1);
+        Assert.Equal(2, Alliance.Local.ID);
+        Assert.Empty(chat.GetComponentsInChildren<ChatAdsRow>());
+        Assert.Equal(Alliance.Local.GetSelf().DisplayName + " joined the alliance", chat.GetComponentInChildren<ChatEventRow>().transform.Find("name").GetComponent<UILabel>().text);
+
+        // A message in the alliance's channel comes back and shows; one in the common channel comes back too.
+        var received = new System.Collections.Generic.List<selrizo.ChatMessage>();
+        EventManager.Instance.addEventListener(InGameEvent.CHAT_MESSAGE_RECIEVED, e => received.Add((selrizo.ChatMessage)e.Content));
+        UIInput input = chat.transform.Find("input/field").GetComponent<UIInput>();
+        input.value = "Hello, Kings";
+        Click(chat.transform.Find("input/send").gameObject);
+        Tick(1);
+        Assert.Equal("Hello, Kings", chat.GetComponentInChildren<ChatMessageRow>().transform.Find("message").GetComponent<UILabel>().text);
+        Click(chat.transform.Find("globalTab").gameObject);
+        input.value = "Hello, all";
+        Click(chat.transform.Find("input/send").gameObject);
+        Tick(1);
+        Assert.Equal(new[] { selrizo.ChatMessageType.ALLIANCE, selrizo.ChatMessageType.COMMON }, received.Select(m => m.type));
+        Assert.Equal("Hello, all", received[1].common_message.text);
     }
 
     private void Start()
