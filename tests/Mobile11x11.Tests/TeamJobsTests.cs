@@ -85,6 +85,205 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(Library11x11.Positions.GK, Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 12).SavedPosition);
     }
 
+    [Fact]
+    public void PlayersAreTrainedBoostedImprovedAndSold()
+    {
+        CreateTeam();
+        UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
+        Until(() => Dialog<PlayerListDialog>() != null);
+        Tick(0.5f);
+        PlayerListDialog list = Dialog<PlayerListDialog>();
+        PlayersGridCell cell = list.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 2);
+        UICamera.Click(cell.Button.Button.gameObject);
+        Until(() => cell.Player.Process == ePlayerProcessType.E_TRAINING);
+        Assert.NotEqual(0, Account.Detailed.kickers[1].training_end_date);
+        // The one coach trains one player at a time.
+        PlayersGridCell other = list.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 3);
+        UICamera.Click(other.Button.Button.gameObject);
+        Tick(0.5f);
+        Assert.NotNull(Dialog<InsufficientSpecDialog>());
+        Assert.Equal(0, Account.Detailed.kickers[2].training_end_date);
+        UICamera.Click(Dialog<InsufficientSpecDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+        Tick(0.5f);
+        // Boosters finish the training at once: the player levels up with skill points to spend.
+        int level = cell.Player.Level;
+        UICamera.Click(cell.Button.Button.gameObject);
+        Until(() => cell.Player.Process == ePlayerProcessType.E_READY);
+        Assert.Equal(level + 1, cell.Player.Level);
+        Assert.Equal(level + 1, Account.Detailed.kickers[1].level);
+        Assert.True(cell.Player.SkillPoints > 0);
+        // With skill points the button opens the player's card, where its points go to the first skill.
+        UICamera.Click(cell.Button.Button.gameObject);
+        Until(() => Dialog<PlayerProfileDialog>() != null);
+        Tick(0.5f);
+        PlayerProfileDialog profile = Dialog<PlayerProfileDialog>();
+        PlayerProgressBar bar = profile.GetComponentsInChildren<PlayerProgressBar>().First();
+        int skills = SkillSum(Account.Detailed.kickers[1]);
+        UIButton plus = bar.GetComponentInChildren<UIButton>();
+        int points = cell.Player.SkillPoints;
+        // Save waits until every point is spent.
+        for (int i = 0; i < points; i++)
+        {
+            UICamera.Click(plus.gameObject);
+            Tick(0.3f);
+        }
+        Click(profile, "save");
+        Until(() => SkillSum(Account.Detailed.kickers[1]) == skills + points);
+        Assert.Equal(0, Account.Detailed.kickers[1].skill_points);
+        Assert.Equal(Account.Detailed.kickers[1].skill.tackling, cell.Player.getSkill(Library11x11.Skill.TACKLING));
+
+        // The player is sold from his card, after the confirmation, for his price.
+        long money = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY);
+        long price = cell.Player.SellPrice;
+        Click(profile, "sell");
+        Click(Dialog<ConfirmSellDialog>(), "sell");
+        Until(() => Globals.Instance.State.Team.TeamList.Count == 17);
+        Assert.Equal(17, Account.Detailed.kickers.Count);
+        Assert.Equal(money + price, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Tick(0.5f);
+        Assert.Null(Dialog<PlayerProfileDialog>());
+    }
+
+    private static int SkillSum(selrizo.Kicker k)
+    {
+        return k.skill.tackling + k.skill.passing + k.skill.dribbling + k.skill.shooting + k.skill.athleticism
+            + k.skill.one_on_one + k.skill.reaction + k.skill.gk_technical + k.skill.positioning;
+    }
+
+    [Fact]
+    public void MarketPlayersAreBoughtWhileTheMoneyLasts()
+    {
+        CreateTeam();
+        BuildOffice();
+        Press(BuildingButtonType.Transfer);
+        Until(() => Dialog<TransferDialog>() != null && Globals.Instance.State.Transfer.Players.Count > 0);
+        Tick(0.5f);
+        TransferDialog market = Dialog<TransferDialog>();
+        Assert.Equal(Account.Detailed.transfer.kickers.Count, market.GetComponentsInChildren<PlayersGridCell>().Length);
+        // Players are bought while the money lasts.
+        for (int bought = 1; ; bought++)
+        {
+            TransferSlot slot = Globals.Instance.State.Transfer.Players.Where(p => p.PriceType == selrizo.ResourceType.MONEY).OrderBy(p => p.Price).First();
+            long money = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY);
+            UICamera.Click(market.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == slot).Button.Button.gameObject);
+            Tick(0.5f);
+            if (money < slot.Price)
+            {
+                Assert.NotNull(Dialog<NotEnoughResourcesDialog>());
+                break;
+            }
+            UICamera.Click(Dialog<ConfirmTransferDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "image_value58").Button.gameObject);
+            Until(() => Globals.Instance.State.Team.TeamList.Count == 18 + bought);
+            Assert.Equal(money - slot.Price, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+            Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+            Assert.Equal(18 + bought, Account.Detailed.kickers.Count);
+        }
+    }
+
+    [Fact]
+    public void SpecialistsAreHiredForBoosters()
+    {
+        CreateTeam();
+        BuildOffice();
+        Press(BuildingButtonType.Specialists);
+        Until(() => Dialog<SpecialistsDialog>() != null);
+        Tick(0.5f);
+        SpecialistsDialog dialog = Dialog<SpecialistsDialog>();
+        long boosters = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST);
+        SpecialistPanel coach = dialog.GetComponentsInChildren<SpecialistPanel>()[1];
+        UICamera.Click(coach.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Tick(0.5f);
+        UICamera.Click(Dialog<BuySpecDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "image_value58").Button.gameObject);
+        Until(() => Globals.Instance.State.Staff.Coaches.Level == 2);
+        Assert.Equal(2, Account.Detailed.specialists.Find(x => x.name == "COACH").level);
+        Assert.True(Account.Club.boosters < boosters);
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        Tick(0.5f);
+        // The next coach costs more boosters than are left: the dialog says so and nothing is sent.
+        UICamera.Click(coach.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Tick(0.5f);
+        Assert.NotNull(Dialog<AvailabilityDialog>());
+        Assert.Null(Dialog<BuySpecDialog>());
+        Assert.Equal(2, Account.Detailed.specialists.Find(x => x.name == "COACH").level);
+    }
+
+    [Fact]
+    public void KitIsSavedAndTheClubRenamed()
+    {
+        CreateTeam();
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<StadiumStella>().gameObject);
+        Until(() => Dialog<ChooseFormDialog>() != null);
+        Tick(0.5f);
+        ChooseFormDialog dialog = Dialog<ChooseFormDialog>();
+        // A new colour for the shirt, picked from the colour picker, and the kit saved.
+        int color = Account.Detailed.tshirt.primary_color;
+        UICamera.Click(Find(dialog, "Colors/First"));
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<ColorItem>()[1].gameObject);
+        Tick(0.5f);
+        Click(dialog, "save");
+        Until(() => Account.Detailed.tshirt.primary_color != color);
+        Until(() => Dialog<ChooseFormDialog>() == null);
+
+        // The first new name is free; the server's word brings the message.
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<StadiumStella>().gameObject);
+        Until(() => Dialog<ChooseFormDialog>() != null);
+        Tick(0.5f);
+        dialog = Dialog<ChooseFormDialog>();
+        UICamera.Click(dialog.GetComponentsInChildren<TabButton>()[1].gameObject);
+        Tick(0.5f);
+        dialog.GetComponentInChildren<ChangeNameContent>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Real Dynamo";
+        Click(dialog, "change_free");
+        Until(() => Dialog<MessageDialog>() != null);
+        Assert.Equal("change_name_message_ok", Dialog<MessageDialog>().Label.Alias);
+        Assert.Equal("Real Dynamo", Account.Detailed.display_name);
+        Assert.Equal("Real Dynamo", Globals.Instance.State.Team.RealName);
+        Click(Dialog<MessageDialog>(), "continue");
+        Tick(0.5f);
+
+        // The next one costs 300 boosters, which the club has not got.
+        long boosters = Account.Club.boosters;
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<StadiumStella>().gameObject);
+        Until(() => Dialog<ChooseFormDialog>() != null);
+        Tick(0.5f);
+        dialog = Dialog<ChooseFormDialog>();
+        UICamera.Click(dialog.GetComponentsInChildren<TabButton>()[1].gameObject);
+        Tick(0.5f);
+        dialog.GetComponentInChildren<ChangeNameContent>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo Two";
+        Click(dialog, "image_value58");
+        Assert.NotNull(Dialog<AvailabilityDialog>());
+        Assert.Equal("Real Dynamo", Account.Detailed.display_name);
+        Assert.Equal(boosters, Account.Club.boosters);
+    }
+
+    /// <summary>The office is built, its time paid with boosters; it stays selected.</summary>
+    private static void BuildOffice()
+    {
+        Open(eBuildingType.OFFICE, BuildingButtonType.Build);
+        UICamera.Click(Dialog<ConstructionDialog>().GetComponentInChildren<DialogButton>().Button.gameObject);
+        Until(() => Globals.Instance.State.GetBuilding(eBuildingType.OFFICE).Process == eBuildProcessType.E_UPGRADING);
+        Tick(2);
+        Press(BuildingButtonType.FinishNow);
+        Until(() => Globals.Instance.State.GetBuilding(eBuildingType.OFFICE).Level == 1);
+        Tick(2);
+    }
+
+    /// <summary>Taps the building on the map, then its button in the bottom menu.</summary>
+    private static void Open(eBuildingType building, BuildingButtonType button)
+    {
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<MapBuildingImage>().First(m => m.BuildingData.Type == building).gameObject);
+        Tick(3);
+        Press(button);
+    }
+
+    /// <summary>Taps the bottom menu's button of the building shown.</summary>
+    private static void Press(BuildingButtonType button)
+    {
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<BuildingButton>().First(b => b.Type == button).gameObject);
+        Tick(1.5f);
+    }
+
     private void CreateTeam()
     {
         Dialog<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
