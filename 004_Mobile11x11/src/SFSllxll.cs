@@ -804,11 +804,7 @@ public class SFSllxll : SFSConnection
                 Raise(InGameEvent.PING_RECIEVED, ping);
                 break;
             case "kick": Raise(InGameEvent.SFS_USER_KICKED, _protocol.UnpackData<common.KickEvent>(p)); break;
-            case "income":
-                MainGUI.incomeFromAdmin = _protocol.UnpackData<selrizo.Income>(p);
-                if (GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN)
-                    Utils.ShowIncomeDialog(MainGUI.incomeFromAdmin);
-                break;
+            case "income": MainGUI.incomeFromAdmin = _protocol.UnpackData<selrizo.Income>(p); break;
             case "update_tutorial_progress": Raise(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, _protocol.UnpackData<common.Str>(p)); break;
             case "purchase_nickname": Raise(InGameEvent.SFS_CHANGE_NAME_OK, null); break;
             case "complete_payment":

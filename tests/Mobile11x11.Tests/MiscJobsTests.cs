@@ -80,7 +80,10 @@ public class MiscJobsTests : IDisposable
         Start();
         long money = Account.Club.money;
         _server.Game.Income(SFSllxll.Instance.UserData.Auth.DeviceID, selrizo.ResourceType.MONEY, 700, GameService.TempSeasonReward);
-        Until(() => Module<MessageDialog>() != null);
+        Until(() => MainGUI.incomeFromAdmin != null);
+        // The main screen shows it when it opens next, applies it and confirms it.
+        Start();
+        Assert.Equal("income_from_admin", Module<MessageDialog>().Label.Alias);
         Until(() => Account.Club.money == money + 700);
         Assert.Equal(money + 700, Account.Club.money);
         Assert.Equal(money + 700, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
