@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using Mobile11x11;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 17-19 from the program's start against the game server stand-in: a PvP league match, the league's
+// ranking and seasons, the PvP tournaments.
+[Collection("Engine")]
+public class PvpJobsTests : IDisposable
+{
+    private readonly GameServerHost _server;
+
+    public PvpJobsTests()
+    {
+        Host.Reset();
+        Host.AssetsRoot = Program.FindAssets();
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.PvpJobsTests");
+        if (Directory.Exists(Host.DataRoot))
+        {
+            Directory.Delete(Host.DataRoot, true);
+        }
+        PlayerPrefs.DeleteAll();
+        _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
+        GlobalPaths.ServerPort = _server.HttpPort;
+        // A new club names its team; the club reaches manager level 6, and the program is started again.
+        Start();
+        Until(() => Dialog<ChooseCommandDialog>() != null);
+        Dialog<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        Click(Dialog<ChooseCommandDialog>(), "save");
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Club.manager_level = 6;
+        Tick(1);
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null && Globals.Instance.State.ManagerLevel == 6);
+        Tick(1);
+    }
+
+    private static void Start()
+    {
+        Program.RegisterScenes();
+        SceneManager.LoadScene("ReinitScene");
+    }
+
+    public void Dispose()
+    {
+        SceneManager.LoadScene("ReinitScene");
+        Tick(0.2f);
+        Host.Reset();
+        _server.Stop();
+    }
+
+    private Account Account { get { return _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID); } }
+
+    [Fact]
+    public void LeagueMatchIsFoundPlayedAndChangesTheLeaguePoints()
+    {
+        int points = Account.Detailed.pvp_league.points;
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueListContent>() != null);
+        UICamera.Click(Dialog<MyLeagueListContent>().playBtn.gameObject);
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "search");
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "timer");
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Assert.True(false, "got to viewer");
+    }
+
+    private static T Dialog<T>() where T : Component
+    {
+        return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModules().Select(m => m.GetComponentInChildren<T>()).LastOrDefault(c => c != null);
+    }
+
+    /// <summary>Taps the dialog's button that shows <paramref name="alias"/>.</summary>
+    private static void Click(Component dialog, string alias)
+    {
+        UICamera.Click(dialog.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == alias).Button.gameObject);
+        Tick(0.2f);
+    }
+
+    private static void Tick(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.05f)
+        {
+            Host.Tick(0.05f);
+            Thread.Sleep(1);
+        }
+    }
+
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 1500 && !done(); i++)
+        {
+            Host.Tick(0.05f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+}
