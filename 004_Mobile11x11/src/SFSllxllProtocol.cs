@@ -883,9 +883,9 @@ public class SFSllxllProtocol : SFSProtocol
         timeInfo.state = time;
         timeInfo.team = teamMsg;
 
-        // Only non-half-time states carry a result and the substitution log; a HALF_TIME message
-        // sends just the team.
-        if (time != selrizo.pvp.PvPState.LINE_UP)
+        // A time after the first carries the last time's result and the substitution log; the first
+        // time's start (from the line-up, before any time was played) sends just the team.
+        if (time > selrizo.pvp.PvPState.FIRST_TIME)
         {
             Debug.Log(string.Format("Result Check {0}", time));
             timeInfo.time_result = GetTimeResult(match, time);

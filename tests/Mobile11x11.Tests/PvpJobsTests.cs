@@ -71,7 +71,34 @@ public class PvpJobsTests : IDisposable
         Tick(0.5f);
         Click(Dialog<BuilderDialog>(), "timer");
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
-        Assert.True(false, "got to viewer");
+        int[] score = PlayToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+
+        // A win or a draw brings points, on the server and on the client's league; a loss none.
+        Assert.Equal(score[0] >= score[1], Account.Detailed.pvp_league.points > points);
+        Assert.Equal(score[0] >= score[1], Globals.Instance.State.LeagueManager.CurrentPoints > points);
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+    }
+
+    /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
+    private static int[] PlayToTheEnd()
+    {
+        UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
+        Until(() => Dialog<MatchStatisticDialog>() != null);
+        while (MatchRecordController.Instance.needGenerateAditionTimes)
+        {
+            int periods = Viewer.DataController.Instance.gameFrames.Count;
+            Click(Dialog<MatchStatisticDialog>(), "continue_timer");
+            Until(() => Dialog<BuilderDialog>() != null);
+            Click(Dialog<BuilderDialog>(), "ready");
+            Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods);
+            UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
+            Until(() => Dialog<MatchStatisticDialog>() != null);
+        }
+        Viewer.DataController data = Viewer.DataController.Instance;
+        int home = data.GetTotalHomeScore(), guest = data.GetTotalGuestScore();
+        return data.LocalTeamIsHome ? new[] { home, guest } : new[] { guest, home };
     }
 
     private static T Dialog<T>() where T : Component
