@@ -92,10 +92,13 @@ public class PvpJobsTests : IDisposable
             Click(Dialog<MatchStatisticDialog>(), "continue_timer");
             Until(() => Dialog<BuilderDialog>() != null);
             Click(Dialog<BuilderDialog>(), "ready");
-            Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods);
+            // The half plays once the opponent is ready to view it too.
+            Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods && !Preloader.Instance.Active);
             UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
             Until(() => Dialog<MatchStatisticDialog>() != null);
         }
+        // The statistics are shown (laid out the frame after they are mounted) before they are read.
+        Tick(0.5f);
         Viewer.DataController data = Viewer.DataController.Instance;
         int home = data.GetTotalHomeScore(), guest = data.GetTotalGuestScore();
         return data.LocalTeamIsHome ? new[] { home, guest } : new[] { guest, home };
