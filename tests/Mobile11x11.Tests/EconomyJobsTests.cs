@@ -205,6 +205,16 @@ public class EconomyJobsTests : IDisposable
         Assert.Equal("availability_bonus_title", UnityEngine.Object.FindObjectOfType<AvailabilityDialog>().Title);
         Assert.Equal(5000, Club.money);
         Assert.Equal(GameService.StartBoosters - 10, Club.boosters);
+
+        ConfirmResourceUseDialog confirm = ConfirmResourceUseDialog.Show(ConfirmResourceUseDialog.ConfirmType.Stamina);
+        Tick(0.5f);
+        // Asked to confirm the use of boosters: the team's stamina for the price it shows.
+        int price = Globals.Instance.State.Team.GetNextStaminaRefreshPrice();
+        Assert.Contains(confirm.GetComponentsInChildren<SelravexUILabel>(), l => l.Alias == "image_value58" && l.text.Trim() == price.ToString());
+        Click(confirm.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "regen_stamina").gameObject);
+        Tick(1);
+        Until(() => Club.boosters == GameService.StartBoosters - 10 - price);
+        Assert.Equal(Club.boosters, Resources.GetResourceCount(eCurrency.E_BOOST));
     }
 
     private static GameObject ExchangeButton()
