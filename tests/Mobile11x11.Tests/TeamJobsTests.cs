@@ -63,23 +63,26 @@ public class TeamJobsTests : IDisposable
     public void BuilderSwapsTheGoalkeeperAndSavesTacticsAndLineUp()
     {
         CreateTeam();
-        GameManager.Instance.SetState(eGameState.E_TEAM_TACTICS);
-        Until(() => Dialog<BuilderDialog>() != null);
+        // The player list's scheme and tactic tabs hold the team builder.
+        UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
+        Until(() => Dialog<PlayerListDialog>() != null);
         Tick(0.5f);
-        BuilderDialog builder = Dialog<BuilderDialog>();
+        PlayerListDialog builder = Dialog<PlayerListDialog>();
+        TabButton[] tabs = builder.GetComponentsInChildren<TabButton>();
 
-        UICamera.Click(Find(builder, "btnTactics"));
+        UICamera.Click(tabs[2].gameObject);
         UICamera.Click(Find(builder, "Attack/Trigger"));
         UICamera.Click(Find(builder, "Attack/List/0"));
-        UICamera.Click(Find(builder, "btnScheme"));
+        UICamera.Click(tabs[1].gameObject);
+        Tick(0.5f);
         // A double tap takes the first goalkeeper off the pitch, and one on the reserve's card puts him on.
         DoubleClick(builder.GetComponentsInChildren<BuilderShirt>().First(s => s.Player.PlayerId == 1).gameObject);
-        DoubleClick(builder.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 12).gameObject);
+        DoubleClick(builder.GetComponentsInChildren<BuilderContent>()[0].GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 12).gameObject);
         Click(builder, "save");
         Until(() => Account.Detailed.strategy.general_tactic == (int)Library11x11.GeneralTactic.GT_ALL_IN_ATTACK);
         Assert.NotNull(Account.Club.roles);
 
-        UICamera.Click(Find(builder, "btnClose"));
+        UICamera.Click(builder.GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
         Until(() => Account.Detailed.kickers[11].saved_position == selrizo.Position.GK);
         Assert.Equal(selrizo.Position.UNDEFINED_POSITION, Account.Detailed.kickers[0].saved_position);
         Assert.Equal(Library11x11.Positions.GK, Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 12).SavedPosition);
