@@ -159,15 +159,15 @@ public class MatchJobsTests : IDisposable
     }
 
     /// <summary>
-    /// Play on a cup's screen. Against a hard opponent the first Play asks for the tutorial's warning
-    /// (a dialog of the tutorial, not registered here) and a second Play goes on.
+    /// Play on a cup's screen. Against a hard opponent the first Play shows the tutorial's warning,
+    /// whose Play goes on.
     /// </summary>
     private static void PressPlay(Component dialog)
     {
         Click(dialog, "play");
         if (Dialog<BuilderDialog>() == null)
         {
-            Click(dialog, "play");
+            Click((Component)Dialog<TutorialDialog>() ?? dialog, "play");
         }
     }
 
