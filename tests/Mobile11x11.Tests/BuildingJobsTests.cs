@@ -117,6 +117,8 @@ public class BuildingJobsTests : IDisposable
         Assert.True(Club.money > serverMoney);
         Assert.Equal(money + Club.money - serverMoney, Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(0, (int)((ResourceGenerator)shop.BuildingData).UsedCapacityMoney);
+        Tick(2);
+        Assert.Equal("$" + Utils.FormatNumber(Club.money, 1000000), TopMenu.Instance.Elements.Get<Selravex.UI.SelravexUILabel>("moneyLbl").text);
 
         // The field is still selected: the bottom menu offers to collect its experience.
         long xp = Resources.GetResourceCount(eCurrency.E_XP), serverXp = Club.xp;
