@@ -28,10 +28,12 @@ public class AllianceJobsTests : IDisposable
         _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
         GlobalPaths.ServerPort = _server.HttpPort;
         Start();
-        // The club has reached manager level 5 and built its guild house (jobs 4 and 24).
+        // The club has reached manager level 5, built its guild house and bought boosters (jobs 4, 24, 26).
         Account.Club.manager_level = Globals.Instance.State.ManagerLevel = 5;
         Account.Detailed.buildings.Find(b => b.id == 9).level = 1;
         Globals.Instance.State.GetBuilding(eBuildingType.GUILD_HOUSE).Level = 1;
+        Account.Club.boosters += 50;
+        Globals.Instance.State.Resources.AddResourceCount(eCurrency.E_BOOST, 50);
     }
 
     public void Dispose()
@@ -99,6 +101,19 @@ public class AllianceJobsTests : IDisposable
         ConfirmTopDialog();
         Tick(1);
         Assert.Single(Alliance.Local.Members);
+
+        // A recruitment ad posted from the requests tab, for its boosters; the dialog closes.
+        long boosters = Account.Club.boosters;
+        Tab(dialog, 1);
+        Click(dialog.GetComponentInChildren<AllianceRequestsContent>().GetComponentInChildren<DialogButton>().gameObject);
+        Find<AdsContent>().GetComponentInChildren<UIInput>().value = "Join the Lions";
+        Click(Find<AdsContent>().GetComponentInChildren<DialogButton>().gameObject);
+        Tick(1);
+        Assert.Equal(0, _server.Game.Alliances[Alliance.Local.ID].Info.ads.ads_left_today);
+        Assert.Equal(boosters - 5, Account.Club.boosters);
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        dialog = Find<AllianceDialog>();
+        settings = dialog.GetComponentInChildren<AllianceSettingsContent>(true);
         Tab(dialog, 3);
         Click(settings.GetComponentsInChildren<DialogButton>().First().gameObject);
         Tick(0.5f);
