@@ -854,8 +854,15 @@ public class SFSllxll : SFSConnection
                 state.Championship.Update(_protocol.UnpackData<selrizo.Championship>(p));
                 Raise(InGameEvent.SFS_CHAMPIONSHIP_DIVISION_SCHEDULED, null);
                 break;
-            case "buy_championship_match": Raise(InGameEvent.SFS_BUY_CHAMPIONSHIP_MATCH, null); break;
-            case "complete_championship_tour": Raise(InGameEvent.SFS_CHAMPIONSHIP_TOUR_COMPLETED, _protocol.UnpackData<selrizo.CompleteChampionshipTourResponse>(p)); break;
+            case "buy_championship_match":
+                state.Championship.CurrentDivision.ResetNextMatchTime();
+                Raise(InGameEvent.SFS_BUY_CHAMPIONSHIP_MATCH, null);
+                break;
+            case "complete_championship_tour":
+                selrizo.CompleteChampionshipTourResponse tour = _protocol.UnpackData<selrizo.CompleteChampionshipTourResponse>(p);
+                state.Championship.Update(tour.championship);
+                Raise(InGameEvent.SFS_CHAMPIONSHIP_TOUR_COMPLETED, tour);
+                break;
             case "join_pvp":
             case "start_pvp_time":
                 PvPReadyEvent(p, Mobile11x11.ePvPMatchType.League);

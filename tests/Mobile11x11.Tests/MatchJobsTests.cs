@@ -83,6 +83,41 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(money + (won ? cup.Country.GetStagePrize(cup.Country.Stages[0]) : 0), Account.Club.money);
     }
 
+    [Fact]
+    public void ChampionshipToursArePlayedWithTheViewersScoresAndAWaitIsSkippedForBoosters()
+    {
+        OpenMatchCentre();
+        UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
+        Until(() => Dialog<ChampionshipDialog>() != null);
+        selrizo.Championship season = Account.Detailed.championship;
+        Assert.Equal(season.participants.Select(p => p.name), Division.Participants.Select(p => p.Name));
+        string opponent = Globals.Instance.State.Championship.OpponentTeam.Name;
+
+        Score first = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
+        Assert.Equal(eMatchType.CHAMPIONSHIP, first.Type);
+        Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 2);
+        selrizo.Match mine = season.schedule[0].match.Find(m => m.team0 == opponent || m.team1 == opponent);
+        Assert.Equal(mine.team1 == opponent ? new[] { first.Player, first.Opponent } : new[] { first.Opponent, first.Player }, new[] { mine.team0_score, mine.team1_score });
+        ChampionshipParticipant me = Division.Participants.Find(p => p.IsPlayer);
+        Assert.Equal(1, me.GamesPlayed);
+        Assert.Equal(first.Player, me.ScoredGoals);
+        Assert.Equal(season.participants.Find(p => p.is_player).score, me.Score);
+        Assert.NotEqual(opponent, Globals.Instance.State.Championship.OpponentTeam.Name);
+
+        // The next match waits; Play offers to skip the wait for boosters.
+        long boosters = Account.Club.boosters;
+        Click(Dialog<ChampionshipDialog>(), "image_value47");
+        Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
+        Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+        Assert.True(Account.Club.boosters < boosters);
+        Score second = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
+        Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
+        Assert.Equal(2, Division.Participants.Find(p => p.IsPlayer).GamesPlayed);
+        Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
+    }
+
+    private static DivisionData Division { get { return Globals.Instance.State.Championship.CurrentDivision; } }
+
     private struct Score
     {
         public eMatchType Type;
