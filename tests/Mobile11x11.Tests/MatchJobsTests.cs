@@ -15,6 +15,7 @@ using Xunit;
 public class MatchJobsTests : IDisposable
 {
     private readonly GameServerHost _server;
+    private int _seed = 11;
 
     public MatchJobsTests()
     {
@@ -118,10 +119,32 @@ public class MatchJobsTests : IDisposable
 
     private static DivisionData Division { get { return Globals.Instance.State.Championship.CurrentDivision; } }
 
+    [Fact]
+    public void MatchCentreLeadsToTheReplaysAndTheChampionship()
+    {
+        OpenMatchCentre();
+        Assert.Equal(new[] { eMatchType.WORLD_TOUR, eMatchType.PVP_LEAGUE, eMatchType.CHAMPIONSHIP, eMatchType.PVP_TOURNAMENT },
+            Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().Select(i => i.MatchType));
+        Click(Dialog<MatchCentreDialog>(), "replays");
+        Until(() => Dialog<ReplaysDialog>() != null);
+        Assert.False(Dialog<ReplaysDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "play").ButtonEnabled);
+        UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
+        Until(() => Dialog<ChampionshipDialog>() != null);
+        Assert.Equal(Account.Detailed.championship.participants.Count, Division.Participants.Count);
+    }
+
+    /// <summary>The events tab of the statistics: each row's minute and player.</summary>
+    private static string[] Events()
+    {
+        return Dialog<MatchStatisticDialog>().GetComponentsInChildren<EventRow>(true)
+            .Select(r => Label(r, "time") + " " + Label(r, "playerName")).ToArray();
+    }
+
     private struct Score
     {
         public eMatchType Type;
         public int Player, Opponent;
+        public string[] Events;
     }
 
     /// <summary>
@@ -131,8 +154,12 @@ public class MatchJobsTests : IDisposable
     /// </summary>
     private Score PlayMatch(Action start)
     {
+        // The device draws the match's seed from the engine's random numbers: a fixed state makes the match repeatable.
+        UnityEngine.Random.InitState(_seed++);
         start();
         Until(() => Dialog<BuilderDialog>() != null);
+        // The line-up is filled automatically (an injured player's place too), then the match starts.
+        Click(Dialog<BuilderDialog>(), "auto");
         Click(Dialog<BuilderDialog>(), "start");
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
 
@@ -148,8 +175,7 @@ public class MatchJobsTests : IDisposable
         Assert.True(Viewer.TimeController.Instance.Frame > paused);
 
         // Each period to its end; between periods the statistics, then the builder for substitutions.
-        UICamera.Click(player.transform.Find("Skip").gameObject);
-        Until(() => Dialog<MatchStatisticDialog>() != null);
+        SkipToTheEnd();
         while (MatchRecordController.Instance.needGenerateAditionTimes)
         {
             int periods = Viewer.DataController.Instance.gameFrames.Count;
@@ -157,8 +183,7 @@ public class MatchJobsTests : IDisposable
             Until(() => Dialog<BuilderDialog>() != null);
             Click(Dialog<BuilderDialog>(), "ready");
             Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods);
-            UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
-            Until(() => Dialog<MatchStatisticDialog>() != null);
+            SkipToTheEnd();
         }
 
         Viewer.DataController data = Viewer.DataController.Instance;
@@ -175,10 +200,28 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(score.Opponent, Globals.Instance.State.CurrentMatch.ScoreOpponent);
         Assert.Equal(shown, Label(UnityEngine.Object.FindObjectOfType<Viewer.UI.TopPanelModuleController>(), "_scoreLbl"));
         Assert.Equal(score.Player + ":" + score.Opponent, Label(Dialog<MatchStatisticDialog>().GetComponentInChildren<MatchResultContent>(true), "_scoreLbl"));
+        // The events tab lists each event the engine generated to be shown.
+        score.Events = Events();
+        Assert.Equal(data.GetAllGameEvents().Count(e => e.ShowEvent), score.Events.Length);
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => SceneManager.GetActiveScene().name == "main_gui");
         Tick(1);
         return score;
+    }
+
+    /// <summary>The media player's skip, until the period's statistics offer to go on.</summary>
+    private static void SkipToTheEnd()
+    {
+        Until(() =>
+        {
+            MatchStatisticDialog statistics = Dialog<MatchStatisticDialog>();
+            if (statistics != null)
+            {
+                return statistics.GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "continue");
+            }
+            UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
+            return false;
+        });
     }
 
     private void OpenMatchCentre()
