@@ -29,7 +29,7 @@ namespace GameServer
         private long _lastAllianceId = 100;
 
         /// <summary>The alliances, the server's own made on first use: one full, one open, one that approves.</summary>
-        private Dictionary<long, AllianceState> Alliances
+        public Dictionary<long, AllianceState> Alliances
         {
             get
             {
@@ -444,7 +444,7 @@ namespace GameServer
         }
 
         /// <summary>At login: a user with no alliance sees the recruitment ads of the server's alliances that have room.</summary>
-        private void ShowAds(Account a)
+        public void ShowAds(Account a)
         {
             if (MyAlliance(a) != null)
                 return;
