@@ -1,7 +1,7 @@
 // Part of the game server stand-in: the profile of a new club. It has the buildings of the
 // parameter data (the stadium and the club base built, the other plots empty, the stadium parts
 // not yet upgraded), every specialist at level 1, starting money, XP and boosters, and no team:
-// the tutorial's chains up to FINISH are done (unless NewClubsPassTutorial is off), so the client asks for a team first.
+// the tutorial's chains are done (unless NewClubsPassTutorial is off), so the client asks for a team first.
 using System;
 
 namespace GameServer
@@ -10,12 +10,14 @@ namespace GameServer
     {
         public const long StartMoney = 5000, StartXp = 500, StartBoosters = 50;
 
-        /// <summary>Chains of the tutorial a new club has passed (the ordered chains up to FINISH).</summary>
+        /// <summary>Chains of the tutorial a new club has passed (the ordered chains up to FINISH, then those started by a condition).</summary>
         public static readonly string[] PassedTutorial =
         {
             "INIT_MONEY", "BUILD_STADIUM", "CHOOSE_COMMAND", "CHOOSE_FORM", "WORLD_TOUR", "WT_FIRST_WIN",
             "BUILD_FIELD", "COLLECT_XP", "TRAIN", "SUBSTITUTION", "BUILD_SHOP", "COLLECT_MONEY",
             "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH",
+            "TACTIC_TAB", "ROLES_TAB", "STADIUM_UPGRADE", "PVP", "PVP_MATCH", "STARTER_PROMO", "MINI_PACK_PROMO",
+            "TRANSFER_GIVE_BOOSTERS", "TRANSFER_BUY_SCOUT", "TRANSFER_FINISH", "CHAMPIONSHIP",
         };
 
         /// <summary>Whether a new club starts with the ordered chains passed; off, it starts the tutorial from its first chain.</summary>
