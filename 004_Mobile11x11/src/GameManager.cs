@@ -606,6 +606,8 @@ public class GameManager : GameInit
         {
             case eGameState.E_MAIN_SCREEN:
                 Globals.Instance.State.ProfileRoster.CheckLoginNotifications();
+                // The league's pending dialogs (season reward, league change) wait for the main screen.
+                GameApp.Instance.StartCoroutineInstance(Globals.Instance.State.LeagueManager);
                 break;
         }
     }

@@ -81,6 +81,22 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
     }
 
+    [Fact]
+    public void SeasonEndedWhileAwayPaysItsRewardAndStartsTheNextSeason()
+    {
+        Account.Detailed.pvp_league.points = 40;
+        Account.Profile.season_end_date = 1;
+        long money = Account.Club.money;
+        Host.Reset();
+        Start();
+        Until(() => Dialog<LeagueFinishDialog>() != null);
+
+        Assert.True(Account.Club.money > money);
+        Assert.True(Account.Profile.season_end_date > 1);
+        Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
+        Assert.Equal(Account.Profile.season_end_date, Globals.Instance.State.LeagueManager.EndDate);
+    }
+
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
     private static int[] PlayToTheEnd()
     {
