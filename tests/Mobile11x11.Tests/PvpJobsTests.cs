@@ -82,6 +82,31 @@ public class PvpJobsTests : IDisposable
     }
 
     [Fact]
+    public void RestartDuringALeagueMatchRestoresItAndItIsPlayedToTheEnd()
+    {
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueListContent>() != null);
+        UICamera.Click(Dialog<MyLeagueListContent>().playBtn.gameObject);
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "search");
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "timer");
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        long match = Account.Detailed.login_notifications.pvp_match_id_to_restore;
+
+        Host.Reset();
+        Start();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Assert.Equal(match, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+        PlayToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+    }
+
+    [Fact]
     public void SeasonEndedWhileAwayPaysItsRewardAndStartsTheNextSeason()
     {
         Account.Detailed.pvp_league.points = 40;
