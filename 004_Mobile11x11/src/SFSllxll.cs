@@ -323,6 +323,8 @@ public class SFSllxll : SFSConnection
     /// <summary>
     /// injury healing
     /// </summary>
+    // The player whose healing was asked for last: the reply does not name him.
+    private Mobile11x11.Player _healing;
     public void HealInjuryRequest(Mobile11x11.Player player)
     {
         // These defaults remain for any injury value not listed in the switch, so such values are
@@ -355,6 +357,7 @@ public class SFSllxll : SFSConnection
         }
 
         Debug.Log(string.Format("Heal injury request player id = {0}, Injury = {1}, Stamina = {2}, InjuryTimeLeft = {3}", player.PlayerId, player.Injury, player.Stamina, player.InjuryTimeLeft));
+        _healing = player;
         _sfs.Send(new ExtensionRequest("heal_kicker_injury", _protocol.HealInjuryRequest(player.PlayerId, sType, resource)));
     }
     /// <summary>
@@ -834,7 +837,10 @@ public class SFSllxll : SFSConnection
                 _tryBoostTraining = false;
                 break;
             case "sell_kicker": Raise(InGameEvent.SFS_PLAYER_SELL_CONFIRM, _protocol.UnpackData<selrizo.SellKickerResponse>(p)); break;
-            case "heal_kicker_injury": state.Staff.UpdateHealingsData(_protocol.UnpackData<selrizo.HealInjuryResponse>(p)); break;
+            case "heal_kicker_injury":
+                state.Staff.UpdateHealingsData(_protocol.UnpackData<selrizo.HealInjuryResponse>(p));
+                _healing.EndHealing();
+                break;
             case "mc_start": Mobile11x11.Globals.Instance.MasterclassTrainPlayer(_protocol.UnpackData<selrizo.MasterClassStartResponse>(p)); break;
             case "mc_boost": TeamPlayer(_protocol.UnpackData<common.Int32>(p).value).BoostMasterClassTraining(); break;
             case "mc_result":

@@ -148,6 +148,28 @@ public class TeamJobsTests : IDisposable
         Assert.Null(Dialog<PlayerProfileDialog>());
     }
 
+    [Fact]
+    public void InjuredPlayerIsHealed()
+    {
+        CreateTeam();
+        // A half of a match leaves a player injured: the client tells the server, which times the injury.
+        Mobile11x11.Player player = Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 2);
+        player.SetInjury(selrizo.InjuryType.LIGHT);
+        SFSllxll.Instance.SendUpdateKickers();
+        Until(() => player.InjuryValidated);
+        player.ActivateInjury();
+        Tick(0.5f);
+        UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
+        Until(() => Dialog<PlayerListDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Dialog<PlayerListDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == player).Button.Button.gameObject);
+        Tick(0.5f);
+        Click(Dialog<HealPlayerDialog>(), "heal");
+        Until(() => !player.HasInjury);
+        Assert.Equal(selrizo.InjuryType.NONE, Account.Detailed.kickers[1].injury);
+        Assert.Equal(1, Account.Club.injury.light_injury_count);
+    }
+
     private static int SkillSum(selrizo.Kicker k)
     {
         return k.skill.tackling + k.skill.passing + k.skill.dribbling + k.skill.shooting + k.skill.athleticism
