@@ -61,6 +61,8 @@ public class EconomyJobsTests : IDisposable
     public void Job24QuestProgressesWithTheUserClaimsItsRewardAndADailyQuestIsBought()
     {
         Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
+        // The server starts the upgrade's clock on the request, so time passes only once it has it.
+        Until(() => Account.Detailed.buildings.Exists(b => b.build_finish_time != 0));
         Pass(31);
         Until(() => Globals.Instance.State.Quests.ActiveAchievementQuests.Exists(q => q.Id == 1 && q.Completed));
         BottomRightMenu.Instance.ShowQuests();
@@ -240,10 +242,11 @@ public class EconomyJobsTests : IDisposable
         Tick(seconds, 2);
     }
 
-    /// <summary>Ticks until the server's answer has come and done its work.</summary>
+    /// <summary>Ticks until the server's answer has come and done its work (1000 frames, and 60 s at least under load).</summary>
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1000 && !done(); i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; (i < 1000 || clock.Elapsed.TotalSeconds < 60) && !done(); i++)
         {
             Tick(0.05f);
         }

@@ -75,7 +75,8 @@ public class MatchJobsTests : IDisposable
         long money = Account.Club.money;
         Score first = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
         Assert.Equal(eMatchType.WORLD_TOUR, first.Type);
-        Until(() => Dialog<WTTournamentDialog>() != null);
+        // complete_wt_stage is sent as the match ends; the server's thread may not have had it yet.
+        Until(() => Dialog<WTTournamentDialog>() != null && Account.Detailed.world_tour?.tournament != null);
         bool won = first.Player > first.Opponent;
         selrizo.Tournament played = Account.Detailed.world_tour.tournament;
         Assert.Equal(cup.Country.Stages.Count - 1, played.stage);
@@ -198,10 +199,11 @@ public class MatchJobsTests : IDisposable
         }
     }
 
-    /// <summary>Runs the game until <paramref name="done"/> holds, the server answering meanwhile.</summary>
+    /// <summary>Runs the game until <paramref name="done"/> holds, the server and the replay's saving thread answering meanwhile (3000 frames, and 60 s at least under load).</summary>
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 3000 && !done(); i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; (i < 3000 || clock.Elapsed.TotalSeconds < 60) && !done(); i++)
         {
             Host.Tick(0.02f);
             Thread.Sleep(1);
