@@ -81,6 +81,47 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
     }
 
+    [Fact]
+    public void RestartDuringALeagueMatchRestoresItAndItIsPlayedToTheEnd()
+    {
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueListContent>() != null);
+        UICamera.Click(Dialog<MyLeagueListContent>().playBtn.gameObject);
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "search");
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "timer");
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        long match = Account.Detailed.login_notifications.pvp_match_id_to_restore;
+
+        Host.Reset();
+        Start();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Assert.Equal(match, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+        PlayToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+    }
+
+    [Fact]
+    public void SeasonEndedWhileAwayPaysItsRewardAndStartsTheNextSeason()
+    {
+        Account.Detailed.pvp_league.points = 40;
+        Account.Profile.season_end_date = 1;
+        long money = Account.Club.money;
+        Host.Reset();
+        Start();
+        Until(() => Dialog<LeagueFinishDialog>() != null);
+
+        Assert.True(Account.Club.money > money);
+        Assert.True(Account.Profile.season_end_date > 1);
+        Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
+        Assert.Equal(Account.Profile.season_end_date, Globals.Instance.State.LeagueManager.EndDate);
+    }
+
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
     private static int[] PlayToTheEnd()
     {
