@@ -170,6 +170,56 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(1, Account.Club.injury.light_injury_count);
     }
 
+    [Fact]
+    public void MasterClassTeachesAPlayerAPerk()
+    {
+        CreateTeam();
+        // The debug panel of a profile allowed to cheat raises the manager to level 5 and adds money
+        // and union points for one perk course; the game started anew shows them.
+        Account.Detailed.permissions |= (int)selrizo.Permissions.CHEATING;
+        Mobile11x11.Player player = Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 2);
+        int price = Globals.Instance.Parms.MasterClassParms.GetTrainPrice(selrizo.MasterClassType.PERK_TRAINING, player);
+        SFSllxll.Instance.SendManagerLevel(5);
+        SFSllxll.Instance.SendDebugResources(10000, 0, 0, 0, price - (int)Account.Club.union_points);
+        Until(() => Account.Club.manager_level == 5 && Account.Club.union_points == price);
+        Launch();
+        player = Globals.Instance.State.Team.TeamList.Find(p => p.PlayerId == 2);
+        // The base is raised to level 2, its time paid with boosters.
+        Open(eBuildingType.BASE, BuildingButtonType.Upgrade);
+        UICamera.Click(Dialog<ConstructionDialog>().GetComponentInChildren<DialogButton>().Button.gameObject);
+        Until(() => Globals.Instance.State.GetBuilding(eBuildingType.BASE).Process == eBuildProcessType.E_UPGRADING);
+        Tick(2);
+        Press(BuildingButtonType.FinishNow);
+        Until(() => Globals.Instance.State.GetBuilding(eBuildingType.BASE).Level == 2);
+        Tick(2);
+
+        Press(BuildingButtonType.MasterClass);
+        Until(() => Dialog<MasterClassDialog>() != null);
+        Tick(0.5f);
+        MCActionPanel panel = Dialog<MasterClassDialog>().GetComponentsInChildren<MCActionPanel>()[1];
+        UICamera.Click(panel.GetComponentInChildren<MasterClassPlayer>().Button.gameObject);
+        Tick(0.5f);
+        UICamera.Click(Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == player).gameObject);
+        Tick(0.5f);
+        UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Tick(0.5f);
+        Click(Dialog<ConfirmMCDialog>(), "action_train");
+        Until(() => player.MasterClassTrainActive);
+        Assert.Equal(0, Account.Club.union_points);
+        // Boosters end the course; its result offers perks, and the one chosen is the player's.
+        UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Until(() => player.MasterClassTrainTime <= 0);
+        Tick(1.5f);
+        UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Until(() => Dialog<ChoosePerkDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Dialog<ChoosePerkDialog>().GetComponentInChildren<ChoosePerkItem>().GetComponentInChildren<UIButton>().gameObject);
+        Until(() => Account.Detailed.kickers[1].perks.Count == 1);
+        Until(() => !player.MasterClassTrainActive);
+        Assert.Equal(1, Account.Detailed.kickers[1].perks[0].level);
+        Assert.Single(player.Perks);
+    }
+
     private static int SkillSum(selrizo.Kicker k)
     {
         return k.skill.tackling + k.skill.passing + k.skill.dribbling + k.skill.shooting + k.skill.athleticism
@@ -280,6 +330,17 @@ public class TeamJobsTests : IDisposable
         Assert.NotNull(Dialog<AvailabilityDialog>());
         Assert.Equal("Real Dynamo", Account.Detailed.display_name);
         Assert.Equal(boosters, Account.Club.boosters);
+    }
+
+    /// <summary>The user comes back to the game later: it starts anew with the server's profile.</summary>
+    private static void Launch()
+    {
+        Host.Reset();
+        typeof(UIRoot11x11).GetField("mountCheckCoroutine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        UIRoot11x11.MountingInProcess = false;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => UnityEngine.Object.FindObjectOfType<CenterMenu>() != null);
+        Tick(1);
     }
 
     /// <summary>The office is built, its time paid with boosters; it stays selected.</summary>
