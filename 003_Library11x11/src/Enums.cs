@@ -121,7 +121,7 @@ namespace Library11x11
 		// Raised by the client, not by the generator.
 		REPLAY_SKIP_TIME = 20,
 		WALKOVER = 21,
-		GAMEPLAY_RESULT = 22,
+		GAMEPLAY_RESULT = Goal,
 		TURNAMENT_WINNER = 23,
 		BALL_TELEPORT = 24,
 		OpponentGoal = 25,

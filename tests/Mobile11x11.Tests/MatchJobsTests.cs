@@ -21,7 +21,7 @@ public class MatchJobsTests : IDisposable
     {
         Host.Reset();
         Host.AssetsRoot = Program.FindAssets();
-        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.MatchJobsTests");
+        Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.MatchJobsTests." + Environment.ProcessId);
         if (Directory.Exists(Host.DataRoot))
         {
             Directory.Delete(Host.DataRoot, true);
@@ -115,6 +115,34 @@ public class MatchJobsTests : IDisposable
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
         Assert.Equal(2, Division.Participants.Find(p => p.IsPlayer).GamesPlayed);
         Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
+    }
+
+    [Fact]
+    public void ReplayOfAPlayedMatchShowsItsScoreAndEvents()
+    {
+        OpenMatchCentre();
+        UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
+        Until(() => Dialog<ChampionshipDialog>() != null);
+        Score played = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
+        // The replays list, as the match centre's replays button opens it.
+        ReplaysDialog.Show();
+        Until(() => Dialog<ReplaysDialog>() != null);
+        Tick(0.5f);
+        Assert.Single(Globals.Instance.State.ReplayController.Replays);
+        Click(Dialog<ReplaysDialog>(), "play");
+        Until(() => SceneManager.GetActiveScene().name == "ReplayViewer" && ViewerReplay.ReplayTimeController.Instance.Frame > 0);
+        Until(() =>
+        {
+            if (Dialog<MatchStatisticDialog>() != null)
+            {
+                return true;
+            }
+            UICamera.Click(UnityEngine.Object.FindObjectOfType<ViewerReplay.ReplayMediaPlayerModuleController>().transform.Find("Skip").gameObject);
+            return false;
+        });
+        Tick(0.2f);
+        Assert.Equal(played.Player + ":" + played.Opponent, Label(Dialog<MatchStatisticDialog>().GetComponentInChildren<MatchResultContent>(true), "_scoreLbl"));
+        Assert.Equal(played.Events, Events());
     }
 
     private static DivisionData Division { get { return Globals.Instance.State.Championship.CurrentDivision; } }

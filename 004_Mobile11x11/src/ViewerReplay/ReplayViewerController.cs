@@ -18,6 +18,8 @@ namespace ViewerReplay {
 			Singleton<Viewer.TimeController>.Delete();
 			Singleton<Viewer.DataController>.Delete();
 			Singleton<Viewer.GameEvents.GameEventObserver>.Delete();
+			// The shirts' puppets subscribe to the shared time controller as they are built: it must be the replay's.
+			ReplayTimeController.Instance.Pause = true;
 
 			var record = Mobile11x11.Globals.Instance.State.ReplayController.CurrentRecord;
 			ReplayDataController.Instance.Init( record );
