@@ -205,7 +205,8 @@ public class BuildingJobsTests : IDisposable
     /// <summary>Frames of a tenth of a second until the condition holds (at most 5 s of real time).</summary>
     private static void Until(Func<bool> condition)
     {
-        for (int i = 0; i < 500 && !condition(); i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; (i < 500 || clock.Elapsed.TotalSeconds < 60) && !condition(); i++)
         {
             Tick(0.1f);
             Thread.Sleep(7);

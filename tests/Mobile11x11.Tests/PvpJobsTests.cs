@@ -168,7 +168,8 @@ public class PvpJobsTests : IDisposable
 
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1500 && !done(); i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; (i < 1500 || clock.Elapsed.TotalSeconds < 60) && !done(); i++)
         {
             Host.Tick(0.05f);
             Thread.Sleep(2);

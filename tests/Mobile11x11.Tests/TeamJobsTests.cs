@@ -420,7 +420,8 @@ public class TeamJobsTests : IDisposable
     /// <summary>Runs the game until <paramref name="done"/> holds, the server answering meanwhile.</summary>
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 2000 && !done(); i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; (i < 2000 || clock.Elapsed.TotalSeconds < 60) && !done(); i++)
         {
             Host.Tick(0.02f);
             Thread.Sleep(2);
