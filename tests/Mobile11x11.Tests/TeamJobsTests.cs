@@ -218,6 +218,17 @@ public class TeamJobsTests : IDisposable
         Until(() => !player.MasterClassTrainActive);
         Assert.Equal(1, Account.Detailed.kickers[1].perks[0].level);
         Assert.Single(player.Perks);
+
+        // The next course costs more union points than are left: the panel says so and sends nothing.
+        Tick(1);
+        UICamera.Click(panel.GetComponentInChildren<MasterClassPlayer>().Button.gameObject);
+        Tick(1);
+        UICamera.Click(Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 1).gameObject);
+        Tick(1);
+        UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
+        Tick(0.5f);
+        Assert.NotNull(Dialog<NotEnoughResourcesDialog>());
+        Assert.Null(Account.Detailed.kickers[0].master_class);
     }
 
     private static int SkillSum(selrizo.Kicker k)
