@@ -36,11 +36,11 @@ public static class Program
 
     /// <summary>
     /// There is no screen to look at: once the main screen's menus have started, what the top menu
-    /// shows and the modules mounted are printed.
+    /// shows, once its counters have counted up, and the modules mounted are printed.
     /// </summary>
     private static IEnumerator ReportMainScreen()
     {
-        yield return null;
+        yield return new WaitForSeconds(2f);
         SelravexUIModule.ElementList top = TopMenu.Instance.Elements;
         Debug.Log(string.Format("Main screen: money {0}, XP {1}, boosters {2}, manager level {3}; modules: {4}",
             top.Get<SelravexUILabel>("moneyLbl").text, top.Get<SelravexUILabel>("xpLbl").text, top.Get<SelravexUILabel>("boosterLbl").text,
