@@ -528,7 +528,7 @@ public class PVPTournamentContent : WTMapHolder
 
                 foreach (var item in pairList)
                 {
-                    item.GetComponent<WTTournamentPairItem>().Container.width = pairWidth;
+                    item.GetComponent<TournamentPairItem>().Container.width = pairWidth;
                 }
             }
         }

@@ -299,11 +299,14 @@ namespace GameServer
             return _tournaments.TryGetValue(a.Profile.short_profile.profile_id, out PvpTournament t) ? Schedule(t) : (object)new Refusal(selrizo.RejectedReason.BAD_REQUEST);
         }
 
-        /// <summary>pvp_tournament_unsubscribe: the user stops following a tournament that is over.</summary>
+        /// <summary>pvp_tournament_unsubscribe: the user stops following a tournament that is over, whose results were seen, so they are no backlog.</summary>
         private object PvpTournamentUnsubscribe(Account a, common.NullDTO request)
         {
             if (a.Detailed.pvp_tournaments.state == selrizo.PvPTournaments.PvPTournamentState.NONE)
+            {
                 a.Detailed.pvp_tournaments.tournament_id = -1;
+                a.Detailed.login_notifications.tournament_notification = null;
+            }
             return null;
         }
 

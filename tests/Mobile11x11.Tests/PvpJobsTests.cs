@@ -122,6 +122,69 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(Account.Profile.season_end_date, Globals.Instance.State.LeagueManager.EndDate);
     }
 
+    [Fact]
+    public void TournamentIsJoinedScheduledPlayedAndItsResultsShown()
+    {
+        Account.Club.boosters = 100;
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Dialog<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.PVP_TOURNAMENT).gameObject);
+        Until(() => Dialog<PVPTournamentGridCell>() != null);
+        // The rookie tournament is joined for its price while its section takes entries; it starts at once.
+        PVPTournamentGridCell rookie = Dialog<PVPTournamentListDialog>().GetComponentsInChildren<PVPTournamentGridCell>().First(c => c.Tour.id == 1);
+        Until(() => rookie.Button.gameObject.activeInHierarchy);
+        UICamera.Click(rookie.Button.Button.gameObject);
+        Until(() => Dialog<PVPTournamentDialog>() != null);
+        Assert.Equal(90, Account.Club.boosters);
+        Assert.Equal(8, Globals.Instance.State.PvPTournamentManager.TournamentData.ParticipantCount);
+
+        // Each of the user's matches is ordered and played until the user loses or wins the final.
+        int matches = 0;
+        while (true)
+        {
+            Until(() => Dialog<WTResultsDialog>() != null || Dialog<PVPTournamentDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "play")
+                && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
+            if (Dialog<WTResultsDialog>() != null)
+                break;
+            Click(Dialog<PVPTournamentDialog>(), "play");
+            Until(() => Dialog<BuilderDialog>() != null);
+            Tick(0.5f);
+            // The line-up is filled again without the players injured before; tired players play all the same.
+            Click(Dialog<BuilderDialog>(), "auto");
+            Click(Dialog<BuilderDialog>(), "timer");
+            if (Dialog<MessageDialog>() != null)
+                Click(Dialog<MessageDialog>(), "play");
+            Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+            PlayToTheEnd();
+            matches++;
+            Click(Dialog<MatchStatisticDialog>(), "continue_timer");
+            Until(() => SceneManager.GetActiveScene().name == "main_gui" && Dialog<PVPTournamentDialog>() != null);
+            // The players injured in the match are offered healing.
+            Tick(1);
+            while (Dialog<HealPlayerDialog>() != null)
+                Click(Dialog<HealPlayerDialog>(), "cancel");
+        }
+        selrizo.PvPTournaments state = Account.Detailed.pvp_tournaments;
+        Assert.Equal(selrizo.PvPTournaments.PvPTournamentState.NONE, state.state);
+        Assert.Equal(Globals.Instance.State.PvPTournamentManager.TournamentData.UserFinishedState.isUserLose ? 0 : 1, state.won_tournaments.Count);
+        Assert.Equal(matches, (int)Globals.Instance.State.PvPTournamentManager.TournamentData.UserFinishedState.userStage - (int)eTourStage.E_EIGHTS);
+        Assert.True(state.cooldowns.Single(c => c.id == 1).end_time > 0);
+        Tick(0.5f);
+        Click(Dialog<WTResultsDialog>(), "continue");
+        Until(() => Dialog<WTResultsDialog>() == null);
+
+        // Restarted before leaving the schedule, the program shows the results again once, from the login's backlog.
+        int points = Account.Detailed.login_notifications.tournament_notification.points;
+        Host.Reset();
+        Start();
+        Until(() => Dialog<WTResultsDialog>() != null);
+        Tick(0.5f);
+        Assert.Equal(points, Dialog<WTResultsDialog>().Content.Pvp_Notification.points);
+        Click(Dialog<WTResultsDialog>(), "continue");
+        Until(() => Account.Detailed.login_notifications.tournament_notification == null);
+    }
+
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
     private static int[] PlayToTheEnd()
     {
