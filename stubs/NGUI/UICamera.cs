@@ -51,13 +51,14 @@ public class UICamera : MonoBehaviour
 	static GameObject sLastClicked;
 	static float sLastClickTime = -1f;
 
-	/// <summary>The ray from the camera through the current pointer.</summary>
+	/// <summary>The ray from the camera through the current pointer: the stand-in's view looks along +z at the
+	/// world point tapped.</summary>
 	public static Ray currentRay
 	{
 		get
 		{
-			Vector2 pos = currentTouch != null ? currentTouch.pos : Vector2.zero;
-			return new Ray(new Vector3(pos.x, pos.y, 0f), new Vector3(0f, 0f, 1f));
+			Vector3 pos = currentTouch != null ? lastWorldPosition : Vector3.zero;
+			return new Ray(pos - Vector3.forward * 1000f, Vector3.forward);
 		}
 	}
 
@@ -117,8 +118,9 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>A tap on the object, as the host's input gives it: press, release, click (and double click after
-	/// a click just before). Objects with a disabled collider get nothing.</summary>
-	public static void Click(GameObject go)
+	/// a click just before), at the object's place or, where it covers another one (an overlay), at that one's.
+	/// Objects with a disabled collider get nothing.</summary>
+	public static void Click(GameObject go, GameObject at = null)
 	{
 		if (go == null || !go.activeInHierarchy) return;
 		Collider col = go.GetComponent<Collider>();
@@ -129,7 +131,7 @@ public class UICamera : MonoBehaviour
 		touch.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 		currentTouch = touch;
 		hoveredObject = go;
-		lastWorldPosition = go.transform.position;
+		lastWorldPosition = (at != null ? at : go).transform.position;
 		try
 		{
 			Notify(go, "OnPress", true);

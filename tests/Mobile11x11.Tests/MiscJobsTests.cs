@@ -150,9 +150,36 @@ public class MiscJobsTests : IDisposable
         _server.Game.NewClubsPassTutorial = false;
         SceneManager.LoadScene("ReinitScene");
         Until(() => Module<TutorialDialog>() != null);
-        Tick(0.5f);
         Assert.Equal(eTutorChain.INIT_MONEY, TutorialController.Instance.GetCurrentChain().Type);
-        Assert.Equal("tutor_hello_txt", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
+        string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The greeting, then the money: each step fades in and a tap ends it.
+        Assert.Equal("tutor_money_txt", TapTutorial("tutor_hello_txt"));
+        TapTutorial("tutor_money_txt");
+        Until(() => echoed != null);
+        Assert.Equal("INIT_MONEY", echoed);
+        Assert.Equal(new[] { "INIT_MONEY" }, Account.Detailed.tutorials);
+
+        // The game started anew takes the done chain from the profile and goes on with the first build.
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => Module<TutorialDialog>() != null);
+        Tick(1.5f);
+        Assert.Equal(eTutorChain.BUILD_STADIUM, TutorialController.Instance.GetCurrentChain().Type);
+        Assert.Equal("tutor_stadium", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
+    }
+
+    /// <summary>Waits for the tutorial step showing the message, taps it and gives the next step's message.</summary>
+    private static string TapTutorial(string message)
+    {
+        TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
+        Assert.Equal(message, step.Message.Alias);
+        Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
+        Tick(0.1f);
+        UICamera.Click(step.gameObject);
+        Until(() => step == null);
+        Tick(0.5f);
+        return Module<TutorialDialog>() == null ? null : Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias;
     }
 
     [Fact]
