@@ -5,6 +5,8 @@ using Mobile11x11;
 /// </summary>
 public class LeagueDialog : MainTabsDialog
 {
+	private MyLeagueListContent _myLeague;
+
 	public static LeagueDialog Show()
 	{
 		return SelravexUIRoot.Instance.Mount<LeagueDialog>("league_dialog");
@@ -15,13 +17,27 @@ public class LeagueDialog : MainTabsDialog
 		base.Awake();
 		CreateDialog();
 		TabButtonWidth = 530;
-		MyLeagueListContent myLeague = AddTabsContent<MyLeagueListContent>(GlobalVars.MyLeagueListContentPath, "my_league");
+		_myLeague = AddTabsContent<MyLeagueListContent>(GlobalVars.MyLeagueListContentPath, "my_league");
 		AddTabsContent(GlobalVars.LeagueRatingContentPath, "rating");
-		// Without a league yet the content shows its "not in a league" part instead of the table.
+		// The table's members come with the league the server answers (UpdateLeague raises the update).
+		EventManager.Instance.addEventListener(InGameEvent.UI_LEAGUE_DIALOG_UPDATE, OnLeagueUpdate);
+		SFSllxll.Instance.RequestPvpLeague();
+		SetContentPad(30, 30, 30, 30);
+	}
+
+	protected override void OnDestroy()
+	{
+		EventManager.Instance.removeEventListener(InGameEvent.UI_LEAGUE_DIALOG_UPDATE, OnLeagueUpdate);
+		base.OnDestroy();
+	}
+
+	private void OnLeagueUpdate(ExtentionBehaviour.CallEventArgs args)
+	{
+		_myLeague.SelectContent();
+		// Without a league (a season just ended) the content shows its "not in a league" part instead of the table.
 		if (Singleton<Globals>.Instance.State.LeagueManager.IsInitialized)
 		{
-			myLeague.InitLeagueInfo();
+			_myLeague.InitLeagueInfo();
 		}
-		SetContentPad(30, 30, 30, 30);
 	}
 }

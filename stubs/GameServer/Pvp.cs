@@ -272,7 +272,7 @@ namespace GameServer
                 league.members.Add(new PvPLeagueMember
                 {
                     profile_id = 900000 - i - 1, team_name = OpponentClubs[i], tshirt = new selrizo.Tshirt { type = 2 },
-                    league_points = l.points + 10 * (i - OpponentClubs.Length / 2), manager_level = a.Club.manager_level,
+                    league_points = Math.Max(0, l.points + 10 * (i - OpponentClubs.Length / 2)), manager_level = a.Club.manager_level,
                 });
             return league;
         }

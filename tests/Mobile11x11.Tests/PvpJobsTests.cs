@@ -122,6 +122,20 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(Account.Profile.season_end_date, Globals.Instance.State.LeagueManager.EndDate);
     }
 
+    [Fact]
+    public void LeagueTableListsTheServersLeagueWithTheUsersRowMarked()
+    {
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueUserCell>() != null);
+        MyLeagueListContent table = Dialog<MyLeagueListContent>();
+        MyLeagueUserCell[] rows = table.GetComponentsInChildren<MyLeagueUserCell>();
+
+        // The user and the six clubs the server plays, by points.
+        Assert.Equal(7, rows.Length);
+        Assert.Equal(rows.Select(r => int.Parse(r.cupsCountLbl.text)).OrderByDescending(p => p), rows.Select(r => int.Parse(r.cupsCountLbl.text)));
+        Assert.Equal(table.selectColor, rows.Single(r => r.nameLbl.text == "Dynamo").GetComponent<UISprite>().color);
+    }
+
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
     private static int[] PlayToTheEnd()
     {
