@@ -69,6 +69,7 @@ public class MiscJobsTests : IDisposable
         Tick(0.2f);
         MessageDialog quit = Module<MessageDialog>();
         Assert.Equal("quit_text", quit.Label.Alias);
+        Assert.Equal("Do you really want to quit the game?", quit.Label.text);
         UICamera.Click(quit.GetComponentsInChildren<DialogButton>().Last().gameObject);
         Tick(0.2f);
         Assert.True(Host.QuitRequested);
