@@ -205,6 +205,46 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job32InfoButtonOpensTheRulesAtItsItem()
+    {
+        Start();
+        QuestsDialog.Show();
+        Tick(0.5f);
+        UICamera.Click(Module<QuestsDialog>().GetComponentInChildren<BaseDialogScript>().InfoBtn.gameObject);
+        Tick(1f);
+        EncyclopediaRulesContent rules = Module<EncyclopediaDialog>().GetComponentInChildren<EncyclopediaRulesContent>();
+        Assert.Equal("help_title_quests", Label(rules, "Title").Alias);
+        Assert.Equal("help_text_quests", Label(rules, "Text").Alias);
+    }
+
+    [Fact]
+    public void Job32AnOpponentInTheChampionshipTableShowsItsProfile()
+    {
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Club.manager_level = 6;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && BottomRightMenu.Instance != null);
+        Tick(1f);
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Module<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.CHAMPIONSHIP).gameObject);
+        Until(() => Module<ChampionshipDialog>() != null);
+        Tick(0.5f);
+
+        ChampionshipParticipant opponent = Globals.Instance.State.Championship.CurrentDivision.Participants.First(p => !p.IsPlayer);
+        UICamera.Click(Module<ChampionshipDialog>().GetComponentsInChildren<UILabel>().First(l => l.text == opponent.UIName).gameObject);
+        Tick(0.5f);
+        TeamProfileDialog profile = Module<TeamProfileDialog>();
+        Assert.Equal(opponent.UIName, profile.TitleText, ignoreCase: true);
+        Assert.Equal(opponent.TeamList.Count, profile.GetComponentsInChildren<PlayersGridCell>().Length);
+    }
+
+    [Fact]
     public void Job35FeedbackIsAskedAtMostOnceInSevenDays()
     {
         Start();
