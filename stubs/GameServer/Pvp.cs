@@ -195,6 +195,23 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>
+        /// The club the server plays leaves the match of the user of a login, as a user whose
+        /// connection is lost would: the user wins it technically. False when the login is unknown
+        /// or plays no match.
+        /// </summary>
+        public bool PvpOpponentLeaves(string login)
+        {
+            lock (_sfs.Sync)
+            {
+                Account a;
+                if (!_accounts.TryGetValue(login, out a) || CurrentMatch(a) == null)
+                    return false;
+                TechnicalResult(a, CurrentMatch(a), true);
+                return true;
+            }
+        }
+
         /// <summary>A technical result: pushed to the user, counted as a win or a loss.</summary>
         private void TechnicalResult(Account a, PvpMatch m, bool userWins)
         {
@@ -304,7 +321,7 @@ namespace GameServer
             Dictionary<object, object> division = null;
             foreach (Dictionary<object, object> l in Data.Leagues)
                 foreach (Dictionary<object, object> d in GameData.Maps(l["Divisions"]))
-                    if (GameData.Int(d, "Id") == league.division_level)
+                    if (GameData.Int(l, "League") == league.league_level && GameData.Int(d, "Id") == league.division_level)
                         division = d;
             Dictionary<object, object> reward = GameData.Map(division["Reward"]);
             Dictionary<object, object> prize = GameData.Map(reward["Completion"]);

@@ -136,6 +136,40 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(table.selectColor, rows.Single(r => r.nameLbl.text == "Dynamo").GetComponent<UISprite>().color);
     }
 
+    [Fact]
+    public void OpponentLeavingTheMatchLosesItTechnicallyAndTheWinRaisesTheUserALeague()
+    {
+        Account.Detailed.pvp_league.points = 99;
+        StartLeagueMatch();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Assert.True(_server.Game.PvpOpponentLeaves(Account.Login));
+        Until(() => Dialog<TechIssueDialog>() != null);
+        Assert.Equal("technical_win", Dialog<TechIssueDialog>().Title);
+        Click(Dialog<TechIssueDialog>(), "continue");
+        Until(() => Dialog<MatchCentreDialog>() != null);
+        Tick(0.5f);
+
+        // 100 points make the second league: the league shows its league-up dialog.
+        LeagueDialog.Show();
+        Until(() => Dialog<LeagueUpContent>() != null);
+        Assert.Equal(2, Globals.Instance.State.LeagueManager.CurrentLeague);
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+    }
+
+    /// <summary>From the league's table to the match: the search finds an opponent, and the line-up is ready.</summary>
+    private static void StartLeagueMatch()
+    {
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueListContent>() != null);
+        UICamera.Click(Dialog<MyLeagueListContent>().playBtn.gameObject);
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "search");
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "timer");
+    }
+
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
     private static int[] PlayToTheEnd()
     {
