@@ -918,7 +918,16 @@ public class SFSllxll : SFSConnection
                 state.Quests.UpdateDailyQuests(_protocol.UnpackData<selrizo.Quests>(p));
                 Raise(InGameEvent.QUESTS_RESET, null);
                 break;
-            case "quests": state.Quests.UpdateAllQuests(_protocol.UnpackData<selrizo.Quests>(p)); break;
+            case "quests":
+                // The quests done by this push are shown, and the quests' screens and badges recount.
+                List<Mobile11x11.Quest> done = state.Quests.ActiveDailyQuests.FindAll(q => q.Completed);
+                done.AddRange(state.Quests.ActiveAchievementQuests.FindAll(q => q.Completed));
+                state.Quests.UpdateAllQuests(_protocol.UnpackData<selrizo.Quests>(p));
+                List<Mobile11x11.Quest> now = state.Quests.ActiveDailyQuests.FindAll(q => q.Completed && !done.Contains(q));
+                now.AddRange(state.Quests.ActiveAchievementQuests.FindAll(q => q.Completed && !done.Contains(q)));
+                now.ForEach(q => Raise(InGameEvent.QUEST_COMPLETE, q));
+                Raise(InGameEvent.QUEST_UPDATE, null);
+                break;
         }
     }
 

@@ -196,6 +196,29 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job31AFinishedBuildingShowsItsToastAndTheQuestsBadgeCountsTheDoneAchievement()
+    {
+        Start();
+        NotificationCntr badge = BottomRightMenu.Instance.Achivement.GetComponentInChildren<NotificationCntr>();
+        Assert.False(badge.Back.gameObject.activeSelf);
+        Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
+        Until(() => Account.Detailed.buildings.Exists(b => b.build_finish_time != 0));
+        _server.Game.TimeOffset += 31000;
+        // The shop's toast and the achievement's, one after the other, each for a moment.
+        var toasts = new System.Collections.Generic.List<string>();
+        Until(() =>
+        {
+            MainGUIEvents.MessageEvent toast = UnityEngine.Object.FindObjectOfType<MainGUIEvents.MessageEvent>();
+            if (toast != null && !toasts.Contains(toast.GetComponentInChildren<UILabel>().text))
+                toasts.Add(toast.GetComponentInChildren<UILabel>().text);
+            return toasts.Count == 2;
+        });
+        Assert.Equal(new[] { "Achievement done: Build a shop", "Shop is built" }, toasts.OrderBy(t => t));
+        Assert.True(badge.Back.gameObject.activeSelf);
+        Assert.Equal("1", badge.Label.text);
+    }
+
+    [Fact]
     public void Job32HallOfFameShowsTheWonTournaments()
     {
         Start();
