@@ -69,20 +69,44 @@ public class MatchJobsTests : IDisposable
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTZoneBtn>().First(z => z.Type == eWTZones.E_OCEANIA).gameObject);
         Tick(0.5f);
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
+        // The cup's draw takes the engine's random numbers too.
+        UnityEngine.Random.InitState(_seed);
         Click(Dialog<WTCountriesDialog>(), "play");
         WTTournamentData cup = Globals.Instance.State.WorldTour.CurrentTournament;
         Assert.NotNull(Dialog<WTTournamentDialog>());
 
-        long money = Account.Club.money;
+        long money = Account.Club.money, boosters = Account.Club.boosters;
         Score first = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
         Assert.Equal(eMatchType.WORLD_TOUR, first.Type);
         // complete_wt_stage is sent as the match ends; the server's thread may not have had it yet.
         Until(() => Dialog<WTTournamentDialog>() != null && Account.Detailed.world_tour?.tournament != null);
-        bool won = first.Player > first.Opponent;
+        // With this seed the semi-final is won: the stage's prize is paid and the final is next.
+        Assert.True(first.Player > first.Opponent);
         selrizo.Tournament played = Account.Detailed.world_tour.tournament;
         Assert.Equal(cup.Country.Stages.Count - 1, played.stage);
-        Assert.Equal(won ? cup.Country.Stages[0] : eTourStage.E_UNDEFINED, cup.CompletedStage);
-        Assert.Equal(money + (won ? cup.Country.GetStagePrize(cup.Country.Stages[0]) : 0), Account.Club.money);
+        Assert.Equal(cup.Country.Stages[0], cup.CompletedStage);
+        Assert.Equal(money + cup.Country.GetStagePrize(cup.Country.Stages[0]), Account.Club.money);
+        Assert.Equal(eTourStage.E_FINAL, cup.CurrentStage);
+        // The players injured in the match: a heal dialog each, as the cup's screen shows again.
+        int injured = Globals.Instance.State.Team.TeamList.Count(p => p.HasInjury);
+        Assert.True(injured > 0);
+        Assert.Equal(injured, CloseHealDialogs());
+
+        Score final = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
+        Until(() => Dialog<WTResultsDialog>() != null && Account.Detailed.world_tour.tournament.finished);
+        bool won = final.Player > final.Opponent;
+        Assert.Equal(won ? eMedal.E_MEDAL_GOLD : eMedal.E_MEDAL_SILVER, Globals.Instance.State.WorldTour.GetMedal(cup.Country));
+        Assert.Equal((int)Globals.Instance.State.WorldTour.GetMedal(cup.Country), Account.Detailed.world_tour.zones.Single().country_progress.Single().stage);
+        Assert.Equal(money + cup.Country.Stages.Where(s => s <= cup.LastPlayerWon).Sum(s => cup.Country.GetStagePrize(s)), Account.Club.money);
+        Assert.Equal(boosters + (won ? cup.Country.Boosters : 0), Account.Club.boosters);
+        // The results show the medal and what the server paid for the cup.
+        WTResultsContent results = Dialog<WTResultsDialog>().Content;
+        Assert.Equal((string)Localization.Get(won ? "wt_you_won_gold" : "wt_you_won_silver"), Label(results, "_labelMessage"));
+        Assert.Equal(new[] { Account.Club.money - money, Account.Club.boosters - boosters }.Where(v => v > 0).Select(v => v.ToString()),
+            Label(results, "_labelReward").Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        Click(Dialog<WTResultsDialog>(), "continue");
+        CloseHealDialogs();
+        Assert.Null(Globals.Instance.State.WorldTour.CurrentTournament);
     }
 
     [Fact]
@@ -190,6 +214,14 @@ public class MatchJobsTests : IDisposable
         // The line-up is filled automatically (an injured player's place too), then the match starts.
         Click(Dialog<BuilderDialog>(), "auto");
         Click(Dialog<BuilderDialog>(), "start");
+        // After an earlier match (an injured player replaced, tired players) the warnings' buttons go on.
+        foreach (string next in new[] { "continue", "play" })
+        {
+            if (Dialog<MessageDialog>() != null)
+            {
+                Click(Dialog<MessageDialog>(), next);
+            }
+        }
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
 
         var player = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>();
@@ -251,6 +283,19 @@ public class MatchJobsTests : IDisposable
             UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
             return false;
         });
+    }
+
+    /// <summary>The heal dialogs shown after a match, one for each player it injured, each closed with cancel; how many.</summary>
+    private static int CloseHealDialogs()
+    {
+        Tick(1);
+        int shown = 0;
+        for (; Dialog<HealPlayerDialog>() != null; shown++)
+        {
+            Click(Dialog<HealPlayerDialog>(), "cancel");
+            Tick(0.5f);
+        }
+        return shown;
     }
 
     private void OpenMatchCentre()

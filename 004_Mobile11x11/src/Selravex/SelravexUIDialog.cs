@@ -72,15 +72,18 @@ public class SelravexUIDialog : MonoBehaviour
         _screenWidth = Screen.width;
         _screenHeight = Screen.height;
         Init();
-        StartCoroutine(RefreshNextFrame());
     }
 
     protected virtual void Init()
     {
     }
 
+    /// <summary>
+    /// The refresh waits from here, so it comes after the mounting block that the dialog's Awake set.
+    /// </summary>
     protected virtual void Start()
     {
+        StartCoroutine(RefreshNextFrame());
     }
 
     /// <summary>
