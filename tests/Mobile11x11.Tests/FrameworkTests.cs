@@ -211,8 +211,8 @@ public class FrameworkTests : IDisposable
         // Mounting is blocked for the rest of the frame the dialog was built in.
         Assert.Null(root.Mount<MessageDialog>("message_dialog"));
 
-        // A frame later the dialog is fitted around its content.
-        Host.Tick(0.1f);
+        // The frame after its Start the dialog is fitted around its content.
+        Host.Tick(0.1f); Host.Tick(0.1f);
         Assert.True(dialog.GetComponentInChildren<MainDialogScript>().Bg.height >= dialog.MinHeight);
         Assert.Equal("OK", dialog.GetComponentInChildren<DialogButton>().Label.text);
         Localization.SetTargetLanguage(SystemLanguage.Russian);
