@@ -36,12 +36,17 @@ namespace GameServer
         private readonly Dictionary<long, PvpMatch> _pvpMatches = new Dictionary<long, PvpMatch>();
         private long _lastMatchId = 5000, _lastOpponentId = 900000;
 
+        /// <summary>Whether the server plays clubs against the users who search a league match; without them a search finds no opponent and waits until the user leaves it.</summary>
+        public bool PvpClubsPlay = true;
+        /// <summary>The profiles searching a league match with no opponent yet.</summary>
+        public readonly HashSet<long> PvpSearches = new HashSet<long>();
+
         private PvpMatch CurrentMatch(Account a)
         {
             return _pvpMatches.TryGetValue(a.Profile.short_profile.profile_id, out PvpMatch m) ? m : null;
         }
 
-        /// <summary>join_pvp: pairs the user's team with a club of its strength; the reply is the line-up order.</summary>
+        /// <summary>join_pvp: pairs the user's team with a club of its strength, while the server plays clubs; the reply is the line-up order.</summary>
         private object JoinPvp(Account a, Team team)
         {
             if (team.main_kickers.Count < StartingEleven)
@@ -49,6 +54,11 @@ namespace GameServer
             PvpMatch old = CurrentMatch(a);
             if (a.Detailed.pvp_league.mulct_end > Now || (old != null && (old.State != PvPState.LINE_UP || old.TournamentId >= 0)))
                 return new Refusal(selrizo.RejectedReason.NEXT_MATCH_TIME);
+            if (!PvpClubsPlay)
+            {
+                PvpSearches.Add(a.Profile.short_profile.profile_id);
+                return null;
+            }
             // A league match left at its line-up gives way to the new one.
             if (old != null)
                 EndMatch(a, old);
@@ -127,10 +137,11 @@ namespace GameServer
 
         /// <summary>
         /// leave_pvp: the user leaves the search, which the client also does once its opponent is
-        /// found; the pairing is made at once, so there is no search to leave and a found match stays.
+        /// found; a found match stays.
         /// </summary>
         private object LeavePvp(Account a, common.NullDTO request)
         {
+            PvpSearches.Remove(a.Profile.short_profile.profile_id);
             return null;
         }
 

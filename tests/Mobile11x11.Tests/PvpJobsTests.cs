@@ -156,8 +156,35 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
     }
 
-    /// <summary>From the league's table to the match: the search finds an opponent, and the line-up is ready.</summary>
-    private static void StartLeagueMatch()
+    [Fact]
+    public void SearchWithNoOpponentStopsAtItsTimeoutAndLeavesTheServersSearch()
+    {
+        _server.Game.PvpClubsPlay = false;
+        long id = SFSllxll.Instance.UserData.UserID;
+        SearchLeagueOpponent();
+        Until(() => _server.Game.PvpSearches.Contains(id));
+        Tick(Globals.Instance.Parms.TimeToStopSearchPvPOpponent);
+        Until(() => Dialog<MessageDialog>() != null && !_server.Game.PvpSearches.Contains(id));
+        Assert.Equal("pvp_search_cancel_title", Dialog<MessageDialog>().Title);
+    }
+
+    [Fact]
+    public void QuickMessageInAMatchGoesToTheOpponentAndItsAnswerShows()
+    {
+        StartLeagueMatch();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Transform panel = UnityEngine.Object.FindObjectOfType<Viewer.UI.TopPanelModuleController>().transform;
+        UICamera.Click(panel.Find("Speaker").gameObject);
+        UICamera.Click(panel.Find("PvpMessages/Message2").gameObject);
+
+        // The club the server plays answers with the same message, in the opponent's bubble.
+        Until(() => panel.Find("OpponentMessage").gameObject.activeSelf);
+        Assert.Equal("pvp_message_good_game", panel.Find("OpponentMessage/Label").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
+        Assert.Equal("pvp_message_good_game", panel.Find("PlayerMessage/Label").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
+    }
+
+    /// <summary>From the league's table to the builder, where the search for an opponent is started.</summary>
+    private static void SearchLeagueOpponent()
     {
         LeagueDialog.Show();
         Until(() => Dialog<MyLeagueListContent>() != null);
@@ -165,6 +192,12 @@ public class PvpJobsTests : IDisposable
         Until(() => Dialog<BuilderDialog>() != null);
         Tick(0.5f);
         Click(Dialog<BuilderDialog>(), "search");
+    }
+
+    /// <summary>From the league's table to the match: the search finds an opponent, and the line-up is ready.</summary>
+    private static void StartLeagueMatch()
+    {
+        SearchLeagueOpponent();
         Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
         Tick(0.5f);
         Click(Dialog<BuilderDialog>(), "timer");
