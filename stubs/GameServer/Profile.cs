@@ -56,9 +56,10 @@ namespace GameServer
             foreach (var b in Data.Buildings)
             {
                 int bid = GameData.Int(b, "Id");
-                // Level 1 of the stadium and the club base costs nothing and takes no time: they stand from the start.
+                // Level 1 of the stadium and the club base costs nothing: they stand from the start, but for the
+                // stadium of a club that has the tutorial to pass (its first build).
                 var first = GameData.Level(b, 1);
-                bool standing = first != null && GameData.Int(first, "Money") == 0 && GameData.Int(first, "ConstructionTime") == 0;
+                bool standing = first != null && GameData.Int(first, "Money") == 0 && (NewClubsPassTutorial || GameData.Text(b, "Type") != "STADIUM");
                 var building = new selrizo.Building { id = bid, level = standing ? 1 : 0 };
                 if (GameData.Text(b, "Type") == "TRAINING_FIELD")
                     building.position_index = p.buildings.FindAll(x => GameData.Text(Data.Building(x.id), "Type") == "TRAINING_FIELD").Count;

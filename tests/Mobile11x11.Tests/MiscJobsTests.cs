@@ -165,19 +165,32 @@ public class MiscJobsTests : IDisposable
         SceneManager.LoadScene("ReinitScene");
         Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
         Until(() => Module<TutorialDialog>() != null);
-        Tick(1.5f);
         Assert.Equal(eTutorChain.BUILD_STADIUM, TutorialController.Instance.GetCurrentChain().Type);
-        Assert.Equal("tutor_stadium", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
+        // The first build: the stadium tapped through the step, its Build button, then the construction's; the
+        // next step waits for the stadium to be built.
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        TapTutorial("tutor_stadium", "TutorialStadium");
+        TapTutorial("", "TutorialBuild");
+        _server.Game.TimeOffset += 10000;
+        TapTutorial("", "TutorialConstructMoney");
+        Assert.Equal("BUILD_STADIUM", echoed);
+        Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.STADIUM).Level);
+        // Then the guide asks for a team, and the team's dialog opens.
+        TapTutorial("tutor_command_txt");
+        Assert.NotNull(Module<ChooseCommandDialog>());
     }
 
-    /// <summary>Waits for the tutorial step showing the message, taps it and gives the next step's message.</summary>
-    private static string TapTutorial(string message)
+
+    /// <summary>Waits for the tutorial step showing the message, taps it (where the object tagged so is, if any) and gives
+    /// the next step's message.</summary>
+    private static string TapTutorial(string message, string at = null)
     {
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null && (at == null || GameObject.FindGameObjectWithTag(at) != null));
         TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
         Assert.Equal(message, step.Message.Alias);
         Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
         Tick(0.1f);
-        UICamera.Click(step.gameObject);
+        UICamera.Click(step.gameObject, at == null ? null : GameObject.FindGameObjectWithTag(at));
         Until(() => step == null);
         Tick(0.5f);
         return Module<TutorialDialog>() == null ? null : Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias;

@@ -27,6 +27,11 @@ namespace UnityEngine
 
 		internal override bool Raycast(Ray ray, float maxDistance, out float distance)
 		{
+			return RaycastBox(transform, center, size, ray, maxDistance, out distance);
+		}
+
+		internal static bool RaycastBox(Transform transform, Vector3 center, Vector3 size, Ray ray, float maxDistance, out float distance)
+		{
 			// The ray in the box's local space: the same parameter t is the world distance along it.
 			Vector3 o = transform.InverseTransformPoint(ray.origin);
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
@@ -61,6 +66,12 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
+
+		// The stand-in's meshes hold no vertices: the collider stands as the unit box around its object.
+		internal override bool Raycast(Ray ray, float maxDistance, out float distance)
+		{
+			return BoxCollider.RaycastBox(transform, Vector3.zero, Vector3.one, ray, maxDistance, out distance);
+		}
 	}
 
 	public struct RaycastHit
