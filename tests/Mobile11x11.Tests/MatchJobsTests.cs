@@ -119,6 +119,8 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(season.participants.Select(p => p.name), Division.Participants.Select(p => p.Name));
         string opponent = Globals.Instance.State.Championship.OpponentTeam.Name;
 
+        // With this seed the first half has a second yellow card.
+        _seed = 3;
         Score first = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
         Assert.Equal(eMatchType.CHAMPIONSHIP, first.Type);
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 2);
@@ -140,6 +142,9 @@ public class MatchJobsTests : IDisposable
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
         Assert.Equal(2, Division.Participants.Find(p => p.IsPlayer).GamesPlayed);
         Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
+        // The screen's back button leads to the match centre the championship was opened from.
+        UICamera.Click(Dialog<ChampionshipDialog>().GetComponentInChildren<FullscreenDialogScript>().BackBtn.gameObject);
+        Until(() => Dialog<MatchCentreDialog>() != null && Dialog<ChampionshipDialog>() == null);
     }
 
     [Fact]
@@ -264,6 +269,12 @@ public class MatchJobsTests : IDisposable
         // The events tab lists each event the engine generated to be shown.
         score.Events = Events();
         Assert.Equal(data.GetAllGameEvents().Count(e => e.ShowEvent), score.Events.Length);
+        // The line-ups tab: a row for each player, the sent-off players' with their second yellow card.
+        UICamera.Click(Dialog<MatchStatisticDialog>().GetComponentsInChildren<TabButton>(true).First(t => t.Label.Alias == "lineup").Button.gameObject);
+        Tick(0.2f);
+        RowLineup[] rows = Dialog<MatchStatisticDialog>().GetComponentsInChildren<RowLineup>(true);
+        Assert.Equal(data.GetAllGameEvents().Count(e => e.EventType == Library11x11.GameEventType.SecondYellowCard),
+            rows.Count(r => r.SecondYellowCardContainer.activeInHierarchy));
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => SceneManager.GetActiveScene().name == "main_gui");
         Tick(1);

@@ -715,8 +715,8 @@ namespace Viewer
                     {
                         dictionary[(Player)(object)current2.FirstFootballer].Add(current2);
                     }
-                    // A second yellow is also listed under its second footballer.
-                    if (current2.EventType == GameEventType.SecondYellowCard && dictionary.ContainsKey((Player)(object)current2.SecondFootballer))
+                    // A second yellow that names a second footballer is also listed under him.
+                    if (current2.EventType == GameEventType.SecondYellowCard && current2.SecondFootballer != null && dictionary.ContainsKey((Player)(object)current2.SecondFootballer))
                     {
                         dictionary[(Player)(object)current2.SecondFootballer].Add(current2);
                     }
