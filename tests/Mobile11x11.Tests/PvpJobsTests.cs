@@ -154,6 +154,23 @@ public class PvpJobsTests : IDisposable
         Until(() => Dialog<LeagueUpContent>() != null);
         Assert.Equal(2, Globals.Instance.State.LeagueManager.CurrentLeague);
         Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+        Tick(0.5f);
+        Click(Dialog<LeagueUpDialog>(), "continue");
+        Until(() => Dialog<LeagueUpDialog>() == null);
+        Tick(0.5f);
+
+        // The user's league info: the second league lit among the seven, its divisions' points, the user's first one (3) marked.
+        UICamera.Click(Dialog<MyLeagueListContent>().currentLeagueInfoIcon.gameObject);
+        Until(() => Dialog<CurrentLeagueInfoDialog>() != null);
+        Transform info = Dialog<CurrentLeagueInfoDialog>().GetComponentInChildren<LeagueInfoContent>().transform;
+        Assert.Equal(1f, info.Find("Stages/2/Select").GetComponent<UISprite>().alpha);
+        Assert.True(info.Find("Divisions/3/Background").gameObject.activeSelf);
+        Assert.Equal("100", info.Find("Divisions/3/Value").GetComponent<UILabel>().text);
+        Tick(0.5f);
+        // All the leagues, each with its first division's points.
+        UICamera.Click(Dialog<MyLeagueListContent>().leagueInfoIcon.gameObject);
+        Until(() => Dialog<LeagueInfoDialog>() != null);
+        Assert.Equal("2750", Dialog<LeagueInfoDialog>().GetComponentInChildren<LeagueInfoContent>().transform.Find("Stages/7/Cups").GetComponent<Selravex.UI.SelravexUILabel>().text);
     }
 
     [Fact]
