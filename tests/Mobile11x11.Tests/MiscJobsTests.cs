@@ -69,6 +69,7 @@ public class MiscJobsTests : IDisposable
         Tick(0.2f);
         MessageDialog quit = Module<MessageDialog>();
         Assert.Equal("quit_text", quit.Label.Alias);
+        Assert.Equal("Do you really want to quit the game?", quit.Label.text);
         UICamera.Click(quit.GetComponentsInChildren<DialogButton>().Last().gameObject);
         Tick(0.2f);
         Assert.True(Host.QuitRequested);
@@ -195,12 +196,75 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job31AFinishedBuildingShowsItsToastAndTheQuestsBadgeCountsTheDoneAchievement()
+    {
+        Start();
+        NotificationCntr badge = BottomRightMenu.Instance.Achivement.GetComponentInChildren<NotificationCntr>();
+        Assert.False(badge.Back.gameObject.activeSelf);
+        Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
+        Until(() => Account.Detailed.buildings.Exists(b => b.build_finish_time != 0));
+        _server.Game.TimeOffset += 31000;
+        // The shop's toast and the achievement's, one after the other, each for a moment.
+        var toasts = new System.Collections.Generic.List<string>();
+        Until(() =>
+        {
+            MainGUIEvents.MessageEvent toast = UnityEngine.Object.FindObjectOfType<MainGUIEvents.MessageEvent>();
+            if (toast != null && !toasts.Contains(toast.GetComponentInChildren<UILabel>().text))
+                toasts.Add(toast.GetComponentInChildren<UILabel>().text);
+            return toasts.Count == 2;
+        });
+        Assert.Equal(new[] { "Achievement done: Build a shop", "Shop is built" }, toasts.OrderBy(t => t));
+        Assert.True(badge.Back.gameObject.activeSelf);
+        Assert.Equal("1", badge.Label.text);
+    }
+
+    [Fact]
     public void Job32HallOfFameShowsTheWonTournaments()
     {
         Start();
         HallOfFameDialog.Show();
         Tick(0.5f);
         Assert.NotNull(Module<HallOfFameDialog>());
+    }
+
+    [Fact]
+    public void Job32InfoButtonOpensTheRulesAtItsItem()
+    {
+        Start();
+        QuestsDialog.Show();
+        Tick(0.5f);
+        UICamera.Click(Module<QuestsDialog>().GetComponentInChildren<BaseDialogScript>().InfoBtn.gameObject);
+        Tick(1f);
+        EncyclopediaRulesContent rules = Module<EncyclopediaDialog>().GetComponentInChildren<EncyclopediaRulesContent>();
+        Assert.Equal("help_title_quests", Label(rules, "Title").Alias);
+        Assert.Equal("help_text_quests", Label(rules, "Text").Alias);
+    }
+
+    [Fact]
+    public void Job32AnOpponentInTheChampionshipTableShowsItsProfile()
+    {
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Club.manager_level = 6;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && BottomRightMenu.Instance != null);
+        Tick(1f);
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Module<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.CHAMPIONSHIP).gameObject);
+        Until(() => Module<ChampionshipDialog>() != null);
+        Tick(0.5f);
+
+        ChampionshipParticipant opponent = Globals.Instance.State.Championship.CurrentDivision.Participants.First(p => !p.IsPlayer);
+        UICamera.Click(Module<ChampionshipDialog>().GetComponentsInChildren<UILabel>().First(l => l.text == opponent.UIName).gameObject);
+        Tick(0.5f);
+        TeamProfileDialog profile = Module<TeamProfileDialog>();
+        Assert.Equal(opponent.UIName, profile.TitleText, ignoreCase: true);
+        Assert.Equal(opponent.TeamList.Count, profile.GetComponentsInChildren<PlayersGridCell>().Length);
     }
 
     [Fact]
