@@ -22,6 +22,8 @@ public class LeagueDialog : MainTabsDialog
 		// The table's members come with the league the server answers (UpdateLeague raises the update).
 		EventManager.Instance.addEventListener(InGameEvent.UI_LEAGUE_DIALOG_UPDATE, OnLeagueUpdate);
 		SFSllxll.Instance.RequestPvpLeague();
+		// The rating tab shows the last alliance list fetched, here the alliances by their points.
+		SFSllxll.Instance.GetAllianceRatingList();
 		// The league's pending dialogs (league change, season reward) show over it, as over the tournament dialogs.
 		GameApp.Instance.StartCoroutineInstance(Singleton<Globals>.Instance.State.LeagueManager);
 		SetContentPad(30, 30, 30, 30);

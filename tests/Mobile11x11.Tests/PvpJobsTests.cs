@@ -134,6 +134,11 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(7, rows.Length);
         Assert.Equal(rows.Select(r => int.Parse(r.cupsCountLbl.text)).OrderByDescending(p => p), rows.Select(r => int.Parse(r.cupsCountLbl.text)));
         Assert.Equal(table.selectColor, rows.Single(r => r.nameLbl.text == "Dynamo").GetComponent<UISprite>().color);
+
+        // The rating tab: the server's alliances.
+        UICamera.Click(Dialog<LeagueDialog>().GetComponentsInChildren<TabButton>(true)[1].Button.gameObject);
+        Until(() => Dialog<RatingCell>() != null);
+        Assert.Equal(_server.Game.Alliances.Count, Dialog<LeagueRatingContent>().GetComponentsInChildren<RatingCell>().Length);
     }
 
     [Fact]
