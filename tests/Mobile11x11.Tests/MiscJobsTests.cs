@@ -69,6 +69,7 @@ public class MiscJobsTests : IDisposable
         Tick(0.2f);
         MessageDialog quit = Module<MessageDialog>();
         Assert.Equal("quit_text", quit.Label.Alias);
+        Assert.Equal("Do you really want to quit the game?", quit.Label.text);
         UICamera.Click(quit.GetComponentsInChildren<DialogButton>().Last().gameObject);
         Tick(0.2f);
         Assert.True(Host.QuitRequested);
@@ -150,9 +151,49 @@ public class MiscJobsTests : IDisposable
         _server.Game.NewClubsPassTutorial = false;
         SceneManager.LoadScene("ReinitScene");
         Until(() => Module<TutorialDialog>() != null);
-        Tick(0.5f);
         Assert.Equal(eTutorChain.INIT_MONEY, TutorialController.Instance.GetCurrentChain().Type);
-        Assert.Equal("tutor_hello_txt", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
+        string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The greeting, then the money: each step fades in and a tap ends it.
+        Assert.Equal("tutor_money_txt", TapTutorial("tutor_hello_txt"));
+        TapTutorial("tutor_money_txt");
+        Until(() => echoed != null);
+        Assert.Equal("INIT_MONEY", echoed);
+        Assert.Equal(new[] { "INIT_MONEY" }, Account.Detailed.tutorials);
+
+        // The game started anew takes the done chain from the profile and goes on with the first build.
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.Equal(eTutorChain.BUILD_STADIUM, TutorialController.Instance.GetCurrentChain().Type);
+        // The first build: the stadium tapped through the step, its Build button, then the construction's; the
+        // next step waits for the stadium to be built.
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        TapTutorial("tutor_stadium", "TutorialStadium");
+        TapTutorial("", "TutorialBuild");
+        _server.Game.TimeOffset += 10000;
+        TapTutorial("", "TutorialConstructMoney");
+        Assert.Equal("BUILD_STADIUM", echoed);
+        Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.STADIUM).Level);
+        // Then the guide asks for a team, and the team's dialog opens.
+        TapTutorial("tutor_command_txt");
+        Assert.NotNull(Module<ChooseCommandDialog>());
+    }
+
+
+    /// <summary>Waits for the tutorial step showing the message, taps it (where the object tagged so is, if any) and gives
+    /// the next step's message.</summary>
+    private static string TapTutorial(string message, string at = null)
+    {
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null && (at == null || GameObject.FindGameObjectWithTag(at) != null));
+        TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
+        Assert.Equal(message, step.Message.Alias);
+        Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
+        Tick(0.1f);
+        UICamera.Click(step.gameObject, at == null ? null : GameObject.FindGameObjectWithTag(at));
+        Until(() => step == null);
+        Tick(0.5f);
+        return Module<TutorialDialog>() == null ? null : Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias;
     }
 
     [Fact]
@@ -168,12 +209,75 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job31AFinishedBuildingShowsItsToastAndTheQuestsBadgeCountsTheDoneAchievement()
+    {
+        Start();
+        NotificationCntr badge = BottomRightMenu.Instance.Achivement.GetComponentInChildren<NotificationCntr>();
+        Assert.False(badge.Back.gameObject.activeSelf);
+        Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
+        Until(() => Account.Detailed.buildings.Exists(b => b.build_finish_time != 0));
+        _server.Game.TimeOffset += 31000;
+        // The shop's toast and the achievement's, one after the other, each for a moment.
+        var toasts = new System.Collections.Generic.List<string>();
+        Until(() =>
+        {
+            MainGUIEvents.MessageEvent toast = UnityEngine.Object.FindObjectOfType<MainGUIEvents.MessageEvent>();
+            if (toast != null && !toasts.Contains(toast.GetComponentInChildren<UILabel>().text))
+                toasts.Add(toast.GetComponentInChildren<UILabel>().text);
+            return toasts.Count == 2;
+        });
+        Assert.Equal(new[] { "Achievement done: Build a shop", "Shop is built" }, toasts.OrderBy(t => t));
+        Assert.True(badge.Back.gameObject.activeSelf);
+        Assert.Equal("1", badge.Label.text);
+    }
+
+    [Fact]
     public void Job32HallOfFameShowsTheWonTournaments()
     {
         Start();
         HallOfFameDialog.Show();
         Tick(0.5f);
         Assert.NotNull(Module<HallOfFameDialog>());
+    }
+
+    [Fact]
+    public void Job32InfoButtonOpensTheRulesAtItsItem()
+    {
+        Start();
+        QuestsDialog.Show();
+        Tick(0.5f);
+        UICamera.Click(Module<QuestsDialog>().GetComponentInChildren<BaseDialogScript>().InfoBtn.gameObject);
+        Tick(1f);
+        EncyclopediaRulesContent rules = Module<EncyclopediaDialog>().GetComponentInChildren<EncyclopediaRulesContent>();
+        Assert.Equal("help_title_quests", Label(rules, "Title").Alias);
+        Assert.Equal("help_text_quests", Label(rules, "Text").Alias);
+    }
+
+    [Fact]
+    public void Job32AnOpponentInTheChampionshipTableShowsItsProfile()
+    {
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Club.manager_level = 6;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && BottomRightMenu.Instance != null);
+        Tick(1f);
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Module<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.CHAMPIONSHIP).gameObject);
+        Until(() => Module<ChampionshipDialog>() != null);
+        Tick(0.5f);
+
+        ChampionshipParticipant opponent = Globals.Instance.State.Championship.CurrentDivision.Participants.First(p => !p.IsPlayer);
+        UICamera.Click(Module<ChampionshipDialog>().GetComponentsInChildren<UILabel>().First(l => l.text == opponent.UIName).gameObject);
+        Tick(0.5f);
+        TeamProfileDialog profile = Module<TeamProfileDialog>();
+        Assert.Equal(opponent.UIName, profile.TitleText, ignoreCase: true);
+        Assert.Equal(opponent.TeamList.Count, profile.GetComponentsInChildren<PlayersGridCell>().Length);
     }
 
     [Fact]

@@ -185,6 +185,110 @@ public class PvpJobsTests : IDisposable
         Until(() => Account.Detailed.login_notifications.tournament_notification == null);
     }
 
+    [Fact]
+    public void LeagueTableListsTheServersLeagueWithTheUsersRowMarked()
+    {
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueUserCell>() != null);
+        MyLeagueListContent table = Dialog<MyLeagueListContent>();
+        MyLeagueUserCell[] rows = table.GetComponentsInChildren<MyLeagueUserCell>();
+
+        // The user and the six clubs the server plays, by points.
+        Assert.Equal(7, rows.Length);
+        Assert.Equal(rows.Select(r => int.Parse(r.cupsCountLbl.text)).OrderByDescending(p => p), rows.Select(r => int.Parse(r.cupsCountLbl.text)));
+        Assert.Equal(table.selectColor, rows.Single(r => r.nameLbl.text == "Dynamo").GetComponent<UISprite>().color);
+
+        // The rating tab, once the alliances by their points have come: the server's alliances.
+        Until(() => Globals.Instance.State.Alliance.LastListAlliances.Count > 0);
+        UICamera.Click(Dialog<LeagueDialog>().GetComponentsInChildren<TabButton>(true)[1].Button.gameObject);
+        Until(() => Dialog<RatingCell>() != null);
+        Assert.Equal(_server.Game.Alliances.Count, Dialog<LeagueRatingContent>().GetComponentsInChildren<RatingCell>().Length);
+    }
+
+    [Fact]
+    public void OpponentLeavingTheMatchLosesItTechnicallyAndTheWinRaisesTheUserALeague()
+    {
+        Account.Detailed.pvp_league.points = 99;
+        StartLeagueMatch();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Assert.True(_server.Game.PvpOpponentLeaves(Account.Login));
+        Until(() => Dialog<TechIssueDialog>() != null);
+        Assert.Equal("technical_win", Dialog<TechIssueDialog>().Title);
+        Click(Dialog<TechIssueDialog>(), "continue");
+        Until(() => Dialog<MatchCentreDialog>() != null);
+        Tick(0.5f);
+
+        // 100 points make the second league: the league shows its league-up dialog.
+        LeagueDialog.Show();
+        Until(() => Dialog<LeagueUpContent>() != null);
+        Assert.Equal(2, Globals.Instance.State.LeagueManager.CurrentLeague);
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+        Tick(0.5f);
+        Click(Dialog<LeagueUpDialog>(), "continue");
+        Until(() => Dialog<LeagueUpDialog>() == null);
+        Tick(0.5f);
+
+        // The user's league info: the second league lit among the seven, its divisions' points, the user's first one (3) marked.
+        UICamera.Click(Dialog<MyLeagueListContent>().currentLeagueInfoIcon.gameObject);
+        Until(() => Dialog<CurrentLeagueInfoDialog>() != null);
+        Transform info = Dialog<CurrentLeagueInfoDialog>().GetComponentInChildren<LeagueInfoContent>().transform;
+        Assert.Equal(1f, info.Find("Stages/2/Select").GetComponent<UISprite>().alpha);
+        Assert.True(info.Find("Divisions/3/Background").gameObject.activeSelf);
+        Assert.Equal("100", info.Find("Divisions/3/Value").GetComponent<UILabel>().text);
+        Tick(0.5f);
+        // All the leagues, each with its first division's points.
+        UICamera.Click(Dialog<MyLeagueListContent>().leagueInfoIcon.gameObject);
+        Until(() => Dialog<LeagueInfoDialog>() != null);
+        Assert.Equal("2750", Dialog<LeagueInfoDialog>().GetComponentInChildren<LeagueInfoContent>().transform.Find("Stages/7/Cups").GetComponent<Selravex.UI.SelravexUILabel>().text);
+    }
+
+    [Fact]
+    public void SearchWithNoOpponentStopsAtItsTimeoutAndLeavesTheServersSearch()
+    {
+        _server.Game.PvpClubsPlay = false;
+        long id = SFSllxll.Instance.UserData.UserID;
+        SearchLeagueOpponent();
+        Until(() => _server.Game.PvpSearches.Contains(id));
+        Tick(Globals.Instance.Parms.TimeToStopSearchPvPOpponent);
+        Until(() => Dialog<MessageDialog>() != null && !_server.Game.PvpSearches.Contains(id));
+        Assert.Equal("pvp_search_cancel_title", Dialog<MessageDialog>().Title);
+    }
+
+    [Fact]
+    public void QuickMessageInAMatchGoesToTheOpponentAndItsAnswerShows()
+    {
+        StartLeagueMatch();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Transform panel = UnityEngine.Object.FindObjectOfType<Viewer.UI.TopPanelModuleController>().transform;
+        UICamera.Click(panel.Find("Speaker").gameObject);
+        UICamera.Click(panel.Find("PvpMessages/Message2").gameObject);
+
+        // The club the server plays answers with the same message, in the opponent's bubble.
+        Until(() => panel.Find("OpponentMessage").gameObject.activeSelf);
+        Assert.Equal("pvp_message_good_game", panel.Find("OpponentMessage/Label").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
+        Assert.Equal("pvp_message_good_game", panel.Find("PlayerMessage/Label").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
+    }
+
+    /// <summary>From the league's table to the builder, where the search for an opponent is started.</summary>
+    private static void SearchLeagueOpponent()
+    {
+        LeagueDialog.Show();
+        Until(() => Dialog<MyLeagueListContent>() != null);
+        UICamera.Click(Dialog<MyLeagueListContent>().playBtn.gameObject);
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "search");
+    }
+
+    /// <summary>From the league's table to the match: the search finds an opponent, and the line-up is ready.</summary>
+    private static void StartLeagueMatch()
+    {
+        SearchLeagueOpponent();
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "timer");
+    }
+
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
     private static int[] PlayToTheEnd()
     {
