@@ -126,10 +126,8 @@ public class SelravexUIDialog : MonoBehaviour
 
     private IEnumerator RefreshNextFrame()
     {
-        // The new widgets get valid bounds only after a frame; the refresh waits for that frame's end, once
-        // the mounting block of the frame the dialog was mounted in is lifted, so that its OnShow may mount others.
+        // The new widgets get valid bounds only after a frame.
         yield return null;
-        yield return new WaitForEndOfFrame();
         Refresh();
     }
 
