@@ -12,9 +12,9 @@ namespace GameServer
     {
         /// <summary>
         /// complete_wt_stage: records a stage of the cup in progress (or the first stage of a new
-        /// one). A stage won beyond the best the club had reached in that country pays its prize;
-        /// a cup ends with a loss or the final, and leaves its medal (1 gold ... 4 eighths);
-        /// winning the final a first time pays the country's boosters.
+        /// one). A cup ends with a loss or the final, and leaves its medal (1 gold ... 4 eighths);
+        /// then each stage won beyond the best the club had reached in that country pays its prize,
+        /// and winning the final a first time pays the country's boosters.
         /// </summary>
         private object CompleteWtStage(Account a, selrizo.CompleteStageRequest request)
         {
@@ -43,12 +43,13 @@ namespace GameServer
             selrizo.CountryProgress progress = CountryMedal(wt, request.zone, request.country);
             // The best stage reached before, counted back from the final; the stages count when none.
             int best = progress.stage == 0 ? stages : progress.stage - 1;
-            if (request.isWon && request.stage < best)
-                a.Club.money += Convert.ToInt64(((List<object>)country["StagePrizes"])[stages - 1 - request.stage]);
             if (!request.isWon || request.stage == 0)
             {
                 cup.finished = true;
                 int won = request.isWon ? request.stage : request.stage + 1;
+                // The cup's end pays each stage won beyond that best, as the client adds the prizes then.
+                for (int stage = won; stage < best; stage++)
+                    a.Club.money += Convert.ToInt64(((List<object>)country["StagePrizes"])[stages - 1 - stage]);
                 if (won < stages && won < best)
                     progress.stage = won + 1;
                 if (request.isWon)

@@ -80,12 +80,12 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(eMatchType.WORLD_TOUR, first.Type);
         // complete_wt_stage is sent as the match ends; the server's thread may not have had it yet.
         Until(() => Dialog<WTTournamentDialog>() != null && Account.Detailed.world_tour?.tournament != null);
-        // With this seed the semi-final is won: the stage's prize is paid and the final is next.
+        // With this seed the semi-final is won and the final is next; the prizes wait for the cup's end.
         Assert.True(first.Player > first.Opponent);
         selrizo.Tournament played = Account.Detailed.world_tour.tournament;
         Assert.Equal(cup.Country.Stages.Count - 1, played.stage);
         Assert.Equal(cup.Country.Stages[0], cup.CompletedStage);
-        Assert.Equal(money + cup.Country.GetStagePrize(cup.Country.Stages[0]), Account.Club.money);
+        Assert.Equal(money, Account.Club.money);
         Assert.Equal(eTourStage.E_FINAL, cup.CurrentStage);
         // The players injured in the match: a heal dialog each, as the cup's screen shows again.
         int injured = Globals.Instance.State.Team.TeamList.Count(p => p.HasInjury);
@@ -99,6 +99,8 @@ public class MatchJobsTests : IDisposable
         Assert.Equal((int)Globals.Instance.State.WorldTour.GetMedal(cup.Country), Account.Detailed.world_tour.zones.Single().country_progress.Single().stage);
         Assert.Equal(money + cup.Country.Stages.Where(s => s <= cup.LastPlayerWon).Sum(s => cup.Country.GetStagePrize(s)), Account.Club.money);
         Assert.Equal(boosters + (won ? cup.Country.Boosters : 0), Account.Club.boosters);
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         // The results show the medal and what the server paid for the cup.
         WTResultsContent results = Dialog<WTResultsDialog>().Content;
         Assert.Equal((string)Localization.Get(won ? "wt_you_won_gold" : "wt_you_won_silver"), Label(results, "_labelMessage"));
