@@ -135,8 +135,8 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(rows.Select(r => int.Parse(r.cupsCountLbl.text)).OrderByDescending(p => p), rows.Select(r => int.Parse(r.cupsCountLbl.text)));
         Assert.Equal(table.selectColor, rows.Single(r => r.nameLbl.text == "Dynamo").GetComponent<UISprite>().color);
 
-        // The rating tab, once the alliances by their points have come: the server's alliances.
-        Until(() => Globals.Instance.State.Alliance.LastListAlliances.Count > 0);
+        // The rating tab, once the dialog shows (its first tab selected) and the alliances by their points have come: the server's alliances.
+        Until(() => Globals.Instance.State.Alliance.LastListAlliances.Count > 0 && Dialog<LeagueDialog>().GetComponentsInChildren<TabButton>(true)[0].Selected);
         UICamera.Click(Dialog<LeagueDialog>().GetComponentsInChildren<TabButton>(true)[1].Button.gameObject);
         Until(() => Dialog<RatingCell>() != null);
         Assert.Equal(_server.Game.Alliances.Count, Dialog<LeagueRatingContent>().GetComponentsInChildren<RatingCell>().Length);
