@@ -144,9 +144,6 @@ public class MatchJobsTests : IDisposable
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
         Assert.Equal(2, Division.Participants.Find(p => p.IsPlayer).GamesPlayed);
         Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
-        // The screen's back button leads to the match centre the championship was opened from.
-        UICamera.Click(Dialog<ChampionshipDialog>().GetComponentInChildren<FullscreenDialogScript>().BackBtn.gameObject);
-        Until(() => Dialog<MatchCentreDialog>() != null && Dialog<ChampionshipDialog>() == null);
     }
 
     [Fact]
@@ -156,8 +153,11 @@ public class MatchJobsTests : IDisposable
         UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
         Until(() => Dialog<ChampionshipDialog>() != null);
         Score played = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
-        // The replays list, as the match centre's replays button opens it.
-        ReplaysDialog.Show();
+        // The championship's back button leads to the match centre it was opened from, and there to the replays.
+        Until(() => Dialog<ChampionshipDialog>() != null);
+        UICamera.Click(Dialog<ChampionshipDialog>().GetComponentInChildren<FullscreenDialogScript>().BackBtn.gameObject);
+        Until(() => Dialog<MatchCentreDialog>() != null && Dialog<ChampionshipDialog>() == null);
+        Click(Dialog<MatchCentreDialog>(), "replays");
         Until(() => Dialog<ReplaysDialog>() != null);
         Tick(0.5f);
         Assert.Single(Globals.Instance.State.ReplayController.Replays);
