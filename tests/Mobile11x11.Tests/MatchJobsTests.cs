@@ -112,6 +112,21 @@ public class MatchJobsTests : IDisposable
     }
 
     [Fact]
+    public void ACountrysBestMedalStaysWhenALaterCupThereEndsWithNone()
+    {
+        var tour = new WorldTour();
+        WTParmCountry country = Globals.Instance.Parms.WorldTourParms.GetCountry(2);
+        tour.SetMedal(country, eMedal.E_MEDAL_SILVER);
+        tour.SetMedal(country, eMedal.E_MEDAL_GOLD);
+        // A later cup lost at its first stage, then one lost in the final.
+        tour.SetMedal(country, eMedal.E_MEDAL_NONE);
+        tour.SetMedal(country, eMedal.E_MEDAL_SILVER);
+        Assert.Equal(eMedal.E_MEDAL_GOLD, tour.GetMedal(country));
+        Assert.Equal(eTourStage.E_FINAL, tour.GetLastPassedStage(country));
+        Assert.Equal(1, tour.GoldMedalsCount);
+    }
+
+    [Fact]
     public void ChampionshipToursArePlayedWithTheViewersScoresAndAWaitIsSkippedForBoosters()
     {
         OpenMatchCentre();

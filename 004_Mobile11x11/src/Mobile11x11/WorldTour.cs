@@ -184,7 +184,7 @@ namespace Mobile11x11
             if (!_countryMedals.ContainsKey(country))
                 _countryMedals.Add(country, medal);
             //если заработали лучшую - сохраняем ее
-            else if (_countryMedals[country] == eMedal.E_MEDAL_NONE || _countryMedals[country] > medal)
+            else if (medal != eMedal.E_MEDAL_NONE && (_countryMedals[country] == eMedal.E_MEDAL_NONE || _countryMedals[country] > medal))
                 _countryMedals[country] = medal;
         }
 

@@ -1,6 +1,6 @@
 // The maker's dialog: a module component that builds its frame from a prefab (CreateDialog), adds
-// its content into the frame's content panel (AddContent), refreshes its layout a frame after it
-// is mounted, follows screen resizes and unmounts its module when destroyed.
+// its content into the frame's content panel (AddContent), refreshes its layout the frame after its
+// Start, follows screen resizes and unmounts its module when destroyed.
 using System;
 using System.Collections;
 using Selravex;
