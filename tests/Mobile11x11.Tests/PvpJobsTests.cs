@@ -126,14 +126,8 @@ public class PvpJobsTests : IDisposable
     public void TournamentIsJoinedScheduledPlayedAndItsResultsShown()
     {
         Account.Club.boosters = 100;
-        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
-        Until(() => Dialog<MatchCentreDialog>() != null);
-        Tick(0.5f);
-        UICamera.Click(Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.PVP_TOURNAMENT).gameObject);
-        Until(() => Dialog<PVPTournamentGridCell>() != null);
         // The rookie tournament is joined for its price while its section takes entries; it starts at once.
-        PVPTournamentGridCell rookie = Dialog<PVPTournamentListDialog>().GetComponentsInChildren<PVPTournamentGridCell>().First(c => c.Tour.id == 1);
-        Until(() => rookie.Button.gameObject.activeInHierarchy);
+        PVPTournamentGridCell rookie = OpenRookieTournament();
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => Dialog<PVPTournamentDialog>() != null);
         Assert.Equal(90, Account.Club.boosters);
@@ -183,6 +177,25 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(points, Dialog<WTResultsDialog>().Content.Pvp_Notification.points);
         Click(Dialog<WTResultsDialog>(), "continue");
         Until(() => Account.Detailed.login_notifications.tournament_notification == null);
+    }
+
+    [Fact]
+    public void TournamentCooldownIsSkippedForBoostersFromItsTile()
+    {
+        // The rookie tournament was played a minute ago: an hour's cooldown is left.
+        Account.Detailed.pvp_tournaments.cooldowns.Add(new selrizo.Cooldown { id = 1, end_time = _server.Game.Now + 3540000 });
+        Account.Club.boosters = 100;
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null);
+        Tick(1);
+        PVPTournamentGridCell rookie = OpenRookieTournament();
+        Assert.Equal("string_image_value58", rookie.Button.Label.Alias);
+
+        UICamera.Click(rookie.Button.Button.gameObject);
+        Until(() => rookie.Button.Label.Alias == "image_value58");
+        Assert.Equal(100 - 24, Account.Club.boosters);
+        Assert.True(Account.Detailed.pvp_tournaments.cooldowns.Single().end_time <= _server.Game.Now);
     }
 
     [Fact]
@@ -310,6 +323,19 @@ public class PvpJobsTests : IDisposable
         Viewer.DataController data = Viewer.DataController.Instance;
         int home = data.GetTotalHomeScore(), guest = data.GetTotalGuestScore();
         return data.LocalTeamIsHome ? new[] { home, guest } : new[] { guest, home };
+    }
+
+    /// <summary>The match centre's PvP tournaments: the rookie tournament's tile, once its section takes entries for a while.</summary>
+    private static PVPTournamentGridCell OpenRookieTournament()
+    {
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Dialog<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.PVP_TOURNAMENT).gameObject);
+        Until(() => Dialog<PVPTournamentGridCell>() != null);
+        PVPTournamentGridCell rookie = Dialog<PVPTournamentListDialog>().GetComponentsInChildren<PVPTournamentGridCell>().First(c => c.Tour.id == 1);
+        Until(() => rookie.Button.gameObject.activeInHierarchy && Globals.Instance.Parms.PvPTournamentParams.GetSectionParams(ePvPTournSection.CLASSIC).GetOpenTime() > 2);
+        return rookie;
     }
 
     private static T Dialog<T>() where T : Component
