@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Mobile11x11;
 using UnityEngine;
 
@@ -18,6 +19,15 @@ public class ChoosePlayerContent : MonoBehaviour
 		// The masterclass grid is the one that hands a tapped player on instead of opening a profile.
 		_grid.CreateGrid(players, eGameState.E_MASTERCLASS);
 		_grid.CellClickAction = onSelect;
+		StartCoroutine(SelectFilter(filter));
+	}
+
+	/// <summary>
+	/// The filter's tabs are built at its Start, so the filter is chosen the frame after.
+	/// </summary>
+	private IEnumerator SelectFilter(FilterType filter)
+	{
+		yield return null;
 		_grid.Script.GridFilter.OnSelect(filter);
 	}
 

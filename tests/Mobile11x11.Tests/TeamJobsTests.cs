@@ -199,6 +199,9 @@ public class TeamJobsTests : IDisposable
         MCActionPanel panel = Dialog<MasterClassDialog>().GetComponentsInChildren<MCActionPanel>()[1];
         UICamera.Click(panel.GetComponentInChildren<MasterClassPlayer>().Button.gameObject);
         Tick(0.5f);
+        // The player is picked under his position's tab, which the next chooser opens on.
+        FilterType position = new[] { FilterType.eGk, FilterType.eDefence, FilterType.eMidfield, FilterType.eAttack }.First(t => Utils.CheckPlayerPosition(player, t));
+        UICamera.Click(Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridFilterButton>().First(b => b.Type == position).gameObject);
         UICamera.Click(Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == player).gameObject);
         Tick(0.5f);
         UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
@@ -209,6 +212,9 @@ public class TeamJobsTests : IDisposable
         // Boosters end the course; its result offers perks, and the one chosen is the player's.
         UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
         Until(() => player.MasterClassTrainTime <= 0);
+        // The main screen's notice (under the dialog) tells that the player's course has ended.
+        Until(() => CenterMenu.Instance.GetComponentInChildren<MainGUIEvents.MessageEvent>(true) != null);
+        Assert.Contains(player.GetFullName(), CenterMenu.Instance.GetComponentInChildren<MainGUIEvents.MessageEvent>(true).GetComponentInChildren<Selravex.UI.SelravexUILabel>(true).text);
         Tick(1.5f);
         UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
         Until(() => Dialog<ChoosePerkDialog>() != null);
@@ -223,6 +229,8 @@ public class TeamJobsTests : IDisposable
         Tick(1);
         UICamera.Click(panel.GetComponentInChildren<MasterClassPlayer>().Button.gameObject);
         Tick(1);
+        Assert.Equal(position, Dialog<ChoosePlayerDialog>().GetComponentInChildren<PlayersGridFilter>().CurrentType);
+        UICamera.Click(Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridFilterButton>().First(b => b.Type == FilterType.eAll).gameObject);
         UICamera.Click(Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 1).gameObject);
         Tick(1);
         UICamera.Click(panel.GetComponentInChildren<DialogButton>().Button.gameObject);
@@ -286,11 +294,12 @@ public class TeamJobsTests : IDisposable
         Assert.True(Account.Club.boosters < boosters);
         Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Tick(0.5f);
-        // The next coach costs more boosters than are left: the dialog says so and nothing is sent.
-        UICamera.Click(coach.GetComponentInChildren<DialogButton>().Button.gameObject);
-        Tick(0.5f);
-        Assert.NotNull(Dialog<AvailabilityDialog>());
-        Assert.Null(Dialog<BuySpecDialog>());
+        // The next coach needs VIP rank 2: his panel shows that rank's icon instead of the button, and the icon opens the VIP info.
+        Assert.False(coach.GetComponentInChildren<DialogButton>(true).gameObject.activeSelf);
+        Selravex.UI.SelravexUISprite vip = Find(coach, "required").GetComponent<Selravex.UI.SelravexUILabel>().GetImageDataByID(0).Sprite;
+        Assert.Equal("2", vip.spriteName);
+        UICamera.Click(vip.gameObject);
+        Until(() => Dialog<VipInfoDialog>() != null);
         Assert.Equal(2, Account.Detailed.specialists.Find(x => x.name == "COACH").level);
     }
 
