@@ -235,7 +235,10 @@ namespace GameServer
         {
             EndMatch(a, m);
             if (m.TournamentId >= 0)
+            {
+                TournamentMatchReward(a, m, diff);
                 TournamentMatchOver(a, m, mine, theirs);
+            }
             else
                 AddLeaguePoints(a, diff > 0 ? WinPoints(m.Opponent) : diff == 0 ? (WinPoints(m.Opponent) + 1) / 2 : -(WinPoints(m.Opponent) + 1) / 2);
         }
@@ -364,6 +367,14 @@ namespace GameServer
             }
             MatchRestore restore = new MatchRestore { type = m.Type, start_view_time = m.StartViewTime, need_send_request = !m.Viewed };
             restore.time_orders.AddRange(m.Orders);
+            // The next half, awaited after the line-up and after a half viewed, stands as its order
+            // without teams, timed when it starts: the client then prepares the team for it.
+            if (m.State == PvPState.LINE_UP || (m.Viewed && m.StartViewTime < 0 && m.State < PvPState.PENALTY))
+                restore.time_orders.Add(new StateTimeOrderPair
+                {
+                    state = m.State + 1,
+                    time_order = new PvPTimeOrder { match_id = m.Id, state = m.State + 1, timeout_end = m.Orders[m.Orders.Count - 1].time_order.timeout_end },
+                });
             return restore;
         }
     }

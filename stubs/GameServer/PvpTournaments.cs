@@ -3,7 +3,8 @@
 // debug_pvp_tournaments_schedule, pvp_tournament_unsubscribe, pvp_tournament_reset_backlog). Each
 // tournament has clubs the server plays waiting in it; the user's entry fills its seats, so it
 // starts at once: the schedule is pushed, then each of the user's matches as a line-up order and
-// played as a PvP match (Pvp.cs). The other matches of a stage are drawn when the user's ends.
+// played as a PvP match (Pvp.cs), each not lost paying the rewards the client adds. The other
+// matches of a stage are drawn when the user's ends.
 using System;
 using System.Collections.Generic;
 using selrizo.pvp;
@@ -211,6 +212,69 @@ namespace GameServer
             a.Detailed.login_notifications.tournament_notification = new selrizo.PvPTournamentNotification { tournament_id = t.Id, points = points, stage = m.stage };
             a.Send("pvp_tournament_get_state", Schedule(t));
             _tournaments.Remove(user);
+        }
+
+        /// <summary>
+        /// The rewards of a tournament match not lost, as the client adds them (AwardPlayerFriendlies),
+        /// from the opponent's best eleven and the bonuses of the stadium parts built and of the VIP
+        /// rank: rating (a draw half), money for a win, XP (a draw half), in the client's float steps.
+        /// </summary>
+        private void TournamentMatchReward(Account a, PvpMatch m, int diff)
+        {
+            if (diff < 0)
+                return;
+            float expFactor = 1f, pvpFactor = 1f;
+            int money = 0;
+            foreach (selrizo.Building b in a.Detailed.buildings)
+            {
+                Dictionary<object, object> part = Data.StadiumPart(b.id);
+                for (int i = 1; part != null && i <= b.level; i++)
+                {
+                    Dictionary<object, object> level = GameData.Level(part, i);
+                    expFactor += GameData.Int(level, "ExpBonus") / 100f;
+                    pvpFactor += GameData.Int(level, "PvpBonus") / 100f;
+                    money += GameData.Int(level, "MoneyBonus");
+                }
+            }
+            Dictionary<object, object> rank = VipRank(a.Club.vip_level);
+            float vipExp = rank != null ? 1f + GameData.Int(rank, "XpBonus") / 100f : 1f;
+            float vipPvp = rank != null ? 1f + GameData.Int(rank, "RatingBonus") / 100f : 1f;
+            int top11 = Top11(m.Opponent);
+            AddLeaguePoints(a, (int)Math.Ceiling((float)Math.Pow(top11, 1.5f) * pvpFactor * vipPvp * (diff > 0 ? 1f : 0.5f) / 20));
+            if (diff > 0)
+                a.Club.money += money + (rank != null ? GameData.Int(rank, "MoneyBonus") : 0);
+            float xp = (float)Math.Ceiling(diff > 0 ? (float)Math.Pow(top11, 1.6f) * expFactor * vipExp * 1f / 10 : (float)Math.Pow(top11, 1.6f) * expFactor * vipExp * 1f / 10 * 0.5f);
+            int result = (int)Math.Ceiling(xp);
+            // Four digits and more are rounded up to their first three.
+            if (result > 0 && (int)Math.Floor((float)Math.Log10((float)result)) >= 3)
+            {
+                float divider = (float)Math.Pow(10, (int)Math.Log10((float)result) - 2);
+                result = (int)((float)Math.Ceiling((float)result / divider) * divider);
+            }
+            a.Club.xp += result;
+        }
+
+        /// <summary>A team's strength as the client counts it: its best goalkeeper and best ten others of the eleven, each at its level with the bonuses of its rarity and perks.</summary>
+        private int Top11(Team team)
+        {
+            List<double> rarity = GameData.Numbers(Data.Section("PlayersProgress")["Bonus for rarity"]);
+            List<double> perk = GameData.Numbers(Data.Section("PlayersProgress")["Bonus for perk level"]);
+            List<int> keepers = new List<int>(), others = new List<int>();
+            foreach (selrizo.Kicker k in team.main_kickers)
+            {
+                int level = k.level + (int)rarity[k.rarity];
+                foreach (selrizo.Perk p in k.perks)
+                    level += (int)perk[p.level - 1];
+                (k.position == selrizo.Position.GK ? keepers : others).Add(level);
+            }
+            if (team.main_kickers.Count < StartingEleven || keepers.Count == 0 || others.Count < 10)
+                return 0;
+            keepers.Sort();
+            others.Sort((x, y) => y.CompareTo(x));
+            int skill = keepers[keepers.Count - 1];
+            for (int i = 0; i < 10; i++)
+                skill += others[i];
+            return skill;
         }
 
         /// <summary>Draws the matches of a stage not played yet and moves the winners of finished matches on.</summary>

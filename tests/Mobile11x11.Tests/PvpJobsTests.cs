@@ -133,6 +133,17 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(90, Account.Club.boosters);
         Assert.Equal(8, Globals.Instance.State.PvPTournamentManager.TournamentData.ParticipantCount);
 
+        // Restarted once the first match is ordered, the program resumes it: its countdown runs on, the match centre's button opens its schedule.
+        Until(() => Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
+        // The grass, built meanwhile, adds its bonuses to the matches' rewards.
+        Account.Detailed.buildings.Add(new selrizo.Building { id = 101, level = 1 });
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null && Globals.Instance.State.PvPTournamentManager.HasOpponent && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
+        Tick(1);
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Dialog<PVPTournamentDialog>() != null);
+
         // Each of the user's matches is ordered and played until the user loses or wins the final.
         int matches = 0;
         while (true)
@@ -165,8 +176,12 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(matches, (int)Globals.Instance.State.PvPTournamentManager.TournamentData.UserFinishedState.userStage - (int)eTourStage.E_EIGHTS);
         Assert.True(state.cooldowns.Single(c => c.id == 1).end_time > 0);
         Tick(0.5f);
+        // The server paid each match's rewards as the client added them.
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(Account.Club.xp, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_XP));
         Click(Dialog<WTResultsDialog>(), "continue");
         Until(() => Dialog<WTResultsDialog>() == null);
+        Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
 
         // Restarted before leaving the schedule, the program shows the results again once, from the login's backlog.
         int points = Account.Detailed.login_notifications.tournament_notification.points;
