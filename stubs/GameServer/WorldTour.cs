@@ -14,7 +14,8 @@ namespace GameServer
         /// complete_wt_stage: records a stage of the cup in progress (or the first stage of a new
         /// one). A cup ends with a loss or the final, and leaves its medal (1 gold ... 4 eighths);
         /// then each stage won beyond the best the club had reached in that country pays its prize,
-        /// and winning the final a first time pays the country's boosters.
+        /// and winning the final a first time pays the country's boosters. Each match not lost pays
+        /// its XP and money bonuses at once, as the client adds them.
         /// </summary>
         private object CompleteWtStage(Account a, selrizo.CompleteStageRequest request)
         {
@@ -39,6 +40,13 @@ namespace GameServer
             history.match.AddRange(request.matches);
             cup.history.Add(history);
             wt.last_match_time = Now;
+            // The match pays as the client pays it when not lost (a draw counts as won there), against the opponent's
+            // strength: the country's skill with its team's summand and the stage's (listed from the first stage).
+            selrizo.WTMatch mine = request.matches.Find(m => m.team0 == PlayerPlaceholder || m.team1 == PlayerPlaceholder);
+            bool first = mine != null && mine.team0 == PlayerPlaceholder;
+            if (mine != null && (first ? mine.score0 - mine.score1 : mine.score1 - mine.score0) >= 0)
+                MatchAward(a, GameData.Int(country, "Skill") + Convert.ToInt32(((List<object>)country["StageSkillSummands"])[stages - 1 - request.stage])
+                    + GameData.Int(GameData.Maps(country["Teams"]).Find(t => GameData.Text(t, "Team") == (first ? mine.team1 : mine.team0)), "SkillSummand"));
 
             selrizo.CountryProgress progress = CountryMedal(wt, request.zone, request.country);
             // The best stage reached before, counted back from the final; the stages count when none.
@@ -60,6 +68,29 @@ namespace GameServer
                 }
             }
             return wt;
+        }
+
+        /// <summary>
+        /// What a match not lost pays, as the client's award works it out against an opponent of
+        /// strength top11 (its best eleven's levels): XP ceil(top11^1.6 x the factors of the stadium
+        /// parts' and the VIP rank's ExpBonus / 10), from four digits up rounded up to three, and the
+        /// parts' and the rank's MoneyBonus.
+        /// </summary>
+        private void MatchAward(Account a, int top11)
+        {
+            Dictionary<object, object> rank = VipRank(a.Club.vip_level) ?? new Dictionary<object, object>();
+            float stadium = 1f;
+            long money = GameData.Int(rank, "MoneyBonus");
+            foreach (selrizo.Building b in a.Detailed.buildings)
+                for (int level = 1; Data.StadiumPart(b.id) != null && level <= b.level; level++)
+                {
+                    stadium += GameData.Int(GameData.Level(Data.StadiumPart(b.id), level), "ExpBonus") / 100f;
+                    money += GameData.Int(GameData.Level(Data.StadiumPart(b.id), level), "MoneyBonus");
+                }
+            int xp = (int)Math.Ceiling((float)Math.Pow(top11, 1.6f) * stadium * (1f + GameData.Int(rank, "XpBonus") / 100f) / 10);
+            int unit = xp < 1000 ? 1 : (int)Math.Pow(10, (int)Math.Log10(xp) - 2);
+            a.Club.xp += (xp + unit - 1) / unit * unit;
+            a.Club.money += money;
         }
 
         /// <summary>The medal entry of a country, made when the club has none there yet.</summary>

@@ -101,6 +101,8 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(boosters + (won ? cup.Country.Boosters : 0), Account.Club.boosters);
         Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        // Each match won paid the client its XP, and the server the same.
+        Assert.Equal(Account.Club.xp, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_XP));
         // The results show the medal and what the server paid for the cup.
         WTResultsContent results = Dialog<WTResultsDialog>().Content;
         Assert.Equal((string)Localization.Get(won ? "wt_you_won_gold" : "wt_you_won_silver"), Label(results, "_labelMessage"));
