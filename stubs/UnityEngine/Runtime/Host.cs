@@ -75,12 +75,12 @@ namespace UnityEngine
             foreach (MonoBehaviour b in LiveBehaviours()) Messages.Invoke(b, "OnApplicationPause", paused);
         }
 
-        // Destroys every object and forgets scenes' state, timers, caches and prefs, for a fresh start.
+        // Destroys every object (the scene's before those kept on load, as the engine unloads them) and forgets scenes' state, timers, caches and prefs, for a fresh start.
         public static void Reset()
         {
             // What OnDestroy creates (a singleton fetched to unsubscribe) goes as well.
             for (GameObject[] left = Roots(); left.Length > 0; left = Roots())
-                foreach (GameObject root in left) DestroyNow(root);
+                foreach (GameObject root in left.OrderBy(r => r.keptOnLoad)) DestroyNow(root);
             roots.Clear(); pendingStart.Clear(); destroyQueue.Clear();
             Coroutines.Clear(); Invokes.Clear(); Resources.Clear(); PlayerPrefs.Unload();
             pendingScene = null; ActiveSceneName = ""; ActiveSceneIndex = -1; QuitRequested = false;
