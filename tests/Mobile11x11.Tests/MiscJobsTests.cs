@@ -177,7 +177,24 @@ public class MiscJobsTests : IDisposable
         Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.STADIUM).Level);
         // Then the guide asks for a team, and the team's dialog opens.
         TapTutorial("tutor_command_txt");
-        Assert.NotNull(Module<ChooseCommandDialog>());
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => echoed == "CHOOSE_COMMAND");
+        Assert.Equal("CHOOSE_COMMAND", echoed);
+        // The kit: the stadium's banner opens its choice; the shirts are dragged in the step's hole, then a colour
+        // swatch and a colour are tapped on the screen, and Save.
+        TapTutorial("tutor_form_txt", "TutorialStella");
+        TapTutorial("", "TutorialScroll");
+        UICamera.Click(GameObject.FindGameObjectWithTag("TutorialColor"));
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<ColorItem>().Last().gameObject);
+        Until(() => Module<TutorialDialog>() != null);
+        UICamera.Click(GameObject.FindGameObjectWithTag("TutorialSave"));
+        Until(() => echoed == "CHOOSE_FORM");
+        Assert.Equal("CHOOSE_FORM", echoed);
+        Assert.Null(Module<ChooseFormDialog>());
+        // The first match: the guide points at the matches.
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_wt_mob_txt");
+        Assert.Equal(eTutorChain.WORLD_TOUR, TutorialController.Instance.GetCurrentChain().Type);
     }
 
 
