@@ -65,7 +65,7 @@ namespace GameServer
                 {
                     Answer(context);
                 }
-                catch (Exception e) when (e is IOException || e is HttpListenerException || e is ObjectDisposedException)
+                catch (Exception e) when (e is IOException || e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
                 {
                 }
                 finally
