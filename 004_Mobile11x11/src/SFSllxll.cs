@@ -867,6 +867,11 @@ public class SFSllxll : SFSConnection
             case "complete_championship_tour":
                 selrizo.CompleteChampionshipTourResponse tour = _protocol.UnpackData<selrizo.CompleteChampionshipTourResponse>(p);
                 state.Championship.Update(tour.championship);
+                // What the tour paid (after the last, with the season's place prize), as the season reward is credited.
+                state.Resources.AddResourceCount(Mobile11x11.eCurrency.E_BOOST, tour.reward.boosters.delta)
+                    .AddResourceCount(Mobile11x11.eCurrency.E_MONEY, tour.reward.money.delta)
+                    .AddResourceCount(Mobile11x11.eCurrency.E_XP, tour.reward.xp.delta)
+                    .AddResourceCount(Mobile11x11.eCurrency.E_MANAGER_XP, tour.reward.manager_xp.delta);
                 Raise(InGameEvent.SFS_CHAMPIONSHIP_TOUR_COMPLETED, tour);
                 break;
             case "join_pvp":

@@ -112,9 +112,20 @@ namespace GameServer
                 Table(c.participants.Find(p => p.name == m.team0), m.team0_score, m.team1_score);
                 Table(c.participants.Find(p => p.name == m.team1), m.team1_score, m.team0_score);
             }
+            // The match pays what the client's result screen shows: the division's StagePrize of the result
+            // (its Money, with the stadium parts' and the VIP rank's money bonus for a win, and its
+            // ManagerExp), and the XP of the award against the opponent's strength (the skill of the
+            // progression whose Level is the division's Skill, with the team's summand) times ExpMultiplier.
             int diff = result.self_team_score - result.opponent_team_score;
-            Dictionary<object, object> prizes = GameData.Map(division["StagePrize"]);
-            selrizo.Reward reward = Prize(a, GameData.Map(prizes[diff > 0 ? "Win" : diff == 0 ? "Draw" : "Loss"]), null);
+            Dictionary<object, object> prize = GameData.Map(GameData.Map(division["StagePrize"])[diff > 0 ? "Win" : diff == 0 ? "Draw" : "Loss"]);
+            Dictionary<object, object> progression = GameData.Maps(Data.Championship["Progression"]).Find(p => GameData.Int(p, "Level") == GameData.Int(division, "Skill"));
+            int top11 = GameData.Int(progression, "Skill") + GameData.Int(teams.Find(t => GameData.Text(t, "Name") == result.opponent_team_name), "SkillSummand");
+            selrizo.Reward reward = Prize(a, new Dictionary<object, object>
+            {
+                ["Money"] = GameData.Int(prize, "Money") + (diff > 0 ? MoneyBonus(a) : 0),
+                ["Exp"] = diff < 0 ? 0 : AwardXp(a, top11, (float)GameData.Number(Data.Championship, "ExpMultiplier"), diff > 0 ? 1f : 0.5f),
+                ["ManagerExp"] = GameData.Int(prize, "ManagerExp"),
+            }, null);
             c.current_tour++;
             c.bought_match = false;
             c.next_match_time = Now + ChampionshipCooldownMinutes * 60000L;
@@ -122,7 +133,6 @@ namespace GameServer
             {
                 c.finished = true;
                 c.next_match_time = 0;
-                Dictionary<object, object> progression = GameData.Maps(Data.Championship["Progression"]).Find(p => GameData.Int(p, "Skill") == GameData.Int(division, "Skill"));
                 int place = ChampionshipPlace(c);
                 string key = place == 1 ? "First" : place == 2 ? "Second" : place >= c.participants.Count - 1 ? "Last" : "Other";
                 Prize(a, GameData.Map(GameData.Map(progression["PlacePrize"])[key]), reward);

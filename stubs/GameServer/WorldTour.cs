@@ -45,8 +45,11 @@ namespace GameServer
             selrizo.WTMatch mine = request.matches.Find(m => m.team0 == PlayerPlaceholder || m.team1 == PlayerPlaceholder);
             bool first = mine != null && mine.team0 == PlayerPlaceholder;
             if (mine != null && (first ? mine.score0 - mine.score1 : mine.score1 - mine.score0) >= 0)
-                MatchAward(a, GameData.Int(country, "Skill") + Convert.ToInt32(((List<object>)country["StageSkillSummands"])[stages - 1 - request.stage])
-                    + GameData.Int(GameData.Maps(country["Teams"]).Find(t => GameData.Text(t, "Team") == (first ? mine.team1 : mine.team0)), "SkillSummand"));
+            {
+                a.Club.xp += AwardXp(a, GameData.Int(country, "Skill") + Convert.ToInt32(((List<object>)country["StageSkillSummands"])[stages - 1 - request.stage])
+                    + GameData.Int(GameData.Maps(country["Teams"]).Find(t => GameData.Text(t, "Team") == (first ? mine.team1 : mine.team0)), "SkillSummand"), 1f, 1f);
+                a.Club.money += MoneyBonus(a);
+            }
 
             selrizo.CountryProgress progress = CountryMedal(wt, request.zone, request.country);
             // The best stage reached before, counted back from the final; the stages count when none.
@@ -71,26 +74,30 @@ namespace GameServer
         }
 
         /// <summary>
-        /// What a match not lost pays, as the client's award works it out against an opponent of
-        /// strength top11 (its best eleven's levels): XP ceil(top11^1.6 x the factors of the stadium
-        /// parts' and the VIP rank's ExpBonus / 10), from four digits up rounded up to three, and the
-        /// parts' and the rank's MoneyBonus.
+        /// The XP of a match as the client's award works it out against an opponent of strength top11
+        /// (its best eleven's levels): ceil(top11^1.6 x the factors of the stadium parts' and the VIP
+        /// rank's ExpBonus x multiplier / 10 x share), from four digits up rounded up to three.
         /// </summary>
-        private void MatchAward(Account a, int top11)
+        private int AwardXp(Account a, int top11, float multiplier, float share)
         {
             Dictionary<object, object> rank = VipRank(a.Club.vip_level) ?? new Dictionary<object, object>();
             float stadium = 1f;
-            long money = GameData.Int(rank, "MoneyBonus");
             foreach (selrizo.Building b in a.Detailed.buildings)
                 for (int level = 1; Data.StadiumPart(b.id) != null && level <= b.level; level++)
-                {
                     stadium += GameData.Int(GameData.Level(Data.StadiumPart(b.id), level), "ExpBonus") / 100f;
-                    money += GameData.Int(GameData.Level(Data.StadiumPart(b.id), level), "MoneyBonus");
-                }
-            int xp = (int)Math.Ceiling((float)Math.Pow(top11, 1.6f) * stadium * (1f + GameData.Int(rank, "XpBonus") / 100f) / 10);
+            int xp = (int)Math.Ceiling((float)Math.Pow(top11, 1.6f) * stadium * (1f + GameData.Int(rank, "XpBonus") / 100f) * multiplier / 10 * share);
             int unit = xp < 1000 ? 1 : (int)Math.Pow(10, (int)Math.Log10(xp) - 2);
-            a.Club.xp += (xp + unit - 1) / unit * unit;
-            a.Club.money += money;
+            return (xp + unit - 1) / unit * unit;
+        }
+
+        /// <summary>The money bonus of a match won: the stadium parts' and the VIP rank's MoneyBonus.</summary>
+        private long MoneyBonus(Account a)
+        {
+            long money = GameData.Int(VipRank(a.Club.vip_level) ?? new Dictionary<object, object>(), "MoneyBonus");
+            foreach (selrizo.Building b in a.Detailed.buildings)
+                for (int level = 1; Data.StadiumPart(b.id) != null && level <= b.level; level++)
+                    money += GameData.Int(GameData.Level(Data.StadiumPart(b.id), level), "MoneyBonus");
+            return money;
         }
 
         /// <summary>The medal entry of a country, made when the club has none there yet.</summary>

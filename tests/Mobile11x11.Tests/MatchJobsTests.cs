@@ -137,12 +137,15 @@ public class MatchJobsTests : IDisposable
         selrizo.Championship season = Account.Detailed.championship;
         Assert.Equal(season.participants.Select(p => p.name), Division.Participants.Select(p => p.Name));
         string opponent = Globals.Instance.State.Championship.OpponentTeam.Name;
+        long money = Account.Club.money, xp = Account.Club.xp;
 
         // With this seed the first half has a second yellow card.
         _seed = 3;
         Score first = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
         Assert.Equal(eMatchType.CHAMPIONSHIP, first.Type);
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 2);
+        // The server paid the tour the money and XP its result screen showed.
+        Assert.Equal(new[] { money + first.Reward[0], xp + first.Reward[1] }, new[] { Account.Club.money, Account.Club.xp });
         selrizo.Match mine = season.schedule[0].match.Find(m => m.team0 == opponent || m.team1 == opponent);
         Assert.Equal(mine.team1 == opponent ? new[] { first.Player, first.Opponent } : new[] { first.Opponent, first.Player }, new[] { mine.team0_score, mine.team1_score });
         ChampionshipParticipant me = Division.Participants.Find(p => p.IsPlayer);
@@ -161,6 +164,10 @@ public class MatchJobsTests : IDisposable
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
         Assert.Equal(2, Division.Participants.Find(p => p.IsPlayer).GamesPlayed);
         Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
+        Assert.Equal(new[] { money + first.Reward[0] + second.Reward[0], xp + first.Reward[1] + second.Reward[1] }, new[] { Account.Club.money, Account.Club.xp });
+        // The client credited each tour's reply, so its money and experience are the server's.
+        Assert.Equal(new[] { Account.Club.money, Account.Club.xp, Account.Club.manager_xp, Account.Club.manager_level },
+            new[] { eCurrency.E_MONEY, eCurrency.E_XP, eCurrency.E_MANAGER_XP }.Select(c => Globals.Instance.State.Resources.GetResourceCount(c)).Append(Globals.Instance.State.ManagerLevel));
     }
 
     [Fact]
@@ -222,6 +229,8 @@ public class MatchJobsTests : IDisposable
         public eMatchType Type;
         public int Player, Opponent;
         public string[] Events;
+        /// <summary>The money and XP the result screen showed (0 for a hidden row).</summary>
+        public long[] Reward;
     }
 
     /// <summary>
@@ -284,7 +293,10 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(score.Player, Globals.Instance.State.CurrentMatch.ScorePlayer);
         Assert.Equal(score.Opponent, Globals.Instance.State.CurrentMatch.ScoreOpponent);
         Assert.Equal(shown, Label(UnityEngine.Object.FindObjectOfType<Viewer.UI.TopPanelModuleController>(), "_scoreLbl"));
-        Assert.Equal(score.Player + ":" + score.Opponent, Label(Dialog<MatchStatisticDialog>().GetComponentInChildren<MatchResultContent>(true), "_scoreLbl"));
+        MatchResultContent result = Dialog<MatchStatisticDialog>().GetComponentInChildren<MatchResultContent>(true);
+        Assert.Equal(score.Player + ":" + score.Opponent, Label(result, "_scoreLbl"));
+        score.Reward = new[] { "_moneyLbl", "_xpLbl" }.Select(f => (UILabel)typeof(MatchResultContent).GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(result))
+            .Select(l => l.parent.gameObject.activeSelf ? long.Parse(l.text) : 0).ToArray();
         // The events tab lists each event the engine generated to be shown.
         score.Events = Events();
         Assert.Equal(data.GetAllGameEvents().Count(e => e.ShowEvent), score.Events.Length);
