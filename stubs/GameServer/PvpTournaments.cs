@@ -216,42 +216,24 @@ namespace GameServer
 
         /// <summary>
         /// The rewards of a tournament match not lost, as the client adds them (AwardPlayerFriendlies),
-        /// from the opponent's best eleven and the bonuses of the stadium parts built and of the VIP
-        /// rank: rating (a draw half), money for a win, XP (a draw half), in the client's float steps.
+        /// against the opponent's best eleven: rating from the PvP bonuses of the stadium parts built
+        /// and of the VIP rank (a draw half), the money bonus for a win, the award's XP (a draw half).
         /// </summary>
         private void TournamentMatchReward(Account a, PvpMatch m, int diff)
         {
             if (diff < 0)
                 return;
-            float expFactor = 1f, pvpFactor = 1f;
-            int money = 0;
+            float pvpFactor = 1f;
             foreach (selrizo.Building b in a.Detailed.buildings)
-            {
-                Dictionary<object, object> part = Data.StadiumPart(b.id);
-                for (int i = 1; part != null && i <= b.level; i++)
-                {
-                    Dictionary<object, object> level = GameData.Level(part, i);
-                    expFactor += GameData.Int(level, "ExpBonus") / 100f;
-                    pvpFactor += GameData.Int(level, "PvpBonus") / 100f;
-                    money += GameData.Int(level, "MoneyBonus");
-                }
-            }
+                for (int i = 1; Data.StadiumPart(b.id) != null && i <= b.level; i++)
+                    pvpFactor += GameData.Int(GameData.Level(Data.StadiumPart(b.id), i), "PvpBonus") / 100f;
             Dictionary<object, object> rank = VipRank(a.Club.vip_level);
-            float vipExp = rank != null ? 1f + GameData.Int(rank, "XpBonus") / 100f : 1f;
             float vipPvp = rank != null ? 1f + GameData.Int(rank, "RatingBonus") / 100f : 1f;
             int top11 = Top11(m.Opponent);
             AddLeaguePoints(a, (int)Math.Ceiling((float)Math.Pow(top11, 1.5f) * pvpFactor * vipPvp * (diff > 0 ? 1f : 0.5f) / 20));
             if (diff > 0)
-                a.Club.money += money + (rank != null ? GameData.Int(rank, "MoneyBonus") : 0);
-            float xp = (float)Math.Ceiling(diff > 0 ? (float)Math.Pow(top11, 1.6f) * expFactor * vipExp * 1f / 10 : (float)Math.Pow(top11, 1.6f) * expFactor * vipExp * 1f / 10 * 0.5f);
-            int result = (int)Math.Ceiling(xp);
-            // Four digits and more are rounded up to their first three.
-            if (result > 0 && (int)Math.Floor((float)Math.Log10((float)result)) >= 3)
-            {
-                float divider = (float)Math.Pow(10, (int)Math.Log10((float)result) - 2);
-                result = (int)((float)Math.Ceiling((float)result / divider) * divider);
-            }
-            a.Club.xp += result;
+                a.Club.money += MoneyBonus(a);
+            a.Club.xp += AwardXp(a, top11, 1f, diff > 0 ? 1f : 0.5f);
         }
 
         /// <summary>A team's strength as the client counts it: its best goalkeeper and best ten others of the eleven, each at its level with the bonuses of its rarity and perks.</summary>
