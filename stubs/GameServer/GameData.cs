@@ -24,7 +24,6 @@ namespace GameServer
         public readonly Dictionary<object, object> Championship;
         public readonly List<Dictionary<object, object>> WorldTourZones;
         public readonly List<Dictionary<object, object>> Leagues;
-        public readonly List<object> LeaguePoints;
         public readonly List<Dictionary<object, object>> PvpTournaments;
         public readonly int LeavePvpTourMinutes;
         public readonly Dictionary<object, object> Alliance;
@@ -42,7 +41,6 @@ namespace GameServer
             WorldTourZones = Maps(Maps(Read(dir, "WorldTourParms")["WorldTour"])[0]["Zones"]);
             Dictionary<object, object> leagues = Map(Read(dir, "LeaguesInfo")["Pvpyaml"]);
             Leagues = Maps(leagues["Leagues"]);
-            LeaguePoints = (List<object>)leagues["PointsRewardFunction"];
             Dictionary<object, object> tours = Read(dir, "PvPTourParms");
             PvpTournaments = Maps(tours["PvpTournaments"]);
             LeavePvpTourMinutes = Int(tours, "LeavePvPTourMinutes");

@@ -234,13 +234,9 @@ namespace GameServer
         private void MatchOver(Account a, PvpMatch m, int diff, TeamScore mine, TeamScore theirs)
         {
             EndMatch(a, m);
+            MatchReward(a, m, diff);
             if (m.TournamentId >= 0)
-            {
-                TournamentMatchReward(a, m, diff);
                 TournamentMatchOver(a, m, mine, theirs);
-            }
-            else
-                AddLeaguePoints(a, diff > 0 ? WinPoints(m.Opponent) : diff == 0 ? (WinPoints(m.Opponent) + 1) / 2 : -(WinPoints(m.Opponent) + 1) / 2);
         }
 
         private void EndMatch(Account a, PvpMatch m)
@@ -249,20 +245,27 @@ namespace GameServer
             a.Detailed.login_notifications.pvp_match_id_to_restore = 0;
         }
 
-        /// <summary>Points of a win over a team: PointsRewardFunction at its strength (its best eleven's levels), between the thresholds.</summary>
-        private int WinPoints(Team team)
+        /// <summary>
+        /// The rewards of a PvP match (league or tournament) not lost, as the client adds them
+        /// (AwardPlayerFriendlies), against the opponent's best eleven: rating from the PvP bonuses of the
+        /// stadium parts built and of the VIP rank (a draw half), the money bonus for a win, the award's
+        /// XP (a draw half).
+        /// </summary>
+        private void MatchReward(Account a, PvpMatch m, int diff)
         {
-            List<selrizo.Kicker> all = new List<selrizo.Kicker>(team.main_kickers);
-            all.AddRange(team.reserve_kickers);
-            all.Sort((x, y) => y.level.CompareTo(x.level));
-            int power = 0;
-            for (int i = 0; i < Math.Min(StartingEleven, all.Count); i++)
-                power += all[i].level;
-            int points = 0;
-            foreach (List<object> step in Data.LeaguePoints)
-                if (power >= Convert.ToInt32(step[0]))
-                    points = Convert.ToInt32(step[1]);
-            return points;
+            if (diff < 0)
+                return;
+            float pvpFactor = 1f;
+            foreach (selrizo.Building b in a.Detailed.buildings)
+                for (int i = 1; Data.StadiumPart(b.id) != null && i <= b.level; i++)
+                    pvpFactor += GameData.Int(GameData.Level(Data.StadiumPart(b.id), i), "PvpBonus") / 100f;
+            Dictionary<object, object> rank = VipRank(a.Club.vip_level);
+            float vipPvp = rank != null ? 1f + GameData.Int(rank, "RatingBonus") / 100f : 1f;
+            int top11 = Top11(m.Opponent);
+            AddLeaguePoints(a, (int)Math.Ceiling((float)Math.Pow(top11, 1.5f) * pvpFactor * vipPvp * (diff > 0 ? 1f : 0.5f) / 20));
+            if (diff > 0)
+                a.Club.money += MoneyBonus(a);
+            a.Club.xp += AwardXp(a, top11, 1f, diff > 0 ? 1f : 0.5f);
         }
 
         /// <summary>Changes the league points (never below 0); a new division is pushed as PvPLeague.</summary>

@@ -214,28 +214,6 @@ namespace GameServer
             _tournaments.Remove(user);
         }
 
-        /// <summary>
-        /// The rewards of a tournament match not lost, as the client adds them (AwardPlayerFriendlies),
-        /// against the opponent's best eleven: rating from the PvP bonuses of the stadium parts built
-        /// and of the VIP rank (a draw half), the money bonus for a win, the award's XP (a draw half).
-        /// </summary>
-        private void TournamentMatchReward(Account a, PvpMatch m, int diff)
-        {
-            if (diff < 0)
-                return;
-            float pvpFactor = 1f;
-            foreach (selrizo.Building b in a.Detailed.buildings)
-                for (int i = 1; Data.StadiumPart(b.id) != null && i <= b.level; i++)
-                    pvpFactor += GameData.Int(GameData.Level(Data.StadiumPart(b.id), i), "PvpBonus") / 100f;
-            Dictionary<object, object> rank = VipRank(a.Club.vip_level);
-            float vipPvp = rank != null ? 1f + GameData.Int(rank, "RatingBonus") / 100f : 1f;
-            int top11 = Top11(m.Opponent);
-            AddLeaguePoints(a, (int)Math.Ceiling((float)Math.Pow(top11, 1.5f) * pvpFactor * vipPvp * (diff > 0 ? 1f : 0.5f) / 20));
-            if (diff > 0)
-                a.Club.money += MoneyBonus(a);
-            a.Club.xp += AwardXp(a, top11, 1f, diff > 0 ? 1f : 0.5f);
-        }
-
         /// <summary>A team's strength as the client counts it: its best goalkeeper and best ten others of the eleven, each at its level with the bonuses of its rarity and perks.</summary>
         private int Top11(Team team)
         {

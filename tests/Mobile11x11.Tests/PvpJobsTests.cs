@@ -75,9 +75,11 @@ public class PvpJobsTests : IDisposable
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => SceneManager.GetActiveScene().name == "main_gui");
 
-        // A win or a draw brings points, on the server and on the client's league; a loss none.
+        // A win or a draw brings points, a loss none; the server paid the points, money and XP the client added.
         Assert.Equal(score[0] >= score[1], Account.Detailed.pvp_league.points > points);
-        Assert.Equal(score[0] >= score[1], Globals.Instance.State.LeagueManager.CurrentPoints > points);
+        Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(Account.Club.xp, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_XP));
         Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
     }
 
