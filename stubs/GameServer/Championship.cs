@@ -28,7 +28,8 @@ namespace GameServer
 
         /// <summary>
         /// generate_championship_schedule: the season under way, or a new one when there is none or
-        /// the last is over: the champion goes a division up, the last goes one down.
+        /// the last is over: as the client's season-end screen tells, places 1-2 go a division up and
+        /// places 7 and lower one down. The division's manager level holds for the first season.
         /// </summary>
         private object GenerateChampionship(Account a, common.NullDTO request)
         {
@@ -43,13 +44,13 @@ namespace GameServer
             {
                 int place = ChampionshipPlace(c);
                 number = c.current_division_number;
-                if (place == 1)
+                if (place <= 2)
                     number = Math.Max(1, number - 1);
-                else if (place == c.participants.Count)
+                else if (place >= 7)
                     number = Math.Min(lowest, number + 1);
             }
             Dictionary<object, object> division = Divisions.Find(d => GameData.Int(d, "Number") == number);
-            if (a.Club.manager_level < GameData.Int(division, "Manager level"))
+            if (c == null && a.Club.manager_level < GameData.Int(division, "Manager level"))
                 return new Refusal(selrizo.RejectedReason.NOT_ENOUGH_MANAGER_LEVEL);
             c = new selrizo.Championship { current_division_number = number, current_tour = 1 };
             List<string> clubs = new List<string> { PlayerPlaceholder };
@@ -169,11 +170,12 @@ namespace GameServer
             else p.loses++;
         }
 
-        /// <summary>The 1-based place of the user by points, then goal difference.</summary>
+        /// <summary>The 1-based place of the user by points, then goal difference, ties ordered as the client's table orders them.</summary>
         private static int ChampionshipPlace(selrizo.Championship c)
         {
             List<selrizo.Participant> table = new List<selrizo.Participant>(c.participants);
-            table.Sort((x, y) => x.score != y.score ? y.score.CompareTo(x.score) : (y.scored_goals - y.allowed_goals).CompareTo(x.scored_goals - x.allowed_goals));
+            table.Sort((x, y) => x.score != y.score ? x.score.CompareTo(y.score) : (x.scored_goals - x.allowed_goals).CompareTo(y.scored_goals - y.allowed_goals));
+            table.Reverse();
             return table.FindIndex(p => p.is_player) + 1;
         }
 

@@ -165,9 +165,60 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(2, Division.Participants.Find(p => p.IsPlayer).GamesPlayed);
         Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
         Assert.Equal(new[] { money + first.Reward[0] + second.Reward[0], xp + first.Reward[1] + second.Reward[1] }, new[] { Account.Club.money, Account.Club.xp });
+
+        // The season's other tours, each once its wait has passed; the last one ends the season.
+        Assert.Equal(8, season.participants.Count);
+        Score last = second;
+        long[] before = null;
+        for (int tour = 3; tour < season.participants.Count; tour++)
+        {
+            PassTheWait();
+            before = new[] { Account.Club.xp, Account.Club.money, Account.Club.boosters };
+            last = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
+            Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == tour + 1);
+        }
+        // The season's end shows the place, the division of the next season and the place's prize, which
+        // the last tour's reply paid (after the manager experience: XP, money, boosters).
+        Until(() => Dialog<ChampionshipFinishedDialog>() != null);
+        Assert.True(season.finished && Division.IsFinished);
+        ChampionshipFinishedContent end = Dialog<ChampionshipFinishedDialog>().GetComponentInChildren<ChampionshipFinishedContent>();
+        Assert.StartsWith(string.Format(Localization.Get("championship_finished_place").String, Division.GetPlayerPosition()), Label(end, "_positionLabel"));
+        long[] prize = { Account.Club.xp - before[0] - last.Reward[1], Account.Club.money - before[1] - last.Reward[0], Account.Club.boosters - before[2] };
+        Assert.Equal(prize.Where(v => v > 0).Select(v => v.ToString()), Label(end, "_rewardValueLabel").Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1));
+        string next = Label(end, "_divisionValue");
+        Click(Dialog<ChampionshipFinishedDialog>(), "continue");
+        // Continue starts the next season in the division the screen told, the server's too.
+        Click(Dialog<ChampionshipDialog>(), "continue");
+        Until(() => !Division.IsFinished);
+        Assert.Equal(next, Division.Number.ToString());
+        Assert.Equal(Account.Detailed.championship.current_division_number, Division.Number);
+        Assert.Equal(Account.Detailed.championship.participants.Select(p => p.name), Division.Participants.Select(p => p.Name));
         // The client credited each tour's reply, so its money and experience are the server's.
         Assert.Equal(new[] { Account.Club.money, Account.Club.xp, Account.Club.manager_xp, Account.Club.manager_level },
             new[] { eCurrency.E_MONEY, eCurrency.E_XP, eCurrency.E_MANAGER_XP }.Select(c => Globals.Instance.State.Resources.GetResourceCount(c)).Append(Globals.Instance.State.ManagerLevel));
+    }
+
+    /// <summary>
+    /// Lets the championship's wait pass on both sides, ten seconds a frame, each frame's ping answered
+    /// (the client's clock follows the server's) before the next.
+    /// </summary>
+    private void PassTheWait()
+    {
+        int pings = 0;
+        Action<ExtentionBehaviour.CallEventArgs> answered = e => pings++;
+        EventManager.Instance.addEventListener(InGameEvent.PING_RECIEVED, answered);
+        while (Division.NextMatchTimeLeft > 0 || Account.Detailed.championship.next_match_time > _server.Game.Now)
+        {
+            _server.Game.TimeOffset += 10000;
+            int sent = pings;
+            Host.Tick(10);
+            for (int i = 0; i < 200 && pings == sent; i++)
+            {
+                Thread.Sleep(5);
+                Host.Tick(0);
+            }
+        }
+        EventManager.Instance.removeEventListener(InGameEvent.PING_RECIEVED, answered);
     }
 
     [Fact]
