@@ -128,6 +128,9 @@ namespace GameServer
                 ["ManagerExp"] = GameData.Int(prize, "ManagerExp"),
             }, null);
             c.current_tour++;
+            // A match not bought was played after its wait ran out, which starts the count of bought matches again, as the client's does.
+            if (!c.bought_match)
+                c.refresh_cnt = 0;
             c.bought_match = false;
             c.next_match_time = Now + ChampionshipCooldownMinutes * 60000L;
             if (c.current_tour > c.schedule.Count)

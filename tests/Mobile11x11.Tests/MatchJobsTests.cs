@@ -156,9 +156,13 @@ public class MatchJobsTests : IDisposable
 
         // The next match waits; Play offers to skip the wait for boosters.
         long boosters = Account.Club.boosters;
-        Click(Dialog<ChampionshipDialog>(), "image_value47");
-        Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
-        Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+        Action skip = () =>
+        {
+            Click(Dialog<ChampionshipDialog>(), "image_value47");
+            Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
+            Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+        };
+        skip();
         Assert.True(Account.Club.boosters < boosters);
         Score second = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
@@ -166,13 +170,22 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(first.Player + second.Player, Division.Participants.Find(p => p.IsPlayer).ScoredGoals);
         Assert.Equal(new[] { money + first.Reward[0] + second.Reward[0], xp + first.Reward[1] + second.Reward[1] }, new[] { Account.Club.money, Account.Club.xp });
 
-        // The season's other tours, each once its wait has passed; the last one ends the season.
+        // The season's other tours, each once its wait has passed but tour 4, bought; the last one ends the season.
         Assert.Equal(8, season.participants.Count);
         Score last = second;
         long[] before = null;
         for (int tour = 3; tour < season.participants.Count; tour++)
         {
-            PassTheWait();
+            if (tour != 4)
+                PassTheWait();
+            else
+            {
+                // The wait before tour 3 ran out, which set the client's count of bought matches back to 0:
+                // skipping this wait costs the first price again, on the server too.
+                boosters = Account.Club.boosters;
+                skip();
+                Assert.Equal(Globals.Instance.Parms.ChampionshipParms.RefreshPrice.GetNextPrice(0), boosters - Account.Club.boosters);
+            }
             before = new[] { Account.Club.xp, Account.Club.money, Account.Club.boosters };
             last = PlayMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
             Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == tour + 1);
