@@ -155,7 +155,7 @@ public class MiscJobsTests : IDisposable
         string echoed = null;
         EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
         // The greeting, then the money: each step fades in and a tap ends it.
-        Assert.Equal("tutor_money_txt", TapTutorial("tutor_hello_txt"));
+        TapTutorial("tutor_hello_txt");
         TapTutorial("tutor_money_txt");
         Until(() => echoed != null);
         Assert.Equal("INIT_MONEY", echoed);
@@ -192,15 +192,18 @@ public class MiscJobsTests : IDisposable
         Until(() => echoed == "CHOOSE_FORM");
         Assert.Equal("CHOOSE_FORM", echoed);
         Assert.Null(Module<ChooseFormDialog>());
-        // The first match: the guide points at the matches.
+        // The first match: the guide leads through the matches, the world tour and its first zone to its country.
         Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_wt_mob_txt");
-        Assert.Equal(eTutorChain.WORLD_TOUR, TutorialController.Instance.GetCurrentChain().Type);
+        TapTutorial("tutor_wt_mob_txt", "TutorialMatch");
+        TapTutorial("tutor_match_center_txt", "TutorialWT");
+        TapTutorial("tutor_wt_zone_txt", "TutorialWTZone");
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_wt_country_txt");
+        Assert.NotNull(Module<WTCountriesDialog>());
     }
 
 
-    /// <summary>Waits for the tutorial step showing the message, taps it (where the object tagged so is, if any) and gives
-    /// the next step's message.</summary>
-    private static string TapTutorial(string message, string at = null)
+    /// <summary>Waits for the tutorial step showing the message and taps it (where the object tagged so is, if any).</summary>
+    private static void TapTutorial(string message, string at = null)
     {
         Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null && (at == null || GameObject.FindGameObjectWithTag(at) != null));
         TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
@@ -210,7 +213,6 @@ public class MiscJobsTests : IDisposable
         UICamera.Click(step.gameObject, at == null ? null : GameObject.FindGameObjectWithTag(at));
         Until(() => step == null);
         Tick(0.5f);
-        return Module<TutorialDialog>() == null ? null : Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias;
     }
 
     [Fact]
