@@ -197,8 +197,11 @@ public class MiscJobsTests : IDisposable
         TapTutorial("tutor_wt_mob_txt", "TutorialMatch");
         TapTutorial("tutor_match_center_txt", "TutorialWT");
         TapTutorial("tutor_wt_zone_txt", "TutorialWTZone");
-        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_wt_country_txt");
-        Assert.NotNull(Module<WTCountriesDialog>());
+        TapTutorial("tutor_wt_country_txt", "TutorialWTCountry");
+        TapTutorial("", "TutorialWTStart");
+        TapTutorial("tutor_wt_play2_txt", "TutorialWTPlay");
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null);
+        Assert.Equal(eTutorStep.INIT_POSITION, TutorialController.Instance.GetCurrentChain().GetCurrentStep().Type);
     }
 
 
