@@ -12,6 +12,8 @@ namespace GameServer
             GameServerHost host = GameServerHost.Start(
                 args.Length > 0 ? int.Parse(args[0]) : HttpServer.DefaultPort,
                 args.Length > 1 ? int.Parse(args[1]) : HttpServer.DefaultSfsPort);
+            // A player's new club starts with the tutorial to pass; the tests' in-process server skips it unless asked.
+            host.Game.NewClubsPassTutorial = false;
             Console.WriteLine("HTTP (CDN: /CDN/config.xml, balancer: /balancer) on http://127.0.0.1:" + host.HttpPort + "/");
             Console.WriteLine("SmartFox zone on 127.0.0.1:" + host.SfsPort);
             Thread.Sleep(Timeout.Infinite);
