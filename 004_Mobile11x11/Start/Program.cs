@@ -95,9 +95,12 @@ public static class Program
         });
         Host.RegisterScene("Viewer", () =>
         {
-            // The panels (media player, top panel, events ticker, messages, names) are the modules the UI root
-            // mounts on start, before the controller's Start looks them up.
-            UIRoot().GetComponent<UIRoot11x11>().SetModules(Resources.Load<GameObject>(GlobalVars.ModulesPath + "Viewer.prefab").GetComponent<SelravexUIRootModules>());
+            // The panels (top panel, events ticker, messages, names) are the modules the UI root mounts on start,
+            // before the controller's Start looks them up; the media player is in the scene from its start, as the
+            // controller's Awake hides it for the world tour's tutorial.
+            UIRoot11x11 root = UIRoot().GetComponent<UIRoot11x11>();
+            root.SetModules(Resources.Load<GameObject>(GlobalVars.ModulesPath + "Viewer.prefab").GetComponent<SelravexUIRootModules>());
+            root.Mount("MediaPlayer");
             Root("Main Camera", typeof(Camera), typeof(CameraManager)).tag = "MainCamera";
             Root("ViewerController", typeof(ViewerController), typeof(ViewerSoundListener));
         });

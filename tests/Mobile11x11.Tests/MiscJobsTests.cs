@@ -200,8 +200,21 @@ public class MiscJobsTests : IDisposable
         TapTutorial("tutor_wt_country_txt", "TutorialWTCountry");
         TapTutorial("", "TutorialWTStart");
         TapTutorial("tutor_wt_play2_txt", "TutorialWTPlay");
-        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null);
-        Assert.Equal(eTutorStep.INIT_POSITION, TutorialController.Instance.GetCurrentChain().GetCurrentStep().Type);
+        // The builder: the left back's card double-tapped puts him in his zone; the automatic line-up, then the start.
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null && GameObject.FindGameObjectWithTag("TutorialHand1") != null);
+        TutorialContent place = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
+        Until(() => place.GetComponent<UIWidget>().alpha >= 1f);
+        GameObject card = GameObject.FindGameObjectWithTag("TutorialHand1").GetComponentInParent<PlayersGridSmallCell>().gameObject;
+        UICamera.Click(card);
+        UICamera.Click(card);
+        Until(() => place == null);
+        TapTutorial("tutor_wt_auto_txt", "TutorialAutoScheme");
+        TapTutorial("tutor_wt_start_txt", "TutorialStartMatch");
+        // The viewer: the guide holds the match before it starts; a tap lets it play.
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Module<TutorialDialog>() != null);
+        Assert.True(Viewer.TimeController.Instance.Pause);
+        TapTutorial("tutor_wt_viewer_txt");
+        Assert.False(Viewer.TimeController.Instance.Pause);
     }
 
 
