@@ -69,6 +69,7 @@ namespace Library11x11
 		private class TimeGenerator
 		{
 			public const int RESTART_TICKS = 12;
+			public const int FRAMES_BEFORE_KICK_OFF = 20;
 			public const int GOAL_RESTART_TICKS = 40;
 			public const double TACKLE_DISTANCE = 1.6;
 			public const double CONTROL_DISTANCE = 1.5;
@@ -231,10 +232,12 @@ namespace Library11x11
 			public TimeRecord run()
 			{
 				TeamOnField kickOff = CurrentState.teamAttack;
-				gameEvent(GameEventType.StartTime, kickOff.teamType, null);
 				setRestart(RestartType.KICK_OFF, kickOff, new Coords(Configuration.FIELD_LENGTH / 2, Configuration.FIELD_WIDTH / 2), 1);
 				if (_restart != null)
 					foreach (FootballerOnField f in allOnField()) f.coords = restartPlace(_restart, f);
+				// The viewer shows the sides standing in their places before the kick-off frame.
+				for (int i = 0; i < FRAMES_BEFORE_KICK_OFF; i++) recordFrame();
+				gameEvent(GameEventType.StartTime, kickOff.teamType, null);
 				while (true)
 				{
 					if (_seconds == _duration)

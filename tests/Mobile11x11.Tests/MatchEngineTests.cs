@@ -70,6 +70,8 @@ namespace Mobile11x11.Tests
 				Assert.True(record.Frames[i].currentGameSeconds >= record.Frames[i - 1].currentGameSeconds);
 			Assert.True(record.Frames.Last().currentGameSeconds >= 2700 + record.AddedMinutes * 60);
 			Assert.All(record.Frames, f => Assert.InRange(f.FootballersCoords.Count, 18, 22));
+			// The sides stand in their places for the frames before the kick-off, which the viewer's tutorial steps wait for.
+			Assert.Equal(20, record.Frames.FindIndex(f => f.GameEvents.Any(e => e.EventType == GameEventType.StartTime)));
 
 			var goals = Events(record, GameEventType.Goal).ToList();
 			Assert.Equal(goals.Count(g => g.InitiatorTeam == TeamType.HOME), record.Stats.Scores.Home);

@@ -215,6 +215,12 @@ public class MiscJobsTests : IDisposable
         Assert.True(Viewer.TimeController.Instance.Pause);
         TapTutorial("tutor_wt_viewer_txt");
         Assert.False(Viewer.TimeController.Instance.Pause);
+        // The frame before the kick-off holds the match again for the media player's step; a tap lets it play on.
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.True(Viewer.TimeController.Instance.Pause);
+        Assert.Equal(Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.FIRST].FindIndex(f => f.GameEvents.Exists(e => e.EventType == Library11x11.GameEventType.StartTime)) - 1, Viewer.TimeController.Instance.Frame);
+        TapTutorial("", "TutorialSoundSettings");
+        Assert.False(Viewer.TimeController.Instance.Pause);
     }
 
 
