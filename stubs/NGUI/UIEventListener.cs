@@ -102,4 +102,10 @@ public class UIDragScrollView : MonoBehaviour
 	{
 		if (scrollView == null) scrollView = GetComponentInParent<UIScrollView>();
 	}
+
+	/// <summary>A press on the object holds its scroll view: the view stops gliding.</summary>
+	void OnPress(bool pressed)
+	{
+		if (pressed && scrollView != null) scrollView.currentMomentum = Vector3.zero;
+	}
 }
