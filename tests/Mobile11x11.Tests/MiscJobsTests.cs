@@ -221,8 +221,32 @@ public class MiscJobsTests : IDisposable
         Assert.Equal(Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.FIRST].FindIndex(f => f.GameEvents.Exists(e => e.EventType == Library11x11.GameEventType.StartTime)) - 1, Viewer.TimeController.Instance.Frame);
         TapTutorial("", "TutorialSoundSettings");
         Assert.False(Viewer.TimeController.Instance.Pause);
+        // The match played to its end, straight on from the break; its statistics end the chain.
+        SkipToTheEnd();
+        while (MatchRecordController.Instance.needGenerateAditionTimes)
+        {
+            int periods = Viewer.DataController.Instance.gameFrames.Count;
+            UICamera.Click(Module<MatchStatisticDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+            Until(() => Module<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods);
+            SkipToTheEnd();
+        }
+        Until(() => echoed == "WORLD_TOUR");
+        Assert.Equal("WORLD_TOUR", echoed);
     }
 
+
+    /// <summary>Taps the media player's skip until the period's statistics show, and lets them open.</summary>
+    private static void SkipToTheEnd()
+    {
+        Until(() =>
+        {
+            if (Module<MatchStatisticDialog>() != null)
+                return true;
+            UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
+            return false;
+        });
+        Tick(0.5f);
+    }
 
     /// <summary>Waits for the tutorial step showing the message and taps it (where the object tagged so is, if any).</summary>
     private static void TapTutorial(string message, string at = null)
