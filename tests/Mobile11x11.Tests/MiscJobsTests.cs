@@ -239,6 +239,13 @@ public class MiscJobsTests : IDisposable
         TapTutorial("tutor_wt_finish_txt");
         Until(() => echoed == "WT_FIRST_WIN");
         Assert.Null(Module<WTTournamentDialog>());
+        // The first training field: the guide's build as the stadium's.
+        TapTutorial("tutor_field", "TutorialField");
+        TapTutorial("", "TutorialBuild");
+        _server.Game.TimeOffset += 30000;
+        TapTutorial("", "TutorialConstructMoney");
+        Assert.Equal("BUILD_FIELD", echoed);
+        Assert.Equal(1, (int)Globals.Instance.FindBuildingWithType(eBuildingType.TRAINING_FIELD).Level);
     }
 
 
