@@ -246,6 +246,13 @@ public class MiscJobsTests : IDisposable
         TapTutorial("", "TutorialConstructMoney");
         Assert.Equal("BUILD_FIELD", echoed);
         Assert.Equal(1, (int)Globals.Instance.FindBuildingWithType(eBuildingType.TRAINING_FIELD).Level);
+        // No XP is stored yet, so the collect step is passed by; the training: the team's button opens the players' list.
+        TapTutorial("", "TutorialPlayerList");
+        Until(() => Module<PlayerListDialog>() != null);
+        // The list's steps: the level, then the talent, each shown on its place in the list.
+        TapTutorial("tutor_level_txt", "TutorialLevel");
+        TapTutorial("tutor_talent_txt", "TutorialTalent");
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_train_txt");
     }
 
 
