@@ -7,6 +7,7 @@ using Mobile11x11;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static JobSteps;
 
 // Jobs 14-16, 20, 21 from the program's start against the game server stand-in: the match centre, the
 // championship, the world tour, the match viewer and the replays. Each match is generated on the device
@@ -438,22 +439,6 @@ public class MatchJobsTests : IDisposable
     private static T Dialog<T>() where T : Component
     {
         return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModules().Select(m => m.GetComponent<T>()).LastOrDefault(c => c != null);
-    }
-
-    /// <summary>Taps the dialog's button that shows <paramref name="alias"/>.</summary>
-    private static void Click(Component dialog, string alias)
-    {
-        UICamera.Click(dialog.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == alias).Button.gameObject);
-        Tick(0.2f);
-    }
-
-    private static void Tick(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.05f)
-        {
-            Host.Tick(0.05f);
-            Thread.Sleep(1);
-        }
     }
 
     /// <summary>Runs the game until <paramref name="done"/> holds, the server and the replay's saving thread answering meanwhile (3000 frames, and 60 s at least under load).</summary>

@@ -7,6 +7,7 @@ using Mobile11x11;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static JobSteps;
 
 // Jobs 17-19 from the program's start against the game server stand-in: a PvP league match, the league's
 // ranking and seasons, the PvP tournaments.
@@ -358,22 +359,6 @@ public class PvpJobsTests : IDisposable
     private static T Dialog<T>() where T : Component
     {
         return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModules().Select(m => m.GetComponentInChildren<T>()).LastOrDefault(c => c != null);
-    }
-
-    /// <summary>Taps the dialog's button that shows <paramref name="alias"/>.</summary>
-    private static void Click(Component dialog, string alias)
-    {
-        UICamera.Click(dialog.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == alias).Button.gameObject);
-        Tick(0.2f);
-    }
-
-    private static void Tick(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.05f)
-        {
-            Host.Tick(0.05f);
-            Thread.Sleep(1);
-        }
     }
 
     private static void Until(Func<bool> done)

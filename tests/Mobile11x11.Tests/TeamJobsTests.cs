@@ -7,6 +7,7 @@ using Mobile11x11;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static JobSteps;
 
 // Jobs 7-13 from the program's start against the game server stand-in: the new club's team, the team
 // builder, the players, transfers, specialists, master class, kit and name.
@@ -403,13 +404,6 @@ public class TeamJobsTests : IDisposable
         return SelravexUIRoot.Instance == null ? null : SelravexUIRoot.Instance.GetModules().Select(m => m.GetComponent<T>()).LastOrDefault(c => c != null);
     }
 
-    /// <summary>Taps the dialog's button that shows <paramref name="alias"/>.</summary>
-    private static void Click(Component dialog, string alias)
-    {
-        UICamera.Click(dialog.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == alias).Button.gameObject);
-        Tick(0.2f);
-    }
-
     private static void DoubleClick(GameObject go)
     {
         UICamera.Click(go);
@@ -426,15 +420,6 @@ public class TeamJobsTests : IDisposable
             for (Transform p = t.parent; p != null; p = p.parent) full = p.name + "/" + full;
             return ("/" + full).EndsWith("/" + path);
         }).gameObject;
-    }
-
-    private static void Tick(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.05f)
-        {
-            Host.Tick(0.05f);
-            Thread.Sleep(1);
-        }
     }
 
     /// <summary>Runs the game until <paramref name="done"/> holds, the server answering meanwhile.</summary>
