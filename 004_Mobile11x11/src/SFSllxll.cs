@@ -831,6 +831,7 @@ public class SFSllxll : SFSConnection
             case "refresh_team_stamina": Raise(InGameEvent.SFS_TEAM_STAMINA_REFRESH, null); break;
             case "quest_stamina_refresh": Raise(InGameEvent.SFS_QUEST_STAMINA_REFRESH, null); break;
             case "training": Mobile11x11.Globals.Instance.TrainPlayer(_protocol.UnpackData<selrizo.LevelUpResponse>(p)); break;
+            case "tutorial_training":
             case "boost_training":
                 var trained = _protocol.UnpackData<selrizo.Kicker>(p);
                 TeamPlayer(trained.id).EndTraining(trained, _tryBoostTraining);

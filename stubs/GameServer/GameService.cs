@@ -109,6 +109,7 @@ namespace GameServer
             On<selrizo.UpdateKicker>("update_kicker", UpdateKicker);
             On<selrizo.UpdateKickers>("update_kickers", UpdateSquad);
             On<common.Int32>("training", Training);
+            On<common.Int32>("tutorial_training", TutorialTraining);
             On<common.Int32>("boost_training", BoostTraining);
             On<common.Int32>("sell_kicker", SellKicker);
             On<selrizo.HealInjuryRequest>("heal_kicker_injury", HealInjury);

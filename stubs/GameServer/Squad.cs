@@ -1,6 +1,6 @@
 // Part of the game server stand-in: the squad (save_arrangement, update_team_arrangement,
 // update_team_tactics, update_team_roles, refresh_team_stamina, refresh_kicker_stamina,
-// update_kicker, update_kickers, training, boost_training, sell_kicker, heal_kicker_injury). Training levels,
+// update_kicker, update_kickers, training, tutorial_training, boost_training, sell_kicker, heal_kicker_injury). Training levels,
 // times and XP costs, stamina prices and healing prices come from Assets/Parameters
 // (PlayersProgress.yaml, Specialists.yaml, Injuries.yaml, Buildings.yaml, VipRanks.yaml), priced as
 // the client prices them; trainings and injuries end with time, and stamina comes back with time.
@@ -157,6 +157,17 @@ namespace GameServer
             k.training_end_date = Now + Duration(a, GameData.Int(threshold, "TrainingTime"));
             Did(a, "TRAINING", 1);
             return new selrizo.LevelUpResponse { id = k.id, level = k.level, end_time = k.training_end_date };
+        }
+
+        /// <summary>tutorial_training: the tutorial's training, asked and paid as a training but over at once.</summary>
+        private object TutorialTraining(Account a, common.Int32 id)
+        {
+            object started = Training(a, id);
+            if (!(started is selrizo.LevelUpResponse))
+                return started;
+            selrizo.Kicker k = Kicker(a, id.value);
+            EndTraining(a, k);
+            return k;
         }
 
         /// <summary>boost_training: ends a training at once, for the boosters its time left costs.</summary>

@@ -252,7 +252,27 @@ public class MiscJobsTests : IDisposable
         // The list's steps: the level, then the talent, each shown on its place in the list.
         TapTutorial("tutor_level_txt", "TutorialLevel");
         TapTutorial("tutor_talent_txt", "TutorialTalent");
-        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_train_txt");
+        // The training: over at once, its points to spend open the player's card at the next tap.
+        TapTutorial("tutor_train_txt", "TutorialTrain");
+        TapTutorial("", "TutorialTrain");
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_skills_txt");
+        PlayerProfileContent profile = Module<PlayerProfileDialog>().GetComponentInChildren<PlayerProfileContent>();
+        Assert.True(profile.Player.SkillPoints > 0);
+        // Each point spent on the first skill; the first ends the skills' step, the save step ends with Save.
+        UIButton plus = profile.GetComponentInChildren<PlayerProgressBar>().GetComponentInChildren<UIButton>();
+        while (plus.isEnabled)
+        {
+            UICamera.Click(plus.gameObject);
+            Tick(0.3f);
+        }
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null);
+        UICamera.Click(GameObject.FindGameObjectWithTag("TutorialSaveSkills").GetComponentInChildren<DialogButton>().Button.gameObject);
+        Until(() => echoed == "TRAIN");
+        Assert.Equal("TRAIN", echoed);
+        Until(() => Module<PlayerProfileDialog>() == null);
+        Assert.Null(Module<PlayerProfileDialog>());
+        Assert.Equal(Account.Detailed.kickers.Find(k => k.id == profile.Player.PlayerId).level, (int)profile.Player.Level);
+        Assert.Equal(eTutorChain.SUBSTITUTION, TutorialController.Instance.GetCurrentChain().Type);
     }
 
 
