@@ -338,6 +338,70 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job30AfterTheOrderedChainsTheStadiumsUpgradesAndTheBuildersTabsAreTaughtOnFirstOpening()
+    {
+        TeamWithTutorialChainsToPass("STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
+        Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(eBuildingType.BASE).Parm.Id).level = 2;
+        Restart();
+        string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The stadium's upgrades: their dialog shows the first upgrade's rewards, a tap anywhere ends each step.
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<MapBuildingImage>().First(m => m.BuildingData.Type == eBuildingType.STADIUM).gameObject);
+        Tick(3);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<BuildingButton>().First(b => b.Type == BuildingButtonType.Upgrade).gameObject);
+        TapTutorial("tutor_stadium_upgrade_1", "TutorialStadiumUpgrade1");
+        TapTutorial("tutor_stadium_upgrade_2", "TutorialStadiumUpgrade2");
+        Until(() => echoed == "STADIUM_UPGRADE");
+        Assert.Equal("STADIUM_UPGRADE", echoed);
+        Assert.NotNull(Module<StadiumUpgradeDialog>());
+        Module<StadiumUpgradeDialog>().DestroyDialog();
+        // The team's builder: the tactics tab tapped through the step opens, then its text.
+        UICamera.Click(GameObject.FindGameObjectWithTag("TutorialPlayerList"));
+        TapTutorial("", "TutorialTactics");
+        TapTutorial("tutor_tactics");
+        Until(() => echoed == "TACTIC_TAB");
+        Assert.Equal("TACTIC_TAB", echoed);
+        Assert.True(Module<PlayerListDialog>().GetComponentInChildren<BuilderTactics>() != null);
+        Module<PlayerListDialog>().DestroyDialog();
+        Tick(0.5f);
+        // A match's builder next: the roles tab, as the base is at level 2.
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Module<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.WORLD_TOUR).gameObject);
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTZoneBtn>().First(z => z.Type == eWTZones.E_OCEANIA).gameObject);
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
+        JobSteps.Click(Module<WTCountriesDialog>(), "play");
+        JobSteps.Click(Module<WTTournamentDialog>(), "play");
+        TapTutorial("", "TutorialRoles");
+        TapTutorial("tutor_roles");
+        Until(() => echoed == "ROLES_TAB");
+        Assert.Equal("ROLES_TAB", echoed);
+        Assert.True(Module<BuilderDialog>().GetComponentInChildren<BuilderRolesContent>() != null);
+    }
+
+    /// <summary>A new club names its team; the server's account then has the tutorial done but the chains named.</summary>
+    private void TeamWithTutorialChainsToPass(params string[] chains)
+    {
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Detailed.tutorials.RemoveAll(t => chains.Contains(t));
+    }
+
+    /// <summary>The program's own full restart until the main screen shows.</summary>
+    private static void Restart()
+    {
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && BottomRightMenu.Instance != null);
+        Tick(1f);
+    }
+
+    [Fact]
     public void Job32HallOfFameShowsTheWonTournaments()
     {
         Start();
