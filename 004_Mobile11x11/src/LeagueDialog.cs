@@ -29,6 +29,12 @@ public class LeagueDialog : MainTabsDialog
 		SetContentPad(30, 30, 30, 30);
 	}
 
+	protected override void OnShow()
+	{
+		base.OnShow();
+		TutorialController.Instance.OnTrigger(eTutorTrigger.LEAGUE);
+	}
+
 	protected override void OnDestroy()
 	{
 		EventManager.Instance.removeEventListener(InGameEvent.UI_LEAGUE_DIALOG_UPDATE, OnLeagueUpdate);

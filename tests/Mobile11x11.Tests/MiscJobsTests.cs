@@ -375,11 +375,41 @@ public class MiscJobsTests : IDisposable
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
         JobSteps.Click(Module<WTCountriesDialog>(), "play");
         JobSteps.Click(Module<WTTournamentDialog>(), "play");
+        // A hard opponent (the cup's draw is random) is warned of first: its play goes on.
+        Until(() => Module<BuilderDialog>() != null || Module<TutorialDialog>() != null);
+        if (Module<BuilderDialog>() == null)
+            JobSteps.Click(Module<TutorialDialog>(), "play");
         TapTutorial("", "TutorialRoles");
         TapTutorial("tutor_roles");
         Until(() => echoed == "ROLES_TAB");
         Assert.Equal("ROLES_TAB", echoed);
         Assert.True(Module<BuilderDialog>().GetComponentInChildren<BuilderRolesContent>() != null);
+    }
+
+    [Fact]
+    public void Job30TheFirstPvPIsGuidedFromTheMainScreenToTheSearchAndItsMatchToTheLoudspeaker()
+    {
+        TeamWithTutorialChainsToPass("PVP", "PVP_MATCH");
+        Account.Club.manager_level = 3;
+        Restart();
+        string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The league open, the guide leads through the matches, the league's tile and its play to the builder's search.
+        TapTutorial("tutor_pvp_txt", "TutorialMatch");
+        TapTutorial("", "TutorialPVP");
+        TapTutorial("", "TutorialLeague");
+        TapTutorial("tutor_pvp_search_txt", "TutorialSearchOpponent");
+        Until(() => echoed == "PVP");
+        Assert.Equal("PVP", echoed);
+        // The search found an opponent; the match's viewer shows the loudspeaker's step before the kick-off.
+        Until(() => Module<BuilderDialog>()?.GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer") == true);
+        JobSteps.Click(Module<BuilderDialog>(), "timer");
+        TapTutorial("", "TutorialLoudspeaker");
+        Until(() => echoed == "PVP_MATCH");
+        Assert.Equal("PVP_MATCH", echoed);
+        int frame = Viewer.TimeController.Instance.Frame;
+        Tick(1f);
+        Assert.True(Viewer.TimeController.Instance.Frame > frame);
     }
 
     /// <summary>A new club names its team; the server's account then has the tutorial done but the chains named.</summary>
