@@ -338,13 +338,20 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30AfterTheOrderedChainsTheStadiumsUpgradesAndTheBuildersTabsAreTaughtOnFirstOpening()
+    public void Job30AfterTheOrderedChainsTheMiniPackTheStadiumsUpgradesAndTheBuildersTabsAreTaughtOnFirstOpening()
     {
-        TeamWithTutorialChainsToPass("STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
+        TeamWithTutorialChainsToPass("MINI_PACK_PROMO", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
         Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(eBuildingType.BASE).Parm.Id).level = 2;
+        _server.Game.OfferMiniPack(SFSllxll.Instance.UserData.Auth.DeviceID);
         Restart();
         string echoed = null;
         EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The mini pack offered: the main screen shows its icon through the step, whose tap opens the offer.
+        TapTutorial("tutor_minipack_txt", "TutorialMiniPackPromo");
+        Until(() => echoed == "MINI_PACK_PROMO" && Module<PromoDialog>() != null);
+        Assert.Equal("MINI_PACK_PROMO", echoed);
+        Module<PromoDialog>().DestroyDialog();
+        Tick(0.5f);
         // The stadium's upgrades: their dialog shows the first upgrade's rewards, a tap anywhere ends each step.
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<MapBuildingImage>().First(m => m.BuildingData.Type == eBuildingType.STADIUM).gameObject);
         Tick(3);
@@ -387,12 +394,21 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30TheFirstPvPIsGuidedFromTheMainScreenToTheSearchAndItsMatchToTheLoudspeaker()
+    public void Job30TheChampionshipThenThePvPAreGuidedOnceOpenAndThePvPsMatchToItsLoudspeaker()
     {
-        TeamWithTutorialChainsToPass("PVP", "PVP_MATCH");
-        Account.Club.manager_level = 3;
+        TeamWithTutorialChainsToPass("CHAMPIONSHIP", "PVP", "PVP_MATCH");
+        Account.Club.manager_level = 4;
         Restart();
         string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The championship first: the matches, its tile, its play, which opens its builder.
+        TapTutorial("tutor_championship1_txt", "TutorialMatch");
+        TapTutorial("tutor_championship2_txt", "TutorialChampionship");
+        TapTutorial("", "TutorialMatch");
+        Until(() => echoed == "CHAMPIONSHIP" && Module<BuilderDialog>() != null);
+        Assert.Equal("CHAMPIONSHIP", echoed);
+        Assert.Equal(eGameState.E_CHAMPIONSHIP, Module<BuilderDialog>().BuilderType);
+        Restart();
         EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
         // The league open, the guide leads through the matches, the league's tile and its play to the builder's search.
         TapTutorial("tutor_pvp_txt", "TutorialMatch");
