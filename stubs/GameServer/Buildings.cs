@@ -133,6 +133,10 @@ namespace GameServer
         private void Complete(Account a, selrizo.Building b)
         {
             b.level++;
+            // A building's new level brings the manager its experience, as the client counts it.
+            Dictionary<object, object> parm = Data.Building(b.id);
+            if (parm != null)
+                AddManagerXp(a, GameData.Int(GameData.Level(parm, b.level), "ManagerExperience"));
             Dictionary<object, object> part = Data.StadiumPart(b.id);
             if (part != null)
                 a.Club.fans += GameData.Int(GameData.Level(part, b.level), "Fans");

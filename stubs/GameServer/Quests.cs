@@ -27,7 +27,8 @@ namespace GameServer
 
         private static readonly QuestGoal[] QuestGoals =
         {
-            new QuestGoal { Id = 1, Type = selrizo.QuestType.ACHIEVEMENT, Target = "BUILDING:SHOP", Total = 1, Money = 500, ManagerXp = 20 },
+            // The shop's achievement takes a new manager to level 2, whose dialog leads the tutorial on to the office.
+            new QuestGoal { Id = 1, Type = selrizo.QuestType.ACHIEVEMENT, Target = "BUILDING:SHOP", Total = 1, Money = 500, ManagerXp = 100 },
             new QuestGoal { Id = 13, Type = selrizo.QuestType.ACHIEVEMENT, Target = "BUILDING:OFFICE", Total = 1, Boosters = 5, ManagerXp = 30 },
             new QuestGoal { Id = 5, Type = selrizo.QuestType.ACHIEVEMENT, Target = "SQUAD", Total = 20, Money = 2000, ManagerXp = 50 },
             new QuestGoal { Id = 43, Type = selrizo.QuestType.ACHIEVEMENT, Target = "PVP", Total = 10, Boosters = 20, ManagerXp = 50 },

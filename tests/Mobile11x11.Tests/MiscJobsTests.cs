@@ -295,11 +295,83 @@ public class MiscJobsTests : IDisposable
         Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null && (at == null || GameObject.FindGameObjectWithTag(at) != null));
         TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
         Assert.Equal(message, step.Message.Alias);
+        Assert.True(at == null || GameObject.FindGameObjectWithTag(at) != null, at);
         Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
         Tick(0.1f);
         UICamera.Click(step.gameObject, at == null ? null : GameObject.FindGameObjectWithTag(at));
         Until(() => step == null);
         Tick(0.5f);
+    }
+
+    [Fact]
+    public void Job30LastChainsBuildTheShopAndTheOfficeClaimTheirRewardsAndFinish()
+    {
+        // A club with its team that has passed the chains up to the substitution, started anew.
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        string[] late = { "BUILD_SHOP", "COLLECT_MONEY", "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH" };
+        Account.Detailed.tutorials.RemoveAll(late.Contains);
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.Equal(eTutorChain.BUILD_SHOP, TutorialController.Instance.GetCurrentChain().Type);
+        var echoed = new System.Collections.Generic.List<string>();
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed.Add(((common.Str)e.Content).value));
+        Func<eCurrency, long> client = c => Globals.Instance.State.Resources.GetResourceCount(c);
+        // The shop, built through the guide as the stadium.
+        TapTutorial("tutor_shop", "TutorialShop");
+        TapTutorial("", "TutorialBuild");
+        TapTutorial("", "TutorialConstructMoney");
+        Until(() => echoed.Count == 1);
+        Assert.Equal(new[] { "BUILD_SHOP" }, echoed);
+        // The player comes back once the shop has earned money (five minutes at 300 an hour): the guide has it collected.
+        _server.Game.TimeOffset += 30000 + 300000;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.SHOP).Level);
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed.Add(((common.Str)e.Content).value));
+        long money = Account.Club.money;
+        TapTutorial("tutor_resources_money_txt", "TutorialShopBubble");
+        Until(() => echoed.Count == 2 && client(eCurrency.E_MONEY) == Account.Club.money && Account.Club.money >= money + 25);
+        Assert.Equal(late.Take(2), echoed);
+        Assert.InRange(Account.Club.money, money + 25, money + 30);
+        Assert.Equal(Account.Club.money, client(eCurrency.E_MONEY));
+        // The shop's achievement: the quests, the reward's manager experience, its claim; the new level's dialog leads on.
+        TapTutorial("tutor_reward_txt", "TutorialReward");
+        TapTutorial("tutor_manager_exp_txt", "TutorialMgrExp");
+        money = Account.Club.money;
+        TapTutorial("", "TutorialClaimReward");
+        Until(() => echoed.Count == 3 && Module<ManagerLvlUpDialog>() != null && Account.Club.manager_level == 2);
+        Assert.Equal(late.Take(3), echoed);
+        Assert.Equal((2, money + 500), (Globals.Instance.State.ManagerLevel, client(eCurrency.E_MONEY)));
+        Assert.Equal((2, money + 500), (Account.Club.manager_level, Account.Club.money));
+        UICamera.Click(Module<ManagerLvlUpDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        // The office: its achievement in the quests leads to it, and it is built through the guide.
+        TapTutorial("", "TutorialReward");
+        TapTutorial("tutor_office_achievement", "TutorialOfficeAchievement");
+        TapTutorial("", "TutorialGoToOfficeButton");
+        TapTutorial("tutor_build_office", "TutorialBuild");
+        TapTutorial("", "TutorialConstructMoney");
+        _server.Game.TimeOffset += 60000;
+        Assert.Equal(late.Take(4), echoed);
+        Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.OFFICE).Level);
+        // Its reward claimed, the guide's last words, and the quests once more end the tutorial.
+        long boosters = Account.Club.boosters;
+        TapTutorial("", "TutorialReward");
+        TapTutorial("", "TutorialClaimReward");
+        Until(() => echoed.Count == 5 && Account.Club.boosters == boosters + 5);
+        Assert.Equal(late.Take(5), echoed);
+        Assert.Equal((boosters + 5, boosters + 5), (Account.Club.boosters, client(eCurrency.E_BOOST)));
+        TapTutorial("tutor_final");
+        TapTutorial("", "TutorialReward");
+        Until(() => echoed.Count == 7);
+        Assert.Equal(late, echoed);
+        Assert.True(TutorialController.Instance.IsFinished());
+        Assert.Equal(GameService.PassedTutorial.OrderBy(c => c), Account.Detailed.tutorials.OrderBy(c => c));
+        Assert.Equal(Account.Club.manager_xp, client(eCurrency.E_MANAGER_XP));
     }
 
     [Fact]
