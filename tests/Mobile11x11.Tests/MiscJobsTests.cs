@@ -311,11 +311,13 @@ public class MiscJobsTests : IDisposable
         Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
         UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
         Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Assert.NotEmpty(Globals.Instance.State.Team.TeamList);
         string[] late = { "BUILD_SHOP", "COLLECT_MONEY", "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH" };
         Account.Detailed.tutorials.RemoveAll(late.Contains);
         SceneManager.LoadScene("ReinitScene");
         Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
         Until(() => Module<TutorialDialog>() != null);
+        Assert.NotNull(Module<TutorialDialog>());
         Assert.Equal(eTutorChain.BUILD_SHOP, TutorialController.Instance.GetCurrentChain().Type);
         var echoed = new System.Collections.Generic.List<string>();
         EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed.Add(((common.Str)e.Content).value));
@@ -331,6 +333,7 @@ public class MiscJobsTests : IDisposable
         SceneManager.LoadScene("ReinitScene");
         Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
         Until(() => Module<TutorialDialog>() != null);
+        Assert.Equal(eTutorChain.COLLECT_MONEY, TutorialController.Instance.GetCurrentChain().Type);
         Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.SHOP).Level);
         EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed.Add(((common.Str)e.Content).value));
         long money = Account.Club.money;
