@@ -1,6 +1,7 @@
 // Part of the game server stand-in: the team and the club's common info (generate_team,
 // update_common_info). A new team is eighteen players at the starting level of
-// PlayersProgress.yaml: an eleven in a 4-4-2 and seven reserves, skills and looks drawn at random.
+// PlayersProgress.yaml: an eleven in a 4-4-2 and seven reserves (a left back among them, whom the tutorial's
+// substitution brings on), skills and looks drawn at random.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace GameServer
             selrizo.Position.GK, selrizo.Position.LD, selrizo.Position.CD_1_2, selrizo.Position.CD_2_2, selrizo.Position.RD,
             selrizo.Position.LM, selrizo.Position.CM_1_2, selrizo.Position.CM_2_2, selrizo.Position.RM,
             selrizo.Position.CF_1_2, selrizo.Position.CF_2_2,
-            selrizo.Position.GK, selrizo.Position.CD, selrizo.Position.CD, selrizo.Position.CM, selrizo.Position.CM,
+            selrizo.Position.GK, selrizo.Position.CD, selrizo.Position.LD, selrizo.Position.CM, selrizo.Position.CM,
             selrizo.Position.LF, selrizo.Position.RF,
         };
 

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UICamera (outside code that can't be had): raises the screen-resize event when
 // the screen size changes and the mouse-move event when the mouse moves, and delivers the clicks that
 // the host hands it (Click) as NGUI does: the generic onPress/onClick listeners first, then
-// OnPress/OnClick messages to the clicked object.
+// OnPress/OnClick messages to the clicked object; a press held over frames (Press, Release) ends a drag.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -147,5 +147,37 @@ public class UICamera : MonoBehaviour
 		{
 			currentTouch = null;
 		}
+	}
+
+	/// <summary>A press on the object that the host's input holds over the frames that follow, until Release:
+	/// the touch stays current and over the object.</summary>
+	public static void Press(GameObject go)
+	{
+		currentTouch = new MouseOrTouch();
+		currentTouch.current = currentTouch.pressed = go;
+		currentTouch.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		Hover(go);
+		Notify(go, "OnPress", true);
+	}
+
+	/// <summary>The held touch let go over the object: the object dragged, if any, gets OnDragEnd, the one pressed
+	/// OnPress(false), the one under the touch OnDrop.</summary>
+	public static void Release(GameObject over)
+	{
+		MouseOrTouch touch = currentTouch;
+		Hover(over);
+		if (touch.dragged != null) Notify(touch.dragged, "OnDragEnd", null);
+		Notify(touch.pressed, "OnPress", false);
+		Notify(over, "OnDrop", touch.dragged);
+		currentTouch = null;
+	}
+
+	/// <summary>The touch over the object: the ray through its place hits its collider.</summary>
+	static void Hover(GameObject go)
+	{
+		hoveredObject = go;
+		lastWorldPosition = go.transform.position;
+		foreach (RaycastHit hit in Physics.RaycastAll(currentRay))
+			if (hit.collider.gameObject == go) lastHit = hit;
 	}
 }

@@ -40,10 +40,14 @@ public class UIEventTrigger : MonoBehaviour
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public List<EventDelegate> onDoubleClick = new List<EventDelegate>();
+	public List<EventDelegate> onPress = new List<EventDelegate>();
+	public List<EventDelegate> onRelease = new List<EventDelegate>();
 
 	void OnClick() { Run(onClick); }
 
 	void OnDoubleClick() { Run(onDoubleClick); }
+
+	void OnPress(bool pressed) { Run(pressed ? onPress : onRelease); }
 
 	void Run(List<EventDelegate> list)
 	{

@@ -275,6 +275,63 @@ public class MiscJobsTests : IDisposable
         Assert.Equal(eTutorChain.SUBSTITUTION, TutorialController.Instance.GetCurrentChain().Type);
     }
 
+    [Fact]
+    public void Job30TheCupFinalTeachesTheSubstitutionOfTheTiredLeftBackAndItsChainIsEchoedBack()
+    {
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Assert.NotEmpty(Globals.Instance.State.Team.TeamList);
+        // The chains up to the training passed, and the tutorial's cup (Fiji) won to its final.
+        Account.Detailed.tutorials.Clear();
+        Account.Detailed.tutorials.AddRange(GameService.PassedTutorial.TakeWhile(c => c != "SUBSTITUTION"));
+        selrizo.TournamentHistory semi = new selrizo.TournamentHistory { stage = 1 };
+        semi.match.Add(new selrizo.WTMatch { team0 = GameService.PlayerPlaceholder, team1 = "Suva Reef", score0 = 2 });
+        semi.match.Add(new selrizo.WTMatch { team0 = "Auckland Kiwis", team1 = "Perth Glory Days", score0 = 1 });
+        Account.Detailed.world_tour.tournament = new selrizo.Tournament { zone = "E_OCEANIA", country = 220, stage = 1 };
+        Account.Detailed.world_tour.tournament.history.Add(semi);
+        SceneManager.LoadScene("ReinitScene");
+        string echoed = null;
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.Equal(eTutorChain.SUBSTITUTION, TutorialController.Instance.GetCurrentChain().Type);
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The cup's screen shows the final's step; its tap opens the final's builder, and the match starts.
+        TapTutorial("tutor_wt_final_txt", "TutorialWTPlay");
+        Until(() => Module<BuilderDialog>() != null);
+        Assert.NotNull(Module<BuilderDialog>());
+        // The match's seed, drawn at the start, fixed.
+        UnityEngine.Random.InitState(2);
+        UICamera.Click(GameObject.FindGameObjectWithTag("TutorialStartMatch"));
+        Until(() => SceneManager.GetActiveScene().name == "Viewer");
+        Assert.Equal("Viewer", SceneManager.GetActiveScene().name);
+        SkipToTheEnd();
+        // The break's continue opens the substitutions, where the guide shows the tired left back.
+        UICamera.Click(Module<MatchStatisticDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        TapTutorial("tutor_stamina", "TutorialStamina");
+        // The substitution's step: the benched left back's card held, and let go on the tired one's shirt.
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null);
+        TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
+        Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
+        Assert.Equal(eTutorStep.SUBSTITUTION, TutorialController.Instance.GetCurrentChain().GetCurrentStep().Type);
+        PlayersGridSmallCell fresh = GameObject.FindGameObjectWithTag("TutorialHand1").GetComponentInParent<PlayersGridSmallCell>();
+        BuilderShirt tired = GameObject.FindGameObjectWithTag("TutorialHand2").GetComponentInParent<BuilderShirt>();
+        UICamera.Press(fresh.gameObject);
+        Tick(0.5f);
+        UICamera.Release(tired.gameObject);
+        Until(() => step == null);
+        Assert.True(step == null);
+        Assert.Equal(Library11x11.Positions.DL, fresh.Player.CurrentPositionOnField);
+        // The second half played with him; the final's statistics end the chain.
+        UICamera.Click(Module<BuilderDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "ready").Button.gameObject);
+        Until(() => Module<BuilderDialog>() == null);
+        Assert.Null(Module<BuilderDialog>());
+        SkipToTheEnd();
+        Until(() => echoed == "SUBSTITUTION");
+        Assert.Equal("SUBSTITUTION", echoed);
+        Assert.Contains("SUBSTITUTION", Account.Detailed.tutorials);
+    }
+
 
     /// <summary>Taps the media player's skip until the period's statistics show, and lets them open.</summary>
     private static void SkipToTheEnd()

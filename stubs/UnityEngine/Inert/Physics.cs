@@ -37,6 +37,17 @@ namespace UnityEngine
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
 			Vector3 lo = center - size * 0.5f;
 			Vector3 hi = center + size * 0.5f;
+			Vector3 scale = transform.lossyScale;
+			if (scale.x * scale.y * scale.z == 0f)
+			{
+				// A box flat on an axis (its object scaled to nothing there, as flat UI often is) has no local
+				// space: its bounds in the world stand for it.
+				Vector3 a = transform.TransformPoint(lo), b = transform.TransformPoint(hi);
+				lo = new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
+				hi = new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
+				o = ray.origin;
+				d = ray.direction;
+			}
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			distance = 0f;
 			for (int axis = 0; axis < 3; axis++)
