@@ -352,11 +352,86 @@ public class MiscJobsTests : IDisposable
         Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null && (at == null || GameObject.FindGameObjectWithTag(at) != null));
         TutorialContent step = Module<TutorialDialog>().GetComponentInChildren<TutorialContent>();
         Assert.Equal(message, step.Message.Alias);
+        Assert.True(at == null || GameObject.FindGameObjectWithTag(at) != null, at);
         Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
         Tick(0.1f);
         UICamera.Click(step.gameObject, at == null ? null : GameObject.FindGameObjectWithTag(at));
         Until(() => step == null);
         Tick(0.5f);
+    }
+
+    [Fact]
+    public void Job30LastChainsBuildTheShopAndTheOfficeClaimTheirRewardsAndFinish()
+    {
+        // A club with its team that has passed the chains up to the substitution, started anew.
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Assert.NotEmpty(Globals.Instance.State.Team.TeamList);
+        string[] late = { "BUILD_SHOP", "COLLECT_MONEY", "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH" };
+        Account.Detailed.tutorials.RemoveAll(late.Contains);
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.NotNull(Module<TutorialDialog>());
+        Assert.Equal(eTutorChain.BUILD_SHOP, TutorialController.Instance.GetCurrentChain().Type);
+        var echoed = new System.Collections.Generic.List<string>();
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed.Add(((common.Str)e.Content).value));
+        Func<eCurrency, long> client = c => Globals.Instance.State.Resources.GetResourceCount(c);
+        // The shop, built through the guide as the stadium.
+        TapTutorial("tutor_shop", "TutorialShop");
+        TapTutorial("", "TutorialBuild");
+        TapTutorial("", "TutorialConstructMoney");
+        Until(() => echoed.Count == 1);
+        Assert.Equal(new[] { "BUILD_SHOP" }, echoed);
+        // The player comes back once the shop has earned money (five minutes at 300 an hour): the guide has it collected.
+        _server.Game.TimeOffset += 30000 + 300000;
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => Module<TutorialDialog>() != null);
+        Assert.Equal(eTutorChain.COLLECT_MONEY, TutorialController.Instance.GetCurrentChain().Type);
+        Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.SHOP).Level);
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed.Add(((common.Str)e.Content).value));
+        long money = Account.Club.money;
+        TapTutorial("tutor_resources_money_txt", "TutorialShopBubble");
+        Until(() => echoed.Count == 2 && client(eCurrency.E_MONEY) == Account.Club.money && Account.Club.money >= money + 25);
+        Assert.Equal(late.Take(2), echoed);
+        Assert.InRange(Account.Club.money, money + 25, money + 30);
+        Assert.Equal(Account.Club.money, client(eCurrency.E_MONEY));
+        // The shop's achievement: the quests, the reward's manager experience, its claim; the new level's dialog leads on.
+        TapTutorial("tutor_reward_txt", "TutorialReward");
+        TapTutorial("tutor_manager_exp_txt", "TutorialMgrExp");
+        money = Account.Club.money;
+        TapTutorial("", "TutorialClaimReward");
+        Until(() => echoed.Count == 3 && Module<ManagerLvlUpDialog>() != null && Account.Club.manager_level == 2);
+        Assert.Equal(late.Take(3), echoed);
+        Assert.Equal((2, money + 500), (Globals.Instance.State.ManagerLevel, client(eCurrency.E_MONEY)));
+        Assert.Equal((2, money + 500), (Account.Club.manager_level, Account.Club.money));
+        UICamera.Click(Module<ManagerLvlUpDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        // The office: its achievement in the quests leads to it, and it is built through the guide.
+        TapTutorial("", "TutorialReward");
+        TapTutorial("tutor_office_achievement", "TutorialOfficeAchievement");
+        TapTutorial("", "TutorialGoToOfficeButton");
+        TapTutorial("tutor_build_office", "TutorialBuild");
+        TapTutorial("", "TutorialConstructMoney");
+        _server.Game.TimeOffset += 60000;
+        Assert.Equal(late.Take(4), echoed);
+        Assert.Equal(1, (int)Globals.Instance.State.GetBuilding(eBuildingType.OFFICE).Level);
+        // Its reward claimed, the guide's last words, and the quests once more end the tutorial.
+        long boosters = Account.Club.boosters;
+        TapTutorial("", "TutorialReward");
+        TapTutorial("", "TutorialClaimReward");
+        Until(() => echoed.Count == 5 && Account.Club.boosters == boosters + 5);
+        Assert.Equal(late.Take(5), echoed);
+        Assert.Equal((boosters + 5, boosters + 5), (Account.Club.boosters, client(eCurrency.E_BOOST)));
+        TapTutorial("tutor_final");
+        TapTutorial("", "TutorialReward");
+        Until(() => echoed.Count == 7);
+        Assert.Equal(late, echoed);
+        Assert.True(TutorialController.Instance.IsFinished());
+        Assert.Equal(GameService.PassedTutorial.OrderBy(c => c), Account.Detailed.tutorials.OrderBy(c => c));
+        Assert.Equal(Account.Club.manager_xp, client(eCurrency.E_MANAGER_XP));
     }
 
     [Fact]
@@ -392,6 +467,100 @@ public class MiscJobsTests : IDisposable
         Assert.Equal(new[] { "Achievement done: Build a shop", "Shop is built" }, toasts.OrderBy(t => t));
         Assert.True(badge.Back.gameObject.activeSelf);
         Assert.Equal("1", badge.Label.text);
+    }
+
+    [Fact]
+    public void Job30AfterTheOrderedChainsTheStadiumsUpgradesAndTheBuildersTabsAreTaughtOnFirstOpening()
+    {
+        TeamWithTutorialChainsToPass("STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
+        Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(eBuildingType.BASE).Parm.Id).level = 2;
+        Restart();
+        string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The stadium's upgrades: their dialog shows the first upgrade's rewards, a tap anywhere ends each step.
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<MapBuildingImage>().First(m => m.BuildingData.Type == eBuildingType.STADIUM).gameObject);
+        Tick(3);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<BuildingButton>().First(b => b.Type == BuildingButtonType.Upgrade).gameObject);
+        TapTutorial("tutor_stadium_upgrade_1", "TutorialStadiumUpgrade1");
+        TapTutorial("tutor_stadium_upgrade_2", "TutorialStadiumUpgrade2");
+        Until(() => echoed == "STADIUM_UPGRADE");
+        Assert.Equal("STADIUM_UPGRADE", echoed);
+        Assert.NotNull(Module<StadiumUpgradeDialog>());
+        Module<StadiumUpgradeDialog>().DestroyDialog();
+        // The team's builder: the tactics tab tapped through the step opens, then its text.
+        UICamera.Click(GameObject.FindGameObjectWithTag("TutorialPlayerList"));
+        TapTutorial("", "TutorialTactics");
+        TapTutorial("tutor_tactics");
+        Until(() => echoed == "TACTIC_TAB");
+        Assert.Equal("TACTIC_TAB", echoed);
+        Assert.True(Module<PlayerListDialog>().GetComponentInChildren<BuilderTactics>() != null);
+        Module<PlayerListDialog>().DestroyDialog();
+        Tick(0.5f);
+        // A match's builder next: the roles tab, as the base is at level 2.
+        UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
+        Until(() => Module<MatchCentreDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.WORLD_TOUR).gameObject);
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTZoneBtn>().First(z => z.Type == eWTZones.E_OCEANIA).gameObject);
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
+        JobSteps.Click(Module<WTCountriesDialog>(), "play");
+        JobSteps.Click(Module<WTTournamentDialog>(), "play");
+        // A hard opponent (the cup's draw is random) is warned of first: its play goes on.
+        Until(() => Module<BuilderDialog>() != null || Module<TutorialDialog>() != null);
+        if (Module<BuilderDialog>() == null)
+            JobSteps.Click(Module<TutorialDialog>(), "play");
+        TapTutorial("", "TutorialRoles");
+        TapTutorial("tutor_roles");
+        Until(() => echoed == "ROLES_TAB");
+        Assert.Equal("ROLES_TAB", echoed);
+        Assert.True(Module<BuilderDialog>().GetComponentInChildren<BuilderRolesContent>() != null);
+    }
+
+    [Fact]
+    public void Job30TheFirstPvPIsGuidedFromTheMainScreenToTheSearchAndItsMatchToTheLoudspeaker()
+    {
+        TeamWithTutorialChainsToPass("PVP", "PVP_MATCH");
+        Account.Club.manager_level = 3;
+        Restart();
+        string echoed = null;
+        EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
+        // The league open, the guide leads through the matches, the league's tile and its play to the builder's search.
+        TapTutorial("tutor_pvp_txt", "TutorialMatch");
+        TapTutorial("", "TutorialPVP");
+        TapTutorial("", "TutorialLeague");
+        TapTutorial("tutor_pvp_search_txt", "TutorialSearchOpponent");
+        Until(() => echoed == "PVP");
+        Assert.Equal("PVP", echoed);
+        // The search found an opponent; the match's viewer shows the loudspeaker's step before the kick-off.
+        Until(() => Module<BuilderDialog>()?.GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer") == true);
+        JobSteps.Click(Module<BuilderDialog>(), "timer");
+        TapTutorial("", "TutorialLoudspeaker");
+        Until(() => echoed == "PVP_MATCH");
+        Assert.Equal("PVP_MATCH", echoed);
+        int frame = Viewer.TimeController.Instance.Frame;
+        Tick(1f);
+        Assert.True(Viewer.TimeController.Instance.Frame > frame);
+    }
+
+    /// <summary>A new club names its team; the server's account then has the tutorial done but the chains named.</summary>
+    private void TeamWithTutorialChainsToPass(params string[] chains)
+    {
+        Start();
+        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
+        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
+        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Account.Detailed.tutorials.RemoveAll(t => chains.Contains(t));
+    }
+
+    /// <summary>The program's own full restart until the main screen shows.</summary>
+    private static void Restart()
+    {
+        SceneManager.LoadScene("ReinitScene");
+        Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
+        Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && BottomRightMenu.Instance != null);
+        Tick(1f);
     }
 
     [Fact]
