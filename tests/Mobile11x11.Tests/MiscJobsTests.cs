@@ -470,10 +470,13 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30AfterTheOrderedChainsTheMiniPackTheStadiumsUpgradesAndTheBuildersTabsAreTaughtOnFirstOpening()
+    public void Job30AfterTheOrderedChainsTheClubsOffersTransferStadiumAndBuilderAreTaughtOnFirstUse()
     {
-        TeamWithTutorialChainsToPass("MINI_PACK_PROMO", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
-        Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(eBuildingType.BASE).Parm.Id).level = 2;
+        TeamWithTutorialChainsToPass("MINI_PACK_PROMO", "TRANSFER_GIVE_BOOSTERS", "TRANSFER_BUY_SCOUT", "TRANSFER_FINISH", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
+        // The base and the office at level 2, no scout hired yet.
+        foreach (eBuildingType type in new[] { eBuildingType.BASE, eBuildingType.OFFICE })
+            Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(type).Parm.Id).level = 2;
+        Account.Detailed.specialists.Find(x => x.name == "SCOUT").level = 0;
         _server.Game.OfferMiniPack(SFSllxll.Instance.UserData.Auth.DeviceID);
         Restart();
         string echoed = null;
@@ -483,6 +486,22 @@ public class MiscJobsTests : IDisposable
         Until(() => echoed == "MINI_PACK_PROMO" && Module<PromoDialog>() != null);
         Assert.Equal("MINI_PACK_PROMO", echoed);
         Module<PromoDialog>().DestroyDialog();
+        // The transfer: the office's specialists through the step; the scout's price shown, the scout hired.
+        TapTutorial("tutor_transfer_specialists", "TutorialSpecialists");
+        Until(() => echoed == "TRANSFER_GIVE_BOOSTERS");
+        Assert.Equal("TRANSFER_GIVE_BOOSTERS", echoed);
+        TapTutorial("tutor_transfer_scout1", "TutorialScoutImage");
+        TapTutorial("tutor_transfer_scout2", "TutorialScoutButton");
+        Until(() => echoed == "TRANSFER_BUY_SCOUT");
+        Assert.Equal("TRANSFER_BUY_SCOUT", echoed);
+        Assert.Equal(1, Account.Detailed.specialists.Find(x => x.name == "SCOUT").level);
+        // Then the office's transfer market, through the step, and its text.
+        Module<SpecialistsDialog>().DestroyDialog();
+        TapTutorial("tutor_transfer_scout3", "TutorialTransfer");
+        TapTutorial("tutor_transfer_buy");
+        Until(() => echoed == "TRANSFER_FINISH");
+        Assert.Equal("TRANSFER_FINISH", echoed);
+        Module<TransferDialog>().DestroyDialog();
         Tick(0.5f);
         // The stadium's upgrades: their dialog shows the first upgrade's rewards, a tap anywhere ends each step.
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<MapBuildingImage>().First(m => m.BuildingData.Type == eBuildingType.STADIUM).gameObject);
