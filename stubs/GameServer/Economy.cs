@@ -110,6 +110,30 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Offers the user of a login the starter pack of Promo.yaml (three players of the club's country, a
+        /// keeper, a defender and a forward, and resources, for a day), beside any other offer; the client
+        /// hears of it with the profile of its next login. False when the login is unknown.
+        /// </summary>
+        public bool OfferStarterPack(string login)
+        {
+            lock (_sfs.Sync)
+            {
+                Account a;
+                if (!_accounts.TryGetValue(login, out a))
+                    return false;
+                Dictionary<object, object> item = GameData.Maps(Data.Section("Promo", "Promo", "THREE_KICKERS")["Items"])[0];
+                selrizo.KickersPromoDetails details = new selrizo.KickersPromoDetails { pack_id = GameData.Int(item, "PackID"), end_time = Now + 24L * 3600 * 1000 };
+                Random random = new Random(unchecked((int)Now));
+                foreach (selrizo.Position position in new[] { selrizo.Position.GK, selrizo.Position.CD, selrizo.Position.CF })
+                    details.kickers.Add(NewKicker(random, 1001 + details.kickers.Count, position, a.Club.country_id > 0 ? a.Club.country_id : 1));
+                selrizo.LoginNotifications notifications = a.Detailed.login_notifications;
+                notifications.promo_notification = notifications.promo_notification ?? new selrizo.PromoNotification();
+                notifications.promo_notification.three_kickers = new selrizo.KickersPromo { details = details };
+                return true;
+            }
+        }
+
         /// <summary>temp_season_reward: the client has applied the pushed season reward; the server credits it too.</summary>
         private object ConfirmSeasonReward(Account a, common.NullDTO request)
         {

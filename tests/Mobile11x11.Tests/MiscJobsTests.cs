@@ -472,16 +472,22 @@ public class MiscJobsTests : IDisposable
     [Fact]
     public void Job30AfterTheOrderedChainsTheClubsOffersTransferStadiumAndBuilderAreTaughtOnFirstUse()
     {
-        TeamWithTutorialChainsToPass("MINI_PACK_PROMO", "TRANSFER_GIVE_BOOSTERS", "TRANSFER_BUY_SCOUT", "TRANSFER_FINISH", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
+        TeamWithTutorialChainsToPass("STARTER_PROMO", "MINI_PACK_PROMO", "TRANSFER_GIVE_BOOSTERS", "TRANSFER_BUY_SCOUT", "TRANSFER_FINISH", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
         // The base and the office at level 2, no scout hired yet.
         foreach (eBuildingType type in new[] { eBuildingType.BASE, eBuildingType.OFFICE })
             Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(type).Parm.Id).level = 2;
         Account.Detailed.specialists.Find(x => x.name == "SCOUT").level = 0;
         _server.Game.OfferMiniPack(SFSllxll.Instance.UserData.Auth.DeviceID);
+        _server.Game.OfferStarterPack(SFSllxll.Instance.UserData.Auth.DeviceID);
         Restart();
         string echoed = null;
         EventManager.Instance.addEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, e => echoed = ((common.Str)e.Content).value);
-        // The mini pack offered: the main screen shows its icon through the step, whose tap opens the offer.
+        // The offers, the starter pack's then the mini pack's: the main screen shows each icon through its step, whose tap opens the offer.
+        TapTutorial("tutor_starter_txt", "TutorialStarterPromo");
+        Until(() => echoed == "STARTER_PROMO" && Module<PromoDialog>() != null);
+        Assert.Equal("STARTER_PROMO", echoed);
+        Assert.Equal(3, Module<PromoDialog>().GetComponentsInChildren<PromoPlayerCell>().Length);
+        Module<PromoDialog>().DestroyDialog();
         TapTutorial("tutor_minipack_txt", "TutorialMiniPackPromo");
         Until(() => echoed == "MINI_PACK_PROMO" && Module<PromoDialog>() != null);
         Assert.Equal("MINI_PACK_PROMO", echoed);
