@@ -507,6 +507,7 @@ public class MiscJobsTests : IDisposable
         TapTutorial("tutor_transfer_buy");
         Until(() => echoed == "TRANSFER_FINISH");
         Assert.Equal("TRANSFER_FINISH", echoed);
+        Assert.NotNull(Module<TransferDialog>());
         Module<TransferDialog>().DestroyDialog();
         Tick(0.5f);
         // The stadium's upgrades: their dialog shows the first upgrade's rewards, a tap anywhere ends each step.
@@ -531,6 +532,7 @@ public class MiscJobsTests : IDisposable
         // A match's builder next: the roles tab, as the base is at level 2.
         UICamera.Click(BottomRightMenu.Instance.Matches.gameObject);
         Until(() => Module<MatchCentreDialog>() != null);
+        Assert.NotNull(Module<MatchCentreDialog>());
         Tick(0.5f);
         UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.WORLD_TOUR).gameObject);
         Tick(0.5f);
@@ -541,6 +543,7 @@ public class MiscJobsTests : IDisposable
         JobSteps.Click(Module<WTTournamentDialog>(), "play");
         // A hard opponent (the cup's draw is random) is warned of first: its play goes on.
         Until(() => Module<BuilderDialog>() != null || Module<TutorialDialog>() != null);
+        Assert.True(Module<BuilderDialog>() != null || Module<TutorialDialog>() != null);
         if (Module<BuilderDialog>() == null)
             JobSteps.Click(Module<TutorialDialog>(), "play");
         TapTutorial("", "TutorialRoles");
@@ -576,6 +579,7 @@ public class MiscJobsTests : IDisposable
         Assert.Equal("PVP", echoed);
         // The search found an opponent; the match's viewer shows the loudspeaker's step before the kick-off.
         Until(() => Module<BuilderDialog>()?.GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer") == true);
+        Assert.Contains(Module<BuilderDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "timer");
         JobSteps.Click(Module<BuilderDialog>(), "timer");
         TapTutorial("", "TutorialLoudspeaker");
         Until(() => echoed == "PVP_MATCH");
@@ -592,6 +596,7 @@ public class MiscJobsTests : IDisposable
         Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
         UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
         Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
+        Assert.NotEmpty(Globals.Instance.State.Team.TeamList);
         Account.Detailed.tutorials.RemoveAll(t => chains.Contains(t));
     }
 
@@ -601,6 +606,7 @@ public class MiscJobsTests : IDisposable
         SceneManager.LoadScene("ReinitScene");
         Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
         Until(() => GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN && BottomRightMenu.Instance != null);
+        Assert.NotNull(BottomRightMenu.Instance);
         Tick(1f);
     }
 
