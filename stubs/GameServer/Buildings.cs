@@ -176,7 +176,7 @@ namespace GameServer
         private static int SpecialistLevel(Account a, string name)
         {
             selrizo.Specialist s = a.Detailed.specialists.Find(x => x.name == name);
-            return s != null ? Math.Max(s.level, 1) : 1;
+            return s != null ? s.level : 1;
         }
     }
 }

@@ -242,8 +242,12 @@ namespace GameServer
 
         private object UpdateTutorialProgress(Account a, common.Str chain)
         {
-            if (!a.Detailed.tutorials.Contains(chain.value))
-                a.Detailed.tutorials.Add(chain.value);
+            if (a.Detailed.tutorials.Contains(chain.value))
+                return chain;
+            a.Detailed.tutorials.Add(chain.value);
+            // The transfer lesson's boosters: the price of the scout it then hires.
+            if (chain.value == "TRANSFER_GIVE_BOOSTERS")
+                ChargeBoosters(a, -NextLevelPrice(a.Detailed.specialists.Find(x => x.name == "SCOUT")));
             return chain;
         }
 

@@ -1,6 +1,7 @@
 // Part of the game server stand-in: the profile of a new club. It has the buildings of the
 // parameter data (the stadium and the club base built, the other plots empty, the stadium parts
-// not yet upgraded), every specialist at level 1, starting money, XP and boosters, and no team:
+// not yet upgraded), every specialist at level 1 but the scout (level 0: the transfer chains of the
+// tutorial give his price in boosters and hire him), starting money, XP and boosters, and no team:
 // the tutorial's chains are done (unless NewClubsPassTutorial is off), so the client asks for a team first.
 using System;
 
@@ -68,7 +69,7 @@ namespace GameServer
             foreach (var part in Data.StadiumParts)
                 p.buildings.Add(new selrizo.Building { id = GameData.Int(part, "Id") });
             foreach (string name in Specialists)
-                p.specialists.Add(new selrizo.Specialist { name = name, level = 1 });
+                p.specialists.Add(new selrizo.Specialist { name = name, level = name == "SCOUT" ? 0 : 1 });
             if (NewClubsPassTutorial)
                 p.tutorials.AddRange(PassedTutorial);
             return new selrizo.PublicProfile

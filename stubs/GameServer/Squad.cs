@@ -375,7 +375,9 @@ namespace GameServer
         /// <summary>A per-level list of a specialist at the club's level of him (TrainingsAtTheSameTime, InjuriesPerDay, ...).</summary>
         private int SpecialistValue(Account a, string name, string key)
         {
-            return (int)GameData.At(GameData.Numbers(SpecialistParams(name)[key]), SpecialistLevel(a, name) - 1);
+            // Level 0 (the scout not hired yet) serves nothing, as the client counts it.
+            int level = SpecialistLevel(a, name);
+            return level > 0 ? (int)GameData.At(GameData.Numbers(SpecialistParams(name)[key]), level - 1) : 0;
         }
 
         /// <summary>The price multiplier of a specialist's discount at the club's level of him (20 percent: 0.8).</summary>

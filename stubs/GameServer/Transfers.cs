@@ -1,7 +1,8 @@
 // Part of the game server stand-in: the transfer market (init_transfers, generate_transfers,
 // purchase_transfer). The market opens with the dependencies of TransferInfo.yaml, lists as many
-// players as the scout's TransferListLength (Specialists.yaml), is drawn anew each day and on a paid
-// refresh (RefreshPrices, by the day's refreshes); its players are around the squad's level.
+// players as the scout's TransferListLength (Specialists.yaml; none before the scout is hired), is
+// drawn anew each day and on a paid refresh (RefreshPrices, by the day's refreshes); its players are
+// around the squad's level.
 using System;
 using System.Collections.Generic;
 

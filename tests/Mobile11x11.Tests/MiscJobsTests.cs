@@ -473,10 +473,9 @@ public class MiscJobsTests : IDisposable
     public void Job30AfterTheOrderedChainsTheClubsOffersTransferStadiumAndBuilderAreTaughtOnFirstUse()
     {
         TeamWithTutorialChainsToPass("STARTER_PROMO", "MINI_PACK_PROMO", "TRANSFER_GIVE_BOOSTERS", "TRANSFER_BUY_SCOUT", "TRANSFER_FINISH", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
-        // The base and the office at level 2, no scout hired yet.
+        // The base and the office at level 2; a new club has no scout hired yet.
         foreach (eBuildingType type in new[] { eBuildingType.BASE, eBuildingType.OFFICE })
             Account.Detailed.buildings.Find(b => b.id == Globals.Instance.State.GetBuilding(type).Parm.Id).level = 2;
-        Account.Detailed.specialists.Find(x => x.name == "SCOUT").level = 0;
         _server.Game.OfferMiniPack(SFSllxll.Instance.UserData.Auth.DeviceID);
         _server.Game.OfferStarterPack(SFSllxll.Instance.UserData.Auth.DeviceID);
         Restart();
@@ -492,15 +491,21 @@ public class MiscJobsTests : IDisposable
         Until(() => echoed == "MINI_PACK_PROMO" && Module<PromoDialog>() != null);
         Assert.Equal("MINI_PACK_PROMO", echoed);
         Module<PromoDialog>().DestroyDialog();
-        // The transfer: the office's specialists through the step; the scout's price shown, the scout hired.
+        // The transfer: the office's specialists through the step; the scout's price given in boosters and shown, the scout hired for it.
+        long boosters = Account.Club.boosters;
+        int price = Globals.Instance.State.Staff.Scouts.GetNextLevelUpgradePrice();
+        Assert.True(price > 0);
         TapTutorial("tutor_transfer_specialists", "TutorialSpecialists");
         Until(() => echoed == "TRANSFER_GIVE_BOOSTERS");
         Assert.Equal("TRANSFER_GIVE_BOOSTERS", echoed);
+        Assert.Equal(boosters + price, Account.Club.boosters);
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         TapTutorial("tutor_transfer_scout1", "TutorialScoutImage");
         TapTutorial("tutor_transfer_scout2", "TutorialScoutButton");
         Until(() => echoed == "TRANSFER_BUY_SCOUT");
         Assert.Equal("TRANSFER_BUY_SCOUT", echoed);
         Assert.Equal(1, Account.Detailed.specialists.Find(x => x.name == "SCOUT").level);
+        Assert.Equal(boosters, Account.Club.boosters);
         // Then the office's transfer market, through the step, and its text.
         Module<SpecialistsDialog>().DestroyDialog();
         TapTutorial("tutor_transfer_scout3", "TutorialTransfer");

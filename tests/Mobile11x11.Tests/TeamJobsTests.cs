@@ -251,6 +251,8 @@ public class TeamJobsTests : IDisposable
     {
         CreateTeam();
         BuildOffice();
+        // The scout, whom the tutorial (passed here) hires, lists the market's players.
+        Account.Detailed.specialists.Find(x => x.name == "SCOUT").level = 1;
         Press(BuildingButtonType.Transfer);
         Until(() => Dialog<TransferDialog>() != null && Globals.Instance.State.Transfer.Players.Count > 0);
         Tick(0.5f);
