@@ -300,8 +300,9 @@ public class MiscJobsTests : IDisposable
         TapTutorial("tutor_wt_final_txt", "TutorialWTPlay");
         Until(() => Module<BuilderDialog>() != null);
         Assert.NotNull(Module<BuilderDialog>());
-        // The match's seed, drawn at the start, fixed.
-        UnityEngine.Random.InitState(2);
+        // The match's seed, drawn at the start, fixed: this one leaves no one injured (a heal dialog after the cup's
+        // results would refuse the guide's next step).
+        UnityEngine.Random.InitState(6);
         UICamera.Click(GameObject.FindGameObjectWithTag("TutorialStartMatch"));
         Until(() => SceneManager.GetActiveScene().name == "Viewer");
         Assert.Equal("Viewer", SceneManager.GetActiveScene().name);
@@ -330,6 +331,15 @@ public class MiscJobsTests : IDisposable
         Until(() => echoed == "SUBSTITUTION");
         Assert.Equal("SUBSTITUTION", echoed);
         Assert.Contains("SUBSTITUTION", Account.Detailed.tutorials);
+        // The cup's results closed, the cup's screen goes with them and the guide goes on to the shop's build.
+        UICamera.Click(Module<MatchStatisticDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        Until(() => Module<WTResultsDialog>() != null);
+        Tick(0.5f);
+        UICamera.Click(Module<WTResultsDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_shop");
+        Assert.Equal("tutor_shop", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
+        Until(() => Module<WTTournamentDialog>() == null);
+        Assert.Null(Module<WTTournamentDialog>());
     }
 
 
@@ -356,7 +366,8 @@ public class MiscJobsTests : IDisposable
         Until(() => step.GetComponent<UIWidget>().alpha >= 1f);
         Tick(0.1f);
         UICamera.Click(step.gameObject, at == null ? null : GameObject.FindGameObjectWithTag(at));
-        Until(() => step == null);
+        // Gone, or hidden with the screen it stood on by the screen its tap opened.
+        Until(() => step == null || !step.gameObject.activeInHierarchy);
         Tick(0.5f);
     }
 
