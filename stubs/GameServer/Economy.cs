@@ -90,6 +90,13 @@ namespace GameServer
             }
         }
 
+        /// <summary>A day's offer of the first pack of a promo of Promo.yaml, with no players yet.</summary>
+        private selrizo.KickersPromoDetails PromoDetails(string promo)
+        {
+            Dictionary<object, object> item = GameData.Maps(Data.Section("Promo", "Promo", promo)["Items"])[0];
+            return new selrizo.KickersPromoDetails { pack_id = GameData.Int(item, "PackID"), end_time = Now + 24L * 3600 * 1000 };
+        }
+
         /// <summary>
         /// Offers the user of a login the mini pack of Promo.yaml (a player of the club's country and
         /// resources, for a day); the client hears of it with the profile of its next login. False
@@ -102,8 +109,7 @@ namespace GameServer
                 Account a;
                 if (!_accounts.TryGetValue(login, out a))
                     return false;
-                Dictionary<object, object> item = GameData.Maps(Data.Section("Promo", "Promo", "MINIPACK")["Items"])[0];
-                selrizo.KickersPromoDetails details = new selrizo.KickersPromoDetails { pack_id = GameData.Int(item, "PackID"), end_time = Now + 24L * 3600 * 1000 };
+                selrizo.KickersPromoDetails details = PromoDetails("MINIPACK");
                 details.kickers.Add(NewKicker(new Random(unchecked((int)Now)), 1000, selrizo.Position.CF, a.Club.country_id > 0 ? a.Club.country_id : 1));
                 a.Detailed.login_notifications.promo_notification = new selrizo.PromoNotification { mini_pack = new selrizo.KickersPromo { details = details } };
                 return true;
@@ -122,8 +128,7 @@ namespace GameServer
                 Account a;
                 if (!_accounts.TryGetValue(login, out a))
                     return false;
-                Dictionary<object, object> item = GameData.Maps(Data.Section("Promo", "Promo", "THREE_KICKERS")["Items"])[0];
-                selrizo.KickersPromoDetails details = new selrizo.KickersPromoDetails { pack_id = GameData.Int(item, "PackID"), end_time = Now + 24L * 3600 * 1000 };
+                selrizo.KickersPromoDetails details = PromoDetails("THREE_KICKERS");
                 Random random = new Random(unchecked((int)Now));
                 foreach (selrizo.Position position in new[] { selrizo.Position.GK, selrizo.Position.CD, selrizo.Position.CF })
                     details.kickers.Add(NewKicker(random, 1001 + details.kickers.Count, position, a.Club.country_id > 0 ? a.Club.country_id : 1));

@@ -278,14 +278,8 @@ public class MiscJobsTests : IDisposable
     [Fact]
     public void Job30TheCupFinalTeachesTheSubstitutionOfTheTiredLeftBackAndItsChainIsEchoedBack()
     {
-        Start();
-        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
-        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
-        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
-        Assert.NotEmpty(Globals.Instance.State.Team.TeamList);
         // The chains up to the training passed, and the tutorial's cup (Fiji) won to its final.
-        Account.Detailed.tutorials.Clear();
-        Account.Detailed.tutorials.AddRange(GameService.PassedTutorial.TakeWhile(c => c != "SUBSTITUTION"));
+        TeamWithTutorialChainsToPass(GameService.PassedTutorial.SkipWhile(c => c != "SUBSTITUTION").ToArray());
         selrizo.TournamentHistory semi = new selrizo.TournamentHistory { stage = 1 };
         semi.match.Add(new selrizo.WTMatch { team0 = GameService.PlayerPlaceholder, team1 = "Suva Reef", score0 = 2 });
         semi.match.Add(new selrizo.WTMatch { team0 = "Auckland Kiwis", team1 = "Perth Glory Days", score0 = 1 });
@@ -375,13 +369,8 @@ public class MiscJobsTests : IDisposable
     public void Job30LastChainsBuildTheShopAndTheOfficeClaimTheirRewardsAndFinish()
     {
         // A club with its team that has passed the chains up to the substitution, started anew.
-        Start();
-        Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
-        UICamera.Click(Module<ChooseCommandDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "save").Button.gameObject);
-        Until(() => Globals.Instance.State.Team.TeamList.Count > 0);
-        Assert.NotEmpty(Globals.Instance.State.Team.TeamList);
         string[] late = { "BUILD_SHOP", "COLLECT_MONEY", "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH" };
-        Account.Detailed.tutorials.RemoveAll(late.Contains);
+        TeamWithTutorialChainsToPass(late);
         SceneManager.LoadScene("ReinitScene");
         Until(() => GameManager.Instance.CurrentState.state != eGameState.E_MAIN_SCREEN);
         Until(() => Module<TutorialDialog>() != null);
