@@ -169,7 +169,7 @@ public class MatchRestoreManager
         {
             if (matchToRestore.type == MatchType.PVP_LEAGUE)
             {
-                GameManager.Instance.SetState(eGameState.E_PVP_LEAGUE);
+                GameManager.Instance.SetState(new GameStateData() { state = eGameState.E_PVP_LEAGUE, type = eStateType.E_MAIN_DIALOG });
             }
             else if (matchToRestore.type == MatchType.PVP_TOURNAMENT)
             {
@@ -187,7 +187,7 @@ public class MatchRestoreManager
                 else
                 {
                     Globals.Instance.State.PvPTournamentManager.OnPvPMatchEvent(_matchInfo[PvPState.LINE_UP]);
-                    GameManager.Instance.SetState(eGameState.E_PVP_TOURNMENT);
+                    GameManager.Instance.SetState(new GameStateData() { state = eGameState.E_PVP_TOURNMENT, type = eStateType.E_MAIN_DIALOG });
                 }
             }
             return;

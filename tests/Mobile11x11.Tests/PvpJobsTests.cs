@@ -110,6 +110,32 @@ public class PvpJobsTests : IDisposable
     }
 
     [Fact]
+    public void RestartAtALeagueMatchsLineUpReopensItsBuilderAndItIsPlayedToTheEnd()
+    {
+        SearchLeagueOpponent();
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        string opponent = Globals.Instance.State.CurrentMatch.Opponent.Name;
+        long start = Globals.Instance.TimeInfo.PvPStartTime;
+
+        // Restarted at the line-up, the program opens the match's builder on the main screen, its opponent and countdown kept.
+        Host.Reset();
+        Start();
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        Assert.Equal("main_gui", SceneManager.GetActiveScene().name);
+        Assert.Contains(Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "timer");
+        Assert.Equal(eGameState.E_PVP_LEAGUE, Dialog<BuilderDialog>().BuilderType);
+        Assert.Equal(opponent, Globals.Instance.State.CurrentMatch.Opponent.Name);
+        Assert.InRange(Globals.Instance.TimeInfo.PvPStartTime, start - 1, start);
+        Click(Dialog<BuilderDialog>(), "timer");
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        PlayToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+    }
+
+    [Fact]
     public void SeasonEndedWhileAwayPaysItsRewardAndStartsTheNextSeason()
     {
         Account.Detailed.pvp_league.points = 40;
