@@ -478,6 +478,7 @@ public class PVPTournamentManager
         
         Debug.Log("<color=green>Starting match. Time left:" + (timeStamp - Selravex.Utils.GlobalTimer.GetTime) + "  DelaySec: " + GetCurrentTourParams().ToursParams.DelaySec + " ForceIntoBuilderTimeSec: " + GetCurrentTourParams().ToursParams.ForceIntoBuilderTimeSec + "</color>");
         pvpStartTime = timeStamp;
+        matchCountDown = ((int)(pvpStartTime - Selravex.Utils.GlobalTimer.GetTime));
 
         if ((int)(pvpStartTime - Selravex.Utils.GlobalTimer.GetTime) >= 1)
         {
