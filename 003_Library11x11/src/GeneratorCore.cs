@@ -68,8 +68,11 @@ namespace Library11x11
 			for (int attempt = 0; attempt < MAX_STEERED_TRIES; attempt++)
 			{
 				steering.strength = GMath.Min(1, strength + attempt * 0.05);
-				// Dismissals and cautions of a try that is thrown away are forgotten.
+				// Dismissals, cautions and places of a try that is thrown away are forgotten: a substitute it brought on is on the bench again.
 				HashSet<Footballer> cautioned = new HashSet<Footballer>(order.cautioned), sentOff = new HashSet<Footballer>(order.sentOff);
+				Dictionary<Footballer, Positions> places = new Dictionary<Footballer, Positions>();
+				foreach (List<Footballer> list in new[] { order.OrderHome.FirstTeam, order.OrderHome.Substitutes, order.OrderGuest.FirstTeam, order.OrderGuest.Substitutes })
+					foreach (Footballer f in list) places[f] = f.CurrentPositionOnField;
 				TimeGenerator generator = new TimeGenerator(order, number, before, attempt == 0 ? order.Seed : unchecked(order.Seed * 31 + attempt), steering, onlyResult);
 				record = generator.run();
 				if (steering.reached(generator.Scores)) break;
@@ -77,6 +80,7 @@ namespace Library11x11
 				order.cautioned.UnionWith(cautioned);
 				order.sentOff.Clear();
 				order.sentOff.UnionWith(sentOff);
+				foreach (KeyValuePair<Footballer, Positions> place in places) place.Key.CurrentPositionOnField = place.Value;
 			}
 			return record;
 		}

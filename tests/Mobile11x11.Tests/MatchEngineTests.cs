@@ -114,6 +114,19 @@ namespace Mobile11x11.Tests
 		}
 
 		[Fact]
+		public void ATryThrownAwayLeavesEachSideElevenForTheNextHalf()
+		{
+			// Seed 16's first half takes more than one try; one thrown away brings a home substitute on for an injured player.
+			var order = Match(16);
+			var record = Generator.generateAutobalancedTime(order, TimeNumber.FIRST, new Statistics(), true);
+
+			// The next half's eleven, as MatchRecordController.UpdateMatchOrder takes them: each with a place on the pitch, but those the kept half took off.
+			var off = record.GameEvents.OfType<GameEvent>().Where(e => e.EventType == GameEventType.Substitution).Select(e => e.FirstFootballer).ToList();
+			foreach (var side in new[] { order.OrderHome, order.OrderGuest })
+				Assert.Equal(11, side.FirstTeam.Concat(side.Substitutes).Count(f => f.CurrentPositionOnField != Positions.SUBSTITUTE && !off.Contains(f)));
+		}
+
+		[Fact]
 		public void StaminaDrainsWithPlay()
 		{
 			var order = Match(99);
