@@ -70,7 +70,8 @@ public class MatchJobsTests : IDisposable
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTZoneBtn>().First(z => z.Type == eWTZones.E_OCEANIA).gameObject);
         Tick(0.5f);
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
-        // The cup's draw takes the engine's random numbers too.
+        // The cup's draw takes the engine's random numbers too. With this seed the engine injures a player of ours and books two others.
+        _seed = 15;
         UnityEngine.Random.InitState(_seed);
         Click(Dialog<WTCountriesDialog>(), "play");
         WTTournamentData cup = Globals.Instance.State.WorldTour.CurrentTournament;
@@ -88,10 +89,11 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(cup.Country.Stages[0], cup.CompletedStage);
         Assert.Equal(money, Account.Club.money);
         Assert.Equal(eTourStage.E_FINAL, cup.CurrentStage);
-        // The players injured in the match: a heal dialog each, as the cup's screen shows again.
-        int injured = Globals.Instance.State.Team.TeamList.Count(p => p.HasInjury);
-        Assert.True(injured > 0);
-        Assert.Equal(injured, CloseHealDialogs());
+        // The players the engine injured in the match, not those it only booked: a heal dialog each, as the cup's screen shows again.
+        Assert.NotEmpty(first.Injured);
+        Assert.NotEmpty(first.BookedOnly);
+        Assert.Equal(first.Injured, Globals.Instance.State.Team.TeamList.Where(p => p.HasInjury).Select(p => p.Number).OrderBy(n => n));
+        Assert.Equal(first.Injured.Length, CloseHealDialogs());
 
         Score final = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
         Until(() => Dialog<WTResultsDialog>() != null && Account.Detailed.world_tour.tournament.finished);
@@ -296,6 +298,8 @@ public class MatchJobsTests : IDisposable
         public string[] Events;
         /// <summary>The money and XP the result screen showed (0 for a hidden row).</summary>
         public long[] Reward;
+        /// <summary>The shirt numbers of the player's side the engine's events injured, and those they only booked.</summary>
+        public int[] Injured, BookedOnly;
     }
 
     /// <summary>
@@ -362,6 +366,9 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(score.Player + ":" + score.Opponent, Label(result, "_scoreLbl"));
         score.Reward = new[] { "_moneyLbl", "_xpLbl" }.Select(f => (UILabel)typeof(MatchResultContent).GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(result))
             .Select(l => l.parent.gameObject.activeSelf ? long.Parse(l.text) : 0).ToArray();
+        Library11x11.GameEvent[] ours = data.GetAllGameEvents().Where(e => e.InitiatorTeam == (home ? Library11x11.TeamType.HOME : Library11x11.TeamType.GUEST) && e.FirstFootballer != null).ToArray();
+        score.Injured = ours.Where(e => e.EventType == Library11x11.GameEventType.LightInjury || e.EventType == Library11x11.GameEventType.HeavyInjury).Select(e => e.FirstFootballer.Number).Distinct().OrderBy(n => n).ToArray();
+        score.BookedOnly = ours.Where(e => e.EventType == Library11x11.GameEventType.YellowCard).Select(e => e.FirstFootballer.Number).Except(score.Injured).ToArray();
         // The events tab lists each event the engine generated to be shown.
         score.Events = Events();
         Assert.Equal(data.GetAllGameEvents().Count(e => e.ShowEvent), score.Events.Length);

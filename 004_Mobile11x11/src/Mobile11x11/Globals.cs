@@ -1076,14 +1076,14 @@ namespace Mobile11x11
 		public void UpdatePlayersFromTimeRecord(TimeRecord timeRecord, TeamType ourTeamType)
 		{
             List<AbstractGameEvent> injuryEventList = new List<AbstractGameEvent>();
-            injuryEventList.AddRange(timeRecord.GameEvents.FindAll((e) => e.EventType == GameEventType.YellowCard || e.EventType == GameEventType.RedCard));
+            injuryEventList.AddRange(timeRecord.GameEvents.FindAll((e) => e.EventType == GameEventType.LightInjury || e.EventType == GameEventType.HeavyInjury));
 
 
             foreach (AbstractGameEvent evt in injuryEventList)
 			{
                 GameEvent gameEvent = evt as GameEvent;
 
-				// Card events come from both teams, so the player is looked up by shirt number in
+				// Injury events come from both teams, so the player is looked up by shirt number in
 				// the matching team's list.
 				PlayerList playerList = gameEvent.FirstFootballer.TeamType == ourTeamType ? State.Team.TeamList : State.CurrentMatch.Opponent.TeamList;
 
@@ -1092,11 +1092,10 @@ namespace Mobile11x11
                 {
                     switch (evt.EventType)
 			        {
-				        case GameEventType.YellowCard:
-					        // Yellow cards become sprains and red cards become broken bones.
+				        case GameEventType.LightInjury:
 					        player.SetInjury(InjuryType.LIGHT);
 					        break;
-				        case GameEventType.RedCard:
+				        case GameEventType.HeavyInjury:
 					        player.SetInjury(InjuryType.HEAVY);
 					        break;
 				        default:
