@@ -73,6 +73,9 @@ public class TeamJobsTests : IDisposable
     public void BuilderSwapsTheGoalkeeperAndSavesTacticsAndLineUp()
     {
         CreateTeam();
+        // The set-piece takers are given from the club base's level 2, which the club has when the game starts anew.
+        Account.Detailed.buildings.Find(b => b.id == 2).level = 2;
+        Launch();
         // The player list's scheme and tactic tabs hold the team builder.
         UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
         Until(() => Dialog<PlayerListDialog>() != null);
@@ -83,14 +86,27 @@ public class TeamJobsTests : IDisposable
         UICamera.Click(tabs[2].gameObject);
         UICamera.Click(Find(builder, "Attack/Trigger"));
         UICamera.Click(Find(builder, "Attack/List/0"));
+        // The roles tab's left free kick cell opens the player chooser, whose choice takes the kicks.
+        UICamera.Click(tabs[3].gameObject);
+        Tick(0.5f);
+        UICamera.Click(Find(builder, "Roles/FreeKick").GetComponentInChildren<RolePlayerCell>().gameObject);
+        Until(() => Dialog<ChoosePlayerDialog>() != null);
+        Tick(0.5f);
+        PlayersGridCell taker = Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId != 1);
+        int takerId = taker.Player.PlayerId;
+        UICamera.Click(taker.gameObject);
+        Tick(0.5f);
         UICamera.Click(tabs[1].gameObject);
         Tick(0.5f);
+        // The pitch has room for the shirts' names.
+        Assert.All(builder.GetComponentsInChildren<BuilderShirt>(), s => Assert.Equal(s.Player.LastName, s.LastName.text));
         // A double tap takes the first goalkeeper off the pitch, and one on the reserve's card puts him on.
         DoubleClick(builder.GetComponentsInChildren<BuilderShirt>().First(s => s.Player.PlayerId == 1).gameObject);
         DoubleClick(builder.GetComponentsInChildren<BuilderContent>()[0].GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 12).gameObject);
         Click(builder, "save");
         Until(() => Account.Detailed.strategy.general_tactic == (int)Library11x11.GeneralTactic.GT_ALL_IN_ATTACK);
-        Assert.NotNull(Account.Club.roles);
+        Until(() => Account.Club.roles.free_kick_kicker_ids.FirstOrDefault() == takerId);
+        Assert.Equal(takerId, ((Mobile11x11.Player)Globals.Instance.State.Team.FreeKickList[0]).PlayerId);
 
         UICamera.Click(builder.GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
         Until(() => Account.Detailed.kickers[11].saved_position == selrizo.Position.GK);
