@@ -345,8 +345,23 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<ColorItem>()[1].gameObject);
         Tick(0.5f);
+        // A tap on the third shirt takes its type, and the guest kit is shown beside the home kit.
+        UICamera.Click(Find(dialog, "Scroll/Grid/Shirt2"));
+        Tick(0.5f);
+        UICamera.Click(Find(dialog, "GuestForm"));
+        Until(() => Dialog<FormCompare>() != null);
+        Tick(0.5f);
+        FormCompare compare = Dialog<FormCompare>();
+        Assert.True(Find(compare, "Guest/Decoration2").GetComponent<UISprite>().enabled);
+        Assert.Equal(dialog.GetComponentInChildren<ChooseFormContent>().PrimaryColor, compare.homeShirt.GetComponent<UISprite>().color);
+        Assert.NotEqual(Find(compare, "Home/Decoration2").GetComponent<UISprite>().color.grayscale + compare.homeShirt.GetComponent<UISprite>().color.grayscale,
+            Find(compare, "Guest/Decoration2").GetComponent<UISprite>().color.grayscale + compare.guestShirt.GetComponent<UISprite>().color.grayscale);
+        UICamera.Click(Find(compare, "Close"));
+        Tick(0.5f);
+        Assert.Null(Dialog<FormCompare>());
         Click(dialog, "save");
         Until(() => Account.Detailed.tshirt.primary_color != color);
+        Assert.Equal(2, Account.Detailed.tshirt.type);
         Until(() => Dialog<ChooseFormDialog>() == null);
 
         // The first new name is free; the server's word brings the message.
