@@ -61,7 +61,17 @@ public class BuildingJobsTests : IDisposable
     public void BuildingsAreBuiltFinishedWithBoostersAndRefusedForWantOfMoney()
     {
         MapBuildingImage shop = Building(eBuildingType.SHOP);
-        Open(shop, BuildingButtonType.Build);
+        // The restaurant waits for the shop: its dialog's note says so, and a tap on the note shows the shop.
+        Open(Building(eBuildingType.RESTAURANT), BuildingButtonType.Build);
+        ConstructionContent restaurant = UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<ConstructionContent>();
+        GameObject dependency = restaurant.GetComponentsInChildren<UIButton>().First(b => b.name == "dependency").gameObject;
+        Assert.Equal("Needs Shop of level 1", dependency.GetComponentInChildren<UILabel>().text);
+        Click(dependency);
+        Tick(3);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionDialog>());
+        Assert.Same(shop, CenterMenu.Instance.SelectedBuilding);
+        Click(Button(BuildingButtonType.Build).gameObject);
+        Tick(1.5f);
         Confirm();
 
         Assert.Equal(4500, Resources.GetResourceCount(eCurrency.E_MONEY));
