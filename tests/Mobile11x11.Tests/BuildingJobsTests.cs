@@ -146,6 +146,19 @@ public class BuildingJobsTests : IDisposable
         StadiumUpgradePanel grass = panels.Single(p => p.Upgrade.Parm.BuildingId == 101);
         // The seats wait for manager level 2.
         Assert.False(panels.Single(p => p.Upgrade.Parm.BuildingId == 102).GetComponentInChildren<DialogButton>().ButtonEnabled);
+        // A part's bonuses show where they are above zero: the grass gives experience and money, no PvP points.
+        Func<string, bool> shown = name => grass.GetComponentsInChildren<Selravex.UI.SelravexUILabel>(true).Single(l => l.name == name).gameObject.activeSelf;
+        Assert.True(shown("_expLabel") && shown("_moneyLabel"));
+        Assert.False(shown("_pvpPointsLabel"));
+        // The stadium's own upgrade opens its construction dialog, which tells what its next level waits for.
+        Click(UnityEngine.Object.FindObjectOfType<StadiumUpgradeContent>().GetComponentsInChildren<UIButton>().First(b => b.name == "_upgrade").gameObject);
+        Tick(0.5f);
+        ConstructionContent stadium = UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<ConstructionContent>();
+        Assert.Equal(eBuildingType.STADIUM, stadium.Building.Type);
+        Assert.Equal("Needs Club base of level 2", stadium.GetComponentsInChildren<UIButton>().First(b => b.name == "dependency").GetComponentInChildren<UILabel>().text);
+        Click(stadium.GetComponentInParent<MainDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+        Tick(0.5f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionDialog>());
 
         Click(grass.GetComponentInChildren<DialogButton>().gameObject);
         Tick(0.5f);
