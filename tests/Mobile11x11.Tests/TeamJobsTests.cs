@@ -263,6 +263,11 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         Assert.NotNull(Dialog<NotEnoughResourcesDialog>());
         Assert.Null(Account.Detailed.kickers[0].master_class);
+        // The master class leads to the specialists.
+        UICamera.Click(Dialog<NotEnoughResourcesDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+        Tick(0.5f);
+        UICamera.Click(Find(Dialog<MasterClassDialog>(), "Specialists"));
+        Until(() => Dialog<SpecialistsDialog>() != null);
     }
 
     private static int SkillSum(selrizo.Kicker k)
