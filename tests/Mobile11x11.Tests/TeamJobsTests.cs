@@ -50,6 +50,14 @@ public class TeamJobsTests : IDisposable
         Assert.Empty(Account.Detailed.kickers);
         UICamera.Click(Dialog<MessageDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
 
+        // The country's label opens the drop-down list of the countries; the one chosen closes it.
+        GameObject countries = Find(dialog, "Drop");
+        Assert.False(countries.activeSelf);
+        UICamera.Click(Find(dialog, "Country"));
+        Assert.True(countries.activeSelf);
+        UICamera.Click(Find(dialog, "Drop/scroll/grid/6"));
+        Assert.False(countries.activeSelf);
+        Assert.Equal("country_germany", Find(dialog, "Country").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
         dialog.GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "dynamo";
         Click(dialog, "save");
         Until(() => Dialog<ChooseCommandDialog>() == null);
@@ -57,6 +65,7 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(18, Globals.Instance.State.Team.TeamList.Count);
         Assert.Equal(Account.Detailed.kickers.Select(k => k.id), Globals.Instance.State.Team.TeamList.Select(p => p.PlayerId));
         Assert.Equal("Dynamo", Account.Detailed.display_name);
+        Assert.Equal(6, Account.Club.country_id);
         Assert.Equal(Globals.Instance.State.Team.CountryID, Account.Club.country_id);
     }
 
@@ -64,6 +73,9 @@ public class TeamJobsTests : IDisposable
     public void BuilderSwapsTheGoalkeeperAndSavesTacticsAndLineUp()
     {
         CreateTeam();
+        // The set-piece takers are given from the club base's level 2, which the club has when the game starts anew.
+        Account.Detailed.buildings.Find(b => b.id == 2).level = 2;
+        Launch();
         // The player list's scheme and tactic tabs hold the team builder.
         UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
         Until(() => Dialog<PlayerListDialog>() != null);
@@ -74,14 +86,27 @@ public class TeamJobsTests : IDisposable
         UICamera.Click(tabs[2].gameObject);
         UICamera.Click(Find(builder, "Attack/Trigger"));
         UICamera.Click(Find(builder, "Attack/List/0"));
+        // The roles tab's left free kick cell opens the player chooser, whose choice takes the kicks.
+        UICamera.Click(tabs[3].gameObject);
+        Tick(0.5f);
+        UICamera.Click(Find(builder, "Roles/FreeKick").GetComponentInChildren<RolePlayerCell>().gameObject);
+        Until(() => Dialog<ChoosePlayerDialog>() != null);
+        Tick(0.5f);
+        PlayersGridCell taker = Dialog<ChoosePlayerDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId != 1);
+        int takerId = taker.Player.PlayerId;
+        UICamera.Click(taker.gameObject);
+        Tick(0.5f);
         UICamera.Click(tabs[1].gameObject);
         Tick(0.5f);
+        // The pitch has room for the shirts' names.
+        Assert.All(builder.GetComponentsInChildren<BuilderShirt>(), s => Assert.Equal(s.Player.LastName, s.LastName.text));
         // A double tap takes the first goalkeeper off the pitch, and one on the reserve's card puts him on.
         DoubleClick(builder.GetComponentsInChildren<BuilderShirt>().First(s => s.Player.PlayerId == 1).gameObject);
         DoubleClick(builder.GetComponentsInChildren<BuilderContent>()[0].GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 12).gameObject);
         Click(builder, "save");
         Until(() => Account.Detailed.strategy.general_tactic == (int)Library11x11.GeneralTactic.GT_ALL_IN_ATTACK);
-        Assert.NotNull(Account.Club.roles);
+        Until(() => Account.Club.roles.free_kick_kicker_ids.FirstOrDefault() == takerId);
+        Assert.Equal(takerId, ((Mobile11x11.Player)Globals.Instance.State.Team.FreeKickList[0]).PlayerId);
 
         UICamera.Click(builder.GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
         Until(() => Account.Detailed.kickers[11].saved_position == selrizo.Position.GK);
@@ -238,6 +263,11 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         Assert.NotNull(Dialog<NotEnoughResourcesDialog>());
         Assert.Null(Account.Detailed.kickers[0].master_class);
+        // The master class leads to the specialists.
+        UICamera.Click(Dialog<NotEnoughResourcesDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+        Tick(0.5f);
+        UICamera.Click(Find(Dialog<MasterClassDialog>(), "Specialists"));
+        Until(() => Dialog<SpecialistsDialog>() != null);
     }
 
     private static int SkillSum(selrizo.Kicker k)
@@ -320,8 +350,23 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<ColorItem>()[1].gameObject);
         Tick(0.5f);
+        // A tap on the third shirt takes its type, and the guest kit is shown beside the home kit.
+        UICamera.Click(Find(dialog, "Scroll/Grid/Shirt2"));
+        Tick(0.5f);
+        UICamera.Click(Find(dialog, "GuestForm"));
+        Until(() => Dialog<FormCompare>() != null);
+        Tick(0.5f);
+        FormCompare compare = Dialog<FormCompare>();
+        Assert.True(Find(compare, "Guest/Decoration2").GetComponent<UISprite>().enabled);
+        Assert.Equal(dialog.GetComponentInChildren<ChooseFormContent>().PrimaryColor, compare.homeShirt.GetComponent<UISprite>().color);
+        Assert.NotEqual(Find(compare, "Home/Decoration2").GetComponent<UISprite>().color.grayscale + compare.homeShirt.GetComponent<UISprite>().color.grayscale,
+            Find(compare, "Guest/Decoration2").GetComponent<UISprite>().color.grayscale + compare.guestShirt.GetComponent<UISprite>().color.grayscale);
+        UICamera.Click(Find(compare, "Close"));
+        Tick(0.5f);
+        Assert.Null(Dialog<FormCompare>());
         Click(dialog, "save");
         Until(() => Account.Detailed.tshirt.primary_color != color);
+        Assert.Equal(2, Account.Detailed.tshirt.type);
         Until(() => Dialog<ChooseFormDialog>() == null);
 
         // The first new name is free; the server's word brings the message.
