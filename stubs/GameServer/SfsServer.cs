@@ -29,8 +29,11 @@ namespace GameServer
 
     public class SfsServer
     {
-        /// <summary>Error codes of the transport's own refusals; the message reads "code_TEXT".</summary>
-        public const short ZoneError = 2, PasswordError = 3, RoomError = 4;
+        /// <summary>
+        /// Error codes of the transport's own refusals; the message reads "code_TEXT", and the client
+        /// reads a login's code as a common.RequestErrorCode (an unknown zone has none of its own).
+        /// </summary>
+        public const short ZoneError = 6, PasswordError = (short)common.RequestErrorCode.PASS_ERROR, RoomError = 4;
 
         private readonly TcpListener _listener;
         private readonly List<Session> _sessions = new List<Session>();

@@ -60,6 +60,21 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void LoginRefusedForItsPasswordShowsThePasswordsMessage()
+    {
+        _server.Sfs.Password = "another";
+        Program.RegisterScenes();
+        SceneManager.LoadScene("InitScene");
+        Run(() => SelravexUIRoot.Instance?.GetModuleComponent<MessageDialog>() != null);
+        Host.Tick(0.5f);
+
+        MessageDialog dialog = SelravexUIRoot.Instance.GetModuleComponent<MessageDialog>();
+        Assert.Equal("pass_error", dialog.Label.Alias);
+        Assert.Equal("Wrong password.", dialog.Label.text);
+        Assert.False(SFSllxll.Instance.IsLoggedIn);
+    }
+
+    [Fact]
     public void KickPushedByTheServerShowsTheReconnectDialog()
     {
         RunToMainScreen();

@@ -15,6 +15,7 @@ namespace Selravex.Utils
         private static GlobalTimer _instance;
         private static long _serverOffsetMs;
         private static bool _synchronized;
+        private static bool _pinged;
         private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         private float _elapsed;
@@ -34,14 +35,20 @@ namespace Selravex.Utils
         }
 
         /// <summary>
-        /// Starts the clock and, while the server time is unknown, asks the server for it with a
-        /// ping; called on every poll until IsSynchronized.
+        /// Starts the clock and, while the server time is unknown, asks the server for it with one
+        /// ping once logged in (the server answers nothing before the login); called on every poll
+        /// until IsSynchronized.
         /// </summary>
         public static void Init()
         {
             var timer = Instnce;
-            if (!_synchronized && SFSConnection.Instance != null && SFSConnection.Instance.IsConnected)
+            if (SFSConnection.Instance == null || !SFSConnection.Instance.IsLoggedIn)
             {
+                _pinged = false;
+            }
+            else if (!_synchronized && !_pinged)
+            {
+                _pinged = true;
                 SFSConnection.Instance.SendPing();
             }
         }
