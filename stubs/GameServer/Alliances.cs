@@ -443,7 +443,7 @@ namespace GameServer
             };
         }
 
-        /// <summary>At login: a user with no alliance sees the recruitment ads of the server's alliances that have room.</summary>
+        /// <summary>After the login (AdsDue): a user with no alliance sees the recruitment ads of the server's alliances that have room.</summary>
         public void ShowAds(Account a)
         {
             if (MyAlliance(a) != null)

@@ -48,6 +48,8 @@ namespace GameServer
         public string QuestsSent;
         /// <summary>A temporary season reward pushed and not yet confirmed (temp_season_reward).</summary>
         public selrizo.Income PendingReward;
+        /// <summary>Whether the recruitment ads of this login wait for the user's first request past the login (ShowAds).</summary>
+        public bool AdsDue;
 
         public selrizo.DetailedProfile Detailed { get { return Profile.detailed_profile; } }
         public selrizo.ClubInfo Club { get { return Profile.detailed_profile.club_info; } }
@@ -128,7 +130,8 @@ namespace GameServer
             On<common.NullDTO>("temp_season_reward", ConfirmSeasonReward);
             On<selrizo.DebugResources>("debug", Debug);
             // Matches, leagues, tournaments, alliances and chat (Championship.cs, WorldTour.cs, Pvp.cs,
-            // PvpTournaments.cs, Alliances.cs, Chat.cs); at login the season is checked and ads shown.
+            // PvpTournaments.cs, Alliances.cs, Chat.cs); at login the season is checked; the ads are shown
+            // after the first request past the login.
             On<common.NullDTO>("generate_championship_schedule", GenerateChampionship);
             On<selrizo.ChampionshipMatchResult>("complete_championship_tour", CompleteChampionshipTour);
             On<common.NullDTO>("buy_championship_match", BuyChampionshipMatch);
@@ -162,7 +165,7 @@ namespace GameServer
             On<common.NullDTO>("disband_alliance", DisbandAlliance);
             On<selrizo.ChatRequest>("give_ads", GiveAds);
             On<selrizo.ChatRequest>("chat", Chat);
-            _sfs.LoggedIn += s => { CheckSeason((Account)s.State); ShowAds((Account)s.State); };
+            _sfs.LoggedIn += s => { CheckSeason((Account)s.State); ((Account)s.State).AdsDue = true; };
         }
 
         private void On<T>(string cmd, Func<Account, T, object> handler) where T : class
@@ -176,8 +179,17 @@ namespace GameServer
                 if (reply != null)
                     session.Send(cmd, reply is Refusal r ? Proto.Error(r.Code, r.Message) : Proto.Pack(reply));
                 PushQuests(a);
+                // The client's chat listens once it is in the game, which its first request past the login shows.
+                if (a.AdsDue && Array.IndexOf(LoginCommands, cmd) < 0)
+                {
+                    a.AdsDue = false;
+                    ShowAds(a);
+                }
             };
         }
+
+        /// <summary>The requests the client sends while it logs in: the ping and the profile's.</summary>
+        private static readonly string[] LoginCommands = { "ping", "link_account", "create_profile", "get_profile" };
 
         /// <summary>Server time, unix milliseconds: the clock plus TimeOffset.</summary>
         public long Now

@@ -153,10 +153,11 @@ public class AllianceJobsTests : IDisposable
     [Fact]
     public void ChatShowsAdsAllianceEventsAndMessagesAndSendsCommonMessages()
     {
-        // Without an alliance the chat shows the recruitment ads the alliances with room post.
-        lock (_server.Sfs.Sync)
-            _server.Game.ShowAds(Account);
+        // Without an alliance the chat shows the recruitment ads the alliances with room posted at
+        // the login, once the client is in the game (its first request: the alliance list).
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
         Tick(1);
+        Close<JoinAllianceDialog>();
         ChatLayout chat = ChatLayout.Instance;
         Assert.Equal(new[] { "Harbour Kings is recruiting", "Mountain Goats is recruiting" },
             chat.GetComponentsInChildren<ChatAdsRow>().Select(r => r.transform.Find("title").GetComponent<UILabel>().text));
