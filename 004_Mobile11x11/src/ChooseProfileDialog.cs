@@ -3,7 +3,8 @@ using Mobile11x11;
 /// <summary>
 /// Asked at login when the secondary account's profile is not the primary account's: the user
 /// goes on with one of them (or has a profile made on the primary account, which has none). The
-/// choice is stored, and the login goes on as SFSRoster does for a stored choice.
+/// choice is stored, and the login goes on as SFSRoster does for a stored choice; the secondary
+/// account's profile is taken by linking the login's account to it (its answer is that choice's).
 /// </summary>
 public class ChooseProfileDialog : MainDialog
 {
@@ -54,7 +55,7 @@ public class ChooseProfileDialog : MainDialog
 	private void OnSecondaryClick()
 	{
 		Singleton<Globals>.Instance.State.ProfileRoster.InitFromSecondaryProfile();
-		EventManager.Instance.callEvent(InGameEvent.SFS_PROFILE_CHOSEN, SFSllxll.Instance.ProfileInfo.Profile);
+		SFSllxll.Instance.RequestLinkAccounts();
 		DestroyDialog();
 	}
 }

@@ -32,6 +32,8 @@ namespace GameServer
         public selrizo.PublicProfile Profile;
         /// <summary>Whether a second account has been linked to this profile (link_account).</summary>
         public bool Linked;
+        /// <summary>Another profile on the login's second account (GiveSecondProfile), offered beside Profile until link_account takes it.</summary>
+        public selrizo.PublicProfile SecondProfile;
         /// <summary>The session the user is logged in with; null while offline.</summary>
         public Session Session;
         /// <summary>When each resource building was last emptied (unix ms).</summary>
@@ -245,10 +247,18 @@ namespace GameServer
             return new common.PingResponse { clientTimestamp = clientTime, serverTimestamp = new common.Timestamp { value = Now } };
         }
 
-        /// <summary>Links a second account (the same device) to the profile: both then point at it.</summary>
+        /// <summary>
+        /// Links a second account (the same device) to the profile: both then point at it; where the
+        /// second account holds another profile (the user took it), at that one.
+        /// </summary>
         private object LinkAccount(Account a, selrizo.CreateProfileRequest request)
         {
             a.Linked = true;
+            if (a.SecondProfile != null)
+            {
+                a.Profile = a.SecondProfile;
+                a.SecondProfile = null;
+            }
             return ProfileMessage(a);
         }
 
@@ -275,10 +285,10 @@ namespace GameServer
         {
             selrizo.Account account = new selrizo.Account { login = a.Login };
             selrizo.Profile profile = new selrizo.Profile { primary_account = account, primary_profile = a.Profile };
-            if (a.Linked)
+            if (a.Linked || a.SecondProfile != null)
             {
                 profile.secondary_account = account;
-                profile.secondary_profile = a.Profile;
+                profile.secondary_profile = a.SecondProfile ?? a.Profile;
             }
             return profile;
         }

@@ -26,6 +26,23 @@ namespace GameServer
 
         public static readonly string[] Specialists = { "BUILDER", "COACH", "SCOUT", "VETERAN", "DOCTOR", "SURGEON" };
 
+        /// <summary>
+        /// Gives the user of a login a second profile, a new club on the login's second account: the
+        /// client's next login with no profile chosen on the device offers both, and the user's taking
+        /// the second links the login to it (link_account). False when the login is unknown.
+        /// </summary>
+        public bool GiveSecondProfile(string login)
+        {
+            lock (_sfs.Sync)
+            {
+                Account a;
+                if (!_accounts.TryGetValue(login, out a))
+                    return false;
+                a.SecondProfile = NewProfile(++_lastProfileId);
+                return true;
+            }
+        }
+
         private selrizo.PublicProfile NewProfile(long id)
         {
             long now = Now;

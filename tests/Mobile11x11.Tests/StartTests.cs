@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using GameServer;
 using Mobile11x11;
@@ -75,6 +76,34 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void TwoProfilesOfTheDeviceAreOfferedAndTheChosenOnesClubOpens()
+    {
+        RunToMainScreen();
+        var account = _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID);
+        account.Detailed.display_name = "Dynamo";
+        Assert.True(_server.Game.GiveSecondProfile(account.Login));
+        selrizo.PublicProfile second = account.SecondProfile;
+        second.detailed_profile.display_name = "Rovers";
+        second.detailed_profile.club_info.money = 7000;
+
+        // The game installed anew on the device: no profile is chosen on it yet.
+        PlayerPrefs.DeleteAll();
+        SceneManager.LoadScene("ReinitScene");
+        Run(() => SelravexUIRoot.Instance?.GetModuleComponent<ChooseProfileDialog>() != null);
+        ChooseProfileDialog chooser = SelravexUIRoot.Instance.GetModuleComponent<ChooseProfileDialog>();
+        Assert.Equal("Dynamo", Name(chooser, "primary"));
+        Assert.Equal("Rovers", Name(chooser, "secondary"));
+
+        UICamera.Click(chooser.GetComponentsInChildren<UIButton>().First(b => b.name == "secondary").gameObject);
+        Run(() => SelravexUIRoot.Instance?.GetModuleComponent<ChooseCommandDialog>() != null && GameManager.Instance.CurrentState.state == eGameState.E_MAIN_SCREEN);
+        Host.Tick(1.5f);
+
+        Assert.Equal(second.short_profile.profile_id, SFSllxll.Instance.UserData.UserID);
+        Assert.Same(second, account.Profile);
+        Assert.Equal("$" + Utils.FormatNumber(7000, 1000000), Label("moneyLbl"));
+    }
+
+    [Fact]
     public void KickPushedByTheServerShowsTheReconnectDialog()
     {
         RunToMainScreen();
@@ -102,6 +131,11 @@ public class StartTests : IDisposable
             Host.Tick(0.02f);
             Thread.Sleep(2);
         }
+    }
+
+    private static string Name(Component chooser, string button)
+    {
+        return chooser.GetComponentsInChildren<UIButton>().First(b => b.name == button).GetComponentInChildren<SelravexUILabel>().text;
     }
 
     private static string Label(string name)
