@@ -32,6 +32,8 @@ namespace GameServer
         public selrizo.PublicProfile Profile;
         /// <summary>Whether a second account has been linked to this profile (link_account).</summary>
         public bool Linked;
+        /// <summary>Another profile on the login's second account (GiveSecondProfile), offered beside Profile until link_account takes it.</summary>
+        public selrizo.PublicProfile SecondProfile;
         /// <summary>The session the user is logged in with; null while offline.</summary>
         public Session Session;
         /// <summary>When each resource building was last emptied (unix ms).</summary>
@@ -48,6 +50,8 @@ namespace GameServer
         public string QuestsSent;
         /// <summary>A temporary season reward pushed and not yet confirmed (temp_season_reward).</summary>
         public selrizo.Income PendingReward;
+        /// <summary>Whether the recruitment ads of this login wait for the user's first request past the login (ShowAds).</summary>
+        public bool AdsDue;
 
         public selrizo.DetailedProfile Detailed { get { return Profile.detailed_profile; } }
         public selrizo.ClubInfo Club { get { return Profile.detailed_profile.club_info; } }
@@ -128,7 +132,8 @@ namespace GameServer
             On<common.NullDTO>("temp_season_reward", ConfirmSeasonReward);
             On<selrizo.DebugResources>("debug", Debug);
             // Matches, leagues, tournaments, alliances and chat (Championship.cs, WorldTour.cs, Pvp.cs,
-            // PvpTournaments.cs, Alliances.cs, Chat.cs); at login the season is checked and ads shown.
+            // PvpTournaments.cs, Alliances.cs, Chat.cs); at login the season is checked; the ads are shown
+            // after the first request past the login.
             On<common.NullDTO>("generate_championship_schedule", GenerateChampionship);
             On<selrizo.ChampionshipMatchResult>("complete_championship_tour", CompleteChampionshipTour);
             On<common.NullDTO>("buy_championship_match", BuyChampionshipMatch);
@@ -162,7 +167,7 @@ namespace GameServer
             On<common.NullDTO>("disband_alliance", DisbandAlliance);
             On<selrizo.ChatRequest>("give_ads", GiveAds);
             On<selrizo.ChatRequest>("chat", Chat);
-            _sfs.LoggedIn += s => { CheckSeason((Account)s.State); ShowAds((Account)s.State); };
+            _sfs.LoggedIn += s => { CheckSeason((Account)s.State); ((Account)s.State).AdsDue = true; };
         }
 
         private void On<T>(string cmd, Func<Account, T, object> handler) where T : class
@@ -176,8 +181,17 @@ namespace GameServer
                 if (reply != null)
                     session.Send(cmd, reply is Refusal r ? Proto.Error(r.Code, r.Message) : Proto.Pack(reply));
                 PushQuests(a);
+                // The client's chat listens once it is in the game, which its first request past the login shows.
+                if (a.AdsDue && Array.IndexOf(LoginCommands, cmd) < 0)
+                {
+                    a.AdsDue = false;
+                    ShowAds(a);
+                }
             };
         }
+
+        /// <summary>The requests the client sends while it logs in: the ping and the profile's.</summary>
+        private static readonly string[] LoginCommands = { "ping", "link_account", "create_profile", "get_profile" };
 
         /// <summary>Server time, unix milliseconds: the clock plus TimeOffset.</summary>
         public long Now
@@ -233,10 +247,18 @@ namespace GameServer
             return new common.PingResponse { clientTimestamp = clientTime, serverTimestamp = new common.Timestamp { value = Now } };
         }
 
-        /// <summary>Links a second account (the same device) to the profile: both then point at it.</summary>
+        /// <summary>
+        /// Links a second account (the same device) to the profile: both then point at it; where the
+        /// second account holds another profile (the user took it), at that one.
+        /// </summary>
         private object LinkAccount(Account a, selrizo.CreateProfileRequest request)
         {
             a.Linked = true;
+            if (a.SecondProfile != null)
+            {
+                a.Profile = a.SecondProfile;
+                a.SecondProfile = null;
+            }
             return ProfileMessage(a);
         }
 
@@ -263,10 +285,10 @@ namespace GameServer
         {
             selrizo.Account account = new selrizo.Account { login = a.Login };
             selrizo.Profile profile = new selrizo.Profile { primary_account = account, primary_profile = a.Profile };
-            if (a.Linked)
+            if (a.Linked || a.SecondProfile != null)
             {
                 profile.secondary_account = account;
-                profile.secondary_profile = a.Profile;
+                profile.secondary_profile = a.SecondProfile ?? a.Profile;
             }
             return profile;
         }
