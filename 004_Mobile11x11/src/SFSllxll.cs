@@ -325,8 +325,13 @@ public class SFSllxll : SFSConnection
     /// </summary>
     // The player whose healing was asked for last: the reply does not name him.
     private Mobile11x11.Player _healing;
+    // The currency the healing is paid in and the balance its price leaves, priced before the healing is counted, as the server prices it.
+    private Mobile11x11.eCurrency _healingCurrency;
+    private long _healingBalance;
     public void HealInjuryRequest(Mobile11x11.Player player)
     {
+        int price = Mobile11x11.Globals.Instance.GetPlayerHealingCost(player.InjuryTimeLeft, player.Injury, player.Level, out _healingCurrency);
+        _healingBalance = Mobile11x11.Globals.Instance.State.Resources.GetResourceCount(_healingCurrency) - price;
         // These defaults remain for any injury value not listed in the switch, so such values are
         // sent as a free doctor healing.
         selrizo.SpecialistType sType = selrizo.SpecialistType.DOCTOR;
@@ -840,7 +845,7 @@ public class SFSllxll : SFSConnection
             case "sell_kicker": Raise(InGameEvent.SFS_PLAYER_SELL_CONFIRM, _protocol.UnpackData<selrizo.SellKickerResponse>(p)); break;
             case "heal_kicker_injury":
                 state.Staff.UpdateHealingsData(_protocol.UnpackData<selrizo.HealInjuryResponse>(p));
-                _healing.EndHealing();
+                _healing.EndHealing(_healingCurrency, _healingBalance);
                 break;
             case "mc_start": Mobile11x11.Globals.Instance.MasterclassTrainPlayer(_protocol.UnpackData<selrizo.MasterClassStartResponse>(p)); break;
             case "mc_boost": TeamPlayer(_protocol.UnpackData<common.Int32>(p).value).BoostMasterClassTraining(); break;

@@ -116,6 +116,14 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(level + 1, cell.Player.Level);
         Assert.Equal(level + 1, Account.Detailed.kickers[1].level);
         Assert.True(cell.Player.SkillPoints > 0);
+        // A training left to its end ends on the client as on the server, with the level and its points.
+        UICamera.Click(other.Button.Button.gameObject);
+        Until(() => other.Player.Process == ePlayerProcessType.E_TRAINING);
+        int otherLevel = other.Player.Level;
+        _server.Game.TimeOffset += (long)(other.Player.ProcessTime * 1000) + 1000;
+        Host.Tick(other.Player.ProcessTime + 1);
+        Assert.Equal(ePlayerProcessType.E_READY, other.Player.Process);
+        Assert.Equal(otherLevel + 1, other.Player.Level);
         // With skill points the button opens the player's card, where its points go to the first skill.
         UICamera.Click(cell.Button.Button.gameObject);
         Until(() => Dialog<PlayerProfileDialog>() != null);
@@ -135,6 +143,8 @@ public class TeamJobsTests : IDisposable
         Until(() => SkillSum(Account.Detailed.kickers[1]) == skills + points);
         Assert.Equal(0, Account.Detailed.kickers[1].skill_points);
         Assert.Equal(Account.Detailed.kickers[1].skill.tackling, cell.Player.getSkill(Library11x11.Skill.TACKLING));
+        Assert.Equal(Account.Detailed.kickers[2].level, other.Player.Level);
+        Assert.Equal(Account.Detailed.kickers[2].skill_points, (int)other.Player.SkillPoints);
 
         // The player is sold from his card, after the confirmation, for his price.
         long money = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY);
@@ -165,10 +175,14 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         UICamera.Click(Dialog<PlayerListDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == player).Button.Button.gameObject);
         Tick(0.5f);
+        long money = Account.Club.money;
         Click(Dialog<HealPlayerDialog>(), "heal");
         Until(() => !player.HasInjury);
         Assert.Equal(selrizo.InjuryType.NONE, Account.Detailed.kickers[1].injury);
         Assert.Equal(1, Account.Club.injury.light_injury_count);
+        // The doctor's price, taken on the server, is taken on the client too.
+        Assert.True(Account.Club.money < money);
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
     }
 
     [Fact]

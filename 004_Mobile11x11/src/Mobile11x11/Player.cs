@@ -909,6 +909,9 @@ namespace Mobile11x11
 			if (ProcessTime > 0)
 			{
 				ProcessTime -= dt;
+				// A training's time out, the server settles it on its own: the level and points come here too.
+				if (ProcessTime <= 0 && Process == ePlayerProcessType.E_TRAINING)
+					EndTraining();
 			}	
 		}
 		
