@@ -158,7 +158,7 @@ namespace GameServer
             long price = Convert.ToInt64(prices[Math.Min(c.refresh_cnt, prices.Count - 1)]);
             if (a.Club.boosters < price)
                 return new Refusal(selrizo.CommonError.NOT_ENOUGH_BOOSTERS);
-            a.Club.boosters -= price;
+            ChargeBoosters(a, price);
             c.refresh_cnt++;
             c.bought_match = true;
             return c;

@@ -72,7 +72,7 @@ namespace GameServer
             foreach (object unlock in (List<object>)parm["UnlockTournament"])
                 if (!state.won_tournaments.Exists(w => w.id == Convert.ToInt32(unlock) && w.cnt > 0))
                     return new common.Int32 { value = JoinRefused };
-            a.Club.boosters -= GameData.Int(parm, "EntryPrice");
+            ChargeBoosters(a, GameData.Int(parm, "EntryPrice"));
             state.state = selrizo.PvPTournaments.PvPTournamentState.WAIT;
             state.tournament_id = id.value;
             a.Send("pvp_tournaments_join", new common.Int32 { value = id.value });
@@ -312,7 +312,7 @@ namespace GameServer
             long cost = BoostCost((c.end_time - Now) / 1000.0);
             if (a.Club.boosters < cost)
                 return new Refusal(selrizo.CommonError.NOT_ENOUGH_BOOSTERS);
-            a.Club.boosters -= cost;
+            ChargeBoosters(a, cost);
             c.end_time = Now;
             return id;
         }

@@ -162,6 +162,7 @@ public class MatchJobsTests : IDisposable
             Click(Dialog<ChampionshipDialog>(), "image_value47");
             Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
             Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+            Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         };
         skip();
         Assert.True(Account.Club.boosters < boosters);

@@ -134,6 +134,7 @@ public class PvpJobsTests : IDisposable
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => Dialog<PVPTournamentDialog>() != null);
         Assert.Equal(90, Account.Club.boosters);
+        Assert.Equal(90, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.Equal(8, Globals.Instance.State.PvPTournamentManager.TournamentData.ParticipantCount);
 
         // Restarted once the first match is ordered, the program resumes it: its countdown runs on, the match centre's button opens its schedule.
@@ -213,6 +214,7 @@ public class PvpJobsTests : IDisposable
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => rookie.Button.Label.Alias == "image_value58");
         Assert.Equal(100 - 24, Account.Club.boosters);
+        Assert.Equal(100 - 24, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.True(Account.Detailed.pvp_tournaments.cooldowns.Single().end_time <= _server.Game.Now);
     }
 
