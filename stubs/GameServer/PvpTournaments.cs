@@ -170,7 +170,7 @@ namespace GameServer
         /// The user's tournament match is over: its score goes in the bracket, the stage's other
         /// matches are drawn, the winners go on. The user goes on to the next match, or the
         /// tournament ends: league points for the stages won, the prize for a first win, the
-        /// cooldown and the results notice.
+        /// cooldown and, out of the cup, the results notice.
         /// </summary>
         private void TournamentMatchOver(Account a, PvpMatch match, TeamScore mine, TeamScore theirs)
         {
@@ -209,7 +209,9 @@ namespace GameServer
             state.cooldowns.RemoveAll(c => c.id == t.Id);
             state.cooldowns.Add(new selrizo.Cooldown { id = t.Id, end_time = Now + GameData.Int(parm, "CooldownMinutes") * 60000L });
             state.state = selrizo.PvPTournaments.PvPTournamentState.NONE;
-            a.Detailed.login_notifications.tournament_notification = new selrizo.PvPTournamentNotification { tournament_id = t.Id, points = points, stage = m.stage };
+            // The results notice at the login tells a user out of the cup (the client reads every one as that).
+            if (!won)
+                a.Detailed.login_notifications.tournament_notification = new selrizo.PvPTournamentNotification { tournament_id = t.Id, points = points, stage = m.stage };
             a.Send("pvp_tournament_get_state", Schedule(t));
             _tournaments.Remove(user);
         }

@@ -199,6 +199,48 @@ public class PvpJobsTests : IDisposable
     }
 
     [Fact]
+    public void TournamentWonByTechnicalWinsIsShownWonAndNotAsLostAtTheNextStart()
+    {
+        Account.Club.boosters = 100;
+        PVPTournamentGridCell rookie = OpenRookieTournament();
+        UICamera.Click(rookie.Button.Button.gameObject);
+        Until(() => Dialog<PVPTournamentDialog>() != null);
+        // Each match's opponent leaves it once it is on: a technical win, until the cup is won.
+        while (true)
+        {
+            Until(() => Dialog<WTResultsDialog>() != null || Dialog<PVPTournamentDialog>() != null && Dialog<PVPTournamentDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "play")
+                && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
+            if (Dialog<WTResultsDialog>() != null)
+                break;
+            Click(Dialog<PVPTournamentDialog>(), "play");
+            Until(() => Dialog<BuilderDialog>() != null);
+            Tick(0.5f);
+            Click(Dialog<BuilderDialog>(), "auto");
+            Click(Dialog<BuilderDialog>(), "timer");
+            if (Dialog<MessageDialog>() != null)
+                Click(Dialog<MessageDialog>(), "play");
+            Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+            Assert.True(_server.Game.PvpOpponentLeaves(Account.Login));
+            Until(() => Dialog<TechIssueDialog>() != null);
+            Click(Dialog<TechIssueDialog>(), "continue_timer");
+            Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        }
+        Assert.Single(Account.Detailed.pvp_tournaments.won_tournaments);
+        Assert.Contains(Dialog<WTResultsDialog>().GetComponentsInChildren<Selravex.UI.SelravexUILabel>(), l => l.Alias == "wt_you_won_gold");
+        Tick(0.5f);
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
+        Click(Dialog<WTResultsDialog>(), "continue");
+
+        // The next start shows no notice that the user is out of the cup.
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null);
+        Tick(1);
+        Assert.Null(Dialog<WTResultsDialog>());
+    }
+
+    [Fact]
     public void TournamentCooldownIsSkippedForBoostersFromItsTile()
     {
         // The rookie tournament was played a minute ago: an hour's cooldown is left.
