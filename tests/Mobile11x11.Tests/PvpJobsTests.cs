@@ -160,6 +160,7 @@ public class PvpJobsTests : IDisposable
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => Dialog<PVPTournamentDialog>() != null);
         Assert.Equal(90, Account.Club.boosters);
+        Assert.Equal(90, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.Equal(8, Globals.Instance.State.PvPTournamentManager.TournamentData.ParticipantCount);
 
         // Restarted once the first match is ordered, the program resumes it: its countdown runs on, the match centre's button opens its schedule.
@@ -224,6 +225,48 @@ public class PvpJobsTests : IDisposable
     }
 
     [Fact]
+    public void TournamentWonByTechnicalWinsIsShownWonAndNotAsLostAtTheNextStart()
+    {
+        Account.Club.boosters = 100;
+        PVPTournamentGridCell rookie = OpenRookieTournament();
+        UICamera.Click(rookie.Button.Button.gameObject);
+        Until(() => Dialog<PVPTournamentDialog>() != null);
+        // Each match's opponent leaves it once it is on: a technical win, until the cup is won.
+        while (true)
+        {
+            Until(() => Dialog<WTResultsDialog>() != null || Dialog<PVPTournamentDialog>() != null && Dialog<PVPTournamentDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "play")
+                && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
+            if (Dialog<WTResultsDialog>() != null)
+                break;
+            Click(Dialog<PVPTournamentDialog>(), "play");
+            Until(() => Dialog<BuilderDialog>() != null);
+            Tick(0.5f);
+            Click(Dialog<BuilderDialog>(), "auto");
+            Click(Dialog<BuilderDialog>(), "timer");
+            if (Dialog<MessageDialog>() != null)
+                Click(Dialog<MessageDialog>(), "play");
+            Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+            Assert.True(_server.Game.PvpOpponentLeaves(Account.Login));
+            Until(() => Dialog<TechIssueDialog>() != null);
+            Click(Dialog<TechIssueDialog>(), "continue_timer");
+            Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        }
+        Assert.Single(Account.Detailed.pvp_tournaments.won_tournaments);
+        Assert.Contains(Dialog<WTResultsDialog>().GetComponentsInChildren<Selravex.UI.SelravexUILabel>(), l => l.Alias == "wt_you_won_gold");
+        Tick(0.5f);
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
+        Click(Dialog<WTResultsDialog>(), "continue");
+
+        // The next start shows no notice that the user is out of the cup.
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null);
+        Tick(1);
+        Assert.Null(Dialog<WTResultsDialog>());
+    }
+
+    [Fact]
     public void TournamentCooldownIsSkippedForBoostersFromItsTile()
     {
         // The rookie tournament was played a minute ago: an hour's cooldown is left.
@@ -239,6 +282,7 @@ public class PvpJobsTests : IDisposable
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => rookie.Button.Label.Alias == "image_value58");
         Assert.Equal(100 - 24, Account.Club.boosters);
+        Assert.Equal(100 - 24, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.True(Account.Detailed.pvp_tournaments.cooldowns.Single().end_time <= _server.Game.Now);
     }
 
