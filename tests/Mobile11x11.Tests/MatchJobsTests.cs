@@ -72,9 +72,10 @@ public class MatchJobsTests : IDisposable
         UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 2).gameObject);
         // The cup's draw takes the engine's random numbers too.
         UnityEngine.Random.InitState(_seed);
+        Assert.Single(Dialog<WTCountriesDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "play");
         Click(Dialog<WTCountriesDialog>(), "play");
         WTTournamentData cup = Globals.Instance.State.WorldTour.CurrentTournament;
-        Assert.NotNull(Dialog<WTTournamentDialog>());
+        Assert.Single(Dialog<WTTournamentDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "play");
 
         long money = Account.Club.money, boosters = Account.Club.boosters;
         Score first = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
@@ -276,7 +277,7 @@ public class MatchJobsTests : IDisposable
             Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().Select(i => i.MatchType));
         Click(Dialog<MatchCentreDialog>(), "replays");
         Until(() => Dialog<ReplaysDialog>() != null);
-        Assert.False(Dialog<ReplaysDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "play").ButtonEnabled);
+        Assert.False(Assert.Single(Dialog<ReplaysDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "play").ButtonEnabled);
         UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
         Until(() => Dialog<ChampionshipDialog>() != null);
         Assert.Equal(Account.Detailed.championship.participants.Count, Division.Participants.Count);
