@@ -654,6 +654,16 @@ public class MiscJobsTests : IDisposable
         Tick(0.5f);
         UICamera.Click(Module<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().First(i => i.MatchType == eMatchType.CHAMPIONSHIP).gameObject);
         Until(() => Module<ChampionshipDialog>() != null);
+        bool shown = false;
+        Module<ChampionshipDialog>().OnShowDialog += dialog => shown = true;
+        Tick(0.5f);
+
+        // Once the table shows, the info of the bar under it shows the next opponent's profile.
+        Until(() => shown);
+        UICamera.Click(Module<ChampionshipDialog>().GetComponentInChildren<ChampionshipBottom>().transform.Find("info").gameObject);
+        Tick(0.5f);
+        Assert.Equal(Globals.Instance.State.Championship.OpponentTeam.UIName, Module<TeamProfileDialog>().TitleText, ignoreCase: true);
+        Module<TeamProfileDialog>().DestroyDialog();
         Tick(0.5f);
 
         ChampionshipParticipant opponent = Globals.Instance.State.Championship.CurrentDivision.Participants.First(p => !p.IsPlayer);
