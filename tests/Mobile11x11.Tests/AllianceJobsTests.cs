@@ -62,16 +62,24 @@ public class AllianceJobsTests : IDisposable
         Click(BottomMenu.Instance.GetComponentsInChildren<BuildingButton>().First(b => b.Type == BuildingButtonType.CreateGuild).gameObject);
         CreateAllianceDialogContent create = Find<CreateAllianceDialogContent>();
         create.titleLbl.value = "Red Lions";
-        create.approval.SetApprovalState(true);
+        Click(create.approval.showListButton.gameObject);
+        Click(create.approval.list.transform.Find("withApproval").gameObject);
         Click(Find<CreateAllianceDialog>().GetComponentsInChildren<DialogButton>().Last().gameObject);
         Tick(1);
         Assert.Equal(eAllianceRoles.E_OWNER, Alliance.Role);
         Assert.Equal(Account.Club.profile_alliance.alliance_id, Alliance.Local.ID);
 
-        // The owner's dialog: the candidate in the requests tab, approved; the settings changed.
+        // The owner's dialog: level-up and rating to come; the candidate in the requests tab, approved; the settings
+        // changed, open to all now.
         Click(BottomRightMenu.Instance.Alliance.gameObject);
         Tick(1);
         AllianceDialog dialog = Find<AllianceDialog>();
+        foreach (string button in new[] { "bottom/lvlUpBtn", "info/ratingBtn" })
+        {
+            Click(Find<AllianceProfileContent>().transform.Find(button).gameObject);
+            Assert.Equal("Coming soon.", Find<MessageDialog>().Label.text);
+            Close<MessageDialog>();
+        }
         Tab(dialog, 1);
         AllianceUserCell candidate = dialog.GetComponentsInChildren<AllianceUserCell>().Single();
         Assert.Equal("Valley Rangers", candidate.Data.DisplayName);
@@ -82,10 +90,12 @@ public class AllianceJobsTests : IDisposable
         Tab(dialog, 3);
         AllianceSettingsContent settings = dialog.GetComponentInChildren<AllianceSettingsContent>();
         settings.GetComponentsInChildren<UIInput>()[1].value = "Roar";
+        Click(settings.transform.Find("approval/button").gameObject);
+        Click(settings.transform.Find("approval/list/open").gameObject);
         Click(settings.GetComponentsInChildren<DialogButton>().Last().gameObject);
         Tick(1);
         Assert.Equal("Roar", Alliance.Local.Motto);
-        Assert.Contains(_server.Game.Alliances.Values, a => a.Info.alliance_short.motto == "Roar");
+        Assert.Contains(_server.Game.Alliances.Values, a => a.Info.alliance_short.motto == "Roar" && !a.Info.alliance_short.approval);
 
         // The new member made a moderator, then put out again; then the alliance disbanded.
         Tab(dialog, 2);
@@ -182,7 +192,16 @@ public class AllianceJobsTests : IDisposable
         input.value = "Hello, all";
         Click(chat.transform.Find("input/send").gameObject);
         Tick(1);
-        Assert.Equal(new[] { selrizo.ChatMessageType.ALLIANCE, selrizo.ChatMessageType.COMMON }, received.Select(m => m.type));
+        // The alliance's tab, and a tap on it chosen back to the common channel.
+        foreach (string tab in new[] { "allianceTab", "allianceTabSelected" })
+        {
+            Click(chat.transform.Find(tab).gameObject);
+            input.value = "Hello again";
+            Click(chat.transform.Find("input/send").gameObject);
+            Tick(1);
+        }
+        Assert.Equal(new[] { selrizo.ChatMessageType.ALLIANCE, selrizo.ChatMessageType.COMMON, selrizo.ChatMessageType.ALLIANCE, selrizo.ChatMessageType.COMMON },
+            received.Select(m => m.type));
         Assert.Equal("Hello, all", received[1].common_message.text);
     }
 
