@@ -289,7 +289,7 @@ public class TeamJobsTests : IDisposable
         SpecialistsDialog dialog = Dialog<SpecialistsDialog>();
         long boosters = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST);
         SpecialistPanel coach = dialog.GetComponentsInChildren<SpecialistPanel>()[1];
-        UICamera.Click(coach.GetComponentInChildren<DialogButton>().Button.gameObject);
+        UICamera.Click(Assert.Single(coach.GetComponentsInChildren<DialogButton>()).Button.gameObject);
         Tick(0.5f);
         UICamera.Click(Dialog<BuySpecDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "image_value58").Button.gameObject);
         Until(() => Globals.Instance.State.Staff.Coaches.Level == 2);
