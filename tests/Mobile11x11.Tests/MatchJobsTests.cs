@@ -73,9 +73,10 @@ public class MatchJobsTests : IDisposable
         // The cup's draw takes the engine's random numbers too. With this seed the engine injures a player of ours and books two others.
         _seed = 15;
         UnityEngine.Random.InitState(_seed);
+        Assert.Single(Dialog<WTCountriesDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "play");
         Click(Dialog<WTCountriesDialog>(), "play");
         WTTournamentData cup = Globals.Instance.State.WorldTour.CurrentTournament;
-        Assert.NotNull(Dialog<WTTournamentDialog>());
+        Assert.Single(Dialog<WTTournamentDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "play");
 
         long money = Account.Club.money, boosters = Account.Club.boosters;
         Score first = PlayMatch(() => PressPlay(Dialog<WTTournamentDialog>()));
@@ -279,7 +280,7 @@ public class MatchJobsTests : IDisposable
             Dialog<MatchCentreDialog>().GetComponentsInChildren<ImageItem>().Select(i => i.MatchType));
         Click(Dialog<MatchCentreDialog>(), "replays");
         Until(() => Dialog<ReplaysDialog>() != null);
-        Assert.False(Dialog<ReplaysDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "play").ButtonEnabled);
+        Assert.False(Assert.Single(Dialog<ReplaysDialog>().GetComponentsInChildren<DialogButton>(), b => b.Label.Alias == "play").ButtonEnabled);
         UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
         Until(() => Dialog<ChampionshipDialog>() != null);
         Assert.Equal(Account.Detailed.championship.participants.Count, Division.Participants.Count);
