@@ -65,8 +65,16 @@ public class EconomyJobsTests : IDisposable
         Until(() => Account.Detailed.buildings.Exists(b => b.build_finish_time != 0));
         Pass(31);
         Until(() => Globals.Instance.State.Quests.ActiveAchievementQuests.Exists(q => q.Id == 1 && q.Completed));
-        BottomRightMenu.Instance.ShowQuests();
+        // The finished shop brought manager experience, which the top bar's XP bar counts up to.
+        Tick(1.5f);
+        long managerXp = Resources.GetResourceCount(eCurrency.E_MANAGER_XP);
+        Assert.True(managerXp > 0);
+        Assert.Equal(managerXp + "/100", TopMenu.Instance.transform.Find("managerXpLbl").GetComponent<SelravexUILabel>().text);
+        // The XP bar opens the quests.
+        Click(TopMenu.Instance.transform.Find("managerXpBar").gameObject);
         Tick(1);
+        var counted = Globals.Instance.State.Quests.ActiveDailyQuests.First(q => q.HasCounter && !q.Completed);
+        Assert.Equal(counted.CurrentProgress + "/" + counted.TotalProgress, Row(counted.Id).ProgressLabel.text);
 
         QuestRow shop = Row(1);
         Assert.True(shop.Quest.Completed);
@@ -78,6 +86,11 @@ public class EconomyJobsTests : IDisposable
         Assert.DoesNotContain(Globals.Instance.State.Quests.ActiveAchievementQuests, q => q.Id == 1);
 
         QuestsContent content = UnityEngine.Object.FindObjectOfType<QuestsContent>();
+        // The list is dragged past its end and let go: its spring pulls it back and shows the panel that sells a quest.
+        content.Scroll.MoveRelative(new Vector3(0, 1500));
+        content.Scroll.RestrictWithinBounds(false);
+        Tick(0.2f);
+        Assert.Equal("10", content.transform.Find("buyQuest/button/label").GetComponent<SelravexUILabel>().text.Trim());
         Click(content.transform.Find("buyQuest/button").gameObject);
         Tick(0.5f);
         MessageDialog warning = UnityEngine.Object.FindObjectsOfType<MessageDialog>().Last();
@@ -93,12 +106,15 @@ public class EconomyJobsTests : IDisposable
     [Fact]
     public void Job26PacksAreListedWithTheirPricesAndABuyEndsUnpaidWithNothingGranted()
     {
-        TopMenu.Instance.ShowPaymentsBooster();
+        // The "+" beside the boosters opens the shop.
+        Click(TopMenu.Instance.transform.Find("boosterPlus").gameObject);
         Tick(1);
         PaymentItem[] items = UnityEngine.Object.FindObjectOfType<PaymentsDialog>().GetComponentsInChildren<PaymentItem>();
         Assert.Equal(new[] { 1, 2, 3, 4, 10, 21, 30 }, items.Select(i => i.PackInfo.ID).OrderBy(id => id));
         PaymentItem small = items.First(i => i.PackInfo.ID == 1);
         Assert.Equal("0.99 " + Localization.Get("currency_default").String, small._buyButton.Label.text);
+        Assert.Equal("50", small._valueLabel.text.Trim());
+        Assert.Equal("280+20", items.First(i => i.PackInfo.ID == 2)._valueLabel.text.Trim());
 
         Click(small._buyButton.gameObject);
         Tick(0.05f);
@@ -166,7 +182,7 @@ public class EconomyJobsTests : IDisposable
         Until(() => Globals.Instance.State.VipRank.Level == 2);
         Assert.Equal(500, Globals.Instance.State.VipRank.CurrentCountBooster);
         Assert.True(VipLevelUpDialog.NeedToShow);
-        TopMenu.Instance.ShowPaymentsBooster();
+        Click(TopMenu.Instance.transform.Find("boosterPlus").gameObject);
         Tick(3);
         Assert.Contains(UnityEngine.Object.FindObjectOfType<PaymentsDialog>().GetComponentsInChildren<SelravexUILabel>(), l => l.text == "500/1500");
     }
