@@ -94,7 +94,7 @@ public class MiscJobsTests : IDisposable
     public void Job29SettingsKeepSoundSwitchLanguageAndSendItOnClose()
     {
         Start();
-        SettingsDialog.Show();
+        UICamera.Click(BottomRightMenu.Instance.transform.Find("Settings").gameObject);
         Tick(0.2f);
         SettingsDialog settings = Module<SettingsDialog>();
         Assert.Equal(SFSllxll.Instance.UserData.UserID.ToString(), Label(settings, "idValueLabel").text);
@@ -102,8 +102,10 @@ public class MiscJobsTests : IDisposable
         Assert.True(Singleton<Settings>.Instance.MuteSound);
         Assert.Equal(1, PlayerPrefs.GetInt("MuteSound"));
 
-        settings.GetComponentInChildren<SettingsContent>().OnFlagClick();
+        // A tap on the flag shows its hint and opens the choice of language.
+        UICamera.Click(settings.GetComponentInChildren<Flag>().gameObject);
         Tick(0.2f);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<HeaderHint>());
         ChooseLanguageDialog choose = Module<ChooseLanguageDialog>();
         UICamera.Click(choose.GetComponentsInChildren<Selravex.UI.SelravexUILabel>().First(l => l.name == "Russian").transform.parent.gameObject);
         Tick(0.2f);
