@@ -296,7 +296,7 @@ public class MiscJobsTests : IDisposable
         Assert.NotNull(Module<BuilderDialog>());
         // The match's seed, drawn at the start, fixed: this one leaves no one injured (a heal dialog after the cup's
         // results would refuse the guide's next step).
-        UnityEngine.Random.InitState(6);
+        UnityEngine.Random.InitState(9);
         UICamera.Click(GameObject.FindGameObjectWithTag("TutorialStartMatch"));
         Until(() => SceneManager.GetActiveScene().name == "Viewer");
         Assert.Equal("Viewer", SceneManager.GetActiveScene().name);
