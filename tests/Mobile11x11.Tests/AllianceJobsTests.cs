@@ -77,7 +77,7 @@ public class AllianceJobsTests : IDisposable
         foreach (string button in new[] { "bottom/lvlUpBtn", "info/ratingBtn" })
         {
             Click(Find<AllianceProfileContent>().transform.Find(button).gameObject);
-            Assert.Equal("Coming soon.", Find<MessageDialog>().Label.text);
+            Assert.Equal("Coming soon!", Find<MessageDialog>().Label.text);
             Close<MessageDialog>();
         }
         Tab(dialog, 1);
