@@ -176,21 +176,8 @@ public class PvpJobsTests : IDisposable
 
         // Each of the user's matches is ordered and played until the user loses or wins the final.
         int matches = 0;
-        while (true)
+        while (StartNextTournamentMatch())
         {
-            Until(() => Dialog<WTResultsDialog>() != null || Dialog<PVPTournamentDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "play")
-                && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
-            if (Dialog<WTResultsDialog>() != null)
-                break;
-            Click(Dialog<PVPTournamentDialog>(), "play");
-            Until(() => Dialog<BuilderDialog>() != null);
-            Tick(0.5f);
-            // The line-up is filled again without the players injured before; tired players play all the same.
-            Click(Dialog<BuilderDialog>(), "auto");
-            Click(Dialog<BuilderDialog>(), "timer");
-            if (Dialog<MessageDialog>() != null)
-                Click(Dialog<MessageDialog>(), "play");
-            Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
             PlayToTheEnd();
             matches++;
             Click(Dialog<MatchStatisticDialog>(), "continue_timer");
@@ -232,20 +219,8 @@ public class PvpJobsTests : IDisposable
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => Dialog<PVPTournamentDialog>() != null);
         // Each match's opponent leaves it once it is on: a technical win, until the cup is won.
-        while (true)
+        while (StartNextTournamentMatch())
         {
-            Until(() => Dialog<WTResultsDialog>() != null || Dialog<PVPTournamentDialog>() != null && Dialog<PVPTournamentDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "play")
-                && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
-            if (Dialog<WTResultsDialog>() != null)
-                break;
-            Click(Dialog<PVPTournamentDialog>(), "play");
-            Until(() => Dialog<BuilderDialog>() != null);
-            Tick(0.5f);
-            Click(Dialog<BuilderDialog>(), "auto");
-            Click(Dialog<BuilderDialog>(), "timer");
-            if (Dialog<MessageDialog>() != null)
-                Click(Dialog<MessageDialog>(), "play");
-            Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
             Assert.True(_server.Game.PvpOpponentLeaves(Account.Login));
             Until(() => Dialog<TechIssueDialog>() != null);
             Click(Dialog<TechIssueDialog>(), "continue_timer");
@@ -391,6 +366,25 @@ public class PvpJobsTests : IDisposable
     }
 
     /// <summary>Skips each period of the match in the viewer; at half time the builder's ready goes on. Returns the user's and the opponent's goals.</summary>
+    /// <summary>Waits for the tournament's next match to be ordered and starts it in the viewer; false once the results show.</summary>
+    private static bool StartNextTournamentMatch()
+    {
+        Until(() => Dialog<WTResultsDialog>() != null || Dialog<PVPTournamentDialog>() != null && Dialog<PVPTournamentDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "play")
+            && Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
+        if (Dialog<WTResultsDialog>() != null)
+            return false;
+        Click(Dialog<PVPTournamentDialog>(), "play");
+        Until(() => Dialog<BuilderDialog>() != null);
+        Tick(0.5f);
+        // The line-up is filled again without the players injured before; tired players play all the same.
+        Click(Dialog<BuilderDialog>(), "auto");
+        Click(Dialog<BuilderDialog>(), "timer");
+        if (Dialog<MessageDialog>() != null)
+            Click(Dialog<MessageDialog>(), "play");
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        return true;
+    }
+
     private static int[] PlayToTheEnd()
     {
         UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
