@@ -66,6 +66,7 @@ public class BuildingJobsTests : IDisposable
         ConstructionContent restaurant = UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<ConstructionContent>();
         GameObject dependency = restaurant.GetComponentsInChildren<UIButton>().First(b => b.name == "dependency").gameObject;
         Assert.Equal("Needs Shop of level 1", dependency.GetComponentInChildren<UILabel>().text);
+        Assert.Equal("Time: 10 min 0 s", restaurant.transform.Find("time/label").GetComponent<UILabel>().text);
         Click(dependency);
         Tick(3);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionDialog>());
