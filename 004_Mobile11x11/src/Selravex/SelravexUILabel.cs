@@ -17,7 +17,7 @@ namespace Selravex.UI
             Localized,
             /// <summary>The text is shown as set.</summary>
             Text,
-            /// <summary>A time, shown as set.</summary>
+            /// <summary>A time: the Alias's localized text (Utils.FormatTime's time_* keys), or shown as set.</summary>
             Time,
             /// <summary>Shown as set, in the bold variant of the font.</summary>
             Bold,
@@ -84,7 +84,7 @@ namespace Selravex.UI
 
         private bool Localized
         {
-            get { return _type == Types.Localized && !string.IsNullOrEmpty(_alias); }
+            get { return (_type == Types.Localized || _type == Types.Time) && !string.IsNullOrEmpty(_alias); }
         }
 
         private string Template
