@@ -173,6 +173,12 @@ public class BuildingJobsTests : IDisposable
         Assert.Equal(50, Resources.GetResourceCount(eCurrency.E_FANS));
         Assert.Equal(50, Club.fans);
         Assert.Equal(1, Globals.Instance.State.StadiumUpgrades.MoneyBonus);
+
+        // The stadium's info: its level, the club's fans and the bonuses its parts give.
+        Click(UnityEngine.Object.FindObjectOfType<StadiumUpgradeContent>().GetComponentsInChildren<UIButton>().First(b => b.name == "_info").gameObject);
+        Tick(0.5f);
+        Func<string, string> info = name => UnityEngine.Object.FindObjectOfType<StadiumInfoContent>().GetComponentsInChildren<Selravex.UI.SelravexUILabel>().Single(l => l.name == name).text.Trim();
+        Assert.Equal(new[] { "1", "50", "+1", "+1%", "+0%" }, new[] { "level", "fans", "money", "exp", "pvpPoints" }.Select(info));
     }
 
     private static MapBuildingImage Building(eBuildingType type)
