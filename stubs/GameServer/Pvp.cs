@@ -357,8 +357,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// restore_pvp_match: the match under way after a restart, with its orders (a line-up whose
-        /// time ran out goes on at once with the team the builder has).
+        /// restore_pvp_match: the match under way after a restart, with its orders.
         /// </summary>
         private object RestorePvpMatch(Account a, common.Int64 matchId)
         {
@@ -367,6 +366,16 @@ namespace GameServer
             {
                 a.Detailed.login_notifications.pvp_match_id_to_restore = 0;
                 return new Refusal(selrizo.RejectedReason.BAD_REQUEST);
+            }
+            // A line-up whose time has run out has gone on: the first half, with the team the user joined
+            // with (those on no place in reserve), has been played since the line-up's end.
+            if (m.State == PvPState.LINE_UP && m.Orders[0].time_order.timeout_end <= Now)
+            {
+                m.User.reserve_kickers.AddRange(m.User.main_kickers.FindAll(k => k.current_position == selrizo.Position.UNDEFINED_POSITION));
+                m.User.main_kickers.RemoveAll(k => k.current_position == selrizo.Position.UNDEFINED_POSITION);
+                Order(m, PvPState.FIRST_TIME, 0);
+                m.StartViewTime = m.Orders[0].time_order.timeout_end;
+                m.Viewed = true;
             }
             MatchRestore restore = new MatchRestore { type = m.Type, start_view_time = m.StartViewTime, need_send_request = !m.Viewed };
             restore.time_orders.AddRange(m.Orders);

@@ -136,6 +136,23 @@ public class PvpJobsTests : IDisposable
     }
 
     [Fact]
+    public void RestartAfterALeagueMatchsLineUpTimeFindsItsFirstHalfAndItIsPlayedToTheEnd()
+    {
+        SearchLeagueOpponent();
+        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+
+        // Restarted once the line-up's time has run out, the program finds the first half under way and plays it on.
+        _server.Game.TimeOffset += GameService.LineUpSeconds * 1000;
+        Host.Reset();
+        Start();
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        PlayToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+    }
+
+    [Fact]
     public void SeasonEndedWhileAwayPaysItsRewardAndStartsTheNextSeason()
     {
         Account.Detailed.pvp_league.points = 40;
