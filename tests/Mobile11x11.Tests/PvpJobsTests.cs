@@ -112,8 +112,7 @@ public class PvpJobsTests : IDisposable
     [Fact]
     public void RestartAtALeagueMatchsLineUpReopensItsBuilderAndItIsPlayedToTheEnd()
     {
-        SearchLeagueOpponent();
-        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        FindLeagueOpponent();
         string opponent = Globals.Instance.State.CurrentMatch.Opponent.Name;
         long start = Globals.Instance.TimeInfo.PvPStartTime;
 
@@ -138,8 +137,7 @@ public class PvpJobsTests : IDisposable
     [Fact]
     public void RestartAfterALeagueMatchsLineUpTimeFindsItsFirstHalfAndItIsPlayedToTheEnd()
     {
-        SearchLeagueOpponent();
-        Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+        FindLeagueOpponent();
 
         // Restarted once the line-up's time has run out, the program finds the first half under way and plays it on.
         _server.Game.TimeOffset += GameService.LineUpSeconds * 1000;
@@ -373,11 +371,17 @@ public class PvpJobsTests : IDisposable
         Click(Dialog<BuilderDialog>(), "search");
     }
 
-    /// <summary>From the league's table to the match: the search finds an opponent, and the line-up is ready.</summary>
-    private static void StartLeagueMatch()
+    /// <summary>From the league's table to the builder, where the search finds an opponent and the line-up's countdown runs.</summary>
+    private static void FindLeagueOpponent()
     {
         SearchLeagueOpponent();
         Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
+    }
+
+    /// <summary>From the league's table to the match: the search finds an opponent, and the line-up is ready.</summary>
+    private static void StartLeagueMatch()
+    {
+        FindLeagueOpponent();
         Tick(0.5f);
         Click(Dialog<BuilderDialog>(), "timer");
     }
