@@ -328,7 +328,8 @@ namespace GameServer
 
         /// <summary>
         /// season_reward: the Completion reward of the division the season ended in; the points
-        /// start the new season at the division's PointsForNextSeason; the new season is pushed.
+        /// start the new season at the division's PointsForNextSeason; the new season and the
+        /// league its points make are pushed.
         /// </summary>
         private object SeasonRewardFor(Account a, common.NullDTO request)
         {
@@ -353,6 +354,7 @@ namespace GameServer
             a.Detailed.login_notifications.season_change = false;
             a.Profile.season_end_date = Now + SeasonDays * 24L * 3600 * 1000;
             a.Send(PvpSeasonPush, new PvpSeason { start_date = Now, finish_date = a.Profile.season_end_date });
+            a.Send(PvpLeaguePush, LeagueMessage(a));
             return new SeasonReward { reward = r, points = league.points, league_level = league.league_level, division_level = league.division_level };
         }
 

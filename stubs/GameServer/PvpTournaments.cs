@@ -73,6 +73,9 @@ namespace GameServer
                 if (!state.won_tournaments.Exists(w => w.id == Convert.ToInt32(unlock) && w.cnt > 0))
                     return new common.Int32 { value = JoinRefused };
             ChargeBoosters(a, GameData.Int(parm, "EntryPrice"));
+            // The cup entered has its cooldown (none running) in the login's data, where a restarted client finds its entry for it.
+            if (!state.cooldowns.Exists(c => c.id == id.value))
+                state.cooldowns.Add(new selrizo.Cooldown { id = id.value });
             state.state = selrizo.PvPTournaments.PvPTournamentState.WAIT;
             state.tournament_id = id.value;
             a.Send("pvp_tournaments_join", new common.Int32 { value = id.value });

@@ -149,6 +149,9 @@ public class PvpJobsTests : IDisposable
         Assert.True(Account.Profile.season_end_date > 1);
         Assert.Equal(Account.Detailed.pvp_league.points, Globals.Instance.State.LeagueManager.CurrentPoints);
         Assert.Equal(Account.Profile.season_end_date, Globals.Instance.State.LeagueManager.EndDate);
+        // The main screen's league panel shows the new season's league and points.
+        Assert.Equal(Account.Detailed.pvp_league.league_level.ToString(), TopMenu.Instance.transform.Find("pvp/cupLbl").GetComponent<UILabel>().text);
+        Assert.StartsWith(Account.Detailed.pvp_league.points + "/", TopMenu.Instance.transform.Find("pvp/barLbl").GetComponent<UILabel>().text);
     }
 
     [Fact]
@@ -218,15 +221,24 @@ public class PvpJobsTests : IDisposable
         PVPTournamentGridCell rookie = OpenRookieTournament();
         UICamera.Click(rookie.Button.Button.gameObject);
         Until(() => Dialog<PVPTournamentDialog>() != null);
-        // Each match's opponent leaves it once it is on: a technical win, until the cup is won.
+        // Each match's opponent leaves it once it is on: a technical win, until the cup is won; the final is restored after a restart.
         while (StartNextTournamentMatch())
         {
+            if (Globals.Instance.State.PvPTournamentManager.TournamentData.CurrentStage == eTourStage.E_FINAL)
+            {
+                Host.Reset();
+                Start();
+                Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+            }
             Assert.True(_server.Game.PvpOpponentLeaves(Account.Login));
             Until(() => Dialog<TechIssueDialog>() != null);
             Click(Dialog<TechIssueDialog>(), "continue_timer");
             Until(() => SceneManager.GetActiveScene().name == "main_gui");
         }
         Assert.Single(Account.Detailed.pvp_tournaments.won_tournaments);
+        // The cup's cooldown is the server's.
+        long cooldown = (Account.Detailed.pvp_tournaments.cooldowns.Single().end_time - _server.Game.Now) / 1000;
+        Assert.InRange(Globals.Instance.State.PvPTournamentManager.GetCooldownById(1), cooldown - 2, cooldown + 1);
         Assert.Contains(Dialog<WTResultsDialog>().GetComponentsInChildren<Selravex.UI.SelravexUILabel>(), l => l.Alias == "wt_you_won_gold");
         Tick(0.5f);
         Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
