@@ -186,10 +186,9 @@ namespace GameServer
             return k;
         }
 
-        /// <summary>A training over: one level up, the level's skill points to spend, and the player worth the XP spent.</summary>
+        /// <summary>A training over: one level up and the level's skill points to spend; the price stays, as the client's own end of a training keeps it.</summary>
         private void EndTraining(Account a, selrizo.Kicker k)
         {
-            k.price += 5 * TrainCost(a, k.level, k.talent);
             k.level++;
             k.skill_points += (k.level - 1) * 3 + 6;
             k.training_end_date = 0;
@@ -218,7 +217,8 @@ namespace GameServer
         /// <summary>
         /// heal_kicker_injury: a doctor (a surgeon for a heavy injury) heals for money while he has
         /// healings left today, priced by the time left, the player's level and his discount; without
-        /// one it costs the boosters of the time left.
+        /// one it costs the boosters of the time left. A playable injury is healed for money at no
+        /// discount whether healings are left or not, as the client prices it.
         /// </summary>
         private object HealInjury(Account a, selrizo.HealInjuryRequest request)
         {
@@ -231,16 +231,17 @@ namespace GameServer
             string specialist = heavy ? "SURGEON" : "DOCTOR";
             double seconds = (k.injury_update_time - Now) / 1000.0;
             int used = heavy ? a.Club.injury.heavy_injury_count : a.Club.injury.light_injury_count;
-            if (used < SpecialistValue(a, specialist, "InjuriesPerDay"))
+            bool playable = k.injury == selrizo.InjuryType.PLAYABLE, healings = used < SpecialistValue(a, specialist, "InjuriesPerDay");
+            if (healings || playable)
             {
-                double discount = k.injury == selrizo.InjuryType.PLAYABLE ? 1 : Discount(a, specialist);
+                double discount = playable ? 1 : Discount(a, specialist);
                 long price = RoundDown3(BoostCost(seconds) * k.level * GameData.Number(Data.Section("Injuries", "Injury"), "PriceMultiplier") * discount);
                 if (a.Club.money < price)
                     return new Refusal(selrizo.CommonError.NOT_ENOUGH_MONEY);
                 a.Club.money -= price;
                 if (heavy)
                     a.Club.injury.heavy_injury_count++;
-                else
+                else if (healings)
                     a.Club.injury.light_injury_count++;
             }
             else

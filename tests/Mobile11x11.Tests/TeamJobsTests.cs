@@ -170,6 +170,7 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(Account.Detailed.kickers[1].skill.tackling, cell.Player.getSkill(Library11x11.Skill.TACKLING));
         Assert.Equal(Account.Detailed.kickers[2].level, other.Player.Level);
         Assert.Equal(Account.Detailed.kickers[2].skill_points, (int)other.Player.SkillPoints);
+        Assert.Equal(Account.Detailed.kickers[2].price, (long)other.Player.SellPrice);
 
         // The player is sold from his card, after the confirmation, for his price.
         long money = Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY);
@@ -208,6 +209,18 @@ public class TeamJobsTests : IDisposable
         // The doctor's price, taken on the server, is taken on the client too.
         Assert.True(Account.Club.money < money);
         Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        // With the doctor's healing used, a playable injury is still healed for money, on both sides.
+        player.SetInjury(selrizo.InjuryType.PLAYABLE);
+        SFSllxll.Instance.SendUpdateKickers();
+        Until(() => player.InjuryValidated);
+        money = Account.Club.money;
+        UICamera.Click(Dialog<PlayerListDialog>().GetComponentsInChildren<PlayersGridCell>().First(c => c.Player == player).Button.Button.gameObject);
+        Tick(0.5f);
+        Click(Dialog<HealPlayerDialog>(), "heal");
+        Until(() => !player.HasInjury);
+        Assert.True(Account.Club.money < money);
+        Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
     }
 
     [Fact]
