@@ -414,7 +414,10 @@ namespace GameServer
             return id;
         }
 
-        /// <summary>give_ads: the owner or an admin posts a recruitment ad to the common chat, once a day, for Alliance.yaml's Ads price in boosters.</summary>
+        /// <summary>
+        /// give_ads: the owner or an admin posts a recruitment ad to the common chat, once a day, for Alliance.yaml's Ads price in
+        /// boosters; the members online hear of the ads left (update_alliance), which the client reads from the alliance's info.
+        /// </summary>
         private object GiveAds(Account a, selrizo.ChatRequest request)
         {
             AllianceState s = MyAlliance(a);
@@ -431,6 +434,8 @@ namespace GameServer
             a.Club.boosters -= price;
             s.Info.ads.ads_left_today--;
             s.Info.ads.ads_date = Now;
+            foreach (Account m in Online(s, false))
+                m.Send("update_alliance", s.Info);
             return Broadcast(a, Ad(s, ChatLine(a, request.message)), null);
         }
 

@@ -123,6 +123,11 @@ public class AllianceJobsTests : IDisposable
         Assert.Equal(boosters - 5, Account.Club.boosters);
         Click(BottomRightMenu.Instance.Alliance.gameObject);
         dialog = Find<AllianceDialog>();
+        // A second ad on the same day is not offered: the ads left, as the server holds them, say so.
+        Tab(dialog, 1);
+        Click(dialog.GetComponentInChildren<AllianceRequestsContent>().GetComponentInChildren<DialogButton>().gameObject);
+        Assert.Equal("No more ads can be posted today.", Find<MessageDialog>().Label.text);
+        Close<MessageDialog>();
         settings = dialog.GetComponentInChildren<AllianceSettingsContent>(true);
         Tab(dialog, 3);
         Click(settings.GetComponentsInChildren<DialogButton>().First().gameObject);
