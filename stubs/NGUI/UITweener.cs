@@ -101,7 +101,9 @@ public abstract class UITweener : MonoBehaviour
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
-			enabled = false;
+			// Stays on when what the last sample called played the tween again (a bar going on to its next rank).
+			if (duration == 0f || (mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f))
+				enabled = false;
 			UITweener before = current;
 			current = this;
 			try

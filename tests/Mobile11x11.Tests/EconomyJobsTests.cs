@@ -177,15 +177,19 @@ public class EconomyJobsTests : IDisposable
         Assert.Equal(4, UnityEngine.Object.FindObjectOfType<VipInfoDialog>().GetComponentsInChildren<VipInfoItem>().Length);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<SelravexUILabel>(), l => l.text == "0/100");
 
-        // The debug panel of a profile allowed to cheat sets the rank; the server pushes the boosters it took.
+        // The debug panel of a profile allowed to cheat sets the rank; the server pushes the boosters it took. The shop,
+        // open meanwhile, fills its bar rank by rank up to where its label stands.
+        Click(TopMenu.Instance.transform.Find("boosterPlus").gameObject);
+        Tick(1);
         Account.Detailed.permissions |= (int)selrizo.Permissions.CHEATING;
         SFSllxll.Instance.SendVipLevel(2);
         Until(() => Globals.Instance.State.VipRank.Level == 2);
         Assert.Equal(500, Globals.Instance.State.VipRank.CurrentCountBooster);
         Assert.True(VipLevelUpDialog.NeedToShow);
-        Click(TopMenu.Instance.transform.Find("boosterPlus").gameObject);
-        Tick(3);
-        Assert.Contains(UnityEngine.Object.FindObjectOfType<PaymentsDialog>().GetComponentsInChildren<SelravexUILabel>(), l => l.text == "500/1500");
+        Tick(4);
+        PaymentsDialog shop = UnityEngine.Object.FindObjectOfType<PaymentsDialog>();
+        Assert.Contains(shop.GetComponentsInChildren<SelravexUILabel>(), l => l.text == "500/1500");
+        Assert.Equal(500, shop.GetComponentInChildren<ProgressBar>().CurrentValue);
     }
 
     [Fact]
