@@ -101,6 +101,7 @@ namespace GameServer
 
         private selrizo.FullAllianceInfo Full(AllianceState s, bool withAnticipants)
         {
+            TodaysAds(s);
             selrizo.FullAllianceInfo info = new selrizo.FullAllianceInfo { alliance = s.Info };
             info.members.AddRange(s.Members);
             if (withAnticipants)
@@ -425,8 +426,7 @@ namespace GameServer
             if (refusal != null)
                 return refusal;
             long price = GameData.Int(GameData.Map(Data.Alliance["Ads"]), "Price");
-            if (s.Info.ads.ads_date / 86400000 < Now / 86400000)
-                s.Info.ads.ads_left_today = 1;
+            TodaysAds(s);
             if (s.Info.ads.ads_left_today <= 0)
                 return new Refusal(selrizo.RejectedReason.NEXT_MATCH_TIME);
             if (a.Club.boosters < price)
@@ -437,6 +437,13 @@ namespace GameServer
             foreach (Account m in Online(s, false))
                 m.Send("update_alliance", s.Info);
             return Broadcast(a, Ad(s, ChatLine(a, request.message)), null);
+        }
+
+        /// <summary>A new day gives the alliance its ad again, before the ads left are read or told.</summary>
+        private void TodaysAds(AllianceState s)
+        {
+            if (s.Info.ads.ads_date / 86400000 < Now / 86400000)
+                s.Info.ads.ads_left_today = 1;
         }
 
         private selrizo.ChatMessage Ad(AllianceState s, selrizo.CommonChatMessage line)
