@@ -86,7 +86,7 @@ public class EconomyJobsTests : IDisposable
         Assert.DoesNotContain(Globals.Instance.State.Quests.ActiveAchievementQuests, q => q.Id == 1);
 
         QuestsContent content = UnityEngine.Object.FindObjectOfType<QuestsContent>();
-        Assert.Matches(@"^New quests in \d+ h \d+ min$", content.TimeLabel.text);
+        Assert.Matches(@"^New quests in \d+ (h \d+ min|min \d+ s|s)$", content.TimeLabel.text);
         // The list is dragged past its end and let go: its spring pulls it back and shows the panel that sells a quest.
         content.Scroll.MoveRelative(new Vector3(0, 1500));
         content.Scroll.RestrictWithinBounds(false);

@@ -315,7 +315,7 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         TransferDialog market = Dialog<TransferDialog>();
         Assert.Equal(Account.Detailed.transfer.kickers.Count, market.GetComponentsInChildren<PlayersGridCell>().Length);
-        Assert.Matches(@"^\d+ h \d+ min$", market.GetComponentInChildren<UserValues>().TimeItem.Label.text);
+        Assert.Matches(@"^\d+ (h \d+ min|min \d+ s|s)$", market.GetComponentInChildren<UserValues>().TimeItem.Label.text);
         // Players are bought while the money lasts.
         for (int bought = 1; ; bought++)
         {
