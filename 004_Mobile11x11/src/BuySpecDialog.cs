@@ -44,7 +44,7 @@ public class BuySpecDialog : MainDialog
         }
         else if ( specType == SpecialistType.SCOUT )
         {
-            dialog.Title = "coach_buy_dialog_title";
+            dialog.Title = "scout_buy_dialog_title";
         }
 
 

@@ -169,6 +169,8 @@ public class AllianceJobsTests : IDisposable
         Tick(1);
         Close<JoinAllianceDialog>();
         ChatLayout chat = ChatLayout.Instance;
+        Assert.Equal(new[] { "Global", "Alliance", "Join an alliance to chat with its members." },
+            new[] { "globalTab", "allianceTab", "message" }.Select(o => chat.transform.Find(o + "/label").GetComponent<UILabel>().text));
         Assert.Equal(new[] { "Harbour Kings is recruiting", "Mountain Goats is recruiting" },
             chat.GetComponentsInChildren<ChatAdsRow>().Select(r => r.transform.Find("title").GetComponent<UILabel>().text));
 

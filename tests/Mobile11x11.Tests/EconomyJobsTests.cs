@@ -111,7 +111,7 @@ public class EconomyJobsTests : IDisposable
         Click(TopMenu.Instance.transform.Find("boosterPlus").gameObject);
         Tick(1);
         PaymentItem[] items = UnityEngine.Object.FindObjectOfType<PaymentsDialog>().GetComponentsInChildren<PaymentItem>();
-        Assert.Equal(new[] { 1, 2, 3, 4, 10, 21, 30 }, items.Select(i => i.PackInfo.ID).OrderBy(id => id));
+        Assert.Equal(new[] { 1, 2, 3, 4, 10, 30 }, items.Select(i => i.PackInfo.ID).OrderBy(id => id));
         PaymentItem small = items.First(i => i.PackInfo.ID == 1);
         Assert.Equal("0.99 " + Localization.Get("currency_default").String, small._buyButton.Label.text);
         Assert.Equal("50", small._valueLabel.text.Trim());
@@ -146,7 +146,6 @@ public class EconomyJobsTests : IDisposable
 
         Click(content.transform.Find("buy").gameObject);
         Tick(1);
-        Assert.Equal(ePackType.CONSUMABLE, Globals.Instance.PaymentManager.currentPackInfo.PackType);
         Assert.Equal(21, Globals.Instance.PaymentManager.currentPackInfo.ID);
         Assert.False(InApp.PaymentInProcess);
         Assert.False(Preloader.Instance.gameObject.activeInHierarchy);

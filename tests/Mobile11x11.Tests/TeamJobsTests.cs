@@ -50,14 +50,16 @@ public class TeamJobsTests : IDisposable
         Assert.Empty(Account.Detailed.kickers);
         UICamera.Click(Dialog<MessageDialog>().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
 
-        // The country's label opens the drop-down list of the countries; the one chosen closes it.
+        // The country's label opens the drop-down list of the countries, each listed once; the one chosen closes it.
         GameObject countries = Find(dialog, "Drop");
         Assert.False(countries.activeSelf);
         UICamera.Click(Find(dialog, "Country"));
         Assert.True(countries.activeSelf);
-        UICamera.Click(Find(dialog, "Drop/scroll/grid/6"));
+        string[] listed = Find(dialog, "Drop/scroll/grid").GetComponentsInChildren<Selravex.UI.SelravexUILabel>().Select(l => l.text).ToArray();
+        Assert.Equal(listed.Distinct(), listed);
+        UICamera.Click(Find(dialog, "Drop/scroll/grid/57"));
         Assert.False(countries.activeSelf);
-        Assert.Equal("country_germany", Find(dialog, "Country").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
+        Assert.Equal("country_deutschland", Find(dialog, "Country").GetComponent<Selravex.UI.SelravexUILabel>().Alias);
         dialog.GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "dynamo";
         Click(dialog, "save");
         Until(() => Dialog<ChooseCommandDialog>() == null);
@@ -65,7 +67,7 @@ public class TeamJobsTests : IDisposable
         Assert.Equal(18, Globals.Instance.State.Team.TeamList.Count);
         Assert.Equal(Account.Detailed.kickers.Select(k => k.id), Globals.Instance.State.Team.TeamList.Select(p => p.PlayerId));
         Assert.Equal("Dynamo", Account.Detailed.display_name);
-        Assert.Equal(6, Account.Club.country_id);
+        Assert.Equal(57, Account.Club.country_id);
         Assert.Equal(Globals.Instance.State.Team.CountryID, Account.Club.country_id);
     }
 
