@@ -15,6 +15,8 @@ namespace GameServer
     {
         public const string QuestsPush = "quests";
         public const int PaidQuestId = 47;
+        /// <summary>The PvP quest's goal: the Bronze league's (2) first division, III.</summary>
+        private const int PvpQuestDivision = 23;
 
         private class QuestGoal
         {
@@ -78,8 +80,9 @@ namespace GameServer
                 type = g.Type,
                 show = true,
                 total_progress = g.Total,
-                // A tactic quest names the general tactic to win with; the others show their goal.
-                description_param = g.Target == "TACTIC:" ? random.Next(0, 5) : g.Total,
+                // A tactic quest names the general tactic to win with, the PvP quest the league and division to reach
+                // (league×10+division, as the client reads it); the others show their goal.
+                description_param = g.Target == "TACTIC:" ? random.Next(0, 5) : g.Target == "PVP" ? PvpQuestDivision : g.Total,
                 reward = new selrizo.Reward
                 {
                     money = new selrizo.Int64ValueAndDelta { delta = g.Money },
