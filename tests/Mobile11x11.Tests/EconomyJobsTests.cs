@@ -87,10 +87,17 @@ public class EconomyJobsTests : IDisposable
 
         QuestsContent content = UnityEngine.Object.FindObjectOfType<QuestsContent>();
         Assert.Matches(@"^New quests in \d+ h \d+ min$", content.TimeLabel.text);
+        // The PvP quest names the league and the division to reach.
+        Assert.Equal("Reach the Bronze league III in PvP matches.", Row(43).Description.text);
+        // The panel that sells a quest, not yet filled, stands below the list's shown area.
+        Transform buyQuest = content.transform.Find("buyQuest");
+        Vector4 shown = content.Scroll.panel.baseClipRegion;
+        Assert.True(buyQuest.localPosition.y + buyQuest.GetComponent<UIWidget>().height / 2f <= shown.y - shown.w / 2);
         // The list is dragged past its end and let go: its spring pulls it back and shows the panel that sells a quest.
         content.Scroll.MoveRelative(new Vector3(0, 1500));
         content.Scroll.RestrictWithinBounds(false);
-        Tick(0.2f);
+        Tick(1.2f);
+        Assert.True(buyQuest.localPosition.y - buyQuest.GetComponent<UIWidget>().height / 2f >= shown.y - shown.w / 2);
         Assert.Equal("10", content.transform.Find("buyQuest/button/label").GetComponent<SelravexUILabel>().text.Trim());
         Click(content.transform.Find("buyQuest/button").gameObject);
         Tick(0.5f);
@@ -100,6 +107,8 @@ public class EconomyJobsTests : IDisposable
         Until(() => Row(GameService.PaidQuestId) != null);
         Assert.Contains(Globals.Instance.State.Quests.ActiveDailyQuests, q => q.Id == GameService.PaidQuestId);
         Assert.NotNull(Row(GameService.PaidQuestId));
+        // The bought tactic quest has no timer of its own: the day's countdown ends it.
+        Assert.False(Row(GameService.PaidQuestId).TimerLabel.gameObject.activeInHierarchy);
         Assert.Equal(GameService.StartBoosters - 10, Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.Equal(Club.boosters, Resources.GetResourceCount(eCurrency.E_BOOST));
     }

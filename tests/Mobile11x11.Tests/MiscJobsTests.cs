@@ -98,6 +98,8 @@ public class MiscJobsTests : IDisposable
         Tick(0.2f);
         SettingsDialog settings = Module<SettingsDialog>();
         Assert.Equal(SFSllxll.Instance.UserData.UserID.ToString(), Label(settings, "idValueLabel").text);
+        // Each switch has its caption beside the button that reads on or off.
+        Assert.Equal(new[] { "Sound", "Music", "Google Play" }, new[] { "soundLabel", "musicLabel", "gpgLabel" }.Select(n => Label(settings, n).text));
         UICamera.Click(settings.GetComponentsInChildren<DialogButton>().First(b => b.name == "sound").gameObject);
         Assert.True(Singleton<Settings>.Instance.MuteSound);
         Assert.Equal(1, PlayerPrefs.GetInt("MuteSound"));
@@ -105,12 +107,17 @@ public class MiscJobsTests : IDisposable
         // A tap on the flag shows its hint and opens the choice of language.
         UICamera.Click(settings.GetComponentInChildren<Flag>().gameObject);
         Tick(0.2f);
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<HeaderHint>());
+        Assert.Equal("Great Britain", Label(UnityEngine.Object.FindObjectOfType<HeaderHint>(), "label").text);
         ChooseLanguageDialog choose = Module<ChooseLanguageDialog>();
         UICamera.Click(choose.GetComponentsInChildren<Selravex.UI.SelravexUILabel>().First(l => l.name == "Russian").transform.parent.gameObject);
         Tick(0.2f);
         Assert.Equal(SystemLanguage.Russian, Localization.Language);
         Assert.Equal("Настройки", ((UILabel)settings.TitleLabel).text);
+        Assert.Equal("Звук", Label(settings, "soundLabel").text);
+        UICamera.Click(settings.GetComponentInChildren<Flag>().gameObject);
+        Tick(0.2f);
+        Assert.Contains("Россия", UnityEngine.Object.FindObjectsOfType<HeaderHint>().Select(h => Label(h, "label").text));
+        Module<ChooseLanguageDialog>().DestroyDialog();
 
         settings.DestroyDialog();
         Until(() => Account.Club.language == "Russian");

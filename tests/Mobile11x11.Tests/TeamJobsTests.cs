@@ -98,6 +98,8 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         UICamera.Click(tabs[1].gameObject);
         Tick(0.5f);
+        // No caption stands unfilled over the line-up (the opponent tab's stand hidden with the builder's own tabs).
+        Assert.DoesNotContain(builder.GetComponentsInChildren<UILabel>(), l => l.text.Contains("{"));
         // The pitch has room for the shirts' names.
         Assert.All(builder.GetComponentsInChildren<BuilderShirt>(), s => Assert.Equal(s.Player.LastName, s.LastName.text));
         // A double tap takes the first goalkeeper off the pitch, and one on the reserve's card puts him on.
