@@ -529,9 +529,9 @@ namespace Library11x11
 			}
 
 			/// <summary>
-			/// A light knock costs athleticism for a while; a heavy one takes the footballer off,
-			/// replaced from the bench (a substitute for his place if there is one) while
-			/// substitutions remain.
+			/// A light knock costs athleticism for a while; a heavy one takes the footballer off
+			/// (he leaves his place for the bench), replaced from the bench (a substitute for his
+			/// place if there is one) while substitutions remain.
 			/// </summary>
 			private void injure(FootballerOnField f, GameEventType type)
 			{
@@ -546,6 +546,7 @@ namespace Library11x11
 				}
 				TeamOnField team = f.team;
 				removeFromPitch(f);
+				f.footballer.CurrentPositionOnField = Positions.SUBSTITUTE;
 				if (_subsRemain.get(team.teamType) <= 0 || team.bench.Count == 0) return;
 				bool keeper = f.isGoalkeeper;
 				Footballer sub = team.bench.Find(b => (Position.GetPrimaryPosition(b.Position) == Positions.GK) == keeper) ?? team.bench[0];

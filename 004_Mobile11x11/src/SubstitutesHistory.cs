@@ -159,6 +159,12 @@ public class SubstitutesHistory : Singleton<SubstitutesHistory>
                 if (p.CurrentPositionOnField != Positions.NONE)
                 {
                     _initial.Add(p, p.CurrentPositionOnField);
+                    // A player injured in play goes off to the bench, so a reserve can come on for him.
+                    if (p.NotAllowedOnFieldByInjury)
+                    {
+                        Remove(p);
+                        p.CurrentPositionOnField = Positions.SUBSTITUTE;
+                    }
                 }
             }
             FieldInScheme.ValidPlayersCount = _initial.Count;

@@ -270,6 +270,69 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(played.Events, Events());
     }
 
+    [Fact]
+    public void InjuredPlayersLeaveTheirPlacesAndAReserveDraggedOnPlaysTheSecondHalf()
+    {
+        OpenMatchCentre();
+        UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
+        Until(() => Dialog<ChampionshipDialog>() != null);
+        // With this state the first half injures one of ours and one of theirs heavily; our substitute comes on, they have none.
+        _seed = 113;
+        Player[] injured = PlayToTheBreak(Library11x11.GameEventType.HeavyInjury);
+        Assert.Equal(new[] { Library11x11.TeamType.HOME, Library11x11.TeamType.GUEST }, injured.Select(p => p.TeamType));
+        // Ours has left his place to the substitute: the builder counts eleven, and Ready goes on.
+        Assert.Equal(Library11x11.Positions.SUBSTITUTE, injured[0].CurrentPositionOnField);
+        Assert.Equal(11, FieldInScheme.ValidPlayersCount);
+        Click(Dialog<BuilderDialog>(), "ready");
+        // Neither plays the second half: eleven of ours, ten of theirs.
+        Assert.Empty(PlaySecondHalf(11, 10).Intersect(injured));
+
+        // The next match, its wait skipped for boosters; with this state the first half injures one of ours lightly.
+        Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 2);
+        Click(Dialog<ChampionshipDialog>(), "image_value47");
+        Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
+        Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+        _seed = 5;
+        Player light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
+        // His place is free, "10/11": a reserve dragged into it makes eleven, and Ready plays him in the second half.
+        Assert.Contains("10/11", Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Select(b => b.Label.text));
+        Player reserve = Globals.Instance.State.Team.TeamList.First(p => p.CurrentPositionOnField == Library11x11.Positions.NONE && p.CanBeOnField() && p.Position != Library11x11.Positions.GK);
+        UICamera.Press(Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == reserve).gameObject);
+        Tick(0.5f);
+        UICamera.Release(Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(light.DefaultPosition).gameObject);
+        Tick(0.5f);
+        Click(Dialog<BuilderDialog>(), "ready");
+        Library11x11.Footballer[] played = PlaySecondHalf(11, 11);
+        Assert.Contains(reserve, played);
+        Assert.DoesNotContain(light, played);
+    }
+
+    /// <summary>Starts a championship match and plays its first half, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
+    private Player[] PlayToTheBreak(Library11x11.GameEventType injury)
+    {
+        StartMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
+        SkipToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => Dialog<BuilderDialog>() != null);
+        return Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.FIRST].SelectMany(f => f.GameEvents).OfType<Library11x11.GameEvent>()
+            .Where(e => e.EventType == injury).Select(e => (Player)e.FirstFootballer).ToArray();
+    }
+
+    /// <summary>Plays the second half on from the break's Ready to the match's end, each side as many in every frame as told; who played it.</summary>
+    private static Library11x11.Footballer[] PlaySecondHalf(int ours, int theirs)
+    {
+        Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.ContainsKey(Library11x11.TimeNumber.SECOND_TIME));
+        var frames = Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.SECOND_TIME];
+        Assert.Equal(new[] { (ours, theirs) }, frames.Select(f => (f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.HOME), f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.GUEST))).Distinct());
+        Library11x11.Footballer[] played = frames.SelectMany(f => f.FootballersCoords.Keys).Distinct().ToArray();
+        SkipToTheEnd();
+        Tick(0.2f);
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => SceneManager.GetActiveScene().name == "main_gui");
+        CloseHealDialogs();
+        return played;
+    }
+
     private static DivisionData Division { get { return Globals.Instance.State.Championship.CurrentDivision; } }
 
     [Fact]
@@ -311,23 +374,7 @@ public class MatchJobsTests : IDisposable
     /// </summary>
     private Score PlayMatch(Action start)
     {
-        // The device draws the match's seed from the engine's random numbers: a fixed state makes the match repeatable.
-        UnityEngine.Random.InitState(_seed++);
-        start();
-        Until(() => Dialog<BuilderDialog>() != null);
-        // The line-up is filled automatically (an injured player's place too), then the match starts.
-        Click(Dialog<BuilderDialog>(), "auto");
-        Click(Dialog<BuilderDialog>(), "start");
-        // After an earlier match (an injured player replaced, tired players) the warnings' buttons go on.
-        foreach (string next in new[] { "continue", "play" })
-        {
-            if (Dialog<MessageDialog>() != null)
-            {
-                Click(Dialog<MessageDialog>(), next);
-            }
-        }
-        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
-
+        StartMatch(start);
         var player = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>();
         UICamera.Click(player.transform.Find("Speed").gameObject);
         Assert.Equal(Viewer.eMatchTimeSpeed.x2, Viewer.TimeController.Instance.TimeSpeed);
@@ -384,6 +431,27 @@ public class MatchJobsTests : IDisposable
         Until(() => SceneManager.GetActiveScene().name == "main_gui");
         Tick(1);
         return score;
+    }
+
+    /// <summary>Starts a match with <paramref name="start"/>, through the builder to the viewer.</summary>
+    private void StartMatch(Action start)
+    {
+        // The device draws the match's seed from the engine's random numbers: a fixed state makes the match repeatable.
+        UnityEngine.Random.InitState(_seed++);
+        start();
+        Until(() => Dialog<BuilderDialog>() != null);
+        // The line-up is filled automatically (an injured player's place too), then the match starts.
+        Click(Dialog<BuilderDialog>(), "auto");
+        Click(Dialog<BuilderDialog>(), "start");
+        // After an earlier match (an injured player replaced, tired players) the warnings' buttons go on.
+        foreach (string next in new[] { "continue", "play" })
+        {
+            if (Dialog<MessageDialog>() != null)
+            {
+                Click(Dialog<MessageDialog>(), next);
+            }
+        }
+        Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
     }
 
     /// <summary>The media player's skip, until the period's statistics offer to go on.</summary>

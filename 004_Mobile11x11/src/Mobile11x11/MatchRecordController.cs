@@ -178,6 +178,12 @@ namespace Mobile11x11 {
 
             UpdateRoles(_matchOrder.OrderHome);
             _matchOrder.OrderHome.Tactic = Singleton<Globals>.Instance.State.Team.Tactic;
+
+            // The opponent's order follows the engine's substitutions in play: a player it took off
+            // injured has left his place to the substitute, and does not sit on the bench either.
+            PlayerList guest = Globals.Instance.State.CurrentMatch.Opponent.TeamList;
+            _matchOrder.OrderGuest.FirstTeam = guest.FindAll(p => p.CurrentPositionOnField != Positions.SUBSTITUTE).ConvertAll<Footballer>(p => p);
+            _matchOrder.OrderGuest.Substitutes = guest.FindAll(p => p.CurrentPositionOnField == Positions.SUBSTITUTE && p.CanBeOnReserve()).ConvertAll<Footballer>(p => p);
         }
 
         void Generate() {
