@@ -64,7 +64,12 @@ public class WTResultsDialog : MainDialog
         {
             SelravexUIRoot.Instance.GetModuleComponent<WTTournamentDialog>().DestroyDialog();
            
-            TutorialController.Instance.OnTrigger(eTutorTrigger.MAIN_GUI);
+            // Heal dialogs that the tournament dialog opened as these results closed take this
+            // frame's mount, so the tutorial resumes once they are closed.
+            if (Singleton<HealPlayersManager>.Instance.NeedToShow)
+                EventManager.Instance.addEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
+            else
+                TutorialController.Instance.OnTrigger(eTutorTrigger.MAIN_GUI);
         }
 
         // Only the notification overload sets Pvp_Notification, so the server confirmation is sent
@@ -80,6 +85,12 @@ public class WTResultsDialog : MainDialog
         {
             UserFeedback.ShowMessage();
         }
+    }
+
+    private static void OnHealDialogsClosed(ExtentionBehaviour.CallEventArgs arg)
+    {
+        EventManager.Instance.removeEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
+        TutorialController.Instance.OnTrigger(eTutorTrigger.MAIN_GUI);
     }
 
     public static WTResultsDialog Show(WTTournamentData tour)

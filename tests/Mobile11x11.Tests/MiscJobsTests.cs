@@ -296,9 +296,8 @@ public class MiscJobsTests : IDisposable
         TapTutorial("tutor_wt_final_txt", "TutorialWTPlay");
         Until(() => Module<BuilderDialog>() != null);
         Assert.NotNull(Module<BuilderDialog>());
-        // The match's seed, drawn at the start, fixed: this one leaves no one injured (a heal dialog after the cup's
-        // results would refuse the guide's next step).
-        UnityEngine.Random.InitState(9);
+        // The match's seed, drawn at the start, fixed: this one injures two of ours lightly in the second half.
+        UnityEngine.Random.InitState(19);
         UICamera.Click(GameObject.FindGameObjectWithTag("TutorialStartMatch"));
         Until(() => SceneManager.GetActiveScene().name == "Viewer");
         Assert.Equal("Viewer", SceneManager.GetActiveScene().name);
@@ -327,11 +326,21 @@ public class MiscJobsTests : IDisposable
         Until(() => echoed == "SUBSTITUTION");
         Assert.Equal("SUBSTITUTION", echoed);
         Assert.Contains("SUBSTITUTION", Account.Detailed.tutorials);
-        // The cup's results closed, the cup's screen goes with them and the guide goes on to the shop's build.
+        // The cup's results closed, the cup's screen goes with them and the heal dialogs open; once they are
+        // closed, the guide goes on to the shop's build.
         UICamera.Click(Module<MatchStatisticDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
         Until(() => Module<WTResultsDialog>() != null);
         Tick(0.5f);
         UICamera.Click(Module<WTResultsDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        Until(() => Module<HealPlayerDialog>() != null);
+        var injured = new System.Collections.Generic.HashSet<Player>();
+        while (Module<HealPlayerDialog>() != null)
+        {
+            injured.Add(Module<HealPlayerDialog>().GetComponentInChildren<HealPlayerContent>().Player);
+            UICamera.Click(Module<HealPlayerDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "cancel").Button.gameObject);
+            Tick(0.5f);
+        }
+        Assert.Equal(2, injured.Count);
         Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>()?.Message.Alias == "tutor_shop");
         Assert.Equal("tutor_shop", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.Alias);
         Until(() => Module<WTTournamentDialog>() == null);
