@@ -323,6 +323,8 @@ public class MiscJobsTests : IDisposable
         Until(() => Module<BuilderDialog>() == null);
         Assert.Null(Module<BuilderDialog>());
         SkipToTheEnd();
+        // The media player's time line marks both injuries on our side.
+        Assert.Equal(2, UnityEngine.Object.FindObjectOfType<MediaPlayerEventController>().playerEventParent.transform.Cast<Transform>().Count(t => t.name.StartsWith("LightInjuryIco")));
         Until(() => echoed == "SUBSTITUTION");
         Assert.Equal("SUBSTITUTION", echoed);
         Assert.Contains("SUBSTITUTION", Account.Detailed.tutorials);
