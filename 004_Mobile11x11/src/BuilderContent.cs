@@ -678,7 +678,9 @@ public class BuilderContent : ExtentionBehaviour
     {
         var tmp = "flag_" + Globals.Instance.State.CurrentMatch.Opponent.CountryID;
         opponentLabel.Format(tmp, " " + Globals.Instance.State.CurrentMatch.Opponent.UIName);
-        var spr = opponentLabel.GetComponentInChildren<SelravexUISprite>();
+        // The flags are found on hidden captions too: a PvP opponent is found while the tab's button and the
+        // opponent's panel are hidden.
+        var spr = opponentLabel.GetComponentInChildren<SelravexUISprite>(true);
 
         // A new Flag component is added on every call, so repeated calls stack several of them on
         // the same sprite.
@@ -690,7 +692,7 @@ public class BuilderContent : ExtentionBehaviour
         flag.GetComponent<BoxCollider>().center = new Vector3(flag.FlagSprite.width / 2f, 0);
 
         opponentPressedLabel.Format(tmp, " " + Globals.Instance.State.CurrentMatch.Opponent.UIName);
-         spr = opponentPressedLabel.GetComponentInChildren<SelravexUISprite>();
+         spr = opponentPressedLabel.GetComponentInChildren<SelravexUISprite>(true);
 
         flag = spr.gameObject.AddComponent<Flag>();
         flag.CountryID = Globals.Instance.State.CurrentMatch.Opponent.CountryID;

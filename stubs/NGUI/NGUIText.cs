@@ -78,16 +78,20 @@ public static class NGUIText
 		List<string> lines = new List<string>();
 		foreach (string para in (text ?? string.Empty).Split('\n'))
 		{
-			StringBuilder line = new StringBuilder();
-			foreach (string word in para.Split(' '))
+			// The spaces a paragraph starts with stay, as NGUI keeps them (a label's room for an image before its text).
+			int lead = para.Length - para.TrimStart(' ').Length;
+			StringBuilder line = new StringBuilder(para.Substring(0, lead));
+			bool first = true;
+			foreach (string word in para.Substring(lead).Split(' '))
 			{
-				string candidate = line.Length == 0 ? word : line + " " + word;
+				string candidate = first ? line + word : line.Length == 0 ? word : line + " " + word;
 				if (line.Length > 0 && LineWidth(candidate) > regionWidth)
 				{
 					lines.Add(line.ToString());
 					line.Length = 0;
 					candidate = word;
 				}
+				first = false;
 				// A word longer than the line is broken between characters.
 				while (LineWidth(candidate) > regionWidth && StripTags(candidate).Length > 1)
 				{

@@ -70,6 +70,15 @@ public class PvpJobsTests : IDisposable
         Click(Dialog<BuilderDialog>(), "search");
         Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
         Tick(0.5f);
+        // The opponent's tab names the club found, and on it the two teams' tables have room for the players' names.
+        BuilderContent builder = Dialog<BuilderDialog>().GetComponentInChildren<BuilderContent>();
+        Assert.EndsWith(" " + Globals.Instance.State.CurrentMatch.Opponent.UIName, builder.transform.Find("Tabs/btnOpponent/label").GetComponent<UILabel>().text);
+        UICamera.Click(builder.transform.Find("Tabs/btnOpponent").gameObject);
+        Tick(0.2f);
+        PlayerNameCell[] names = builder.GetComponentsInChildren<PlayerNameCell>();
+        Assert.Equal(Globals.Instance.State.Team.TeamList.Count + Globals.Instance.State.CurrentMatch.Opponent.TeamList.Count, names.Length);
+        Assert.All(names, c => Assert.Equal(c.Name.text, c.Name.processedText));
+        UICamera.Click(builder.transform.Find("Tabs/btnScheme").gameObject);
         Click(Dialog<BuilderDialog>(), "timer");
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
         int[] score = PlayToTheEnd();
@@ -352,6 +361,8 @@ public class PvpJobsTests : IDisposable
         long id = SFSllxll.Instance.UserData.UserID;
         SearchLeagueOpponent();
         Until(() => _server.Game.PvpSearches.Contains(id));
+        // While the search runs, the opponent's tab (its pressed look under the find button) has no caption to fill.
+        Assert.DoesNotContain(Dialog<BuilderDialog>().GetComponentsInChildren<UILabel>(), l => l.text.Contains("{"));
         Tick(Globals.Instance.Parms.TimeToStopSearchPvPOpponent);
         Until(() => Dialog<MessageDialog>() != null && !_server.Game.PvpSearches.Contains(id));
         Assert.Equal("pvp_search_cancel_title", Dialog<MessageDialog>().Title);
