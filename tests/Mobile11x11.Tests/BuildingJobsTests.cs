@@ -61,6 +61,13 @@ public class BuildingJobsTests : IDisposable
     public void BuildingsAreBuiltFinishedWithBoostersAndRefusedForWantOfMoney()
     {
         MapBuildingImage shop = Building(eBuildingType.SHOP);
+        // The club base's next level lists the buildings it opens after the list's heading.
+        Open(Building(eBuildingType.BASE), BuildingButtonType.Upgrade);
+        Transform opens = UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<ConstructionContent>().transform.Find("opportunities/newBuildingsLabel");
+        Assert.Equal("New buildings:", opens.Find("icon").GetComponent<UILabel>().text);
+        Assert.Matches(@"^ {15}Training field$", opens.GetComponent<UILabel>().text);
+        Click(UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
+        Tick(1);
         // The restaurant waits for the shop: its dialog's note says so, and a tap on the note shows the shop.
         Open(Building(eBuildingType.RESTAURANT), BuildingButtonType.Build);
         ConstructionContent restaurant = UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<ConstructionContent>();
