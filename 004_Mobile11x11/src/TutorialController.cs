@@ -10,6 +10,7 @@ public class TutorialController: MonoBehaviourSingleton<TutorialController>{
     List<TutorialChain> _chainsByCondition;
     eTutorMultiChain _currentMultichain;
     bool _skipped;
+    eTutorTrigger _triggerAfterHealDialogs;
 
     public TutorialController(): base(false){}
 
@@ -1250,6 +1251,7 @@ public class TutorialController: MonoBehaviourSingleton<TutorialController>{
         EventManager.Instance.removeEventListener(InGameEvent.BOOST_COUNT_CHANGE, CheckTutorSteps);
         EventManager.Instance.removeEventListener(InGameEvent.BUILDING_UPGRADE_END, CheckTutorSteps);
         EventManager.Instance.removeEventListener(InGameEvent.SFS_TUTORIAL_PROGRESS_UPDATE, ProgressUpdateCallback);
+        EventManager.Instance.removeEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
     }
 
     /// <summary>
@@ -1336,6 +1338,29 @@ public class TutorialController: MonoBehaviourSingleton<TutorialController>{
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Heal dialogs take the mount of the frame they are shown in, so while they are up the
+    /// trigger waits until they are closed (HEAL_DIALOGS_CLOSED).
+    /// </summary>
+    public void OnTriggerAfterHealDialogs(eTutorTrigger type)
+    {
+        if (Singleton<HealPlayersManager>.Instance.NeedToShow)
+        {
+            _triggerAfterHealDialogs = type;
+            EventManager.Instance.addEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
+        }
+        else
+        {
+            OnTrigger(type);
+        }
+    }
+
+    private void OnHealDialogsClosed(ExtentionBehaviour.CallEventArgs arg)
+    {
+        EventManager.Instance.removeEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
+        OnTrigger(_triggerAfterHealDialogs);
     }
 
     /// <summary>

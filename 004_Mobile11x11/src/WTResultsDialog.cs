@@ -66,10 +66,7 @@ public class WTResultsDialog : MainDialog
            
             // Heal dialogs that the tournament dialog opened as these results closed take this
             // frame's mount, so the tutorial resumes once they are closed.
-            if (Singleton<HealPlayersManager>.Instance.NeedToShow)
-                EventManager.Instance.addEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
-            else
-                TutorialController.Instance.OnTrigger(eTutorTrigger.MAIN_GUI);
+            TutorialController.Instance.OnTriggerAfterHealDialogs(eTutorTrigger.MAIN_GUI);
         }
 
         // Only the notification overload sets Pvp_Notification, so the server confirmation is sent
@@ -85,12 +82,6 @@ public class WTResultsDialog : MainDialog
         {
             UserFeedback.ShowMessage();
         }
-    }
-
-    private static void OnHealDialogsClosed(ExtentionBehaviour.CallEventArgs arg)
-    {
-        EventManager.Instance.removeEventListener(InGameEvent.HEAL_DIALOGS_CLOSED, OnHealDialogsClosed);
-        TutorialController.Instance.OnTrigger(eTutorTrigger.MAIN_GUI);
     }
 
     public static WTResultsDialog Show(WTTournamentData tour)

@@ -107,13 +107,13 @@ public class WTTournamentDialog : WorldTourDialog
         {
             WTResultsDialog.Show(_tournamentContent.Tournament);
             EventManager.Instance.addEventListener(InGameEvent.DIALOG_CLOSED, ShowHealDialogs);
+            TutorialController.Instance.OnTrigger(eTutorTrigger.WT_TOURNAMENT);
         }
         else
         {
             Singleton<HealPlayersManager>.Instance.ShowHealDialogs();
+            TutorialController.Instance.OnTriggerAfterHealDialogs(eTutorTrigger.WT_TOURNAMENT);
         }
-           
-        TutorialController.Instance.OnTrigger(eTutorTrigger.WT_TOURNAMENT);
     }
 
     private void ShowHealDialogs(CallEventArgs arg)

@@ -218,8 +218,8 @@ public class MiscJobsTests : IDisposable
         UICamera.Click(card);
         Until(() => place == null);
         TapTutorial("tutor_wt_auto_txt", "TutorialAutoScheme");
-        // The match's seed is drawn at the start; this one leaves no one injured (a heal dialog would come first).
-        UnityEngine.Random.InitState(2);
+        // The match's seed is drawn at the start; this one injures one of ours lightly.
+        UnityEngine.Random.InitState(6);
         TapTutorial("tutor_wt_start_txt", "TutorialStartMatch");
         // The viewer: the guide holds the match before it starts; a tap lets it play.
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Module<TutorialDialog>() != null);
@@ -243,8 +243,13 @@ public class MiscJobsTests : IDisposable
         }
         Until(() => echoed == "WORLD_TOUR");
         Assert.Equal("WORLD_TOUR", echoed);
-        // The cup goes on to its final: the cup's screen shows the first win's step; its tap closes the cup.
+        // The cup goes on to its final: the cup's screen opens the injured player's heal dialog; once it is closed,
+        // the cup's screen shows the first win's step, whose tap closes the cup.
         UICamera.Click(Module<MatchStatisticDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "continue").Button.gameObject);
+        Until(() => Module<HealPlayerDialog>() != null);
+        UICamera.Click(Module<HealPlayerDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "cancel").Button.gameObject);
+        Tick(0.5f);
+        Assert.Null(Module<HealPlayerDialog>());
         TapTutorial("tutor_wt_finish_txt");
         Until(() => echoed == "WT_FIRST_WIN");
         Assert.Null(Module<WTTournamentDialog>());
