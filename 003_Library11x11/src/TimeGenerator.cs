@@ -145,7 +145,8 @@ namespace Library11x11
 
 			/// <summary>
 			/// Puts the order's eleven on the pitch, after the substitutions made at the break,
-			/// without those sent off in earlier periods; the bench is the rest of the substitutes.
+			/// without those sent off in earlier periods; the bench is the rest of the substitutes,
+			/// without them too.
 			/// </summary>
 			private void lineUp(TeamOnField team)
 			{
@@ -176,6 +177,7 @@ namespace Library11x11
 				}
 				foreach (Footballer f in bench)
 				{
+					if (_order.sentOff.Contains(f)) continue;
 					f.TeamType = team.teamType;
 					team.bench.Add(f);
 				}
@@ -526,6 +528,8 @@ namespace Library11x11
 				_order.sentOff.Add(f.footballer);
 				gameEvent(card, f.team.teamType, f.footballer);
 				removeFromPitch(f);
+				// He leaves his place too, so the half-time builder counts the ten left.
+				f.footballer.CurrentPositionOnField = Positions.SUBSTITUTE;
 			}
 
 			/// <summary>

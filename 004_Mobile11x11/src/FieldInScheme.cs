@@ -609,6 +609,13 @@ public class FieldInScheme : ExtentionBehaviour
         foreach (var pair in subst)
         {
             BuilderShirt shirt = _shirts.Find(s => s.Player == pair.Key);
+            // An injured starter stays gone off, as SubstitutesHistory.Init left him, so a reserve
+            // can still come on for him.
+            if (shirt.Player.NotAllowedOnFieldByInjury)
+            {
+                SubstitutesHistory.Instance.Remove(shirt.Player);
+                continue;
+            }
             // Each shirt in the history is assumed to still be in _shirts; Find returns null
             // otherwise.
             shirt.Cell.UpdateUI();

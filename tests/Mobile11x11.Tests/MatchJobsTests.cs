@@ -242,6 +242,8 @@ public class MatchJobsTests : IDisposable
     [Fact]
     public void ReplayOfAPlayedMatchShowsItsScoreAndEvents()
     {
+        // With this state the match has a penalty, which the events tab does not list.
+        _seed = 1;
         OpenMatchCentre();
         UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
         Until(() => Dialog<ChampionshipDialog>() != null);
@@ -287,24 +289,34 @@ public class MatchJobsTests : IDisposable
         // Neither plays the second half: eleven of ours, ten of theirs.
         Assert.Empty(PlaySecondHalf(11, 10).Intersect(injured));
 
-        // The next match, its wait skipped for boosters; with this state the first half injures one of ours lightly.
+        // The next match, its wait skipped for boosters; with this state the first half sends one of ours off and injures another lightly.
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 2);
         Click(Dialog<ChampionshipDialog>(), "image_value47");
         Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
         Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
-        _seed = 5;
+        _seed = 1135;
         Player light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
-        // His place is free, "10/11": a reserve dragged into it makes eleven, and Ready plays him in the second half.
-        Assert.Contains("10/11", Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Select(b => b.Label.text));
+        Player sentOff = (Player)Viewer.DataController.Instance.GetAllGameEvents().Single(e => e.EventType == Library11x11.GameEventType.RedCard).FirstFootballer;
+        // The one sent off has left his place for good, the injured one's is free, "9/10": a reserve dragged into it makes ten;
+        // Cancel takes the reserve off and leaves the place free, and dragged on again, Ready plays him in the second half.
+        Assert.Contains("9/10", Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Select(b => b.Label.text));
         Player reserve = Globals.Instance.State.Team.TeamList.First(p => p.CurrentPositionOnField == Library11x11.Positions.NONE && p.CanBeOnField() && p.Position != Library11x11.Positions.GK);
-        UICamera.Press(Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == reserve).gameObject);
-        Tick(0.5f);
-        UICamera.Release(Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(light.DefaultPosition).gameObject);
-        Tick(0.5f);
+        Action dragOn = () =>
+        {
+            UICamera.Press(Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == reserve).gameObject);
+            Tick(0.5f);
+            UICamera.Release(Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(light.DefaultPosition).gameObject);
+            Tick(0.5f);
+        };
+        dragOn();
+        Click(Dialog<BuilderDialog>(), "cancel");
+        Tick(3);
+        Assert.Contains("9/10", Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Select(b => b.Label.text));
+        dragOn();
         Click(Dialog<BuilderDialog>(), "ready");
-        Library11x11.Footballer[] played = PlaySecondHalf(11, 11);
+        Library11x11.Footballer[] played = PlaySecondHalf(10, 11);
         Assert.Contains(reserve, played);
-        Assert.DoesNotContain(light, played);
+        Assert.Empty(played.Intersect(new[] { light, sentOff }));
     }
 
     /// <summary>Starts a championship match and plays its first half, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
@@ -325,6 +337,10 @@ public class MatchJobsTests : IDisposable
         var frames = Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.SECOND_TIME];
         Assert.Equal(new[] { (ours, theirs) }, frames.Select(f => (f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.HOME), f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.GUEST))).Distinct());
         Library11x11.Footballer[] played = frames.SelectMany(f => f.FootballersCoords.Keys).Distinct().ToArray();
+        // Each of our substitutions, at the break or the engine's in play, is taken once off those allowed.
+        int substitutions = Viewer.DataController.Instance.gameFrames.Values.SelectMany(f => f).SelectMany(f => f.GameEvents).OfType<Library11x11.GameEvent>()
+            .Count(e => e.EventType == Library11x11.GameEventType.Substitution && e.InitiatorTeam == Library11x11.TeamType.HOME);
+        Assert.Equal(Globals.Instance.Parms.MaxSubstCount - substitutions, Viewer.DataController.Instance.MatchStatistic.SubstitutionsRemains.Home);
         SkipToTheEnd();
         Tick(0.2f);
         Click(Dialog<MatchStatisticDialog>(), "continue");

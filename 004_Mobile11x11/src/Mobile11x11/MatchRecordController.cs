@@ -596,13 +596,14 @@ namespace Mobile11x11 {
             Globals.Instance.State.CurrentMatch.Opponent.UpdateLastTimeTop11();
             Globals.Instance.State.Team.UpdateLastTimeTop11();
             // Substitutions made before this half are taken off the remaining count for the local
-            // side only. For example, 3 left at home with 2 made in the history leaves Home = 1.
+            // side only. For example, 3 left at home with 2 made at the break leaves Home = 1. They
+            // are the order's (the history is emptied by then, and counts those made earlier too).
             if (number != TimeNumber.FIRST) {
                 Scores newRemains = Singleton<Viewer.DataController>.Instance.MatchStatistic.SubstitutionsRemains;
                 if (Singleton<Viewer.DataController>.Instance.LocalTeamIsHome) {
-                    newRemains = new Scores(newRemains.Home - Singleton<SubstitutesHistory>.Instance.SubstCount, newRemains.Guest);
+                    newRemains = new Scores(newRemains.Home - o.OrderHome.SubstitutionsInHalfTime.Count, newRemains.Guest);
                 } else {
-                    newRemains = new Scores(newRemains.Home, newRemains.Guest - Singleton<SubstitutesHistory>.Instance.SubstCount);
+                    newRemains = new Scores(newRemains.Home, newRemains.Guest - o.OrderGuest.SubstitutionsInHalfTime.Count);
                 }
                 Singleton<Viewer.DataController>.Instance.MatchStatistic.SubstitutionsRemains = newRemains;
             }

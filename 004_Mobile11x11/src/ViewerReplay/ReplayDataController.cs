@@ -71,7 +71,6 @@ namespace ViewerReplay
 						case GameEventType.YellowCard:
 						case GameEventType.RedCard:
 						case GameEventType.SecondYellowCard:
-						case GameEventType.PENALTY:
 						case GameEventType.Substitution:
 							// Global frame = the frame's index within its period plus the frame
 							// counts of all earlier periods.
