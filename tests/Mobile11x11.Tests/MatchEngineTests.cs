@@ -120,10 +120,12 @@ namespace Mobile11x11.Tests
 			var order = Match(16);
 			var record = Generator.generateAutobalancedTime(order, TimeNumber.FIRST, new Statistics(), true);
 
-			// The next half's eleven, as MatchRecordController.UpdateMatchOrder takes them: each with a place on the pitch, but those the kept half took off.
+			// The next half's eleven, as MatchRecordController.UpdateMatchOrder takes them: each with a place on the pitch, but those the kept half took off;
+			// one it sent off (a guest) has left his place and is not replaced.
 			var off = record.GameEvents.OfType<GameEvent>().Where(e => e.EventType == GameEventType.Substitution).Select(e => e.FirstFootballer).ToList();
+			var sentOff = record.GameEvents.OfType<GameEvent>().Where(e => e.EventType == GameEventType.RedCard || e.EventType == GameEventType.SecondYellowCard).Select(e => e.FirstFootballer).ToList();
 			foreach (var side in new[] { order.OrderHome, order.OrderGuest })
-				Assert.Equal(11, side.FirstTeam.Concat(side.Substitutes).Count(f => f.CurrentPositionOnField != Positions.SUBSTITUTE && !off.Contains(f)));
+				Assert.Equal(11 - side.FirstTeam.Count(sentOff.Contains), side.FirstTeam.Concat(side.Substitutes).Count(f => f.CurrentPositionOnField != Positions.SUBSTITUTE && !off.Contains(f)));
 		}
 
 		[Fact]
