@@ -296,11 +296,7 @@ public class MatchJobsTests : IDisposable
         Player light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
         // His place is free, "10/11": a reserve dragged into it makes eleven, and Ready plays him in the second half.
         Assert.Contains("10/11", Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Select(b => b.Label.text));
-        Player reserve = Globals.Instance.State.Team.TeamList.First(p => p.CurrentPositionOnField == Library11x11.Positions.NONE && p.CanBeOnField() && p.Position != Library11x11.Positions.GK);
-        UICamera.Press(Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == reserve).gameObject);
-        Tick(0.5f);
-        UICamera.Release(Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(light.DefaultPosition).gameObject);
-        Tick(0.5f);
+        Player reserve = DragReserveInto(light);
         Click(Dialog<BuilderDialog>(), "ready");
         Library11x11.Footballer[] played = PlaySecondHalf(11, 11);
         Assert.Contains(reserve, played);
@@ -314,8 +310,25 @@ public class MatchJobsTests : IDisposable
         SkipToTheEnd();
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => Dialog<BuilderDialog>() != null);
-        return Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.FIRST].SelectMany(f => f.GameEvents).OfType<Library11x11.GameEvent>()
+        return Injured(Library11x11.TimeNumber.FIRST, injury);
+    }
+
+    /// <summary>The players of both sides that <paramref name="period"/> injured with <paramref name="injury"/>.</summary>
+    private static Player[] Injured(Library11x11.TimeNumber period, Library11x11.GameEventType injury)
+    {
+        return Viewer.DataController.Instance.gameFrames[period].SelectMany(f => f.GameEvents).OfType<Library11x11.GameEvent>()
             .Where(e => e.EventType == injury).Select(e => (Player)e.FirstFootballer).ToArray();
+    }
+
+    /// <summary>At the break's builder, a reserve who can play dragged into the place <paramref name="injured"/> left free; the reserve.</summary>
+    private static Player DragReserveInto(Player injured)
+    {
+        Player reserve = Globals.Instance.State.Team.TeamList.First(p => p.CurrentPositionOnField == Library11x11.Positions.NONE && p.CanBeOnField() && p.Position != Library11x11.Positions.GK);
+        UICamera.Press(Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == reserve).gameObject);
+        Tick(0.5f);
+        UICamera.Release(Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(injured.DefaultPosition).gameObject);
+        Tick(0.5f);
+        return reserve;
     }
 
     /// <summary>Plays the second half on from the break's Ready to the match's end, each side as many in every frame as told; who played it.</summary>
@@ -391,8 +404,13 @@ public class MatchJobsTests : IDisposable
         while (MatchRecordController.Instance.needGenerateAditionTimes)
         {
             int periods = Viewer.DataController.Instance.gameFrames.Count;
+            // No rewards are shown at the break.
+            Assert.False(Dialog<MatchStatisticDialog>().GetComponentInChildren<MatchResultContent>(true).transform.Find("Rewards").gameObject.activeSelf);
             Click(Dialog<MatchStatisticDialog>(), "continue");
             Until(() => Dialog<BuilderDialog>() != null);
+            // Each of ours the half injured lightly has left his place free ("10/11"): a reserve dragged into it makes eleven, and Ready goes on.
+            foreach (Player light in Injured(Viewer.DataController.Instance.gameFrames.Keys.Max(), Library11x11.GameEventType.LightInjury).Where(p => Globals.Instance.State.Team.TeamList.Contains(p)))
+                DragReserveInto(light);
             Click(Dialog<BuilderDialog>(), "ready");
             Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods);
             SkipToTheEnd();
@@ -415,6 +433,9 @@ public class MatchJobsTests : IDisposable
         Assert.Equal(score.Player + ":" + score.Opponent, Label(result, "_scoreLbl"));
         score.Reward = new[] { "_moneyLbl", "_xpLbl" }.Select(f => (UILabel)typeof(MatchResultContent).GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(result))
             .Select(l => l.parent.gameObject.activeSelf ? long.Parse(l.text) : 0).ToArray();
+        // Each reward shown stands under its caption.
+        Assert.All(result.transform.Find("Rewards").GetComponentsInChildren<Selravex.UI.SelravexUILabel>().Where(l => l.name == "Label"),
+            l => Assert.Equal((string)Localization.Get("match_reward_" + l.transform.parent.name.ToLower()), l.transform.parent.Find("Caption").GetComponent<UILabel>().text));
         Library11x11.GameEvent[] ours = data.GetAllGameEvents().Where(e => e.InitiatorTeam == (home ? Library11x11.TeamType.HOME : Library11x11.TeamType.GUEST) && e.FirstFootballer != null).ToArray();
         score.Injured = ours.Where(e => e.EventType == Library11x11.GameEventType.LightInjury || e.EventType == Library11x11.GameEventType.HeavyInjury).Select(e => e.FirstFootballer.Number).Distinct().OrderBy(n => n).ToArray();
         score.BookedOnly = ours.Where(e => e.EventType == Library11x11.GameEventType.YellowCard).Select(e => e.FirstFootballer.Number).Except(score.Injured).ToArray();

@@ -67,9 +67,13 @@ public class PvpJobsTests : IDisposable
         UICamera.Click(Dialog<MyLeagueListContent>().playBtn.gameObject);
         Until(() => Dialog<BuilderDialog>() != null);
         Tick(0.5f);
+        // The builder's bottom offers the auto line-up and the search; once an opponent is found, the auto line-up and the line-up's countdown.
+        Assert.Equal(new[] { "auto", "search" }, BottomButtons().Select(b => b.Label.Alias));
         Click(Dialog<BuilderDialog>(), "search");
         Until(() => Dialog<BuilderDialog>().GetComponentsInChildren<DialogButton>().Any(b => b.Label.Alias == "timer"));
         Tick(0.5f);
+        Assert.Equal(new[] { "auto", "timer" }, BottomButtons().Select(b => b.Label.Alias));
+        Assert.Matches(@"\d+ s", BottomButtons()[1].Label.text);
         // The opponent's tab names the club found, and on it the two teams' tables have room for the players' names.
         BuilderContent builder = Dialog<BuilderDialog>().GetComponentInChildren<BuilderContent>();
         Assert.EndsWith(" " + Globals.Instance.State.CurrentMatch.Opponent.UIName, builder.transform.Find("Tabs/btnOpponent/label").GetComponent<UILabel>().text);
@@ -438,7 +442,11 @@ public class PvpJobsTests : IDisposable
             int periods = Viewer.DataController.Instance.gameFrames.Count;
             Click(Dialog<MatchStatisticDialog>(), "continue_timer");
             Until(() => Dialog<BuilderDialog>() != null);
-            Click(Dialog<BuilderDialog>(), "ready");
+            // The break's line-up is confirmed on its countdown; a team a player short (one sent off) has no confirm, and the countdown's end sends it.
+            if (BottomButtons().Any(b => b.Label.Alias == "timer"))
+                Click(Dialog<BuilderDialog>(), "timer");
+            else
+                Until(() => Dialog<BuilderDialog>() == null);
             // The half plays once the opponent is ready to view it too.
             Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods && !Preloader.Instance.Active);
             UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
@@ -462,6 +470,12 @@ public class PvpJobsTests : IDisposable
         PVPTournamentGridCell rookie = Dialog<PVPTournamentListDialog>().GetComponentsInChildren<PVPTournamentGridCell>().First(c => c.Tour.id == 1);
         Until(() => rookie.Button.gameObject.activeInHierarchy && Globals.Instance.Parms.PvPTournamentParams.GetSectionParams(ePvPTournSection.CLASSIC).GetOpenTime() > 2);
         return rookie;
+    }
+
+    /// <summary>The buttons the builder shows at its bottom.</summary>
+    private static DialogButton[] BottomButtons()
+    {
+        return Dialog<BuilderDialog>().GetComponentInChildren<BuilderBotButtonCntr>().GetComponentsInChildren<DialogButton>();
     }
 
     private static T Dialog<T>() where T : Component
