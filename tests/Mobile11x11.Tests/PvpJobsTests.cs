@@ -446,7 +446,7 @@ public class PvpJobsTests : IDisposable
             if (BottomButtons().Any(b => b.Label.Alias == "timer"))
                 Click(Dialog<BuilderDialog>(), "timer");
             else
-                Until(() => Dialog<BuilderDialog>() == null);
+                Until(() => Selravex.Utils.GlobalTimer.GetTime >= Globals.Instance.TimeInfo.PvPStartTime);
             // The half plays once the opponent is ready to view it too.
             Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.Count > periods && !Preloader.Instance.Active);
             UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
