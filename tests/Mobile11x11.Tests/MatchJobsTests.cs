@@ -307,11 +307,15 @@ public class MatchJobsTests : IDisposable
         Assert.DoesNotContain(light, played);
     }
 
-    /// <summary>Starts a championship match and plays its first half, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
+    /// <summary>Starts a championship match and plays its first half, its last seconds at x1 from the progress slider dragged near its end, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
     private Player[] PlayToTheBreak(Library11x11.GameEventType injury)
     {
         StartMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
-        SkipToTheEnd();
+        UISlider progress = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().GetComponentInChildren<UISlider>();
+        UICamera.Press(progress.thumb.gameObject);
+        progress.value = 0.99f;
+        UICamera.Release(progress.thumb.gameObject);
+        Until(() => Dialog<MatchStatisticDialog>() != null);
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => Dialog<BuilderDialog>() != null);
         return Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.FIRST].SelectMany(f => f.GameEvents).OfType<Library11x11.GameEvent>()
@@ -322,6 +326,9 @@ public class MatchJobsTests : IDisposable
     private static Library11x11.Footballer[] PlaySecondHalf(int ours, int theirs)
     {
         Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.ContainsKey(Library11x11.TimeNumber.SECOND_TIME));
+        // The break went by in well under 3 s: the second half plays on at x1, its end not called 3 s after the first half's banner.
+        Tick(4);
+        Assert.Null(Dialog<MatchStatisticDialog>());
         var frames = Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.SECOND_TIME];
         Assert.Equal(new[] { (ours, theirs) }, frames.Select(f => (f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.HOME), f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.GUEST))).Distinct());
         Library11x11.Footballer[] played = frames.SelectMany(f => f.FootballersCoords.Keys).Distinct().ToArray();

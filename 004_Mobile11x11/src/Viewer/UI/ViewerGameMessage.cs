@@ -231,8 +231,10 @@ namespace Viewer.UI
                     var mtype = Singleton<DataController>.Instance.MatchType;         
 
                     // The dialog opens only at the end of the last period and never for PVP league
-                    // or tournament matches.
-                    if( lastTimeNumber == currentTimeNumber && mtype != Mobile11x11.eMatchType.PVP_LEAGUE &&
+                    // or tournament matches: the match's last period, none left to generate (an
+                    // earlier period's end is the time controller's).
+                    if( !Singleton<Mobile11x11.MatchRecordController>.Instance.needGenerateAditionTimes &&
+                        lastTimeNumber == currentTimeNumber && mtype != Mobile11x11.eMatchType.PVP_LEAGUE &&
                         mtype != Mobile11x11.eMatchType.PVP_TOURNAMENT )
                     {
                         // The delay shrinks with playback speed, for example 3 seconds at speed 1
