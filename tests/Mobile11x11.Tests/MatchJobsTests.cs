@@ -256,6 +256,15 @@ public class MatchJobsTests : IDisposable
         Assert.Single(Globals.Instance.State.ReplayController.Replays);
         Click(Dialog<ReplaysDialog>(), "play");
         Until(() => SceneManager.GetActiveScene().name == "ReplayViewer" && ViewerReplay.ReplayTimeController.Instance.Frame > 0);
+        // The replay plays on at x1 from the progress slider dragged to just before the first card, which the referee hands to the booked player's shirt.
+        var exceptions = new System.Collections.Generic.List<string>();
+        Application.LogCallback logged = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text + stack); };
+        Application.logMessageReceived += logged;
+        int card = ViewerReplay.ReplayDataController.Instance.GetAllVisibleGameEvents().First(e => e.gEvent.EventType == Library11x11.GameEventType.YellowCard).frame;
+        DragProgress((card - 10f) / ViewerReplay.ReplayTimeController.Instance.TottalCountGameFrame);
+        Tick(3);
+        Application.logMessageReceived -= logged;
+        Assert.Empty(exceptions);
         Until(() =>
         {
             if (Dialog<MatchStatisticDialog>() != null)
@@ -311,10 +320,7 @@ public class MatchJobsTests : IDisposable
     private Player[] PlayToTheBreak(Library11x11.GameEventType injury)
     {
         StartMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
-        UISlider progress = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().GetComponentInChildren<UISlider>();
-        UICamera.Press(progress.thumb.gameObject);
-        progress.value = 0.99f;
-        UICamera.Release(progress.thumb.gameObject);
+        DragProgress(0.99f);
         Until(() => Dialog<MatchStatisticDialog>() != null);
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => Dialog<BuilderDialog>() != null);
@@ -474,6 +480,15 @@ public class MatchJobsTests : IDisposable
             UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
             return false;
         });
+    }
+
+    /// <summary>The media player's progress slider dragged to <paramref name="value"/>, the share of the match played.</summary>
+    private static void DragProgress(float value)
+    {
+        UISlider progress = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().GetComponentInChildren<UISlider>();
+        UICamera.Press(progress.thumb.gameObject);
+        progress.value = value;
+        UICamera.Release(progress.thumb.gameObject);
     }
 
     /// <summary>The heal dialogs shown after a match, one for each player it injured, each closed with cancel; how many.</summary>
