@@ -258,6 +258,15 @@ public class MatchJobsTests : IDisposable
         Assert.Single(Globals.Instance.State.ReplayController.Replays);
         Click(Dialog<ReplaysDialog>(), "play");
         Until(() => SceneManager.GetActiveScene().name == "ReplayViewer" && ViewerReplay.ReplayTimeController.Instance.Frame > 0);
+        // The replay plays on at x1 from the progress slider dragged to just before the first card, which the referee hands to the booked player's shirt.
+        var exceptions = new System.Collections.Generic.List<string>();
+        Application.LogCallback logged = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text + stack); };
+        Application.logMessageReceived += logged;
+        int card = ViewerReplay.ReplayDataController.Instance.GetAllVisibleGameEvents().First(e => e.gEvent.EventType == Library11x11.GameEventType.YellowCard).frame;
+        DragProgress((card - 10f) / ViewerReplay.ReplayTimeController.Instance.TottalCountGameFrame);
+        Tick(3);
+        Application.logMessageReceived -= logged;
+        Assert.Empty(exceptions);
         Until(() =>
         {
             if (Dialog<MatchStatisticDialog>() != null)
@@ -311,11 +320,12 @@ public class MatchJobsTests : IDisposable
         Assert.Empty(played.Intersect(new[] { light, sentOff }));
     }
 
-    /// <summary>Starts a championship match and plays its first half, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
+    /// <summary>Starts a championship match and plays its first half, its last seconds at x1 from the progress slider dragged near its end, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
     private Player[] PlayToTheBreak(Library11x11.GameEventType injury)
     {
         StartMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
-        SkipToTheEnd();
+        DragProgress(0.99f);
+        Until(() => Dialog<MatchStatisticDialog>() != null);
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => Dialog<BuilderDialog>() != null);
         return Injured(Library11x11.TimeNumber.FIRST, injury);
@@ -343,6 +353,9 @@ public class MatchJobsTests : IDisposable
     private static Library11x11.Footballer[] PlaySecondHalf(int ours, int theirs)
     {
         Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.ContainsKey(Library11x11.TimeNumber.SECOND_TIME));
+        // The break went by in well under 3 s: the second half plays on at x1, its end not called 3 s after the first half's banner.
+        Tick(4);
+        Assert.Null(Dialog<MatchStatisticDialog>());
         var frames = Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.SECOND_TIME];
         Assert.Equal(new[] { (ours, theirs) }, frames.Select(f => (f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.HOME), f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.GUEST))).Distinct());
         Library11x11.Footballer[] played = frames.SelectMany(f => f.FootballersCoords.Keys).Distinct().ToArray();
@@ -500,6 +513,15 @@ public class MatchJobsTests : IDisposable
             UICamera.Click(UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().transform.Find("Skip").gameObject);
             return false;
         });
+    }
+
+    /// <summary>The media player's progress slider dragged to <paramref name="value"/>, the share of the match played.</summary>
+    private static void DragProgress(float value)
+    {
+        UISlider progress = UnityEngine.Object.FindObjectOfType<Viewer.UI.MediaPlayerModuleController>().GetComponentInChildren<UISlider>();
+        UICamera.Press(progress.thumb.gameObject);
+        progress.value = value;
+        UICamera.Release(progress.thumb.gameObject);
     }
 
     /// <summary>The heal dialogs shown after a match, one for each player it injured, each closed with cancel; how many.</summary>
