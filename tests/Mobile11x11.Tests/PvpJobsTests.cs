@@ -116,10 +116,7 @@ public class PvpJobsTests : IDisposable
         Start();
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
         Assert.Equal(match, Account.Detailed.login_notifications.pvp_match_id_to_restore);
-        PlayToTheEnd();
-        Click(Dialog<MatchStatisticDialog>(), "continue");
-        Until(() => SceneManager.GetActiveScene().name == "main_gui");
-        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+        PlayRestoredMatchToTheEnd();
     }
 
     [Fact]
@@ -141,10 +138,7 @@ public class PvpJobsTests : IDisposable
         Assert.InRange(Globals.Instance.TimeInfo.PvPStartTime, start - 1, start);
         Click(Dialog<BuilderDialog>(), "timer");
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
-        PlayToTheEnd();
-        Click(Dialog<MatchStatisticDialog>(), "continue");
-        Until(() => SceneManager.GetActiveScene().name == "main_gui");
-        Assert.Equal(0, Account.Detailed.login_notifications.pvp_match_id_to_restore);
+        PlayRestoredMatchToTheEnd();
     }
 
     [Fact]
@@ -157,6 +151,12 @@ public class PvpJobsTests : IDisposable
         Host.Reset();
         Start();
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        PlayRestoredMatchToTheEnd();
+    }
+
+    /// <summary>A restored match played to its end and its statistics closed: the server holds no match to restore.</summary>
+    private void PlayRestoredMatchToTheEnd()
+    {
         PlayToTheEnd();
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => SceneManager.GetActiveScene().name == "main_gui");
