@@ -217,8 +217,8 @@ public class MatchRestoreManager
         if (matchToRestore.start_view_time >= 0)
         {
             float rewindTime = 0;
-            float serverTime = Globals.Instance.GetSelravexTime();
-            float clientTime = Utils.ConvertServerTimeFromMs(matchToRestore.start_view_time);
+            long serverTime = Globals.Instance.GetSelravexTime();
+            long clientTime = Utils.ConvertServerTimeFromMs(matchToRestore.start_view_time);
             // Seconds since playback started on the server; non-positive or infinite values skip
             // the rewind.
             rewindTime = serverTime - clientTime;

@@ -146,11 +146,13 @@ public class PvpJobsTests : IDisposable
     {
         FindLeagueOpponent();
 
-        // Restarted once the line-up's time has run out, the program finds the first half under way and plays it on.
-        _server.Game.TimeOffset += GameService.LineUpSeconds * 1000;
+        // Restarted once the line-up's time has run out, the program finds the first half under way, at the minute the server's half has reached, and plays it on.
+        long halfStart = Globals.Instance.TimeInfo.PvPStartTime;
+        _server.Game.TimeOffset += (GameService.LineUpSeconds + 30) * 1000;
         Host.Reset();
         Start();
         Until(() => SceneManager.GetActiveScene().name == "Viewer" && Viewer.TimeController.Instance.Frame > 0);
+        Assert.InRange(Viewer.TimeController.Instance.Time - (Globals.Instance.GetSelravexTime() - halfStart), -2, 2);
         PlayRestoredMatchToTheEnd();
     }
 
