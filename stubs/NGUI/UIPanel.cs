@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIPanel, UIRoot and UIDrawCall (outside code that can't be had): a panel keeps
-// its depth, alpha and clip region; the root lists itself for the screens to find. Nothing is drawn.
+// its depth, alpha and clip region (which, when it clips, hides the widgets outside it); the root lists
+// itself for the screens to find. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -72,6 +73,21 @@ public class UIPanel : UIRect
 	public static UIPanel Find(Transform trans)
 	{
 		return trans != null ? trans.GetComponentInParent<UIPanel>() : null;
+	}
+
+	/// <summary>Whether any of the widget lies inside the clip region of this panel and of each clipping panel above it.</summary>
+	public bool IsVisible(UIWidget w)
+	{
+		Vector3[] c = w.worldCorners;
+		foreach (UIPanel p in GetComponentsInParent<UIPanel>())
+		{
+			if (p.clipping == UIDrawCall.Clipping.None) continue;
+			Vector4 cr = p.finalClipRegion;
+			Vector3 a = p.cachedTransform.InverseTransformPoint(c[0]), b = p.cachedTransform.InverseTransformPoint(c[2]);
+			if (Mathf.Max(a.x, b.x) < cr.x - cr.z * 0.5f || Mathf.Min(a.x, b.x) > cr.x + cr.z * 0.5f ||
+				Mathf.Max(a.y, b.y) < cr.y - cr.w * 0.5f || Mathf.Min(a.y, b.y) > cr.y + cr.w * 0.5f) return false;
+		}
+		return true;
 	}
 
 	/// <summary>Widgets are drawn again on the next frame; nothing is drawn in the stand-in.</summary>

@@ -137,6 +137,9 @@ public class UIWidget : UIRect
 		}
 	}
 
+	/// <summary>Whether the widget is drawn: active, under a panel, and not clipped away by the panels above it.</summary>
+	public bool isVisible { get { return NGUITools.GetActive(this) && panel != null && panel.IsVisible(this); } }
+
 	public void RemoveFromPanel() { mPanel = null; }
 
 	public virtual void MarkAsChanged() { }

@@ -89,17 +89,18 @@ public class EconomyJobsTests : IDisposable
         Assert.Matches(@"^New quests in \d+ (h \d+ min|min \d+ s|s)$", content.TimeLabel.text);
         // The PvP quest names the league and the division to reach.
         Assert.Equal("Reach the Bronze league III in PvP matches.", Row(43).Description.text);
-        // The panel that sells a quest, not yet filled, stands below the list's shown area.
-        Transform buyQuest = content.transform.Find("buyQuest");
-        Vector4 shown = content.Scroll.panel.baseClipRegion;
-        Assert.True(buyQuest.localPosition.y + buyQuest.GetComponent<UIWidget>().height / 2f <= shown.y - shown.w / 2);
+        // The panel that sells a quest, not yet filled, is clipped away below the list's shown area: no "{1}" shows.
+        SelravexUILabel price = content.transform.Find("buyQuestArea/buyQuest/button/label").GetComponent<SelravexUILabel>();
+        Assert.False(price.isVisible);
+        Assert.DoesNotContain(content.GetComponentsInChildren<UILabel>(), l => l.isVisible && l.text.Contains("{1}"));
         // The list is dragged past its end and let go: its spring pulls it back and shows the panel that sells a quest.
         content.Scroll.MoveRelative(new Vector3(0, 1500));
         content.Scroll.RestrictWithinBounds(false);
         Tick(1.2f);
-        Assert.True(buyQuest.localPosition.y - buyQuest.GetComponent<UIWidget>().height / 2f >= shown.y - shown.w / 2);
-        Assert.Equal("10", content.transform.Find("buyQuest/button/label").GetComponent<SelravexUILabel>().text.Trim());
-        Click(content.transform.Find("buyQuest/button").gameObject);
+        Assert.True(price.isVisible);
+        Assert.DoesNotContain(content.GetComponentsInChildren<UILabel>(), l => l.isVisible && l.text.Contains("{1}"));
+        Assert.Equal("10", price.text.Trim());
+        Click(price.transform.parent.gameObject);
         Tick(0.5f);
         MessageDialog warning = UnityEngine.Object.FindObjectsOfType<MessageDialog>().Last();
         Assert.Equal("quest_purchase_warning", warning.Label.Alias);

@@ -250,6 +250,9 @@ public class MiscJobsTests : IDisposable
         UICamera.Click(Module<HealPlayerDialog>().GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "cancel").Button.gameObject);
         Tick(0.5f);
         Assert.Null(Module<HealPlayerDialog>());
+        // The semi-final won, the final still to play: the step greets a first win, not the cup's.
+        Until(() => Module<TutorialDialog>()?.GetComponentInChildren<TutorialContent>() != null);
+        Assert.Equal("You won your first match! Congratulations!", Module<TutorialDialog>().GetComponentInChildren<TutorialContent>().Message.text);
         TapTutorial("tutor_wt_finish_txt");
         Until(() => echoed == "WT_FIRST_WIN");
         Assert.Null(Module<WTTournamentDialog>());
