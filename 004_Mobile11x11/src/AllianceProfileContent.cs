@@ -406,6 +406,7 @@ public class AllianceProfileContent : MonoBehaviour
 				_JoinButton.Type = ButtonType.DialogBlue;
 				_JoinButton.Label.Alias = "cancel_approve";
 				_JoinButton.gameObject.SetActive(true);
+				_actionButton.Label.Alias = "cancel_approve";
 				EnabelFullInfo(false);
 				EventDelegate.Add(_actionButton.Button.onClick, LeaveFromAlliance);	
 			}

@@ -261,10 +261,19 @@ namespace GameServer
             AllianceEvent(s, selrizo.AllianceEventType.MEMBER_JOIN, member);
         }
 
-        /// <summary>leave_alliance: the user leaves; an owner hands the alliance to the next member, and the last one's alliance is gone.</summary>
+        /// <summary>
+        /// leave_alliance: the user leaves (or, only waiting, withdraws the request); an owner hands the alliance to
+        /// the next member, and the last one's alliance is gone.
+        /// </summary>
         private object LeaveAlliance(Account a, common.NullDTO request)
         {
             AllianceState s = MyAlliance(a);
+            if (s == null && a.Club.profile_alliance != null && a.Club.profile_alliance.wait_for_approval)
+            {
+                WithdrawCandidacy(a);
+                a.Club.profile_alliance = null;
+                return new common.NullDTO();
+            }
             if (s == null)
                 return new Refusal(selrizo.RejectedReason.BAD_REQUEST);
             selrizo.AllianceMemberInfo me = Member(s, a.Profile.short_profile.profile_id);

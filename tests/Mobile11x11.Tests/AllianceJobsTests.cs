@@ -11,7 +11,7 @@ using Xunit;
 using Account = GameServer.Account;
 
 // Jobs 22-23 from the program's start against the game server stand-in: alliances (list, create,
-// settings, a candidate approved, evict, disband, a join refused as full, join, leave) and the chat.
+// settings, a candidate approved, evict, disband, a join refused as full, join, leave, a request cancelled) and the chat.
 [Collection("Engine")]
 public class AllianceJobsTests : IDisposable
 {
@@ -163,6 +163,31 @@ public class AllianceJobsTests : IDisposable
         Assert.False(Alliance.Local.IsInited);
         Assert.Null(Account.Club.profile_alliance);
         Assert.DoesNotContain(_server.Game.Alliances[3].Members, m => m.player_id == SFSllxll.Instance.UserData.UserID);
+
+        // Asked from its profile to join an alliance with approval whose owner is a user (offline; the server's own
+        // owners approve at once), then the request cancelled there: the server and the client agree he is no
+        // candidate, and the list offers the alliance again.
+        AllianceState goats = _server.Game.Alliances[3];
+        lock (_server.Sfs.Sync)
+            goats.Members[0].player_id = 1;
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1.5f);
+        JoinAllianceCell row = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>()[2];
+        Click(row.gameObject);
+        Tick(1);
+        Func<DialogButton[]> buttons = () => Find<AllianceProfileContent>().transform.Find("info").GetComponentsInChildren<DialogButton>();
+        Assert.Equal(new[] { "Join", "Join" }, buttons().Select(b => b.Label.text));
+        Click(buttons()[1].gameObject);
+        Tick(1);
+        Assert.True(Alliance.Local.WaitingForApprove);
+        Assert.Single(goats.Anticipants);
+        Assert.Equal(new[] { "Cancel request", "Cancel request" }, buttons().Select(b => b.Label.text));
+        Click(buttons()[1].gameObject);
+        Tick(1);
+        Assert.False(Alliance.Local.IsInited);
+        Assert.Null(Account.Club.profile_alliance);
+        Assert.Empty(goats.Anticipants);
+        Assert.Equal("Join", row.GetComponentInChildren<DialogButton>().Label.text);
     }
 
     [Fact]
