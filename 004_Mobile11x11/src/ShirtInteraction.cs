@@ -72,7 +72,7 @@ public class ShirtInteraction : MonoBehaviour
 		
         // The player's main zone is tried first, then the zone for the combination position. If
         // both are full, they blink red and nothing is placed.
-        if (Shirt.CanStartDrag() && Field.CountPlayers < Globals.PLAYERS_ON_FIELD_MAX)
+        if (Shirt.CanStartDrag() && Field.CountPlayers < FieldInScheme.ValidPlayersCount)
         {
             FieldZone zone = Field.GetZone(Cell.Player.Position);
             FieldZone addZone = Field.GetZone(Cell.Player.Combination);

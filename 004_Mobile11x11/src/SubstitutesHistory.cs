@@ -159,10 +159,21 @@ public class SubstitutesHistory : Singleton<SubstitutesHistory>
                 if (p.CurrentPositionOnField != Positions.NONE)
                 {
                     _initial.Add(p, p.CurrentPositionOnField);
-                    // A player injured in play goes off to the bench, so a reserve can come on for him.
+                    // A player injured in play goes off to the bench. While a substitution and a fit reserve
+                    // for his place (a keeper's or a field player's) are left, he counts as gone off so one
+                    // can come on for him; else his side plays on without him, as after a red card.
                     if (p.NotAllowedOnFieldByInjury)
                     {
-                        Remove(p);
+                        Predicate<Player> kind = x => (x.Position == Positions.GK) == (p.Position == Positions.GK);
+                        int reserves = Globals.Instance.State.Team.TeamList.FindAll(r => r.CurrentPositionOnField == Positions.NONE && r.CanBeOnField() && kind(r)).Count;
+                        if (CanBeRemoved(p) && reserves > _outList.FindAll(kind).Count)
+                        {
+                            Remove(p);
+                        }
+                        else
+                        {
+                            _initial.Remove(p);
+                        }
                         p.CurrentPositionOnField = Positions.SUBSTITUTE;
                     }
                 }

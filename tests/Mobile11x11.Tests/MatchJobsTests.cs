@@ -299,10 +299,16 @@ public class MatchJobsTests : IDisposable
         Assert.Empty(PlaySecondHalf(11, 10).Intersect(injured));
 
         // The next match, its wait skipped for boosters; with this state the first half sends one of ours off and injures another lightly.
+        Action skip = () =>
+        {
+            Until(() => Dialog<ChampionshipDialog>() != null);
+            Tick(0.5f);
+            Click(Dialog<ChampionshipDialog>(), "image_value47");
+            Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
+            Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+        };
         Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 2);
-        Click(Dialog<ChampionshipDialog>(), "image_value47");
-        Click(Dialog<ConfirmResourceUseDialog>(), "skip_championship");
-        Until(() => Account.Detailed.championship.bought_match && Division.NextMatchTimeLeft <= 0);
+        skip();
         _seed = 1135;
         Player light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
         Player sentOff = (Player)Viewer.DataController.Instance.GetAllGameEvents().Single(e => e.EventType == Library11x11.GameEventType.RedCard).FirstFootballer;
@@ -318,12 +324,58 @@ public class MatchJobsTests : IDisposable
         Library11x11.Footballer[] played = PlaySecondHalf(10, 11);
         Assert.Contains(reserve, played);
         Assert.Empty(played.Intersect(new[] { light, sentOff }));
+
+        // A cup's semi-final (in a country whose matches can end level), three substitutions made at half time; with this state the second half
+        // injures one of ours lightly and ends level.
+        // At the extra-time break none is left ("3/3"): he has gone off, a reserve dragged into his place goes back, and Ready plays on with ten.
+        Until(() => Dialog<ChampionshipDialog>() != null && Division.CurrentTour == 3);
+        UICamera.Click(Dialog<ChampionshipDialog>().GetComponentInChildren<FullscreenDialogScript>().BackBtn.gameObject);
+        Until(() => Dialog<MatchCentreDialog>() != null && Dialog<ChampionshipDialog>() == null);
+        UICamera.Click(Tile(eMatchType.WORLD_TOUR));
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTZoneBtn>().First(z => z.Type == eWTZones.E_OCEANIA).gameObject);
+        Tick(0.5f);
+        UICamera.Click(UnityEngine.Object.FindObjectsOfType<WTCountryBtn>().First(c => c.Country.CountryId == 220).gameObject);
+        Click(Dialog<WTCountriesDialog>(), "play");
+        _seed = 10;
+        Assert.DoesNotContain(PlayToTheBreak(Library11x11.GameEventType.LightInjury, () => PressPlay(Dialog<WTTournamentDialog>())), p => p.TeamType == Library11x11.TeamType.HOME);
+        foreach (Player on in Globals.Instance.State.Team.TeamList.Where(p => p.CurrentPositionOnField != Library11x11.Positions.NONE && p.Position != Library11x11.Positions.GK).Take(3).ToList())
+            DragReserveInto(on);
+        Click(Dialog<BuilderDialog>(), "ready");
+        Until(() => Dialog<MatchStatisticDialog>() == null);
+        SkipToTheEnd();
+        Click(Dialog<MatchStatisticDialog>(), "continue");
+        Until(() => Dialog<BuilderDialog>() != null);
+        light = Assert.Single(Injured(Library11x11.TimeNumber.SECOND_TIME, Library11x11.GameEventType.LightInjury), p => p.TeamType == Library11x11.TeamType.HOME);
+        DragReserveInto(light);
+        Assert.Equal("3/3", Label(Dialog<BuilderDialog>().GetComponentInChildren<SubstStat>(), "_stat"));
+        Assert.Equal(10, Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().CountPlayers);
+        Click(Dialog<BuilderDialog>(), "ready");
+        Assert.DoesNotContain(light, PlaySecondHalf(10, 11, Library11x11.TimeNumber.EXTRA_TIME));
+
+        // On the server the players rest and the fit field players beyond ten are heavily injured, read at a new login; with this state
+        // the next match's first half injures one of ours lightly: with no reserve to take his place, Ready plays on with ten, as after a red card.
+        Account.Detailed.kickers.ForEach(k => k.stamina = 100);
+        foreach (selrizo.Kicker k in Account.Detailed.kickers.Where(k => k.injury == selrizo.InjuryType.NONE && k.position != selrizo.Position.GK).Skip(10))
+            (k.injury, k.injury_update_time) = (selrizo.InjuryType.HEAVY, _server.Game.Now + 86400000);
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null && Globals.Instance.State.ManagerLevel == 6);
+        Tick(1);
+        OpenMatchCentre();
+        UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
+        skip();
+        _seed = 25;
+        light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
+        Assert.Equal(10, FieldInScheme.ValidPlayersCount);
+        Click(Dialog<BuilderDialog>(), "ready");
+        Assert.DoesNotContain(light, PlaySecondHalf(10, 11));
     }
 
-    /// <summary>Starts a championship match and plays its first half, its last seconds at x1 from the progress slider dragged near its end, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
-    private Player[] PlayToTheBreak(Library11x11.GameEventType injury)
+    /// <summary>Starts a match (a championship's unless <paramref name="start"/> is told) and plays its first half, its last seconds at x1 from the progress slider dragged near its end, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>
+    private Player[] PlayToTheBreak(Library11x11.GameEventType injury, Action start = null)
     {
-        StartMatch(() => Click(Dialog<ChampionshipDialog>(), "play"));
+        StartMatch(start ?? (() => Click(Dialog<ChampionshipDialog>(), "play")));
         DragProgress(0.99f);
         Until(() => Dialog<MatchStatisticDialog>() != null);
         Click(Dialog<MatchStatisticDialog>(), "continue");
@@ -338,32 +390,40 @@ public class MatchJobsTests : IDisposable
             .Where(e => e.EventType == injury).Select(e => (Player)e.FirstFootballer).ToArray();
     }
 
-    /// <summary>At the break's builder, a reserve who can play dragged into the place <paramref name="injured"/> left free; the reserve.</summary>
+    /// <summary>At the break's builder, a reserve who can play (not one taken off) dragged into the place <paramref name="injured"/> left free, or onto him on the field; the reserve.</summary>
     private static Player DragReserveInto(Player injured)
     {
-        Player reserve = Globals.Instance.State.Team.TeamList.First(p => p.CurrentPositionOnField == Library11x11.Positions.NONE && p.CanBeOnField() && p.Position != Library11x11.Positions.GK);
+        Player reserve = Globals.Instance.State.Team.TeamList.First(p => p.CurrentPositionOnField == Library11x11.Positions.NONE && p.CanBeOnField() && p.Position != Library11x11.Positions.GK && SubstitutesHistory.Instance.GetSubstType(p) == PlayerAvatar.eSubstType.NONE);
         UICamera.Press(Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == reserve).gameObject);
         Tick(0.5f);
-        UICamera.Release(Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(injured.DefaultPosition).gameObject);
+        UICamera.Release(injured.CurrentPositionOnField != Library11x11.Positions.NONE ? Dialog<BuilderDialog>().GetComponentsInChildren<BuilderShirt>().Single(s => s.Player == injured).gameObject
+            : Dialog<BuilderDialog>().GetComponentInChildren<FieldInScheme>().GetZone(injured.DefaultPosition).gameObject);
         Tick(0.5f);
         return reserve;
     }
 
-    /// <summary>Plays the second half on from the break's Ready to the match's end, each side as many in every frame as told; who played it.</summary>
-    private static Library11x11.Footballer[] PlaySecondHalf(int ours, int theirs)
+    /// <summary>Plays the second half (or the <paramref name="period"/> told) on from the break's Ready to the match's end, each side as many in every frame as told; who played it.</summary>
+    private static Library11x11.Footballer[] PlaySecondHalf(int ours, int theirs, Library11x11.TimeNumber period = Library11x11.TimeNumber.SECOND_TIME)
     {
-        Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.ContainsKey(Library11x11.TimeNumber.SECOND_TIME));
+        Until(() => Dialog<MatchStatisticDialog>() == null && Viewer.DataController.Instance.gameFrames.ContainsKey(period));
         // The break went by in well under 3 s: the second half plays on at x1, its end not called 3 s after the first half's banner.
         Tick(4);
         Assert.Null(Dialog<MatchStatisticDialog>());
-        var frames = Viewer.DataController.Instance.gameFrames[Library11x11.TimeNumber.SECOND_TIME];
+        var frames = Viewer.DataController.Instance.gameFrames[period];
         Assert.Equal(new[] { (ours, theirs) }, frames.Select(f => (f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.HOME), f.FootballersCoords.Keys.Count(p => p.TeamType == Library11x11.TeamType.GUEST))).Distinct());
         Library11x11.Footballer[] played = frames.SelectMany(f => f.FootballersCoords.Keys).Distinct().ToArray();
         // Each of our substitutions, at the break or the engine's in play, is taken once off those allowed.
         int substitutions = Viewer.DataController.Instance.gameFrames.Values.SelectMany(f => f).SelectMany(f => f.GameEvents).OfType<Library11x11.GameEvent>()
             .Count(e => e.EventType == Library11x11.GameEventType.Substitution && e.InitiatorTeam == Library11x11.TeamType.HOME);
         Assert.Equal(Globals.Instance.Parms.MaxSubstCount - substitutions, Viewer.DataController.Instance.MatchStatistic.SubstitutionsRemains.Home);
-        SkipToTheEnd();
+        // A cup's match level after extra time goes on to penalties, through the break's builder as it stands.
+        for (SkipToTheEnd(); MatchRecordController.Instance.needGenerateAditionTimes; SkipToTheEnd())
+        {
+            Click(Dialog<MatchStatisticDialog>(), "continue");
+            Until(() => Dialog<BuilderDialog>() != null);
+            Click(Dialog<BuilderDialog>(), "ready");
+            Until(() => Dialog<MatchStatisticDialog>() == null);
+        }
         Tick(0.2f);
         Click(Dialog<MatchStatisticDialog>(), "continue");
         Until(() => SceneManager.GetActiveScene().name == "main_gui");
