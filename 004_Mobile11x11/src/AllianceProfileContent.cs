@@ -394,10 +394,11 @@ public class AllianceProfileContent : MonoBehaviour
 
 		_actionButton.ButtonEnabled = true;
         _UnionPointsConteiner.SetActive(false);
+		// Click handlers are added on every refresh; removing the ones for the other paths keeps
+		// a single action bound.
+		EventDelegate.Remove(_actionButton.Button.onClick, LeaveFromAlliance);
 		if (am.Local.ID == _data.ID)
 		{
-			// Click handlers are added on every refresh; removing the one for the other path keeps
-			// a single action bound.
 			EventDelegate.Remove(_actionButton.Button.onClick, JoinToAlliance);
 
 			if (am.Local.WaitingForApprove)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using Mobile11x11;
@@ -11,7 +12,7 @@ using Xunit;
 using Account = GameServer.Account;
 
 // Jobs 22-23 from the program's start against the game server stand-in: alliances (list, create,
-// settings, a candidate approved, evict, disband, a join refused as full, join, leave, a request cancelled) and the chat.
+// settings, a candidate approved, evict, disband, a join refused as full, join, leave, a request cancelled, one accepted) and the chat.
 [Collection("Engine")]
 public class AllianceJobsTests : IDisposable
 {
@@ -188,6 +189,25 @@ public class AllianceJobsTests : IDisposable
         Assert.Null(Account.Club.profile_alliance);
         Assert.Empty(goats.Anticipants);
         Assert.Equal("Join", row.GetComponentInChildren<DialogButton>().Label.text);
+
+        // Asked again from its profile, kept open, and accepted by the owner (as approve_joining does for him): Play
+        // opens the match centre and asks nothing.
+        Click(row.gameObject);
+        Tick(1);
+        Click(buttons()[1].gameObject);
+        Tick(1);
+        lock (_server.Sfs.Sync)
+        {
+            goats.Anticipants.Clear();
+            typeof(GameService).GetMethod("AddMember", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_server.Game, new object[] { goats, Account });
+        }
+        Tick(1);
+        Close<MessageDialog>();
+        Assert.Equal("Play", buttons().Single().Label.text);
+        Click(buttons()[0].gameObject);
+        Tick(1);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<MessageDialog>());
+        Assert.NotNull(Find<MatchCentreDialog>());
     }
 
     [Fact]
