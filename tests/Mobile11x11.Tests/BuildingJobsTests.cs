@@ -61,11 +61,14 @@ public class BuildingJobsTests : IDisposable
     public void BuildingsAreBuiltFinishedWithBoostersAndRefusedForWantOfMoney()
     {
         MapBuildingImage shop = Building(eBuildingType.SHOP);
-        // The club base's next level lists the buildings it opens after the list's heading.
+        // The club base's next level lists the buildings it opens after the list's heading, which stands where the
+        // list's first line starts (its lines start at its left).
         Open(Building(eBuildingType.BASE), BuildingButtonType.Upgrade);
         Transform opens = UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<ConstructionContent>().transform.Find("opportunities/newBuildingsLabel");
         Assert.Equal("New buildings:", opens.Find("icon").GetComponent<UILabel>().text);
         Assert.Matches(@"^ {15}Training field$", opens.GetComponent<UILabel>().text);
+        Assert.Equal(0f, opens.GetComponent<UILabel>().pivotOffset.x);
+        Assert.Equal(opens.GetComponent<UILabel>().worldCorners[1], opens.Find("icon").GetComponent<UILabel>().worldCorners[1]);
         Click(UnityEngine.Object.FindObjectsOfType<ConstructionDialog>().Last().GetComponentInChildren<BaseDialogScript>().CloseBtn.gameObject);
         Tick(1);
         // The restaurant waits for the shop: its dialog's note says so, and a tap on the note shows the shop.

@@ -91,9 +91,11 @@ public class TeamJobsTests : IDisposable
         // The roles tab's left free kick cell opens the player chooser, whose choice takes the kicks.
         UICamera.Click(tabs[3].gameObject);
         Tick(0.5f);
-        // The free kick cells name their sides as the corner cells do; the help line names the roles there are.
+        // The free kick cells name their sides as the corner cells do; the help line names the roles there are, on a line
+        // or two.
         Assert.Equal(new[] { "Left side", "Right side" }, Find(builder, "Roles/FreeKick").GetComponentsInChildren<RolePlayerCell>().Select(c => Find(c, "_side").GetComponent<UILabel>().text));
         Assert.Equal("Give players roles: the free kick, corner and penalty takers.", Find(builder, "Roles/Title").GetComponent<UILabel>().text);
+        Assert.InRange(Find(builder, "Roles/Title").GetComponent<UILabel>().processedText.Split('\n').Length, 1, 2);
         UICamera.Click(Find(builder, "Roles/FreeKick").GetComponentInChildren<RolePlayerCell>().gameObject);
         Until(() => Dialog<ChoosePlayerDialog>() != null);
         Tick(0.5f);
