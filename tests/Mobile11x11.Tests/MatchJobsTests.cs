@@ -354,7 +354,8 @@ public class MatchJobsTests : IDisposable
         Assert.DoesNotContain(light, PlaySecondHalf(10, 11, Library11x11.TimeNumber.EXTRA_TIME));
 
         // On the server the players rest and the fit field players beyond ten are heavily injured, read at a new login; with this state
-        // the next match's first half injures one of ours lightly: with no reserve to take his place, Ready plays on with ten, as after a red card.
+        // the next match's first half injures one of ours lightly and sends another off with a second yellow, who is not put back on (a double
+        // tap leaves him off): with no reserve to take the injured one's place, Ready plays on with nine, as after two red cards.
         Account.Detailed.kickers.ForEach(k => k.stamina = 100);
         foreach (selrizo.Kicker k in Account.Detailed.kickers.Where(k => k.injury == selrizo.InjuryType.NONE && k.position != selrizo.Position.GK).Skip(10))
             (k.injury, k.injury_update_time) = (selrizo.InjuryType.HEAVY, _server.Game.Now + 86400000);
@@ -365,11 +366,18 @@ public class MatchJobsTests : IDisposable
         OpenMatchCentre();
         UICamera.Click(Tile(eMatchType.CHAMPIONSHIP));
         skip();
-        _seed = 25;
+        _seed = 3616;
         light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
-        Assert.Equal(10, FieldInScheme.ValidPlayersCount);
+        sentOff = (Player)Viewer.DataController.Instance.GetAllGameEvents().Single(e => e.EventType == Library11x11.GameEventType.SecondYellowCard).FirstFootballer;
+        Assert.False(sentOff.CanBeOnField());
+        GameObject card = Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == sentOff).gameObject;
+        UICamera.Click(card);
+        UICamera.Click(card);
+        Tick(0.5f);
+        Assert.Equal(Library11x11.Positions.NONE, sentOff.CurrentPositionOnField);
+        Assert.Equal(9, FieldInScheme.ValidPlayersCount);
         Click(Dialog<BuilderDialog>(), "ready");
-        Assert.DoesNotContain(light, PlaySecondHalf(10, 11));
+        Assert.Empty(PlaySecondHalf(9, 11).Intersect(new[] { light, sentOff }));
     }
 
     /// <summary>Starts a match (a championship's unless <paramref name="start"/> is told) and plays its first half, its last seconds at x1 from the progress slider dragged near its end, to the break's builder; the players of both sides the half injured with <paramref name="injury"/>.</summary>

@@ -564,6 +564,7 @@ namespace Viewer
 		private void UpdatePlayersData()
 		{
 			List<GameEvent> evts = DataController.Instance.GetGameEvents(GameEventType.RedCard);
+			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.SecondYellowCard));
 			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.YellowCard));
 			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.GameEvent_Warning));
 			evts.AddRange(DataController.Instance.GetGameEvents(GameEventType.Injury));
@@ -587,6 +588,7 @@ namespace Viewer
 						{
 						
 							case GameEventType.RedCard:
+							case GameEventType.SecondYellowCard:
 								player.TempRedCards++;
 								break;
 							case GameEventType.YellowCard:

@@ -208,7 +208,7 @@ namespace ViewerReplay {
 		}
 
 		void OnNewTime() {
-			var redCards = ReplayDataController.Instance.GetAllVisibleGameEvents().FindAll( evt => evt.gEvent.EventType == Library11x11.GameEventType.RedCard );
+			var redCards = ReplayDataController.Instance.GetAllVisibleGameEvents().FindAll( evt => evt.gEvent.EventType == Library11x11.GameEventType.RedCard || evt.gEvent.EventType == Library11x11.GameEventType.SecondYellowCard );
 			homeRedCardEvents = redCards.FindAll( evt => evt.gEvent.InitiatorTeam == Library11x11.TeamType.HOME ).ToArray();
 			guestRedCardEvents = redCards.FindAll( evt => evt.gEvent.InitiatorTeam == Library11x11.TeamType.GUEST ).ToArray();
 		}

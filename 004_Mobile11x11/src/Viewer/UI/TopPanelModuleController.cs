@@ -336,7 +336,7 @@ namespace Viewer.UI
         {
             // The red card arrays are rebuilt in full each time new time data arrives. They are
             // swapped so that "home" means the local team.
-            var events = DataController.Instance.GetAllVisibleGameEvents().FindAll(evt => evt.gEvent.EventType == GameEventType.RedCard);
+            var events = DataController.Instance.GetAllVisibleGameEvents().FindAll(evt => evt.gEvent.EventType == GameEventType.RedCard || evt.gEvent.EventType == GameEventType.SecondYellowCard);
             homeRedCardEvents = events.FindAll(evt => evt.gEvent.InitiatorTeam == TeamType.HOME).ToArray();
             guestRedCardEvents = events.FindAll(evt => evt.gEvent.InitiatorTeam == TeamType.GUEST).ToArray();
             if (!DataController.Instance.LocalTeamIsHome)
