@@ -116,6 +116,7 @@ public class AllianceLogosList : MonoBehaviour
         // Fades out first. OnTweenEnd then fades back in while _needShow is set, so a Show during
         // a hide plays as a hide followed by a show.
         _alphaTween.PlayReverse();
+        UICamera.onPress -= OnAnyPress;
         UICamera.onPress += OnAnyPress;
     }
 
@@ -173,5 +174,6 @@ public class AllianceLogosList : MonoBehaviour
     protected virtual void OnDestroy()
     {
         UICamera.onScreenResize -= OnScreenResize;
+        UICamera.onPress -= OnAnyPress;
     }
 }
