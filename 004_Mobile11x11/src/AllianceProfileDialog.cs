@@ -45,13 +45,15 @@ public class AllianceProfileDialog : MainDialog
 
         if (allianceManager.IsInfoRequested)
         {
-            // The cached info is dropped when it was fetched before the TIME_TO_UPDATE time of day
-            // and that time has passed now. Only the time of day is compared, so a fetch made on
-            // an earlier day after that time stays cached.
-            if (allianceManager.Local.LastUpdateTime.TimeOfDay < AllianceManager.TIME_TO_UPDATE)
+            // The cached info is dropped when it was fetched before the most recent passing of the
+            // TIME_TO_UPDATE time of day.
+            var now = GlobalTimer.Now;
+            var lastUpdateBoundary = now.Date + AllianceManager.TIME_TO_UPDATE;
+            if (now.TimeOfDay <= AllianceManager.TIME_TO_UPDATE)
+                lastUpdateBoundary = lastUpdateBoundary.AddDays(-1);
+            if (allianceManager.Local.LastUpdateTime < lastUpdateBoundary)
             {
-                if (GlobalTimer.Now.TimeOfDay > AllianceManager.TIME_TO_UPDATE)
-                    allianceManager.IsInfoRequested = false;
+                allianceManager.IsInfoRequested = false;
             }
         }
         
