@@ -570,7 +570,7 @@ public abstract class BaseDialog : SelravexUIDialog
         }
         
 
-        if ((dlgScript as BaseDialogScript).CloseBtn.gameObject.activeSelf)
+        if ((dlgScript as BaseDialogScript).CloseBtn != null && (dlgScript as BaseDialogScript).CloseBtn.gameObject.activeSelf)
         {
             DestroyDialog();
         }
