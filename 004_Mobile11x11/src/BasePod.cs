@@ -125,15 +125,15 @@ public class BaseWTPod : BasePod {
 			
 			for (int i = 0; i < numberOfGoalsFirst; ++i) {
 				float value = rnd.randomFloat();
-				// A chance counts as a goal when the roll is at or above the team's share.
-				// Example: shares of 0.6 and 0.4 make each chance score with roughly 40% and 60%
+				// A chance counts as a goal when the roll is below the team's share.
+				// Example: shares of 0.6 and 0.4 make each chance score with roughly 60% and 40%
 				// likelihood, assuming rolls in [0,1).
-				if (value >= probToScoreFirst)
+				if (value < probToScoreFirst)
 					firstTeamGoals++;
 			}
 			for (int i = 0; i < numberOfGoalsSecond; ++i) {
 				float value = rnd.randomFloat();
-				if (value >= probToScoreSecond)
+				if (value < probToScoreSecond)
 					secondTeamGoals++;
 			}
 			// When a draw is not allowed, the team with the higher skill sum gets the extra goal,
