@@ -100,6 +100,7 @@ namespace Builder.Tacticks
             }
 
             Select( currentState );
+            UpdateWidth();
             UICamera.onPress += this.OnAnyPress;
         }
 
@@ -136,7 +137,8 @@ namespace Builder.Tacticks
         /// </summary>
         private void OnEnable()
         {
-            Select( currentState );
+            if ( labels.Count > 0 )
+                Select( currentState );
 
             UpdateWidth();
         }
