@@ -570,6 +570,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 			case eGameState.E_TEAM_SUBSTITUTION:
 				_builder.OnReadyClick();
 				_builder.Field.OnReady();
+				_timerBtn.ButtonEnabled = false;
 				break;
 		}
 	}
