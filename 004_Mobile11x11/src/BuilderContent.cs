@@ -585,8 +585,8 @@ public class BuilderContent : ExtentionBehaviour
     {
         PvPOpponent info = new PvPOpponent(_restoreMatch.GetLineUpOrder);
         Globals.Instance.State.CurrentMatch.Opponent = info;
-        // Here timeout_end is divided by 1000 and passed as-is, unlike the live-match path, which
-        // subtracts the current time first.
+        // timeout_end is in milliseconds; divided by 1000 it is the start as a server timestamp in
+        // seconds, which the long overload takes as it is.
         Globals.Instance.TimeInfo.SetPvPStartTime(_restoreMatch.GetLineUpOrder.timeout_end / 1000);
         _opponentFound = true;
         _field.ShowTop11Info();
@@ -786,6 +786,7 @@ public class BuilderContent : ExtentionBehaviour
 
     protected void OnPseudoArrangementReady()
     {
+        _onReadyClick = true;
         RolesContent.CheckRoles();
         SetActiveBackCloseButtons(false);
         OnReadyCommon();     
