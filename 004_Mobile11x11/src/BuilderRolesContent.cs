@@ -210,13 +210,13 @@ public class BuilderRolesContent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears only the first cell holding the sold player; the change event fires even when no cell
+	/// Clears every cell holding the sold player; the change event fires even when no cell
 	/// matched.
 	/// </summary>
 	private void OnPlayerSold(ExtentionBehaviour.CallEventArgs arg)
 	{
-		RolePlayerCell cell = this.GetCell((Player)arg.Content);
-		if (cell != null)
+		Player soldPlayer = (Player)arg.Content;
+		foreach (RolePlayerCell cell in this.cells.FindAll((RolePlayerCell c) => c.Player == soldPlayer))
 		{
 			cell.RemovePlayer();
 		}
