@@ -257,7 +257,7 @@ public class BuilderShirt : MonoBehaviour
             LastName.color = new Color32(195, 3, 15, 255);
             LastName.effectColor = new Color32(255, 255, 255, 255);
         }
-        else
+        else if (_player != null)
         {
             // The rarity colours apply only when the player is in position; an out-of-position
             // player is always shown in red.
