@@ -258,7 +258,7 @@ public class ChooseFormContent : MonoBehaviour
 		if (currentChain != null && currentChain.Type == eTutorChain.CHOOSE_FORM)
 		{
 			TutorialStep currentStep = currentChain.GetCurrentStep();
-			if (currentStep != null && currentStep.Type == eTutorStep.ACTION)
+			if (cp != null && currentStep != null && currentStep.Type == eTutorStep.ACTION)
 			{
 				cp.Hide();
 			}
