@@ -180,6 +180,7 @@ public class ColorPicker : MonoBehaviour
 
     private void OnDestroy()
     {
+        UICamera.onPress -= OnAnyPress;
         _instance = null;
     }
 }
