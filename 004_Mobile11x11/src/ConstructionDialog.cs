@@ -80,7 +80,7 @@ public class ConstructionDialog : MainDialog
         _constStadUpgradeContent.Init(stadiumUpgradeParm);
         SetContentPad(70, 70, 105, 50);
         var stadiumUpgrade = Mobile11x11.Globals.Instance.State.StadiumUpgrades.GetByType(stadiumUpgradeParm.Type);
-        AddButtons(stadiumUpgrade.GetNextLevelUpgradePrice(), eConstructContentType.E_STADIUM_UPGRADE);
+        AddButtons(stadiumUpgrade != null ? stadiumUpgrade.GetNextLevelUpgradePrice() : 0, eConstructContentType.E_STADIUM_UPGRADE);
     }
 
     private void AddButtons(int upgradePrice, eConstructContentType type)
