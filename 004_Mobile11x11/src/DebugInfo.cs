@@ -20,7 +20,7 @@ public class DebugInfo : MonoBehaviour
 	{
 		// A newer DebugInfo destroys the previous one's whole GameObject, so only the latest
 		// survives.
-		if (_instance)
+		if (_instance && _instance != this)
 		{
 			Destroy(_instance.gameObject);
 		}
