@@ -158,7 +158,7 @@ public class FXCamera : MonoBehaviour
 
 	void UpdateFxSize()
     {
-		if (_fx != null)
+		if (_fx != null && _mapFX && CenterMenu.Instance != null)
 		{
 			foreach (FXCameraEffect fx in _fx)
 			{
