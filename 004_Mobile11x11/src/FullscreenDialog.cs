@@ -65,7 +65,10 @@ public class FullscreenDialog : BaseDialog
         base.OnRefresh();
 
         // The back button is hidden when closing would not return to an earlier fullscreen dialog.
-        dialogScript.BackBtn.gameObject.SetActive(closeAllDialogsOnDestroy && ShowBackButton);
+        if (dialogScript.BackBtn != null)
+        {
+            dialogScript.BackBtn.gameObject.SetActive(closeAllDialogsOnDestroy && ShowBackButton);
+        }
 
         dialogScript.TopRightButtonsTable.Reposition();
     }
