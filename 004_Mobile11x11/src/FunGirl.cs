@@ -22,8 +22,8 @@ public class FunGirl : MonoBehaviour
         if (ki.Type >= GlobalVars.FirstVipShirtID)
         {
             _decor2.gameObject.SetActive(true);
-            _decor.mainTexture = GlobalLoad.Get<Texture2D>(GlobalVars.TutorialTexturesPath + _decor.mainTexture.name + "_2.png", string.Empty);
-            _decor.color = ki.ThirdColor;
+            _decor2.mainTexture = GlobalLoad.Get<Texture2D>(GlobalVars.TutorialTexturesPath + _decor.mainTexture.name + "_2.png", string.Empty);
+            _decor2.color = ki.ThirdColor;
         }
     }
 }
