@@ -6,8 +6,8 @@ public class HackDetect
 {
 	public static void Save(string data, string name)
 	{
-		// A name with a dot is taken as a file path, so only its parent folder is created; a name
-		// without a dot is made a folder first.
+		// A name is taken as a file path, so only its parent folder is created, whether or not
+		// the name has a dot.
 		if (name.IndexOf('.') != -1)
 		{
 			if (name.LastIndexOf('/') > 0)
@@ -18,7 +18,10 @@ public class HackDetect
 		}
 		else
 		{
-			Directory.CreateDirectory(name);
+			if (name.LastIndexOf('/') > 0)
+			{
+				Directory.CreateDirectory(name.Substring(0, name.LastIndexOf('/')));
+			}
 		}
 		
 		// CreateText replaces any existing file with this data plus a line break.
