@@ -33,6 +33,7 @@ public class JoinAllianceContent : MonoBehaviour
 	protected BoxCollider			_searchBtnCollider;
 
 	protected bool					_isSearch;
+	protected bool					_reloadOnReply;
 
 	protected Vector3				_scrollDefaultPos;
 	protected Vector3				_scrollDefaultOffset;
@@ -74,6 +75,15 @@ public class JoinAllianceContent : MonoBehaviour
 		_allianceLoader.transform.parent	= null;
 		Destroy(_allianceLoader);
 		_allianceLoader = null;
+		
+		// A search was cancelled while its reply was pending; that reply is dropped and the list
+		// starts again from page 1.
+		if(_reloadOnReply)
+		{
+			_reloadOnReply			= false;
+			LoadNextAlliancePage();
+			return;
+		}
 		
 		foreach (AllianceInfo it in Globals.Instance.State.Alliance.LastListAlliances)
 		{
@@ -170,6 +180,13 @@ public class JoinAllianceContent : MonoBehaviour
 		ResetContent();
 		// Reset to 0 so that LoadNextAlliancePage requests page 1.
 		_alliancePage				= 0;
+		if(_allianceListRequested)
+		{
+			_allianceLoader			= SelravexUtils.AddChild(_allianceGrid.gameObject, GlobalVars.LoadingCell);
+			_allianceGrid.Reposition();
+			_reloadOnReply			= true;
+			return;
+		}
 		LoadNextAlliancePage();
 	}
 
