@@ -114,6 +114,7 @@ public class LeftMenu : Module11x11
 		if(!isChatOpen) {
 			// Simulates a release with no drag, which takes the tap branch and opens the panel
 			// when it sits left of the midpoint.
+			onPressButton(null, true);
 			onPressButton(null, false);
 		}
 	}
