@@ -63,7 +63,7 @@ public class MainTabsDialog : MainDialog
             // kept so positioning uses the same numbers.
             framesBds = MainTabsDialog.zeroBounds;
 
-            framesBounds = this.GetContentSize(frame, true, ref framesBds, UIWidget.Pivot.Center);
+            framesBounds = this.GetContentSize(frame, false, ref framesBds, this.tabContentPivot[framesContentBounds.Count]);
 
             framesContentBounds.Add(framesBds);
 
