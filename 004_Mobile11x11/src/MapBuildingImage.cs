@@ -169,7 +169,7 @@ public class MapBuildingImage : BuildingImage
         }
 
         SetImage(_buildingData.Parm, level);
-		if(isBuildIcon){
+		if(isBuildIcon && buildingScript.BuildingIcon != null){
 			buildingScript.BuildingIcon.gameObject.SetActive(false);
 		}
 
