@@ -158,9 +158,9 @@ public class MatchRestoreManager
                     _lastTimeNumber = i;
             }
         }
-        // If no period after PRE_MATCH is present, _lastTimeNumber stays NONE and this lookup
-        // throws unless NONE is a key.
-        if (_matchInfo[_lastTimeNumber].second != null || (_matchInfo[_lastTimeNumber].first != null && _matchInfo[_lastTimeNumber].first.IsUserTeam()))
+        // If no period after PRE_MATCH is present, _lastTimeNumber stays NONE and no order is
+        // sent unless NONE is a key.
+        if (_matchInfo.ContainsKey(_lastTimeNumber) && (_matchInfo[_lastTimeNumber].second != null || (_matchInfo[_lastTimeNumber].first != null && _matchInfo[_lastTimeNumber].first.IsUserTeam())))
             SendOrder = true;
         else
             SendOrder = false;
