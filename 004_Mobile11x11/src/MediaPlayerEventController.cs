@@ -86,6 +86,9 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
         Singleton<GameEventObserver>.Instance.RemoveListener(GameEventType.Substitution, this);
         Singleton<GameEventObserver>.Instance.RemoveListener(GameEventType.HeavyInjury, this);
         Singleton<GameEventObserver>.Instance.RemoveListener(GameEventType.LightInjury, this);
+        Singleton<Viewer.DataController>.Instance.onNewTimeAdd -= OnNewTimeStarted;
+        MonoBehaviourSingleton<MediaPlayerModuleController>.Instance.atRewindSlider -= UpdateEventCard;
+        MonoBehaviourSingleton<MediaPlayerModuleController>.Instance.onSkipMatchBtnClick -= UpdateEventCard;
     }
 
     /// <summary>
