@@ -113,11 +113,14 @@ namespace Mobile11x11
         public List<int> BuildingsAtTheSameTime { get { return _buildingsAtTheSameTime; } }
 
         /// <summary>
-        /// Past the end of the table this uses the last value. There is no lower bound check here,
-        /// so level 0 throws.
+        /// Past the end of the table this uses the last value. Level 0 or below returns 0.
         /// </summary>
         public int GetBuildingsByLevel(int level)
         {
+            if (level <= 0)
+            {
+                return 0;
+            }
             if (_buildingsAtTheSameTime.Count >= level)
             {
                 return _buildingsAtTheSameTime[level - 1];
