@@ -92,6 +92,7 @@ namespace Mobile11x11
 			EndTime = b.EndTime;
 			UsedCapacityMoney = b.UsedCapacityMoney;
 			UsedCapacityExperience = b.UsedCapacityExperience;
+			UsedCapacityUnionPoints = b.UsedCapacityUnionPoints;
 			_resourceType = b.ResourceType;
 			_timeLeft = b.TimeLeft;
 		}
