@@ -91,12 +91,12 @@ namespace Mobile11x11
 		#endregion
 
 		/// <summary>
-		/// Replaces pods and tour state from the server, but appends to _participants without
-		/// clearing it, so a second call duplicates every team.
+		/// Replaces pods, participants and tour state from the server.
 		/// </summary>
 		public void InitDivisionChamp (selrizo.Championship champ)
 		{
 			_pods.Clear();
+			_participants.Clear();
 			_currentTour = champ.current_tour;
 			_isFinished = champ.finished;
 			BoughtMatch = champ.bought_match;
