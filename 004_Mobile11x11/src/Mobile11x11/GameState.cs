@@ -86,16 +86,17 @@ namespace Mobile11x11
 		}
 
 		/// <summary>
-		/// Fires every queued notification whose state matches. Entries are never removed here, so
-		/// they fire again on each later call with the same state.
+		/// Fires every queued notification whose state matches. Each fired entry is removed from
+		/// the queue, so it fires only once.
 		/// </summary>
 		public void CheckNotifications (eGameState state)
 		{
-			foreach (GameNotification gn in _notifications) {
+			foreach (GameNotification gn in _notifications.ToArray ()) {
 				Debug.Log (string.Format ("Notification {0} - {1} checked", gn.Event, gn.State));
 				// A notification is dispatched only when the current state equals the state it was
 				// queued for.
 				if (state == gn.State) {
+					_notifications.Remove (gn);
 					EventManager.Instance.callEvent (gn.Event, gn.UserData);
 				}
 			}
@@ -323,9 +324,11 @@ namespace Mobile11x11
 
 		public void InitDefaultSchemeFromProfile(DetailedProfile profile)
 		{
-			// Only the default scheme is cleared here; the main and secondary lists keep whatever
-			// they held, so calling this twice appends the same positions again.
+			// The default, main and secondary lists are all cleared here, so calling this twice
+			// does not append the same positions again.
 			_defaultScheme.Clear ();
+			_schemeMain.Clear ();
+			_schemeSecondary.Clear ();
 			// The saved arrangement carries its own match type, and a secondary position is marked
 			// by the SCHEME_SECONDARY flag. The flag is stripped before the position goes into the
 			// secondary list, and SaveScheme ORs it back, so the two methods must stay symmetric.
@@ -785,7 +788,7 @@ namespace Mobile11x11
 			// A build response id is matched first against building parameters and then against
 			// stadium upgrade parameters. Only the end time is taken from the response.
 			if (bParm != null) {
-				Building building = GetBuilding (bParm.Type);
+				Building building = GetBuilding (resp.id);
 				if (building != null) {
 					building.EndTime = resp.end_time;
 				}
