@@ -647,7 +647,7 @@ namespace Mobile11x11
 			// With no record of this upgrade, level 1 is asked for; otherwise the level after the
 			// current one.
 			StadiumUpgradeLevelParm upgradeLevelParms = upgrade.GetLevelParm(stadiumUpgrade == null ? 1 : stadiumUpgrade.Level + 1);
-			int price = stadiumUpgrade.GetNextLevelUpgradePrice();
+			int price = stadiumUpgrade == null ? 0 : stadiumUpgrade.GetNextLevelUpgradePrice();
 			
 			// A null level parm means there is no further level. The result is false with no
 			// problem flag set.
