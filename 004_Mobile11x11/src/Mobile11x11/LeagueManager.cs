@@ -107,8 +107,9 @@ namespace Mobile11x11
 				get
 				{
                     // From the top division of a league this falls through to division 3 of the
-                    // next league; if there is no next league this throws.
-                    var div = NextDivisionParam ?? NextLeagueParam.GetDivisionById(3);
+                    // next league; if there is no next league the current division is used.
+                    LeagueParamsInfo.LeagueParam nextLeague = NextLeagueParam;
+                    var div = NextDivisionParam ?? (nextLeague != null ? nextLeague.GetDivisionById(3) : CurrentDivisionParam);
 				   return div.MinimumPoints;
 				}
 			}			
