@@ -348,7 +348,7 @@ namespace Mobile11x11 {
             localTeamIsHome = team.profile_id < oppTeam.profile_id;
 
             PlayerList teamList = Globals.Instance.State.Team.TeamList;
-            PlayerList oppList  = Globals.Instance.State.CurrentMatch.Opponent.TeamList;
+            PlayerList oppList  = Globals.Instance.State.CurrentMatch.Opponent != null ? Globals.Instance.State.CurrentMatch.Opponent.TeamList : null;
 
             // Only the first half builds fresh orders and a new Opponent from the server data.
             // Later halves reuse the existing _matchOrder, so this branch must have run first in
@@ -381,6 +381,7 @@ namespace Mobile11x11 {
                     opponent.Type = eMatchType.FAKE_PVP_LEAGUE;
                 }
                 Singleton<Globals>.Instance.State.CurrentMatch.Opponent = opponent;
+                oppList = Singleton<Globals>.Instance.State.CurrentMatch.Opponent.TeamList;
 
                 // Roles are filled after both squads are added, because the opponent's roles point
                 // to players in these lists.
