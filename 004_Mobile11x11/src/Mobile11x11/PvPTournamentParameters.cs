@@ -18,13 +18,13 @@ namespace Mobile11x11
 
 		/// <summary>
 		/// Seconds since the current cycle began. With delay 3600, period 7200 and time 10:00
-		/// (36000 s), the result is 32400 mod 7200 = 3600. Before the delay the value is negative,
-		/// because integer division truncates toward zero.
+		/// (36000 s), the result is 32400 mod 7200 = 3600. Before the delay the value falls within
+		/// the previous cycle.
 		/// </summary>
 		public int GetFullTime()
 		{
 			int SecondsFromZero = (int)Selravex.Utils.GlobalTimer.Now.TimeOfDay.TotalSeconds - StartDelayFromZero;
-			return SecondsFromZero - ( SecondsFromZero / PeriodBetweenTournaments ) * PeriodBetweenTournaments;
+			return ( ( SecondsFromZero % PeriodBetweenTournaments ) + PeriodBetweenTournaments ) % PeriodBetweenTournaments;
 		}
 
 		public int GetOpenTime()
@@ -48,7 +48,7 @@ namespace Mobile11x11
 		{
 			int SecondsFromZero = (int)Selravex.Utils.GlobalTimer.Now.TimeOfDay.TotalSeconds - StartDelayFromZero;
 			// Start of the current cycle, in seconds after StartDelayFromZero, not after midnight.
-			return ( SecondsFromZero / PeriodBetweenTournaments ) * PeriodBetweenTournaments;
+			return SecondsFromZero - ( ( SecondsFromZero % PeriodBetweenTournaments ) + PeriodBetweenTournaments ) % PeriodBetweenTournaments;
 		}
 	}
 
