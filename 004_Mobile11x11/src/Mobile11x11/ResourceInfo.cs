@@ -85,7 +85,8 @@ namespace Mobile11x11
 					if (am != null && am.Local != null)
 					{
 						CommonUserInfo self = am.Local.GetSelf();
-						self.Rating -= (int)value;
+						if(self!=null)
+							self.Rating = (int)value;
 					}
 					break;
 			}
@@ -204,7 +205,8 @@ namespace Mobile11x11
 						if (am != null && am.Local != null)
 						{
 							CommonUserInfo self = am.Local.GetSelf();
-							self.Rating -= (int)value;
+							if(self!=null)
+								self.Rating -= (int)value;
 						}
 						break;
 				}
