@@ -69,17 +69,17 @@ namespace Mobile11x11
             switch (type)
             {
                 case eCurrency.E_MONEY:
-                    // The level is capped at Count - 1, not Count, so with 5 entries level 7 reads
-                    // key 4 and key 5 is never read. Level 0 or below has no key and throws.
-                    ratio = this.moneyPrice[Mathf.Min(managetLvl, this.moneyPrice.Count - 1)];
+                    // The level is capped at Count, so with 5 entries level 7 reads
+                    // key 5. Level 0 or below has no key and throws.
+                    ratio = this.moneyPrice[Mathf.Min(managetLvl, this.moneyPrice.Count)];
                     break;
 
                 case eCurrency.E_XP:
-                    ratio = this.expPrice[Mathf.Min(managetLvl, this.expPrice.Count - 1)];
+                    ratio = this.expPrice[Mathf.Min(managetLvl, this.expPrice.Count)];
                     break;
 
                 case eCurrency.E_UNION_POINTS:
-                    ratio = this.upPrice[Mathf.Min(managetLvl, this.upPrice.Count - 1)];
+                    ratio = this.upPrice[Mathf.Min(managetLvl, this.upPrice.Count)];
                     break;
                 default:
                     break;
