@@ -64,6 +64,7 @@ namespace Mobile11x11
 			else
 			{
 				Debug.LogWarning(string.Format("LobbyBalancer: Server was not chosen."));
+				_usedBalancers.Clear();
 				ReconnectDialog.Show(ReconnectDialog.ReconnectReason.MAINTANANCE);
 				ServerWasChosen = false;
 			}
@@ -77,7 +78,19 @@ namespace Mobile11x11
                 Debug.Log(string.Format("Balancer response: {0}", jsonStr));
 
                 // The response is a JSON object mapping "host:port" to load; the lowest load wins.
-                Dictionary<string, float> nodeDict = JsonConvert.DeserializeObject<Dictionary<string, float>>(jsonStr);
+                Dictionary<string, float> nodeDict = null;
+                try
+                {
+                    nodeDict = JsonConvert.DeserializeObject<Dictionary<string, float>>(jsonStr);
+                }
+                catch (JsonException e)
+                {
+                    Debug.LogWarning(string.Format("Balancer response parse failed: {0}", e.Message));
+                }
+                if (nodeDict == null)
+                {
+                    nodeDict = new Dictionary<string, float>();
+                }
                 string serverUrl = string.Empty;
                 float minValue = float.MaxValue;
 
