@@ -30,13 +30,13 @@ public class SFSRoster
 		get { return _profileChoosen; }
 	}
 	/// <summary>
-	/// Reads and writes go straight to _loginNotifications, so this throws until a profile has been
-	/// chosen.
+	/// Reads and writes go straight to _loginNotifications; without them (before a profile is
+	/// chosen, or when the profile has none) it reads false and a write is dropped.
 	/// </summary>
 	public bool TransferUpdate
 	{
-		get { return _loginNotifications.transfers_updated; }
-		set { _loginNotifications.transfers_updated = value; }
+		get { return _loginNotifications != null && _loginNotifications.transfers_updated; }
+		set { if (_loginNotifications != null) _loginNotifications.transfers_updated = value; }
 	}
 	/// <summary>
 	/// Добавляем листнер на получение сообщения об сохранении выбора профиля во время логина.
@@ -105,14 +105,17 @@ public class SFSRoster
 
 		DetailedProfile detailedProfile = pubProfile.detailed_profile;
 
-		// Stored for CheckLoginNotifications and TransferUpdate; the lines below read it without a
-		// null check although the block above allows it to be null.
+		// Stored for CheckLoginNotifications and TransferUpdate; it may be null, as the block above
+		// allows.
 		_loginNotifications = detailedProfile.login_notifications;
 
-        Globals.Instance.State.MatchRestore.RestoreMatchID = _loginNotifications.pvp_match_id_to_restore;
-        Debug.Log("<color=red> restore match id = " + _loginNotifications.pvp_match_id_to_restore + "</color>");
+        if (_loginNotifications != null)
+        {
+            Globals.Instance.State.MatchRestore.RestoreMatchID = _loginNotifications.pvp_match_id_to_restore;
+            Debug.Log("<color=red> restore match id = " + _loginNotifications.pvp_match_id_to_restore + "</color>");
+        }
 
-        if (_loginNotifications.apps_flyer_confirm == true)
+        if (_loginNotifications != null && _loginNotifications.apps_flyer_confirm == true)
         {
             Debug.Log("Apps Flyer no need to get conversion data");
         }
