@@ -82,8 +82,9 @@ namespace Mobile11x11
 				return(a.LevelWhisBonuses > b.LevelWhisBonuses ? -1 : 1);
 			});
 
-			// Throws if the team has no goalkeeper, because gk[0] is read before any count check.
-			skill += gk[0].LevelWhisBonuses;
+			// A team without a goalkeeper adds no goalkeeper skill.
+			if (gk.Count > 0)
+				skill += gk[0].LevelWhisBonuses;
 			if (other.Count < 10)
 			{
 				Debug.LogError(other.Count < 10);
