@@ -64,8 +64,8 @@ namespace Mobile11x11
 		public override BaseParticipant GetWinner()
 		{
 			int score0 = GetScore(Team0), score1 = GetScore(Team1);
-			// A draw goes to Team1; auto-played pairs are expected to leave no tie.
-			return score0 > score1 ? Team0 : Team1;
+			// A draw goes to the player, otherwise to Team1; auto-played pairs are expected to leave no tie.
+			return (score0 > score1 || (score0 == score1 && Team0.IsPlayer)) ? Team0 : Team1;
 		}
 	}
 
@@ -231,6 +231,7 @@ namespace Mobile11x11
 
 			// Relies on stage enum values rising by one per round toward the final.
 			PodList<BasePod> nextStagePods = _podStages.Find(ps => (int)ps.Stage == (int)lastPlayedStage+1);
+			if (nextStagePods != null)
 			foreach (TournamentPod tp in nextStagePods)
 			{
 				foreach(TournamentParticipant p in tp.Participants)
