@@ -636,6 +636,14 @@ public class PVPTournamentContent : WTMapHolder
         // regularly.
         if (IsThisTour && !Singleton<Mobile11x11.Globals>.Instance.State.PvPTournamentManager.TourIsStarted)
         {
+            if (_rotateIndicator != null)
+            {
+                StopCoroutine(_rotateIndicator);
+            }
+            if (_updateParticipants != null)
+            {
+                StopCoroutine(_updateParticipants);
+            }
             _rotateIndicator = StartCoroutine(RotateIndicator());
             _updateParticipants = StartCoroutine(UpdateTourPaticipants());
         }
