@@ -340,6 +340,7 @@ public class PVPTournamentManager
             UserDataRelevant = true;
 
         Debug.Log("<color=blue>UserDataRelevant:" + UserDataRelevant + "</color>");
+        bool wasFinished = tournamentData != null && tournamentData.IsFinished;
         tournamentData = tmp_tournamentData;
 
         Debug.Log("<color=green> TOUR Finish:" + tournamentData.IsFinished + " Current stage:" + tournamentData.CurrentStage + "</color>");
@@ -363,7 +364,7 @@ public class PVPTournamentManager
                 _data.Add(_currentID, currentTourData);
             }
 
-            if(currentTourData != null && !tournamentData.UserFinishedState.isUserLose)
+            if(currentTourData != null && !wasFinished && !tournamentData.UserFinishedState.isUserLose)
             {
                 currentTourData.WonCount++;
                 Singleton<Mobile11x11.Globals>.Instance.Parms.PvPTournamentParams.GetItemByID(currentTourData.ID).WinCount++;
@@ -500,7 +501,7 @@ public class PVPTournamentManager
     /// <summary>
     /// Per-tick countdown. The builder move fires once, guarded by wasTransferredInToBuilder; the
     /// match start fires when the count reaches zero. When the player is no longer in a tournament
-    /// it unsubscribes but still runs the rest of this tick.
+    /// it unsubscribes and skips the rest of this tick.
     /// </summary>
     public void UpdateMatchCountdown(ExtentionBehaviour.CallEventArgs callEventArgs)
     {
@@ -508,6 +509,7 @@ public class PVPTournamentManager
         {
             Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateMatchCountdown);
             Debug.Log("UpdateMatchCountdown: Not in Tournament!");
+            return;
         }
         
         matchCountDown = ((int)(pvpStartTime - Selravex.Utils.GlobalTimer.GetTime));
