@@ -34,8 +34,8 @@ public class PlayerActionCell : BaseCell
 			var prev = type;
             Player player = (Player)value;
 
-			// An injured player also gets Finish, so the Heal branch below is never reached.
-			if (player.Process == ePlayerProcessType.E_TRAINING || player.HasInjury)
+			// A player in training gets Finish before an injury is considered.
+			if (player.Process == ePlayerProcessType.E_TRAINING)
 				type = ActionType.Finish;
 			else if (player.HasInjury)
 				type = ActionType.Heal;
