@@ -310,4 +310,10 @@ public class PlayerListDialog : FullscreenTabsDialog
 	{
 		_needUpdateBuilderGridAndScheme = true;
 	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		EventManager.Instance.removeEventListener(InGameEvent.PLAYER_SOLD, OnPlayerSold);
+	}
 }
