@@ -58,6 +58,10 @@ public class PlayerProgressBar : ProgressBar
 
     private double addedValue;
 
+    private int _defaultValueLeftAnchor;
+
+    private int _defaultTextRightAnchor;
+
     /// <summary>
     /// EndValue is set here so it holds before any Type or CurrentValue assignment computes a fill
     /// fraction.
@@ -65,6 +69,9 @@ public class PlayerProgressBar : ProgressBar
     private void Awake()
     {
         EndValue = MAX_SKILL_VALUE;
+
+        _defaultValueLeftAnchor = mLabelValue.leftAnchor.absolute;
+        _defaultTextRightAnchor = mLabelText.rightAnchor.absolute;
 
         OnTweenCompleteDelegate = new EventDelegate(OnTweenComplete);
         // One-shot so the handler detaches after the first finished tween and does not fire on
@@ -220,6 +227,16 @@ public class PlayerProgressBar : ProgressBar
                 mLabelValue.UpdateAnchors();
 
                 mLabelText.rightAnchor.absolute = -145;
+                mLabelText.UpdateAnchors();
+            }
+            else
+            {
+                EndValue = MAX_SKILL_VALUE;
+
+                mLabelValue.leftAnchor.absolute = _defaultValueLeftAnchor;
+                mLabelValue.UpdateAnchors();
+
+                mLabelText.rightAnchor.absolute = _defaultTextRightAnchor;
                 mLabelText.UpdateAnchors();
             }
 
