@@ -125,6 +125,7 @@ public class PlayersGridBigCell : PlayersGridCell
 
         if (_discount != null)
         {
+            _discount.gameObject.SetActive(true);
             _discount.LabelStr = string.Format("-{0}%", discountSize);
         }
     }
