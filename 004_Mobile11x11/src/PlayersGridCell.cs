@@ -163,6 +163,9 @@ public abstract class PlayersGridCell : MonoBehaviour
                 default:
                     break;
             }
+
+            if (_player != null)
+                SetUI();
         }
     }
 
