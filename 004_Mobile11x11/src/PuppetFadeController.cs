@@ -25,9 +25,12 @@ public class PuppetFadeController : MonoBehaviour
 		{
 			if(ballTr == null)
 			{
-				// Throws if no object tagged "Ball" exists yet, because .transform is read on a
-				// null result.
-				ballTr = GameObject.FindWithTag("Ball").transform;
+				// If no object tagged "Ball" exists yet, waits and looks again on the next pass.
+				GameObject ballObj = GameObject.FindWithTag("Ball");
+				if (ballObj != null)
+					ballTr = ballObj.transform;
+				else
+					yield return new WaitForSeconds(dtRaycast);
 			}
 			else
 			{
