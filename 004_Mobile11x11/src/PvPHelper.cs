@@ -34,12 +34,11 @@ public class PvPHelper : MonoBehaviour
 		int ItemStart = ItemEnd - 1;
 		for( int x = 0; x < PowerPointsParam.Count; x++ )
 		{
-			// A power at or below the first key leaves ItemStart at -1, which indexes out of
-			// range.
+			// A power at or below the first key uses the first two pairs.
 			if ( PowerPointsParam[ x ].Key >= power )
 			{
-				ItemStart = x - 1;
-				ItemEnd = x;
+				ItemStart = Mathf.Max( x - 1, 0 );
+				ItemEnd = ItemStart + 1;
 				break;
 			}
 		}
