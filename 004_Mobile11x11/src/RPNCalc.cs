@@ -174,7 +174,14 @@ public class RPNCalc
 		// Spaces go first so that addZeros sees "( -3" as "(-3" and still inserts its zero.
 		delSpaces();
 		addZeros();
-		parseExpToArray();
+		try
+		{
+			parseExpToArray();
+		}
+		catch(FormatException)
+		{
+			return false;
+		}
 		if(!bracksCountsAreEqual())
 		{
 			return false;
@@ -339,7 +346,7 @@ public class RPNCalc
 	}
 	
 	// mPrivateMethods:
-	const string SEPARATORS = "+-*= ^()|/&#?";
+	const string SEPARATORS = "+-*= ^()|/&#?,%";
 	const char   SYMBOL_COMMA = ',';
 	
 	Dictionary<string, RPNItemMap> 	_mapOperator;
@@ -417,8 +424,8 @@ public class RPNCalc
 	{
 		int i = 0;
 		int szStr = _expressionOrig.Length;
-		// Digits and '.' form a number. Commas between function arguments are skipped, so
-		// "max(2,3)" yields the tokens max 2 3.
+		// Digits and '.' form a number. Commas between function arguments become a closing and an
+		// opening bracket, so "max(2,3)" yields the tokens max ( 2 ) ( 3 ).
 		while (i<szStr)
 		{
 			RPNItem item = new RPNItem();
@@ -443,6 +450,8 @@ public class RPNCalc
 			{
 				if(_expressionOrig[i] == SYMBOL_COMMA)
 				{
+					origItems.Add(makeBracketItem(")"));
+					origItems.Add(makeBracketItem("("));
 					i++;
 					continue;
 				}
@@ -481,6 +490,20 @@ public class RPNCalc
 			
 			origItems.Add(item);
 		}
+	}
+	
+	// Builds a bracket item
+	private RPNItem makeBracketItem(string brack)
+	{
+		RPNItem item = new RPNItem();
+		item.strValue = brack;
+		item.value = 0;
+		item.type = RPNItemType.TypeOperator;
+		item.operPrior = getOperatorPriority(brack);
+		item.function = getOperatorFunction(brack);
+		item.calcDirection = getOperatorDirection(brack);
+		item.argCount = getOperatorArgCount(brack);
+		return item;
 	}
 	
 	// Equal brackets counts (левых и правых)
@@ -729,6 +752,11 @@ public class RPNCalc
 			return 0.0;
 		}
 		// Both operands are truncated to int first, e.g. 7.9 % 3 gives 7 % 3 = 1.
+		if((int)arguments[1] == 0)
+		{
+			Debug.Log("Error! You can not divide by zero! Check expression string:  " + _expressionOrig);
+			return 0.0;
+		}
 		return (int)arguments[0] % (int)arguments[1];
 	}
 	private double operatorPowFunc(List<double> arguments)
