@@ -77,6 +77,8 @@ public class ReplayController
 		public void Clear()
 		{
 			Directory.Delete (GlobalPaths.ExternalPath + "/Replays", true);
+			Directory.CreateDirectory (GlobalPaths.ExternalPath + "/Replays");
+			_replays.Clear ();
 		}
 
 		private void InitFromFile(string path)
@@ -84,8 +86,18 @@ public class ReplayController
 			var document = new XmlDocument();
 			// With no resolver, loading the index never fetches external DTDs or entities.
 			document.XmlResolver = null;
-			document.Load(path);
+			try
+			{
+				document.Load(path);
+			}
+			catch (XmlException e)
+			{
+				Debug.LogWarningFormat("Unable to load replays index - {0}", e.Message);
+				return;
+			}
 			var rootXml = document.SelectSingleNode("Replays");
+			if (rootXml == null)
+				return;
             // Entries that fail to parse are collected here and removed after the loop, so
             // ChildNodes is not changed while it is being enumerated.
             List<XmlElement> list = new List<XmlElement>();
