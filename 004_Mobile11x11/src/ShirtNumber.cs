@@ -40,6 +40,8 @@ public class ShirtNumber : MonoBehaviour {
         }
         else
 		{
+			_secondNum.gameObject.SetActive(true);
+			_secondOutline.gameObject.SetActive(true);
 			_firstNum.transform.localPosition = new Vector3(-0.329f,0f, -0.0002f);
 			_firstOutline.transform.localPosition = new Vector3(-0.329f,0f, -0.00015f);
 			_secondNum.transform.localPosition = new Vector3(0.329f,0f, -0.0002f);
