@@ -279,15 +279,16 @@ public class SoundManager : MonoBehaviourSingleton<SoundManager>
     public void Stop( AudioClip clip )
     {
         // Find returns null when the clip has no tracked looping music source, so Stop, Resume and
-        // Pause require one to exist.
+        // Pause do nothing without one.
         AudioSource asrc = _music.Find(asrc => asrc.clip == clip);
-        asrc.Stop();
+        if (asrc != null)
+            asrc.Stop();
     }
 
     public void Resume( AudioClip clip )
     {
         AudioSource asrc = _music.Find(asrc => asrc.clip == clip);
-        if (!asrc.isPlaying)
+        if (asrc != null && !asrc.isPlaying)
         {
             asrc.Play();
         }
@@ -296,7 +297,8 @@ public class SoundManager : MonoBehaviourSingleton<SoundManager>
     public void Pause( AudioClip clip )
     {
         AudioSource asrc = _music.Find(asrc => asrc.clip == clip);
-        asrc.Pause();
+        if (asrc != null)
+            asrc.Pause();
     }
 
     public AudioSource PlayFX( AudioClip clip, bool doLoop = false )
@@ -328,6 +330,7 @@ public class SoundManager : MonoBehaviourSingleton<SoundManager>
 
     public AudioSource PlayMusic( AudioClip clip, bool doLoop = false, bool permanent = false )
     {
+        _music.RemoveAll( asrc => asrc == null );
         AudioSource audio = _music.Find( asrc => asrc.clip == clip );
         if(audio != null)
         {
