@@ -147,17 +147,20 @@ public class SpecialistPanel : MonoBehaviour
             string rank = Globals.Instance.State.Staff.GetStaff(_specType).GetNextLevelUpgradeVipRank().ToString();
             _requiredLabel.Format(rank);
 
-            // Each call in this branch adds another scale component, click handler and collider to
-            // the same icon, so repeated refreshes stack them.
-            UIButtonScale scale = _requiredLabel.GetImageDataByID(0).Sprite.gameObject.AddComponent<UIButtonScale>();
-            scale.hover = Vector3.one;
-            scale.pressed = new Vector3(0.95f, 0.95f, 0.95f);
-            scale.duration = 0.05f;
+            // The scale component, click handler and collider are added to the icon only once,
+            // so repeated refreshes do not stack them.
+            if (_requiredLabel.GetImageDataByID(0).Sprite.gameObject.GetComponent<UIButtonScale>() == null)
+            {
+                UIButtonScale scale = _requiredLabel.GetImageDataByID(0).Sprite.gameObject.AddComponent<UIButtonScale>();
+                scale.hover = Vector3.one;
+                scale.pressed = new Vector3(0.95f, 0.95f, 0.95f);
+                scale.duration = 0.05f;
 
-            UIEventListener.Get(_requiredLabel.GetImageDataByID(0).Sprite.gameObject).onClick += OnVipClick;
-            _requiredLabel.GetImageDataByID(0).Sprite.pivot = UIWidget.Pivot.Center;
-            _requiredLabel.GetImageDataByID(0).Sprite.gameObject.AddComponent<UIDragScrollView>();
-            NGUITools.AddWidgetCollider(_requiredLabel.GetImageDataByID(0).Sprite.gameObject);
+                UIEventListener.Get(_requiredLabel.GetImageDataByID(0).Sprite.gameObject).onClick += OnVipClick;
+                _requiredLabel.GetImageDataByID(0).Sprite.pivot = UIWidget.Pivot.Center;
+                _requiredLabel.GetImageDataByID(0).Sprite.gameObject.AddComponent<UIDragScrollView>();
+                NGUITools.AddWidgetCollider(_requiredLabel.GetImageDataByID(0).Sprite.gameObject);
+            }
             
             _upgradeButton.gameObject.SetActive(false);
         }
