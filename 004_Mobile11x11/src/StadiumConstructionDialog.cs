@@ -8,7 +8,7 @@ public class StadiumConstructionDialog : MainDialog
 {
     public static void Show()
     {
-        SelravexUIRoot.Instance.Mount<StadiumUpgradeDialog>("stadium_construction_dialog");
+        SelravexUIRoot.Instance.Mount<StadiumConstructionDialog>("stadium_construction_dialog");
     }
 
     protected override void Awake()
