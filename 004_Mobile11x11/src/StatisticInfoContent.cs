@@ -49,7 +49,7 @@ public class StatisticInfoContent : MonoBehaviour
         else
         {
             UIInput.current.value = "1";
-            Globals.Instance.TimeInfo.TimeSpeed = k;
+            Globals.Instance.TimeInfo.TimeSpeed = 1;
         }
     }
     #endregion
