@@ -49,9 +49,8 @@ public class TabFilter : MonoBehaviour
 	{
 		foreach (KeyValuePair<Enum, TabFilterButton> button in Buttons)
 		{
-			// Enum values are boxed, so == compares references; a boxed key only matches the same
-			// boxed object.
-			if (button.Key == type)
+			// Enum values are boxed, so they are compared with Equals; == would compare the boxes.
+			if (button.Key.Equals(type))
 			{
 				button.Value.Select = true;
 				CurrentSelected = button.Value.ButtonType;
