@@ -24,6 +24,10 @@ public class TopPlayersRatingContent : MonoBehaviour
 	{
 		// Repositions on each enable because rows are added by Init, which may run while the tab
 		// is inactive.
+		if (_grid == null) 
+		{
+			_grid=GetComponentInChildren<UIGrid>().gameObject;
+		}
 		_grid.GetComponent<UIGrid> ().Reposition ();
 		_grid.GetComponentInParent<UIScrollView> ().ResetPosition ();
 	}
