@@ -1849,6 +1849,7 @@ public class TutorialController: MonoBehaviourSingleton<TutorialController>{
                 {
                     if(GetCurrentChain() == null)
                     {
+                        chain.Active = true;
                         InvokeStartTransferChain();
                     }
                     chain.Active = true;
