@@ -21,7 +21,7 @@ public class TutorialDialog : FullscreenContentDialog {
         Debug.Log("TutorialDialog " + (dlgScript == null ? "null" : "NOT null"));
 
         // Mount can return null here, so the flag is only set when a dialog was created;
-        // Show(TutorialStep) does not check this.
+        // Show(TutorialStep) checks this too.
         if (dlgScript != null)
             dlgScript._first = first;
 	}
@@ -31,7 +31,8 @@ public class TutorialDialog : FullscreenContentDialog {
 			"tutorial_dialog"
 		);
 
-        dlgScript._step = step;
+        if (dlgScript != null)
+            dlgScript._step = step;
 
         return dlgScript;
     }
