@@ -28,8 +28,8 @@ public class TweenCirclePosition : UITweener
 			UpdateData(From, To);
 		}
 
-		// Both angles come from Atan2 in the range -pi to pi, so the lerp takes the direct way
-		// between them and may not cross the point where the angle wraps.
+		// Both angles come from Atan2; UpdateData shifts the end angle so the lerp
+		// follows the arc whose size matches AngleSector, even across the wrap point.
 		float a = Mathf.Lerp(_fromA, _toA, factor);
 		float x = _center.x + _radius * Mathf.Cos(a);
 		float y = _center.y + _radius * Mathf.Sin(a);
@@ -60,5 +60,7 @@ public class TweenCirclePosition : UITweener
 		_radius = (_center - From).magnitude;
 		_fromA = Mathf.Atan2(from.y - _center.y, from.x - _center.x);
 		_toA = Mathf.Atan2(to.y - _center.y, to.x - _center.x);
+		float sweep = Mathf.Abs(_toA - _fromA) * Mathf.Rad2Deg;
+		if(Mathf.Abs(sweep - (360f - AngleSector)) < Mathf.Abs(sweep - AngleSector)) _toA -= Mathf.Sign(_toA - _fromA) * 2f * Mathf.PI;
 	}
 }
