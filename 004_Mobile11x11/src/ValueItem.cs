@@ -210,13 +210,13 @@ public class ValueItem : MonoBehaviour
     {
         get
         {
-            // Reads and writes _button, not _buttonRefresh; the refresh sprite and label images
-            // are only greyed.
-            return _button.isEnabled;
+            // Reads and writes _buttonRefresh; the refresh sprite and label images are greyed to
+            // match.
+            return _buttonRefresh.isEnabled;
         }
         set
         {
-            _button.isEnabled = value;
+            _buttonRefresh.isEnabled = value;
             _buttonRefreshSprite.SetGrayscale(!value);
             if (_labelRefresh.ImagesInfo != null)
             {
