@@ -55,9 +55,9 @@ namespace Viewer
         {
             get
             {
-                // With no possession recorded the sum is 0 and the result is NaN, which RoundToInt
-                // does not turn into a valid percentage. Example: 300 home, 200 guest gives 60 and
-                // 40.
+                // With no possession recorded the sum is 0 and 0 is returned. Example: 300 home,
+                // 200 guest gives 60 and 40.
+                if (BallPossessionInFrameHome + BallPossessionInFrameGuest == 0) return 0;
                 return Mathf.RoundToInt(BallPossessionInFrameHome / (BallPossessionInFrameHome + BallPossessionInFrameGuest) * 100);
             }
         }
@@ -68,6 +68,7 @@ namespace Viewer
         {
             get
             {
+                if (BallPossessionInFrameHome + BallPossessionInFrameGuest == 0) return 0;
                 return Mathf.RoundToInt(BallPossessionInFrameGuest / (BallPossessionInFrameHome + BallPossessionInFrameGuest) * 100);
             }
         }
@@ -191,7 +192,7 @@ namespace Viewer
         }
 
         /// <summary>
-        /// Possession is not combined, so the result's possession stays 0.
+        /// Possession frame counts are combined like the other fields.
         /// </summary>
         public static StatisticInfo operator + (StatisticInfo a, StatisticInfo b)
         {
@@ -216,6 +217,9 @@ namespace Viewer
 
             tmp.CornerKickHome = a.CornerKickHome + b.CornerKickHome;
             tmp.CornerKickGuest = a.CornerKickGuest + b.CornerKickGuest;
+
+            tmp.BallPossessionInFrameHome = a.BallPossessionInFrameHome + b.BallPossessionInFrameHome;
+            tmp.BallPossessionInFrameGuest = a.BallPossessionInFrameGuest + b.BallPossessionInFrameGuest;
             return tmp;
         }
 
@@ -242,6 +246,9 @@ namespace Viewer
 
             tmp.CornerKickHome = a.CornerKickHome - b.CornerKickHome;
             tmp.CornerKickGuest = a.CornerKickGuest - b.CornerKickGuest;
+
+            tmp.BallPossessionInFrameHome = a.BallPossessionInFrameHome - b.BallPossessionInFrameHome;
+            tmp.BallPossessionInFrameGuest = a.BallPossessionInFrameGuest - b.BallPossessionInFrameGuest;
 
             return tmp;
         }
