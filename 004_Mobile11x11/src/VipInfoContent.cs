@@ -34,8 +34,8 @@ public class VipInfoContent : MonoBehaviour
 	{
 		shopButton = _shopButtonCreator.CreateButton();
 
-		// Starts at 1, so the grid has Count - 1 items, while the right-button and swipe limits
-		// use Count - 1 as the highest index.
+		// Starts at 1, so the grid has Count - 1 items, and the right-button and swipe limits
+		// use Count - 2 as the highest index.
 		for (int i = 1; i < Globals.Instance.Parms.VipRankParams.Count; i++)
 		{
 			VipInfoItem item = SelravexUtils.AddChild<VipInfoItem>(_grid.gameObject, GlobalVars.VipInfoItemPath);
@@ -59,7 +59,7 @@ public class VipInfoContent : MonoBehaviour
 	/// </summary>
 	private void OnCenterStart(GameObject go) {
 		_leftButton.gameObject.SetActive(currentItemIndex > 0);
-		_rightButton.gameObject.SetActive(currentItemIndex < Globals.Instance.Parms.VipRankParams.Count-1);
+		_rightButton.gameObject.SetActive(currentItemIndex < Globals.Instance.Parms.VipRankParams.Count-2);
 	}
 
 	private void OnCenterFinish()
@@ -87,7 +87,7 @@ public class VipInfoContent : MonoBehaviour
 		}
 		else if(Mathf.Abs(dragDelta.x) >= minDeltaForSwipe && Mathf.Abs(dragTotalDelta.x) > Mathf.Abs(dragTotalDelta.y))
 		{
-			if(dragTotalDelta.x < 0f && currentItemIndex < Globals.Instance.Parms.VipRankParams.Count - 1)
+			if(dragTotalDelta.x < 0f && currentItemIndex < Globals.Instance.Parms.VipRankParams.Count - 2)
 			{
 				//set next item
 				SetNextVip();
