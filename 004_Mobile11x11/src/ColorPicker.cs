@@ -123,6 +123,7 @@ public class ColorPicker : MonoBehaviour
         // Show plays reverse first; OnTweenEnd then sees _needShow and plays forward, so a
         // half-hidden picker fades out and back in.
         _colorsPanelTween.PlayReverse();
+        UICamera.onPress -= OnAnyPress;
         UICamera.onPress += OnAnyPress;
     }
 
