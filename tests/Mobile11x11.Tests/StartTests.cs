@@ -61,6 +61,18 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void ReplayIndexLeftEmptyByACutOffWriteDoesNotStopTheStart()
+    {
+        Directory.CreateDirectory(GlobalPaths.ExternalPath + "/Replays");
+        File.WriteAllText(GlobalPaths.ExternalPath + "/Replays/data.xml", string.Empty);
+        RunToMainScreen();
+        File.Delete(GlobalPaths.ExternalPath + "/Replays/data.xml");
+
+        Assert.Equal(eGameState.E_MAIN_SCREEN, GameManager.Instance.CurrentState.state);
+        Assert.Empty(Globals.Instance.State.ReplayController.Replays);
+    }
+
+    [Fact]
     public void LoginRefusedForItsPasswordShowsThePasswordsMessage()
     {
         _server.Sfs.Password = "another";
