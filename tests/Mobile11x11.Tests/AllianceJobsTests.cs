@@ -55,6 +55,14 @@ public class AllianceJobsTests : IDisposable
         Tick(1.5f);
         JoinAllianceCell[] cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
         Assert.Equal(new[] { "Night Owls", "Harbour Kings", "Mountain Goats" }, cells.Select(c => c.Data.Title));
+        // A search cancelled before its answer is shown: the whole list comes back.
+        JoinAllianceContent join = Find<JoinAllianceContent>();
+        join.transform.Find("search").GetComponent<UIInput>().value = "Kings";
+        Click(join.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "search").gameObject);
+        Click(join.transform.Find("cancelSearch").gameObject);
+        Tick(2.5f);
+        cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
+        Assert.Equal(new[] { "Night Owls", "Harbour Kings", "Mountain Goats" }, cells.Select(c => c.Data.Title));
         Close<JoinAllianceDialog>();
 
         // Created from the guild house, with approval: the server's candidate asks to join.
