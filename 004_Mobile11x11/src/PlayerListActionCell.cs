@@ -73,9 +73,8 @@ public class PlayerListActionCell : TimerCell
             ActionType prevType = type;
 
             Player player = (Player)value;
-            // An injured player also gets Finish here, so the Heal branch below is never reached
-            // from this check.
-            if (player.Process == ePlayerProcessType.E_TRAINING || player.HasInjury)
+            // A player in training gets Finish before an injury is considered.
+            if (player.Process == ePlayerProcessType.E_TRAINING)
             {
                 type = ActionType.Finish;
             }
