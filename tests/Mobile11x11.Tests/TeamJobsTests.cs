@@ -127,6 +127,10 @@ public class TeamJobsTests : IDisposable
     public void PlayersAreTrainedBoostedImprovedAndSold()
     {
         CreateTeam();
+        // The player sold at the end takes the free kicks and the corners.
+        Account.Club.roles.free_kick_kicker_ids.Add(2);
+        Account.Club.roles.corner_kicker_ids.Add(2);
+        Launch();
         UICamera.Click(Find(BottomLeftMenu.Instance, "team"));
         Until(() => Dialog<PlayerListDialog>() != null);
         Tick(0.5f);
@@ -188,6 +192,8 @@ public class TeamJobsTests : IDisposable
         Click(Dialog<ConfirmSellDialog>(), "sell");
         Until(() => Globals.Instance.State.Team.TeamList.Count == 17);
         Assert.Equal(17, Account.Detailed.kickers.Count);
+        // He leaves each set piece he took in the list's team builder.
+        Assert.DoesNotContain(list.GetComponentsInChildren<RolePlayerCell>(true), c => c.Player != null && c.Player.PlayerId == 2);
         Assert.Equal(money + price, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
         Tick(0.5f);
