@@ -35,8 +35,8 @@ namespace GameServer
             if (key == null || request.currency <= 0)
                 return new Refusal(selrizo.RejectedReason.BAD_REQUEST);
             List<double> ratios = GameData.Numbers(Data.Section("ResourcePrices", "Prices", key)["ManagerLevels"]);
-            // The ratios are keyed by manager level from 1, and the level is capped at Count - 1.
-            float ratio = (float)ratios[Math.Min(a.Club.manager_level, ratios.Count - 1) - 1];
+            // The ratios are keyed by manager level from 1, and the level is capped at Count.
+            float ratio = (float)ratios[Math.Min(a.Club.manager_level, ratios.Count) - 1];
             long cost = Math.Max(1, (int)(ratio * request.currency));
             cost = (int)(cost * Math.Max(Math.Log10(cost) - 1, 1));
             if (a.Club.boosters < cost)
