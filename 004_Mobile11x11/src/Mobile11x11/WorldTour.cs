@@ -230,9 +230,10 @@ namespace Mobile11x11
 
         public void EndTournament()
         {
-            // Requires a last tournament. The zone is then chosen again from the current medals
-            // and manager level.
-            LastTournament.EndTournament();
+            // A cup restored from the profile already over has no last tournament yet. The zone is
+            // then chosen again from the current medals and manager level.
+            if (LastTournament != null)
+                LastTournament.EndTournament();
             _lastZone = Singleton<Globals>.Instance.Parms.WorldTourParms.GetLatestZone();
         }
     }
