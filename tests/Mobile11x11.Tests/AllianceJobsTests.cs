@@ -166,6 +166,15 @@ public class AllianceJobsTests : IDisposable
         CloseAll();
         Click(BottomRightMenu.Instance.Alliance.gameObject);
         Tick(1);
+        // A day later, with the motto changed meanwhile, the profile of his alliance asks for it again and shows the new one.
+        CloseAll();
+        lock (_server.Sfs.Sync)
+            _server.Game.Alliances[3].Info.alliance_short.motto = "Higher";
+        _server.Game.TimeOffset += 24 * 3600 * 1000L;
+        Tick(10.5f);
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1);
+        Assert.Equal("Higher", Find<AllianceProfileContent>().transform.Find("info/motto").GetComponent<SelravexUILabel>().text);
         Click(Find<AllianceProfileContent>().transform.Find("leave").gameObject);
         ConfirmTopDialog();
         Tick(1);
