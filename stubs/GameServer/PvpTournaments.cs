@@ -91,7 +91,8 @@ namespace GameServer
         {
             Dictionary<object, object> s = GameData.Maps(Data.Section("PvPTourParms")["Sections"]).Find(x => GameData.Text(x, "Section") == section);
             int fromZero = (int)(Now / 1000 % 86400) - GameData.Int(s, "StartDelayFromZero");
-            return fromZero % GameData.Int(s, "PeriodBetweenTournaments") <= GameData.Int(s, "FillingTime");
+            int period = GameData.Int(s, "PeriodBetweenTournaments");
+            return (fromZero % period + period) % period <= GameData.Int(s, "FillingTime");
         }
 
         /// <summary>The seats are full: the bracket is drawn and pushed, and the user's first match ordered.</summary>
