@@ -55,6 +55,14 @@ public class AllianceJobsTests : IDisposable
         Tick(1.5f);
         JoinAllianceCell[] cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
         Assert.Equal(new[] { "Night Owls", "Harbour Kings", "Mountain Goats" }, cells.Select(c => c.Data.Title));
+        // A search cancelled before its answer is shown: the whole list comes back.
+        JoinAllianceContent join = Find<JoinAllianceContent>();
+        join.transform.Find("search").GetComponent<UIInput>().value = "Kings";
+        Click(join.GetComponentsInChildren<DialogButton>().First(b => b.Label.Alias == "search").gameObject);
+        Click(join.transform.Find("cancelSearch").gameObject);
+        Tick(2.5f);
+        cells = Find<JoinAllianceDialog>().GetComponentsInChildren<JoinAllianceCell>();
+        Assert.Equal(new[] { "Night Owls", "Harbour Kings", "Mountain Goats" }, cells.Select(c => c.Data.Title));
         Close<JoinAllianceDialog>();
 
         // Created from the guild house, with approval: the server's candidate asks to join.
@@ -158,6 +166,15 @@ public class AllianceJobsTests : IDisposable
         CloseAll();
         Click(BottomRightMenu.Instance.Alliance.gameObject);
         Tick(1);
+        // A day later, with the motto changed meanwhile, the profile of his alliance asks for it again and shows the new one.
+        CloseAll();
+        lock (_server.Sfs.Sync)
+            _server.Game.Alliances[3].Info.alliance_short.motto = "Higher";
+        _server.Game.TimeOffset += 24 * 3600 * 1000L;
+        Tick(10.5f);
+        Click(BottomRightMenu.Instance.Alliance.gameObject);
+        Tick(1);
+        Assert.Equal("Higher", Find<AllianceProfileContent>().transform.Find("info/motto").GetComponent<SelravexUILabel>().text);
         Click(Find<AllianceProfileContent>().transform.Find("leave").gameObject);
         ConfirmTopDialog();
         Tick(1);
