@@ -103,7 +103,7 @@ namespace GameServer
             // Team.cs
             On<selrizo.GenerateTeamRequest>("generate_team", GenerateTeam);
             On<selrizo.UpdateCommonInfo>("update_common_info", UpdateCommonInfo);
-            // Squad.cs, Transfers.cs, Specialists.cs, MasterClass.cs, Quests.cs, Economy.cs, Debug.cs (jobs 8-13, 24-28, 33-34)
+            // Squad.cs, Transfers.cs, Specialists.cs, MasterClass.cs, Quests.cs, Economy.cs, Debug.cs
             On<selrizo.SaveArrangementRequest>("save_arrangement", SaveArrangement);
             On<selrizo.Arrangement>("update_team_arrangement", UpdateArrangement);
             On<selrizo.Strategy>("update_team_tactics", UpdateTactics);

@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Account = GameServer.Account;
 
-// Jobs 22-23 from the program's start against the game server stand-in: alliances (list, create,
+// From the program's start against the game server stand-in: alliances (list, create,
 // settings, a candidate approved, evict, disband, a join refused as full, join, leave, a request cancelled, one accepted) and the chat.
 [Collection("Engine")]
 public class AllianceJobsTests : IDisposable
@@ -29,7 +29,7 @@ public class AllianceJobsTests : IDisposable
         _server = GameServerHost.Start(0, 0, Host.AssetsRoot);
         GlobalPaths.ServerPort = _server.HttpPort;
         Start();
-        // The club has reached manager level 5, built its guild house and bought boosters (jobs 4, 24, 26).
+        // The club has reached manager level 5, built its guild house and bought boosters.
         Account.Club.manager_level = Globals.Instance.State.ManagerLevel = 5;
         Account.Detailed.buildings.Find(b => b.id == 9).level = 1;
         Globals.Instance.State.GetBuilding(eBuildingType.GUILD_HOUSE).Level = 1;

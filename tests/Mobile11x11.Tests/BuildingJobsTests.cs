@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 4-6 from the program's start against the game server stand-in: building and upgrading
+// From the program's start against the game server stand-in: building and upgrading
 // buildings, collecting what they produce, upgrading the stadium's parts.
 [Collection("Engine")]
 public class BuildingJobsTests : IDisposable

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 24-28 from the program's start against the game server stand-in: quests, VIP ranks,
+// From the program's start against the game server stand-in: quests, VIP ranks,
 // payments (the billing stand-in answers unpaid), the offerwall and the exchange of boosters.
 [Collection("Engine")]
 public class EconomyJobsTests : IDisposable
@@ -58,7 +58,7 @@ public class EconomyJobsTests : IDisposable
     private static IResourceManager Resources { get { return Globals.Instance.State.Resources; } }
 
     [Fact]
-    public void Job24QuestProgressesWithTheUserClaimsItsRewardAndADailyQuestIsBought()
+    public void QuestProgressesWithTheUserClaimsItsRewardAndADailyQuestIsBought()
     {
         Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
         // The server starts the upgrade's clock on the request, so time passes only once it has it.
@@ -115,7 +115,7 @@ public class EconomyJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job26PacksAreListedWithTheirPricesAndABuyEndsUnpaidWithNothingGranted()
+    public void PacksAreListedWithTheirPricesAndABuyEndsUnpaidWithNothingGranted()
     {
         // The "+" beside the boosters opens the shop.
         Click(TopMenu.Instance.transform.Find("boosterPlus").gameObject);
@@ -140,7 +140,7 @@ public class EconomyJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job26PromoOfferShowsItsPricesAndItsBuyEndsUnpaid()
+    public void PromoOfferShowsItsPricesAndItsBuyEndsUnpaid()
     {
         Assert.True(_server.Game.OfferMiniPack(Account.Login));
         Launch();
@@ -164,7 +164,7 @@ public class EconomyJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job27OfferwallHasNoOffersAndAnOffersIncomeShowsTheAward()
+    public void OfferwallHasNoOffersAndAnOffersIncomeShowsTheAward()
     {
         Utils.ShowTapjoy();
         Tick(1);
@@ -179,7 +179,7 @@ public class EconomyJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job25VipRankRisesWithTheBoostersThatCountTowardsIt()
+    public void VipRankRisesWithTheBoostersThatCountTowardsIt()
     {
         VipInfoDialog.Show();
         Tick(1);
@@ -202,7 +202,7 @@ public class EconomyJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job28MissingMoneyIsBoughtWithBoostersOrRefusedWhenTheyAreTooFew()
+    public void MissingMoneyIsBoughtWithBoostersOrRefusedWhenTheyAreTooFew()
     {
         Globals.Instance.UpgradeBuilding(Globals.Instance.FindBuildingWithType(eBuildingType.SHOP));
         Tick(1);

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static JobSteps;
 
-// Jobs 14-16, 20, 21 from the program's start against the game server stand-in: the match centre, the
+// From the program's start against the game server stand-in: the match centre, the
 // championship, the world tour, the match viewer and the replays. Each match is generated on the device
 // and played in the viewer; what the viewer, the statistics and the replay show is checked against it.
 [Collection("Engine")]

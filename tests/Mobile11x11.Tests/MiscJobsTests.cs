@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 2 and 29-36 from the program's start against the game server stand-in: connection loss,
+// From the program's start against the game server stand-in: connection loss,
 // settings, tutorial, notifications, hall of fame, gifts, the debug panel, feedback and quitting.
 [Collection("Engine")]
 public class MiscJobsTests : IDisposable
@@ -36,7 +36,7 @@ public class MiscJobsTests : IDisposable
     private Account Account { get { return _server.Game.Find(SFSllxll.Instance.UserData.Auth.DeviceID); } }
 
     [Fact]
-    public void Job2DroppedConnectionShowsReconnectAndRetryRestartsToTheMainScreen()
+    public void DroppedConnectionShowsReconnectAndRetryRestartsToTheMainScreen()
     {
         Start();
         Account.Session.Disconnect();
@@ -59,7 +59,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job36EscapeOnTheMainScreenAsksToQuitAndYesEndsTheProgram()
+    public void EscapeOnTheMainScreenAsksToQuitAndYesEndsTheProgram()
     {
         Start();
         foreach (BaseDialog dialog in SelravexUIRoot.Instance.GetModulesComponent<BaseDialog>())
@@ -76,7 +76,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job33GiftIsShownAndATemporarySeasonRewardConfirmed()
+    public void GiftIsShownAndATemporarySeasonRewardConfirmed()
     {
         Start();
         long money = Account.Club.money;
@@ -91,7 +91,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job29SettingsKeepSoundSwitchLanguageAndSendItOnClose()
+    public void SettingsKeepSoundSwitchLanguageAndSendItOnClose()
     {
         Start();
         UICamera.Click(BottomRightMenu.Instance.transform.Find("Settings").gameObject);
@@ -125,7 +125,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job34DebugPermissionShowsDbgWhichShowsTheDebugModuleAndDebugRequestsChangeTheProfile()
+    public void DebugPermissionShowsDbgWhichShowsTheDebugModuleAndDebugRequestsChangeTheProfile()
     {
         Start();
         Account.Detailed.permissions = (int)selrizo.Permissions.CHEATING;
@@ -155,7 +155,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30NewClubIsGuidedByTheTutorialAndItsChainsAreEchoedBack()
+    public void NewClubIsGuidedByTheTutorialAndItsChainsAreEchoedBack()
     {
         _server.Game.NewClubsPassTutorial = false;
         SceneManager.LoadScene("ReinitScene");
@@ -293,7 +293,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30TheCupFinalTeachesTheSubstitutionOfTheTiredLeftBackAndItsChainIsEchoedBack()
+    public void TheCupFinalTeachesTheSubstitutionOfTheTiredLeftBackAndItsChainIsEchoedBack()
     {
         // The chains up to the training passed, and the tutorial's cup (Fiji) won to its final.
         TeamWithTutorialChainsToPass(GameService.PassedTutorial.SkipWhile(c => c != "SUBSTITUTION").ToArray());
@@ -394,7 +394,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30LastChainsBuildTheShopAndTheOfficeClaimTheirRewardsAndFinish()
+    public void LastChainsBuildTheShopAndTheOfficeClaimTheirRewardsAndFinish()
     {
         // A club with its team that has passed the chains up to the substitution, started anew.
         string[] late = { "BUILD_SHOP", "COLLECT_MONEY", "ACHIEVED_REWARD", "BUILD_OFFICE", "OFFICE_ACHIEVEMENT_REWARD", "MANAGER_LEVEL", "FINISH" };
@@ -463,7 +463,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job31PauseSchedulesTheDeviceNotificationsAndResumeCancelsThem()
+    public void PauseSchedulesTheDeviceNotificationsAndResumeCancelsThem()
     {
         Start();
         Host.Pause(true);
@@ -475,7 +475,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job31AFinishedBuildingShowsItsToastAndTheQuestsBadgeCountsTheDoneAchievement()
+    public void FinishedBuildingShowsItsToastAndTheQuestsBadgeCountsTheDoneAchievement()
     {
         Start();
         NotificationCntr badge = BottomRightMenu.Instance.Achivement.GetComponentInChildren<NotificationCntr>();
@@ -498,7 +498,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30AfterTheOrderedChainsTheClubsOffersTransferStadiumAndBuilderAreTaughtOnFirstUse()
+    public void AfterTheOrderedChainsTheClubsOffersTransferStadiumAndBuilderAreTaughtOnFirstUse()
     {
         TeamWithTutorialChainsToPass("STARTER_PROMO", "MINI_PACK_PROMO", "TRANSFER_GIVE_BOOSTERS", "TRANSFER_BUY_SCOUT", "TRANSFER_FINISH", "STADIUM_UPGRADE", "TACTIC_TAB", "ROLES_TAB");
         // The base and the office at level 2; a new club has no scout hired yet.
@@ -587,7 +587,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job30TheChampionshipThenThePvPAreGuidedOnceOpenAndThePvPsMatchToItsLoudspeaker()
+    public void TheChampionshipThenThePvPAreGuidedOnceOpenAndThePvPsMatchToItsLoudspeaker()
     {
         TeamWithTutorialChainsToPass("CHAMPIONSHIP", "PVP", "PVP_MATCH");
         Account.Club.manager_level = 4;
@@ -644,7 +644,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job32HallOfFameShowsTheWonTournaments()
+    public void HallOfFameShowsTheWonTournaments()
     {
         Start();
         HallOfFameDialog.Show();
@@ -653,7 +653,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job32InfoButtonOpensTheRulesAtItsItem()
+    public void InfoButtonOpensTheRulesAtItsItem()
     {
         Start();
         QuestsDialog.Show();
@@ -666,7 +666,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job32AnOpponentInTheChampionshipTableShowsItsProfile()
+    public void AnOpponentInTheChampionshipTableShowsItsProfile()
     {
         Start();
         Module<ChooseCommandDialog>().GetComponentInChildren<Selravex.UI.SelravexUIInput>().value = "Dynamo";
@@ -703,7 +703,7 @@ public class MiscJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job35FeedbackIsAskedAtMostOnceInSevenDays()
+    public void FeedbackIsAskedAtMostOnceInSevenDays()
     {
         Start();
         UserFeedback.ShowMessage();

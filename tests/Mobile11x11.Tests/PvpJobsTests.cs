@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static JobSteps;
 
-// Jobs 17-19 from the program's start against the game server stand-in: a PvP league match, the league's
+// From the program's start against the game server stand-in: a PvP league match, the league's
 // ranking and seasons, the PvP tournaments.
 [Collection("Engine")]
 public class PvpJobsTests : IDisposable

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static JobSteps;
 
-// Jobs 7-13 from the program's start against the game server stand-in: the new club's team, the team
+// From the program's start against the game server stand-in: the new club's team, the team
 // builder, the players, transfers, specialists, master class, kit and name.
 [Collection("Engine")]
 public class TeamJobsTests : IDisposable
