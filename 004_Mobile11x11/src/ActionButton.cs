@@ -105,7 +105,7 @@ public class ActionButton : MonoBehaviour {
 		// it was never added.
 		_player.onSkillPointsValueChange -= UpdateButton;
 
-		Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+		Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimerTick);
 	}
 	
 	public void OnClick () {
@@ -204,13 +204,13 @@ public class ActionButton : MonoBehaviour {
 			// The label is drawn once straight away, so it isn't blank until the first tick, then
 			// it refreshes every tick.
 			OnTimerTick(null);
-			Selravex.Utils.GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+			Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimerTick);
 		} else {
 			_btn.Label.Alias = "image_value47";
 			_btn.Label.Format("xp_icon_big", Globals.Instance.GetTrainCost(_player.Level, _player.Talent));
 			// The timer is stopped once training is no longer shown, so ticks don't overwrite the
 			// train label.
-			Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+			Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimerTick);
 			eShopProblems sp;
 			if(! Globals.Instance.CkTrainAvailability(_player, out sp)) {
 				if((sp & eShopProblems.E_NOT_ENOUGH_MANAGER_LEVEL) != 0) {

@@ -24,7 +24,7 @@ public class EnergyRegenBooster : MonoBehaviour {
 		regenBtn.onClick.Add(new EventDelegate(RegenBtnClick));
 
         // The listener is removed in OnDestroy, and also on the tick that hides the panel.
-        GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		UpdateRegenButton();
 	}
     
@@ -49,7 +49,7 @@ public class EnergyRegenBooster : MonoBehaviour {
 
     private void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 
         if (hint != null)
         {
@@ -69,7 +69,7 @@ public class EnergyRegenBooster : MonoBehaviour {
         // Once stamina reaches the threshold, the countdown stops and the panel is asked to hide.
         if (Globals.Instance.State.Team.GetStamina() >= Parameters.STAMINA_REGENERATION_SHOW_THRESHOLD)
         {
-            GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 
             if (this.hint != null)
             {

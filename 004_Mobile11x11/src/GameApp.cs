@@ -261,7 +261,7 @@ public class GameApp : MonoBehaviour
 
     public void StartUpdateTimer()
     {
-        GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
     }
 
     /// <summary>

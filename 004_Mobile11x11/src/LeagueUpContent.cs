@@ -70,12 +70,12 @@ public class LeagueUpContent : MonoBehaviour
 		InitDailyReward(currentDivisionParam.Daily.ManagerXp, currentDivisionParam.Daily.Money, currentDivisionParam.Daily.XP);
 		// Subscribes to the global timer; OnDestroy removes the listener so ticks never reach a
 		// destroyed label.
-		GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+		GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 	}
 
 	private void OnDestroy()
 	{
-		GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 	}
 
 	private void InitCup(int league)

@@ -199,7 +199,7 @@ public class MCActionPanel : MonoBehaviour
     {
         if (_mcPlayer.Player.MasterClassTrainTime <= 0f)
         {
-            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
             _button.Label.Alias = "finish_now";
             _button.ButtonEnabled = true;
             // The result dialogs play their own sound, so the click sound is muted once training
@@ -340,7 +340,7 @@ public class MCActionPanel : MonoBehaviour
         _button.Label.Alias = "string_image_value58";
         _button.PlaySoundOnClick = true;
         // UpdateTimer is called right away so the label is correct before the first timer tick.
-        Selravex.Utils.GlobalTimer.Instnce.addEventListener(0, UpdateTimer);
+        Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
         UpdateTimer();
         _button.ButtonEnabled = true;
         // Only INDIVIDUAL skips the result round trip. The other types wait for
@@ -400,7 +400,7 @@ public class MCActionPanel : MonoBehaviour
 
     private void OnDestroy()
     {
-        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
         EventManager.Instance.removeEventListener(InGameEvent.MASTER_CLASS_TRAINING_START, OnTrainStart);
         EventManager.Instance.removeEventListener(InGameEvent.MASTER_CLASS_TRAINING_RESULT, OnTrainResult);
         EventManager.Instance.removeEventListener(InGameEvent.MASTER_CLASS_TRAINING_END, OnTrainEnd);

@@ -514,7 +514,7 @@ public class MapBuildingImage : BuildingImage
                     item.depth = scaffoldDepth;
                 }
 
-                GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+                GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 
                 _refreshColorTweensNeed = true;
             }
@@ -558,7 +558,7 @@ public class MapBuildingImage : BuildingImage
         }
         else if (_constructionInfo != null)
         {
-            GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 
             // A fade out with no delay; the panel is destroyed only once the fade ends.
             _constructionInfo.AlphaTween.delay = 0f;
@@ -598,7 +598,7 @@ public class MapBuildingImage : BuildingImage
 
     void OnDestroy()
     {
-        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimerTick);
     }
     
 } // class

@@ -102,14 +102,14 @@ public class MatchStatisticDialog : MainTabsDialog
                     btnContinue.Label.Format(string.Empty);                    
                     // Each timer tick recomputes the remaining time; OnDestroy removes this
                     // listener so it does not outlive the dialog.
-                    Selravex.Utils.GlobalTimer.Instnce.addEventListener(0, UpdateTimer);
+                    Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
                     break;
                 case Mobile11x11.eMatchType.PVP_LEAGUE:
                     if (Singleton<Mobile11x11.MatchRecordController>.Instance.needGenerateAditionTimes)
                     {
                         btnContinue.Label.Alias = "continue_timer";
                         btnContinue.Label.Format(string.Empty);
-                        Selravex.Utils.GlobalTimer.Instnce.addEventListener(0, UpdateTimer);
+                        Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
                     }
                     else
                     {
@@ -201,7 +201,7 @@ public class MatchStatisticDialog : MainTabsDialog
         if (remainTime <= 0)
         {			
             btnContinue.Label.Format(string.Empty);
-            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
 
 	        // When the substitution builder is open, the countdown only stops and does not force
 	        // continue.
@@ -308,7 +308,7 @@ public class MatchStatisticDialog : MainTabsDialog
 
     protected override void OnDestroy()
     {
-        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateTimer);
         base.OnDestroy();
     }
 

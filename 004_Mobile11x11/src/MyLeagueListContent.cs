@@ -66,7 +66,7 @@ public class MyLeagueListContent : MonoBehaviour
 		EventDelegate.Add(playBtn.onClick, OnPlayBtnClick);
 		EventDelegate.Add(playBtn2.onClick, OnPlayBtnClick);
 		SelectContent();
-		GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+		GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		UIEventListener.Get(leagueInfoIcon.gameObject).onClick += OnLeagueInfoClick;
 		UIEventListener.Get(currentLeagueInfoIcon.gameObject).onClick += OnCurrentLeagueInfoClick;
 		// Runs one tick straight away so the time shows without waiting for the first timer event.
@@ -75,7 +75,7 @@ public class MyLeagueListContent : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		UIEventListener.Get(leagueInfoIcon.gameObject).onClick -= OnLeagueInfoClick;
 		UIEventListener.Get(currentLeagueInfoIcon.gameObject).onClick -= OnCurrentLeagueInfoClick;
 	}

@@ -150,7 +150,7 @@ public class PVPTournamentManager
             Singleton<Mobile11x11.Globals>.Instance.Parms.PvPTournamentParams.GetItemByID(wonT.id).WinCount = wonT.cnt;
         }
 
-        Selravex.Utils.GlobalTimer.Instnce.addEventListener(0, OnTimeTick);
+        Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, OnTimeTick);
     }
 
     /// <summary>
@@ -484,7 +484,7 @@ public class PVPTournamentManager
         if ((int)(pvpStartTime - Selravex.Utils.GlobalTimer.GetTime) >= 1)
         {
             wasTransferredInToBuilder = false;
-            Selravex.Utils.GlobalTimer.Instnce.addEventListener(0, UpdateMatchCountdown);
+            Selravex.Utils.GlobalTimer.Instnce.addEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateMatchCountdown);
         }
         else
         {
@@ -495,7 +495,7 @@ public class PVPTournamentManager
 
     public void StopCoutdownToMatch()
     {
-        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateMatchCountdown);
+        Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateMatchCountdown);
     }
 
     /// <summary>
@@ -507,7 +507,7 @@ public class PVPTournamentManager
     {
         if (!IsInTournament)
         {
-            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateMatchCountdown);
+            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateMatchCountdown);
             Debug.Log("UpdateMatchCountdown: Not in Tournament!");
             return;
         }
@@ -561,7 +561,7 @@ public class PVPTournamentManager
         else if (matchCountDown <= 0) //Start PvP Game!
         {
             Debug.Log("<color=green>Auto Start PvP Match</color>");
-            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(0, UpdateMatchCountdown);
+            Selravex.Utils.GlobalTimer.Instnce.removeEventListener(Selravex.Utils.GlobalTimer.EVENT_TICK, UpdateMatchCountdown);
             ResetDataRelevant();
         }
     }

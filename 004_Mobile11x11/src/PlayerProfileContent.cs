@@ -317,7 +317,7 @@ public class PlayerProfileContent : MonoBehaviour
             if (!_timerActive)
             {
                 _timerActive = true;
-                GlobalTimer.Instnce.addEventListener(0, UpdateTime);
+                GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
             }
         }
         else if (_player.Process == ePlayerProcessType.E_TRAINING)
@@ -331,7 +331,7 @@ public class PlayerProfileContent : MonoBehaviour
             if (!_timerActive)
             {
                 _timerActive = true;
-                GlobalTimer.Instnce.addEventListener(0, UpdateTime);
+                GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
             }
         }
         else if (_save)
@@ -477,7 +477,7 @@ public class PlayerProfileContent : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener(0, UpdateTime);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
         EventManager.Instance.removeEventListener(InGameEvent.PLAYER_TRAINING_START, TrainStart);
         EventManager.Instance.removeEventListener(InGameEvent.PLAYER_TRAINING_END, TrainEnd);
         EventManager.Instance.removeEventListener(InGameEvent.PLAYER_HEALING_END, HealEnd);
@@ -502,7 +502,7 @@ public class PlayerProfileContent : MonoBehaviour
         else
         {
             _timerActive = false;
-            GlobalTimer.Instnce.removeEventListener(0, UpdateTime);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
         }
     }
 

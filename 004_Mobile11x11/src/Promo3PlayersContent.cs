@@ -71,7 +71,7 @@ public class Promo3PlayersContent : PromoContent
 
         _promoTime.Format("clock_icon", Utils.FormatTime(offer.TimeLeft));
         // Registered here and removed in OnDestroy, so ticks stop with the dialog.
-        GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 
         foreach(Player p in offer.Players)
         {
@@ -98,7 +98,7 @@ public class Promo3PlayersContent : PromoContent
 
     private void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 
         PlayerProfileDialog dlg = SelravexUIRoot.Instance.GetModuleComponent<PlayerProfileDialog>();
         // Closes a player profile opened from this content so it does not outlive the offer.

@@ -83,7 +83,7 @@ public class QuestRow : MonoBehaviour
                 // Subscribing here ties the row to GlobalTimer. OnDestroy removes the same
                 // listener under the same HasTimer check, so HasTimer must not change while the
                 // row is alive.
-                GlobalTimer.Instnce.addEventListener(0, UpdateTimer);
+                GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateTimer);
                 // This paints the timer at once instead of waiting for the first tick.
                 UpdateTimer(null);
             }
@@ -755,7 +755,7 @@ public class QuestRow : MonoBehaviour
     {
         if (_quest.HasTimer)
         {
-            GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTimer);
         }
     }
 }

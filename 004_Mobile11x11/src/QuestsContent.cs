@@ -62,7 +62,7 @@ public class QuestsContent : MonoBehaviour
 		EventManager.Instance.addEventListener( InGameEvent.QUEST_CLAIM_REWARD, ClaimReward);
 		EventManager.Instance.addEventListener( InGameEvent.QUESTS_RESET, UpdateAllQuest);
 		EventManager.Instance.addEventListener( InGameEvent.QUEST_UPDATE, UpdateAllQuest);
-		GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+		GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 		TimeLabel.gameObject.SetActive(true);
 		OnTimerTick();
 		scrollSpringPanel = Scroll.gameObject.AddComponent<SpringPanel>();
@@ -93,7 +93,7 @@ public class QuestsContent : MonoBehaviour
 		EventManager.Instance.removeEventListener(InGameEvent.QUESTS_RESET, UpdateAllQuest);
 		EventManager.Instance.removeEventListener(InGameEvent.QUEST_CLAIM_REWARD, ClaimReward);
 		EventManager.Instance.removeEventListener( InGameEvent.QUEST_UPDATE, UpdateAllQuest);
-		GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
 	}
 	
 	//==================================

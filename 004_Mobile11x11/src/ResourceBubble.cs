@@ -174,7 +174,7 @@ public class ResourceBubble : MonoBehaviour
     void Awake()
     {
         bounceEffect = GetComponentInChildren<BubbleBounceEffect>();
-        GlobalTimer.Instnce.addEventListener(0, UpdateData);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateData);
     }
 
     void Start()
@@ -206,7 +206,7 @@ public class ResourceBubble : MonoBehaviour
 
     void OnDestroy()
     {
-        GlobalTimer.Instnce.removeEventListener(0, UpdateData);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateData);
     }
 
     /// <summary>

@@ -152,11 +152,11 @@ public class StadiumUpgradePanel : MonoBehaviour
 			{
 				_upgradeButton.Label.Alias = "string_image_value58";
 				UpdateTime();
-				GlobalTimer.Instnce.addEventListener(0, UpdateTime);
+				GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
 			}
 			else
 			{
-				GlobalTimer.Instnce.removeEventListener(0, UpdateTime);
+				GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
 				SetButton();
 			}
 		}
@@ -244,7 +244,7 @@ public class StadiumUpgradePanel : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		GlobalTimer.Instnce.removeEventListener(0, UpdateTime);
+		GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTime);
 		EventManager.Instance.removeEventListener(InGameEvent.INSIDE_UPGRADE_START, UpdatePanel);
 		EventManager.Instance.removeEventListener(InGameEvent.INSIDE_UPGRADE_END, UpdatePanel);
 		EventManager.Instance.removeEventListener(InGameEvent.MANAGER_XP_COUNT_CHANGE, OnManagerXPChange);

@@ -89,7 +89,7 @@ public class TechIssueDialog : MainDialog
             btnContinue.Label.Alias = "continue_timer";
             btnContinue.Label.Format(string.Empty);
             // In a tournament the button counts down, and at zero continues by itself.
-            GlobalTimer.Instnce.addEventListener(0, UpdateTimer);
+            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateTimer);
             Globals.Instance.TimeInfo.SetPvPStartTime(InternalSettings.Instance.PvPTimeout);
         }
         else
@@ -113,7 +113,7 @@ public class TechIssueDialog : MainDialog
         if (timeSpan <= 0)
         {
             btnContinue.Label.Format(string.Empty);
-            GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTimer);
             ContinueClick();
         }
     }
@@ -122,7 +122,7 @@ public class TechIssueDialog : MainDialog
     {
         base.OnDestroy();
         // Removes the timer listener so a destroyed dialog never gets ticks.
-        GlobalTimer.Instnce.removeEventListener(0, UpdateTimer);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateTimer);
     }
     
     public void OnContinueClickAndDestroyNow()

@@ -17,14 +17,14 @@ public class TimerCell : BaseCell
         // The flag keeps the listener from being added twice.
         if (!timerStarted)
         {
-            GlobalTimer.Instnce.addEventListener(0, OnTimerTick);
+            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
             timerStarted = true;
         }
     }
 
     public virtual void StopTimer()
     {
-        GlobalTimer.Instnce.removeEventListener(0, OnTimerTick);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, OnTimerTick);
         timerStarted = false;
     }
 
