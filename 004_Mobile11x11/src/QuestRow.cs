@@ -91,77 +91,77 @@ public class QuestRow : MonoBehaviour
             // quests. This line must come before CheckProgress.
             _getRewardDialogButton.gameObject.SetActive(false);
             Medal.Init(_quest);
-            int num = 0;
+            int argCount = 0;
             if (_quest.RewardExperience > 0)
             {
-                num += 2;
+                argCount += 2;
             }
             if (_quest.RewardMoney > 0)
             {
-                num += 2;
+                argCount += 2;
             }
             if (_quest.RewardUnionPoints > 0)
             {
-                num += 2;
+                argCount += 2;
             }
             if (_quest.RewardBoosters > 0)
             {
-                num += 2;
+                argCount += 2;
             }
             if (_quest.RewardManagerExperience > 0)
             {
-                num += 2;
+                argCount += 2;
             }
-            if (num > 0)
+            if (argCount > 0)
             {
-                // Each reward type adds a pair of format arguments, so num is twice the number of
+                // Each reward type adds a pair of format arguments, so argCount is twice the number of
                 // rewards; for example, XP and money together give 4 and the alias
                 // "quest_reward4", whose template must take exactly that many arguments.
-                RewardLabel.Alias = "quest_reward" + num.ToString();
-                object[] array = new object[num];
-                // num is reused as the write index into array. The fill order here (manager XP,
+                RewardLabel.Alias = "quest_reward" + argCount.ToString();
+                object[] formatArgs = new object[argCount];
+                // argCount is reused as the write index into formatArgs. The fill order here (manager XP,
                 // XP, union points, money, boosters) sets the on-screen order and is independent
                 // of the counting order above.
-                num = 0;
+                argCount = 0;
                 if (_quest.RewardManagerExperience > 0)
                 {
-                    array[num] = "manager_icon_big";
-                    array[num + 1] = _quest.RewardManagerExperience.ToString();
-                    // Each image slot in ImagesInfo matches one icon/value pair, so num / 2 gives
+                    formatArgs[argCount] = "manager_icon_big";
+                    formatArgs[argCount + 1] = _quest.RewardManagerExperience.ToString();
+                    // Each image slot in ImagesInfo matches one icon/value pair, so argCount / 2 gives
                     // the slot index. With three rewards the pairs start at 0, 2 and 4, which map
                     // to slots 0, 1 and 2.
-                    RewardLabel.ImagesInfo[num / 2].CustomOffsetY = 0;
-                    num += 2;
+                    RewardLabel.ImagesInfo[argCount / 2].CustomOffsetY = 0;
+                    argCount += 2;
                 }
                 if (_quest.RewardExperience > 0)
                 {
-                    array[num] = "xp_icon_big";
-                    array[num + 1] = _quest.RewardExperience.ToString();
-                    RewardLabel.ImagesInfo[num / 2].CustomOffsetY = 10;
-                    num += 2;
+                    formatArgs[argCount] = "xp_icon_big";
+                    formatArgs[argCount + 1] = _quest.RewardExperience.ToString();
+                    RewardLabel.ImagesInfo[argCount / 2].CustomOffsetY = 10;
+                    argCount += 2;
                 }
                 if (_quest.RewardUnionPoints > 0)
                 {
-                    array[num] = "union_points";
-                    array[num + 1] = _quest.RewardUnionPoints.ToString();
-                    RewardLabel.ImagesInfo[num / 2].CustomOffsetY = 10;
-                    num += 2;
+                    formatArgs[argCount] = "union_points";
+                    formatArgs[argCount + 1] = _quest.RewardUnionPoints.ToString();
+                    RewardLabel.ImagesInfo[argCount / 2].CustomOffsetY = 10;
+                    argCount += 2;
                 }
                 if (_quest.RewardMoney > 0)
                 {
-                    array[num] = "money_icon_big";
-                    array[num + 1] = _quest.RewardMoney.ToString();
-                    RewardLabel.ImagesInfo[num / 2].CustomOffsetY = 10;
-                    num += 2;
+                    formatArgs[argCount] = "money_icon_big";
+                    formatArgs[argCount + 1] = _quest.RewardMoney.ToString();
+                    RewardLabel.ImagesInfo[argCount / 2].CustomOffsetY = 10;
+                    argCount += 2;
                 }
                 if (_quest.RewardBoosters > 0)
                 {
-                    array[num] = "booster_icon_big";
-                    array[num + 1] = _quest.RewardBoosters.ToString();
-                    // Boosters are always filled last, so num is not advanced after them.
-                    RewardLabel.ImagesInfo[num / 2].CustomOffsetY = 6;
+                    formatArgs[argCount] = "booster_icon_big";
+                    formatArgs[argCount + 1] = _quest.RewardBoosters.ToString();
+                    // Boosters are always filled last, so argCount is not advanced after them.
+                    RewardLabel.ImagesInfo[argCount / 2].CustomOffsetY = 6;
                 }
-                RewardLabel.Format(array);
+                RewardLabel.Format(formatArgs);
             }
             else
             {
@@ -188,28 +188,28 @@ public class QuestRow : MonoBehaviour
 
     /// <summary>
     /// Tags the leftmost reward icon label, found by the smallest local x, so the tutorial can
-    /// point at it. RewardLabel itself is skipped. If the reward label has no child labels, uILabel
+    /// point at it. RewardLabel itself is skipped. If the reward label has no child labels, leftmost
     /// stays null.
     /// </summary>
     public void SetTutorialQuest()
     {
-        UILabel uILabel = null;
-        float num = float.MaxValue;
+        UILabel leftmost = null;
+        float minX = float.MaxValue;
         UILabel[] componentsInChildren = RewardLabel.GetComponentsInChildren<UILabel>();
-        foreach (UILabel uILabel2 in componentsInChildren)
+        foreach (UILabel label in componentsInChildren)
         {
-            if (!(uILabel2 == RewardLabel))
+            if (!(label == RewardLabel))
             {
-                float x = uILabel2.transform.localPosition.x;
-                if (x < num)
+                float x = label.transform.localPosition.x;
+                if (x < minX)
                 {
-                    num = x;
-                    uILabel = uILabel2;
+                    minX = x;
+                    leftmost = label;
                 }
             }
         }
         _getRewardDialogButton.tag = "TutorialClaimReward";
-        uILabel.tag = "TutorialMgrExp";
+        leftmost.tag = "TutorialMgrExp";
     }
 
     public void SetBuildOfficeTutorialQuest()
@@ -457,45 +457,45 @@ public class QuestRow : MonoBehaviour
     {
         Building bld = null;
         Player pl = null;
-        Player pl2 = null;
+        Player masterClassPlayer = null;
         int minBoostCostBuilding = GetMinBoostCostBuilding(out bld);
         int minBoostCostPlayer = GetMinBoostCostPlayer(out pl);
-        int num = GetMinBoostCostMasterClassPlayer(out pl2);
+        int minBoostCostMasterClassPlayer = GetMinBoostCostMasterClassPlayer(out masterClassPlayer);
         int teamStaminaRegenCost = GetTeamStaminaRegenCost();
         int transferRefreshCost = GetTransferRefreshCost();
         int nextRefreshTourPrice = GetChampionshipSkipTourCost();
         InGameEvent inGameEvent = InGameEvent.NONE;
-        int num2 = minBoostCostPlayer;
+        int minCost = minBoostCostPlayer;
         // Player training is chosen only if some player is actually training. If every cost is
         // MaxValue, the event stays NONE and the dialog just closes.
         if (minBoostCostPlayer < int.MaxValue)
         {
             inGameEvent = InGameEvent.PLAYER_TRAINING_END;
         }
-        if (minBoostCostBuilding < num2)
+        if (minBoostCostBuilding < minCost)
         {
-            num2 = minBoostCostBuilding;
+            minCost = minBoostCostBuilding;
             inGameEvent = InGameEvent.BUILDING_UPGRADE_END;
         }
-        if (num < num2)
+        if (minBoostCostMasterClassPlayer < minCost)
         {
-            num2 = num;
+            minCost = minBoostCostMasterClassPlayer;
             inGameEvent = InGameEvent.MASTER_CLASS_TRAINING_END;
         }
-        if (teamStaminaRegenCost < num2)
+        if (teamStaminaRegenCost < minCost)
         {
-            num2 = teamStaminaRegenCost;
+            minCost = teamStaminaRegenCost;
             inGameEvent = InGameEvent.SFS_TEAM_STAMINA_REFRESH;
         }
-        if (transferRefreshCost < num2)
+        if (transferRefreshCost < minCost)
         {
-            num2 = transferRefreshCost;
+            minCost = transferRefreshCost;
             inGameEvent = InGameEvent.SFS_TRANSFER_GENERATED;
         }
         // The championship skip is ignored while in a PvP tournament.
-        if (!Globals.Instance.State.PvPTournamentManager.IsInTournament && nextRefreshTourPrice < num2)
+        if (!Globals.Instance.State.PvPTournamentManager.IsInTournament && nextRefreshTourPrice < minCost)
         {
-            num2 = nextRefreshTourPrice;
+            minCost = nextRefreshTourPrice;
             inGameEvent = InGameEvent.SFS_CHAMPIONSHIP_TOUR_COMPLETED;
         }
         switch (inGameEvent)
@@ -535,17 +535,17 @@ public class QuestRow : MonoBehaviour
         int minBoostCostBuilding = GetMinBoostCostBuilding(out bld);
         Player pl;
         int minBoostCostPlayer = GetMinBoostCostPlayer(out pl);
-        // num holds the chosen cost but is not read afterwards.
-        int num = int.MaxValue;
+        // chosenCost holds the chosen cost but is not read afterwards.
+        int chosenCost = int.MaxValue;
         if (minBoostCostPlayer < minBoostCostBuilding)
         {
             bld = null;
-            num = minBoostCostPlayer;
+            chosenCost = minBoostCostPlayer;
         }
         else
         {
             pl = null;
-            num = minBoostCostBuilding;
+            chosenCost = minBoostCostBuilding;
         }
         if (bld != null)
         {
@@ -596,76 +596,76 @@ public class QuestRow : MonoBehaviour
     /// </summary>
     private int GetMinBoostCostPlayer(out Player pl)
     {
-        int num = int.MaxValue;
+        int minCost = int.MaxValue;
         Player player = null;
-        foreach (Player team in Globals.Instance.State.Team.TeamList)
+        foreach (Player candidate in Globals.Instance.State.Team.TeamList)
         {
-            if (team.Process != ePlayerProcessType.E_TRAINING)
+            if (candidate.Process != ePlayerProcessType.E_TRAINING)
             {
                 continue;
             }
-            int num2 = Globals.Instance.GetPlayerBoostCost(team.ProcessTime);
-            if (num2 < num)
+            int boostCost = Globals.Instance.GetPlayerBoostCost(candidate.ProcessTime);
+            if (boostCost < minCost)
             {
-                player = team;
-                num = num2;
+                player = candidate;
+                minCost = boostCost;
             }
         }
         pl = player;
-        return num;
+        return minCost;
     }
 
     private int GetMinBoostCostMasterClassPlayer(out Player pl)
     {
-        int num = int.MaxValue;
+        int minCost = int.MaxValue;
         Player player = null;
-        foreach (Player team in Globals.Instance.State.Team.TeamList)
+        foreach (Player candidate in Globals.Instance.State.Team.TeamList)
         {
-            if (team.MasterClassTrainActive)
+            if (candidate.MasterClassTrainActive)
             {
-                int finishMasterClassTrainCost = team.FinishMasterClassTrainCost;
-                if (finishMasterClassTrainCost < num)
+                int finishMasterClassTrainCost = candidate.FinishMasterClassTrainCost;
+                if (finishMasterClassTrainCost < minCost)
                 {
-                    player = team;
-                    num = finishMasterClassTrainCost;
+                    player = candidate;
+                    minCost = finishMasterClassTrainCost;
                 }
             }
         }
         pl = player;
-        return num;
+        return minCost;
     }
 
     private int GetMinBoostCostBuilding(out Building bld)
     {
-        int num = int.MaxValue;
+        int minCost = int.MaxValue;
         Building building = null;
-        foreach (Building building2 in Globals.Instance.State.Buildings)
+        foreach (Building candidate in Globals.Instance.State.Buildings)
         {
-            if (building2.Process != eBuildProcessType.E_UPGRADING)
+            if (candidate.Process != eBuildProcessType.E_UPGRADING)
             {
                 continue;
             }
-            int buildingBoostCost = Globals.Instance.GetBuildingBoostCost(building2.TimeLeft);
-            if (buildingBoostCost < num)
+            int buildingBoostCost = Globals.Instance.GetBuildingBoostCost(candidate.TimeLeft);
+            if (buildingBoostCost < minCost)
             {
-                num = buildingBoostCost;
-                building = building2;
+                minCost = buildingBoostCost;
+                building = candidate;
             }
         }
         // Only the first stadium upgrade under construction is costed. If it is cheapest, the
         // first stadium building is selected, which assumes at least one stadium exists.
-        bool flag = Globals.Instance.State.StadiumUpgrades.UpgradesUnderConstruction.Count > 0;
-        if (flag)
+        bool hasStadiumUpgrade = Globals.Instance.State.StadiumUpgrades.UpgradesUnderConstruction.Count > 0;
+        if (hasStadiumUpgrade)
         {
-            int buildingBoostCost2 = Globals.Instance.GetBuildingBoostCost(Globals.Instance.State.StadiumUpgrades.UpgradesUnderConstruction[0].TimeLeft);
-            if (buildingBoostCost2 < num)
+            int stadiumBoostCost = Globals.Instance.GetBuildingBoostCost(Globals.Instance.State.StadiumUpgrades.UpgradesUnderConstruction[0].TimeLeft);
+            if (stadiumBoostCost < minCost)
             {
-                num = buildingBoostCost2;
+                minCost = stadiumBoostCost;
                 building = Globals.Instance.FindBuildingsWithType(eBuildingType.STADIUM)[0];
             }
         }
         bld = building;
-        return num;
+        return minCost;
     }
 
     private int GetTeamStaminaRegenCost()
@@ -707,17 +707,17 @@ public class QuestRow : MonoBehaviour
     /// </summary>
     private void GoToCollectRes(bool exp)
     {
-        double num = 0d;
+        double maxStored = 0d;
         Building building = null;
-        foreach (Building building2 in Globals.Instance.State.Buildings)
+        foreach (Building candidate in Globals.Instance.State.Buildings)
         {
-            if (building2.Level > 0)
+            if (candidate.Level > 0)
             {
-                double num2 = (exp ? building2.UsedCapacityExperience : building2.UsedCapacityMoney);
-                if (num2 > num)
+                double stored = (exp ? candidate.UsedCapacityExperience : candidate.UsedCapacityMoney);
+                if (stored > maxStored)
                 {
-                    num = num2;
-                    building = building2;
+                    maxStored = stored;
+                    building = candidate;
                 }
             }
         }
