@@ -32,15 +32,15 @@ public class MatchStatisticContent : MonoBehaviour
 		// A TeamsInfo header is created on every call, so calling Init twice adds a second header.
 		// The width and position are fixed layout values, and anchors are refreshed after the
 		// width change.
-		TeamsInfo component = SelravexUtils.AddChild<TeamsInfo>(base.gameObject, GlobalVars.TeamsInfoPath);
-		component.Container.width = 1610;
-		Utils.UpdateAnchors(component.gameObject);
-		component.transform.localPosition = new Vector3(0f, 385f);
+		TeamsInfo teamsInfo = SelravexUtils.AddChild<TeamsInfo>(base.gameObject, GlobalVars.TeamsInfoPath);
+		teamsInfo.Container.width = 1610;
+		Utils.UpdateAnchors(teamsInfo.gameObject);
+		teamsInfo.transform.localPosition = new Vector3(0f, 385f);
 		int possession1;
 		int possession2;
 		if (type == MatchStatisticDialog.DialogType.Match)
 		{
-			component.Init();
+			teamsInfo.Init();
 			Statistics matchStatistic = Singleton<Viewer.DataController>.Instance.MatchStatistic;
 			if (Singleton<Viewer.DataController>.Instance.LocalTeamIsHome)
 			{
@@ -86,7 +86,7 @@ public class MatchStatisticContent : MonoBehaviour
 		}
 		else
 		{
-			component.Init(MonoBehaviourSingleton<ReplayDataController>.Instance.GetPlayerTeam, MonoBehaviourSingleton<ReplayDataController>.Instance.GetOpponentTeam);
+			teamsInfo.Init(MonoBehaviourSingleton<ReplayDataController>.Instance.GetPlayerTeam, MonoBehaviourSingleton<ReplayDataController>.Instance.GetOpponentTeam);
 			StatisticsForReplay matchFinalStatistic = MonoBehaviourSingleton<ReplayDataController>.Instance.MatchFinalStatistic;
 			Goals1.text = matchFinalStatistic.Scores.Home.ToString();
 			Goals2.text = matchFinalStatistic.Scores.Guest.ToString();

@@ -58,12 +58,12 @@ namespace Viewer
         {
             get
             {
-                int num = 0;
+                int count = 0;
                 foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
                 {
-                    num += keyValuePair.Value.Count;
+                    count += keyValuePair.Value.Count;
                 }
-                return num - 1;
+                return count - 1;
             }
         }
         
@@ -143,38 +143,38 @@ namespace Viewer
             addMinute = 0;
             // Stays on the same frame at the end of the playback so the next-frame lookup cannot
             // run past the last frame.
-            int num = frame + 1 > Singleton<TimeController>.Instance.TottalCountGameFrame ? frame : frame + 1;
+            int nextFrame = frame + 1 > Singleton<TimeController>.Instance.TottalCountGameFrame ? frame : frame + 1;
             // At a period boundary the next frame's clock restarts lower, so interpolation is
             // skipped to keep the clock from running backwards.
-            if (this.GetFrameByNumber(frame).currentGameSeconds > this.GetFrameByNumber(num).currentGameSeconds)
+            if (this.GetFrameByNumber(frame).currentGameSeconds > this.GetFrameByNumber(nextFrame).currentGameSeconds)
             {
-                num = frame;
+                nextFrame = frame;
             }
-            int num2 = (int)Mathf.Lerp((float)this.GetFrameByNumber(frame).currentGameSeconds, (float)this.GetFrameByNumber(num).currentGameSeconds, Singleton<TimeController>.Instance.FrameBias);
+            int periodSeconds = (int)Mathf.Lerp((float)this.GetFrameByNumber(frame).currentGameSeconds, (float)this.GetFrameByNumber(nextFrame).currentGameSeconds, Singleton<TimeController>.Instance.FrameBias);
             switch (timeNumberNumberFrame)
             {
                 case TimeNumber.FIRST:
                     // Each period's frames count seconds from its own start; 2700 seconds is 45
                     // minutes, and later values are shown as stoppage time.
-                    if (num2 > 2700)
+                    if (periodSeconds > 2700)
                     {
                         result = 2700;
                         addMinute = addedMinutes;
                     }
                     else
                     {
-                        result = num2;
+                        result = periodSeconds;
                     }
                     break;
                 case TimeNumber.SECOND_TIME:
-                    if (num2 > 2700)
+                    if (periodSeconds > 2700)
                     {
                         result = 2700;
                         addMinute = addedMinutes;
                     }
                     else
                     {
-                        result = num2;
+                        result = periodSeconds;
                     }
                     // Offsets by the first half, so 600 seconds into the second half reads as
                     // 3300.
@@ -183,14 +183,14 @@ namespace Viewer
                 case TimeNumber.EXTRA_TIME:
                     // Extra time is capped at 1800 seconds (30 minutes) and offset by 5400 (90
                     // minutes).
-                    if (num2 > 1800)
+                    if (periodSeconds > 1800)
                     {
                         result = 1800;
                         addMinute = addedMinutes;
                     }
                     else
                     {
-                        result = num2;
+                        result = periodSeconds;
                     }
                     result += 5400;
                     break;
@@ -332,7 +332,7 @@ namespace Viewer
         public List<GameEventAtFrame> GetAllVisibleGameEvents()
         {
             List<GameEventAtFrame> list = new List<GameEventAtFrame>();
-            int num = 0;
+            int periodStart = 0;
             foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
             {
                 for (int i = 0; i < keyValuePair.Value.Count; i++)
@@ -352,13 +352,13 @@ namespace Viewer
                                     // The cast throws InvalidCastException if a listed event type
                                     // is not a GameEvent.
                                     GameEvent @event = (GameEvent)(object)current;
-                                    list.Add(new GameEventAtFrame(@event, num + i));
+                                    list.Add(new GameEventAtFrame(@event, periodStart + i));
                                     break;
                                 }
                         }
                     }
                 }
-                num += keyValuePair.Value.Count;
+                periodStart += keyValuePair.Value.Count;
             }
             return list;
         }
@@ -370,7 +370,7 @@ namespace Viewer
         public List<GameEventAtFrame> GetAllShirtGameEvents(int frame)
         {
             List<GameEventAtFrame> list = new List<GameEventAtFrame>();
-            int num = 0;
+            int periodStart = 0;
             foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
             {
                 for (int i = 0; i < keyValuePair.Value.Count; i++)
@@ -386,19 +386,19 @@ namespace Viewer
                             case GameEventType.SHOOTOUT_MISS:
                                 {
                                     GameEvent @event = (GameEvent)(object)current;
-                                    list.Add(new GameEventAtFrame(@event, num + i));
+                                    list.Add(new GameEventAtFrame(@event, periodStart + i));
                                     break;
                                 }
                         }
                         // Checked per event, so events on the first frame past the limit may still
                         // be included before the method returns.
-                        if (num + i > frame)
+                        if (periodStart + i > frame)
                         {
                             return list;
                         }
                     }
                 }
-                num += keyValuePair.Value.Count;
+                periodStart += keyValuePair.Value.Count;
             }
             return list;
         }
@@ -440,17 +440,17 @@ namespace Viewer
         /// </summary>
         public Frame GetFrameByNumber(int frame)
         {
-            int num = 0;
-            int num2 = 0;
+            int periodStart = 0;
+            int periodEnd = 0;
             foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
             {
-                num2 += keyValuePair.Value.Count;
-                if (num2 > frame)
+                periodEnd += keyValuePair.Value.Count;
+                if (periodEnd > frame)
                 {
-                    int index = frame - num;
+                    int index = frame - periodStart;
                     return keyValuePair.Value[index];
                 }
-                num = num2;
+                periodStart = periodEnd;
             }
             return null;
         }
@@ -460,11 +460,11 @@ namespace Viewer
         /// </summary>
         public TimeNumber GetTimeNumberByNumberFrame(int frame)
         {
-            int num = 0;
+            int periodEnd = 0;
             foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
             {
-                num += keyValuePair.Value.Count;
-                if (num > frame)
+                periodEnd += keyValuePair.Value.Count;
+                if (periodEnd > frame)
                 {
                     return keyValuePair.Key;
                 }
@@ -488,11 +488,11 @@ namespace Viewer
         public TimeNumber GetCurrentTimeNumber()
         {
             int frame = Singleton<TimeController>.Instance.Frame;
-            int num = 0;
+            int periodEnd = 0;
             foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
             {
-                num += keyValuePair.Value.Count;
-                if (num > frame)
+                periodEnd += keyValuePair.Value.Count;
+                if (periodEnd > frame)
                 {
                     return keyValuePair.Key;
                 }
@@ -502,11 +502,11 @@ namespace Viewer
         
         public TimeInfo GetTimeInfo(int frameNum)
         {
-            int num = 0;
+            int periodEnd = 0;
             foreach (KeyValuePair<TimeNumber, List<Frame>> keyValuePair in this.gameFrames)
             {
-                num += keyValuePair.Value.Count;
-                if (num > frameNum)
+                periodEnd += keyValuePair.Value.Count;
+                if (periodEnd > frameNum)
                 {
                     return this._gameInfo[keyValuePair.Key];
                 }
@@ -518,9 +518,9 @@ namespace Viewer
         /// Throws NullReferenceException if the frame index is out of range, because
         /// GetFrameByNumber returns null.
         /// </summary>
-        public bool HasFrameEvent(int num, GameEventType eType)
+        public bool HasFrameEvent(int frame, GameEventType eType)
         {
-            foreach (AbstractGameEvent current in this.GetFrameByNumber(num).GameEvents)
+            foreach (AbstractGameEvent current in this.GetFrameByNumber(frame).GameEvents)
             {
                 if (current.EventType == eType)
                 {
@@ -530,9 +530,9 @@ namespace Viewer
             return false;
         }
         
-        public bool HasFrameEvent(int num, GameEventType eType, out AbstractGameEvent gameEvent)
+        public bool HasFrameEvent(int frame, GameEventType eType, out AbstractGameEvent gameEvent)
         {
-            foreach (AbstractGameEvent current in this.GetFrameByNumber(num).GameEvents)
+            foreach (AbstractGameEvent current in this.GetFrameByNumber(frame).GameEvents)
             {
                 if (current.EventType == eType)
                 {
@@ -702,27 +702,27 @@ namespace Viewer
         /// </summary>
         private Dictionary<Player, List<GameEvent>> GetEventsByPlayers(List<Player> _listFootballers)
         {
-            Dictionary<Player, List<GameEvent>> dictionary = new Dictionary<Player, List<GameEvent>>();
-            foreach (Player current in _listFootballers)
+            Dictionary<Player, List<GameEvent>> eventsByPlayer = new Dictionary<Player, List<GameEvent>>();
+            foreach (Player player in _listFootballers)
             {
-                dictionary[current] = new List<GameEvent>();
+                eventsByPlayer[player] = new List<GameEvent>();
             }
             foreach (KeyValuePair<TimeNumber, List<GameEvent>> keyValuePair in this._gameEvents)
             {
-                foreach (GameEvent current2 in keyValuePair.Value)
+                foreach (GameEvent gameEvent in keyValuePair.Value)
                 {
-                    if (dictionary.ContainsKey((Player)(object)current2.FirstFootballer))
+                    if (eventsByPlayer.ContainsKey((Player)(object)gameEvent.FirstFootballer))
                     {
-                        dictionary[(Player)(object)current2.FirstFootballer].Add(current2);
+                        eventsByPlayer[(Player)(object)gameEvent.FirstFootballer].Add(gameEvent);
                     }
                     // A second yellow that names a second footballer is also listed under him.
-                    if (current2.EventType == GameEventType.SecondYellowCard && current2.SecondFootballer != null && dictionary.ContainsKey((Player)(object)current2.SecondFootballer))
+                    if (gameEvent.EventType == GameEventType.SecondYellowCard && gameEvent.SecondFootballer != null && eventsByPlayer.ContainsKey((Player)(object)gameEvent.SecondFootballer))
                     {
-                        dictionary[(Player)(object)current2.SecondFootballer].Add(current2);
+                        eventsByPlayer[(Player)(object)gameEvent.SecondFootballer].Add(gameEvent);
                     }
                 }
             }
-            return dictionary;
+            return eventsByPlayer;
         }
         
         public override string ToString()

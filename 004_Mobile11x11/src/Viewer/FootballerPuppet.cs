@@ -72,17 +72,17 @@ namespace Viewer
         /// VIP kits use two sprites each from _vipDecorSprites: type FirstVipShirtID+1 uses indices
         /// 2 and 3. Goalkeepers take the last decor sprite.
         /// </summary>
-        public void SetData(KitInfo info, int num, ePosType type = ePosType.NOT_GK)
+        public void SetData(KitInfo info, int shirtNumber, ePosType type = ePosType.NOT_GK)
         {
             switch (type)
             {
                 case ePosType.NOT_GK:
                     if (info.Type >= GlobalVars.FirstVipShirtID)
                     {
-                        int num2 = (info.Type - GlobalVars.FirstVipShirtID) * 2;
-                        this._decorSprite.sprite = this._vipDecorSprites[num2];
+                        int vipDecorIndex = (info.Type - GlobalVars.FirstVipShirtID) * 2;
+                        this._decorSprite.sprite = this._vipDecorSprites[vipDecorIndex];
                         this._decor2Sprite.gameObject.SetActive(true);
-                        this._decor2Sprite.sprite = this._vipDecorSprites[num2 + 1];
+                        this._decor2Sprite.sprite = this._vipDecorSprites[vipDecorIndex + 1];
                         this._decor2Sprite.color = info.ThirdColor;
                     }
                     else
@@ -104,7 +104,7 @@ namespace Viewer
                     this._decorSprite.color = new Color(0.128f, 0.128f, 0.128f);
                     break;
             }
-            this.number.SetData(num, info.GetShirtNumberColor(), info.GetShirtOutlineColor());
+            this.number.SetData(shirtNumber, info.GetShirtNumberColor(), info.GetShirtOutlineColor());
         }
         
         private void HandleOnNewFrame(int curFrame)

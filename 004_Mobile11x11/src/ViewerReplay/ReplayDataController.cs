@@ -128,46 +128,46 @@ namespace ViewerReplay
 		{
 			int seconds = 0;
 			TimeNumber timeNum = GetTimeNumberByNumberFrame(frame);
-			int maxSeconds = _matchRecord.AllTimes[timeNum].AddedMinutes;
+			int addedMinutes = _matchRecord.AllTimes[timeNum].AddedMinutes;
 			addMinute = 0;
 			// The last frame has no successor, so it interpolates with itself.
 			int nextFrame = frame + 1 > ReplayTimeController.Instance.TottalCountGameFrame ? frame : frame + 1;
-			int seconds2 = (int)Mathf.Lerp (GetFrameByNumber (frame).CurrentSeconds, GetFrameByNumber (nextFrame).CurrentSeconds, ReplayTimeController.Instance.FrameBias);
+			int periodSeconds = (int)Mathf.Lerp (GetFrameByNumber (frame).CurrentSeconds, GetFrameByNumber (nextFrame).CurrentSeconds, ReplayTimeController.Instance.FrameBias);
 
 			switch (timeNum)
 			{
 			case TimeNumber.FIRST:
-				if (seconds2 > matchFirtsTimeMaxSeconds)
+				if (periodSeconds > matchFirtsTimeMaxSeconds)
 				{
 					seconds = matchFirtsTimeMaxSeconds;
-					addMinute = maxSeconds;
+					addMinute = addedMinutes;
 				}
 				else
 				{
-					seconds = seconds2;
+					seconds = periodSeconds;
 				}
 				break;
 			case TimeNumber.SECOND_TIME:
-				if (seconds2 > matchFirtsTimeMaxSeconds)
+				if (periodSeconds > matchFirtsTimeMaxSeconds)
 				{
 					seconds = matchFirtsTimeMaxSeconds;
-					addMinute = maxSeconds;
+					addMinute = addedMinutes;
 				}
 				else
 				{
-					seconds = seconds2;
+					seconds = periodSeconds;
 				}
 				seconds += matchFirtsTimeMaxSeconds; //offset for second half of match
 				break;
 			case TimeNumber.EXTRA_TIME:
-				if (seconds2 > extraTimeMaxSeconds)
+				if (periodSeconds > extraTimeMaxSeconds)
 				{
 					seconds = extraTimeMaxSeconds;
-					addMinute = maxSeconds;
+					addMinute = addedMinutes;
 				}
 				else
 				{
-					seconds = seconds2;
+					seconds = periodSeconds;
 				}
 				seconds += matchSecondTimeMaxSeconds;//offset for both halves of match
 				break;
@@ -228,9 +228,9 @@ namespace ViewerReplay
 			return null;
 		}
 
-		public bool HasFrameEvent(int num,GameEventType eType)
+		public bool HasFrameEvent(int frame,GameEventType eType)
 		{
-			List<AbstractGameEvent> list = GetFrameByNumber(num).GameEvents;
+			List<AbstractGameEvent> list = GetFrameByNumber(frame).GameEvents;
 			foreach (var item in list)
 			{
 				if(item.EventType == eType)
@@ -242,9 +242,9 @@ namespace ViewerReplay
 		/// <summary>
 		/// Returns only the first matching event in the frame.
 		/// </summary>
-		public bool HasFrameEvent(int num, GameEventType eType, out AbstractGameEvent gameEvent)
+		public bool HasFrameEvent(int frame, GameEventType eType, out AbstractGameEvent gameEvent)
 		{
-			List<AbstractGameEvent> list = GetFrameByNumber(num).GameEvents;
+			List<AbstractGameEvent> list = GetFrameByNumber(frame).GameEvents;
 			foreach (var item in list)
 			{
 				if (item.EventType == eType)
@@ -488,17 +488,17 @@ namespace ViewerReplay
 			}
 			foreach (GameEventAtFrame current in _gameEvents)
 			{
-				FootballerForReplay footballerById = _matchRecord.FootballerById(current.gEvent.FirstFootballerId);
-				if (_res.ContainsKey(footballerById))
+				FootballerForReplay firstFootballer = _matchRecord.FootballerById(current.gEvent.FirstFootballerId);
+				if (_res.ContainsKey(firstFootballer))
 				{
-					_res[footballerById].Add(current.gEvent);
+					_res[firstFootballer].Add(current.gEvent);
 				}
 				if (current.gEvent.EventType == GameEventType.Substitution)
 				{
-					FootballerForReplay footballerById2 = _matchRecord.FootballerById(current.gEvent.SecondFootballerId);
-					if (_res.ContainsKey(footballerById2))
+					FootballerForReplay secondFootballer = _matchRecord.FootballerById(current.gEvent.SecondFootballerId);
+					if (_res.ContainsKey(secondFootballer))
 					{
-						_res[footballerById2].Add(current.gEvent);
+						_res[secondFootballer].Add(current.gEvent);
 					}
 				}
 			}

@@ -84,18 +84,18 @@ namespace ViewerReplay
                     GetTransform(((GameEventForReplay)_event).FirstFootballerId).SendMessage("ShowHeavyInjury", ReplayTimeController.Instance.Frame);
                     break;
                 case GameEventType.RedCard:
-                    Transform tmp = GetTransform(((GameEventForReplay)_event).FirstFootballerId);
-                    tmp.SendMessage("ShowRedCard", ReplayTimeController.Instance.Frame);
+                    Transform redCardFootballer = GetTransform(((GameEventForReplay)_event).FirstFootballerId);
+                    redCardFootballer.SendMessage("ShowRedCard", ReplayTimeController.Instance.Frame);
                     // The card is handed to the footballer's "Cards" child; RedCard and YellowCard
                     // both pass their frame so the marker can be timed.
-                    referreController.GiveCard(GameEventType.RedCard, tmp.FindChild("Cards"));
+                    referreController.GiveCard(GameEventType.RedCard, redCardFootballer.FindChild("Cards"));
                     break;
                 case GameEventType.YellowCard:
                 // An opponent yellow card is given by the referee as an ordinary yellow card.
                 case GameEventType.OpponentYellowCard:
-                    Transform tmp2 = GetTransform(((GameEventForReplay)_event).FirstFootballerId);
-                    tmp2.SendMessage("ShowYellowCard", ReplayTimeController.Instance.Frame);
-                    referreController.GiveCard(GameEventType.YellowCard, tmp2.FindChild("Cards"));
+                    Transform yellowCardFootballer = GetTransform(((GameEventForReplay)_event).FirstFootballerId);
+                    yellowCardFootballer.SendMessage("ShowYellowCard", ReplayTimeController.Instance.Frame);
+                    referreController.GiveCard(GameEventType.YellowCard, yellowCardFootballer.FindChild("Cards"));
                     break;
             }
         }
@@ -153,12 +153,12 @@ namespace ViewerReplay
                         GetTransform(gEvent.gEvent.FirstFootballerId).SendMessage("ShowHeavyInjury",  gEvent.frame);
                         break;
                     case GameEventType.RedCard:
-                        Transform tmp = GetTransform(gEvent.gEvent.FirstFootballerId);
-                        tmp.SendMessage("ShowRedCard", gEvent.frame);
+                        Transform redCardFootballer = GetTransform(gEvent.gEvent.FirstFootballerId);
+                        redCardFootballer.SendMessage("ShowRedCard", gEvent.frame);
                         break;
                     case GameEventType.YellowCard:
-                        Transform tmp2 = GetTransform(gEvent.gEvent.FirstFootballerId);
-                        tmp2.SendMessage("ShowYellowCard", gEvent.frame);
+                        Transform yellowCardFootballer = GetTransform(gEvent.gEvent.FirstFootballerId);
+                        yellowCardFootballer.SendMessage("ShowYellowCard", gEvent.frame);
                         break;
                 }
             }

@@ -78,29 +78,29 @@ namespace ViewerReplay
             foreach (var time in ReplayDataController.Instance.GetAllTimes())
             {
                 Debug.Log(time.Key.ToString());
-                TimeInfo tmp = new TimeInfo();
+                TimeInfo timeInfo = new TimeInfo();
 
-                tmp.type = time.Key;
-                tmp.addedMinutes = time.Value.AddedMinutes;
+                timeInfo.type = time.Key;
+                timeInfo.addedMinutes = time.Value.AddedMinutes;
                 // Start and end of regular time in match minutes for each period; post-match stays
                 // fixed at 120.
-                switch (tmp.type)
+                switch (timeInfo.type)
                 {
                     case TimeNumber.FIRST:
-                        tmp.startTime = 0f;
-                        tmp.endMainTime = 45;
+                        timeInfo.startTime = 0f;
+                        timeInfo.endMainTime = 45;
                         break;
                     case TimeNumber.SECOND_TIME:
-                        tmp.startTime = 45f;
-                        tmp.endMainTime = 90;
+                        timeInfo.startTime = 45f;
+                        timeInfo.endMainTime = 90;
                         break;
                     case TimeNumber.EXTRA_TIME:
-                        tmp.startTime = 90f;
-                        tmp.endMainTime = 120;
+                        timeInfo.startTime = 90f;
+                        timeInfo.endMainTime = 120;
                         break;
                     case TimeNumber.PENALTY_TIME:
-                        tmp.startTime = 120f;
-                        tmp.endMainTime = 120;
+                        timeInfo.startTime = 120f;
+                        timeInfo.endMainTime = 120;
                         break;
                 }
 
@@ -112,13 +112,13 @@ namespace ViewerReplay
                         {
                             // Records the frame of the kick-off as the zero point of the period's
                             // clock; frameCount counts across all periods in order.
-                            tmp.startMainTime = frameCount;
+                            timeInfo.startMainTime = frameCount;
                         }
                     }
                     frameCount += 1;
                 }
 
-                _timesInfo.Add(tmp.type, tmp);
+                _timesInfo.Add(timeInfo.type, timeInfo);
             }
         }
         

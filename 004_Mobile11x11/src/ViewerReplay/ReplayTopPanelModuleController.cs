@@ -182,12 +182,12 @@ namespace ViewerReplay {
 				// either side has reached: after 7 kicks (index 6) it is 5, so kicks 6–10 are
 				// shown. The Max with 0 stops an empty series from giving a negative offset.
 				var dotsOffset = Mathf.Max(((homeScoringSeries.Count-1) / 5) * 5, ((guestScoringSeries.Count - 1) / 5) * 5, 0);
-				var i2 = 0;
+				var dotIndex = 0;
 				for (var k = dotsOffset; k < dotsOffset+5; k++) {
 					//разные порядки для хозяев и гостей, чтобы кружочки симметрично сходились
-					_homeTeamPenaltyDots[4-i2].color = (k >= homeScoringSeries.Count) ? Color.white : (homeScoringSeries[k] ? Color.green : Color.red);
-					_guestTeamPenaltyDots[i2].color = (k >= guestScoringSeries.Count) ? Color.white : (guestScoringSeries[k] ? Color.green : Color.red);
-					i2++;
+					_homeTeamPenaltyDots[4-dotIndex].color = (k >= homeScoringSeries.Count) ? Color.white : (homeScoringSeries[k] ? Color.green : Color.red);
+					_guestTeamPenaltyDots[dotIndex].color = (k >= guestScoringSeries.Count) ? Color.white : (guestScoringSeries[k] ? Color.green : Color.red);
+					dotIndex++;
 				}
 
 				_penaltyShootout.gameObject.SetActive( true );
