@@ -94,25 +94,25 @@ public class ChampionshipContent : MonoBehaviour
     /// </summary>
     private void InitResults(BaseTable table)
     {
-        List<ChampionshipPod> list = (table == this._resultsTable) ? Globals.Instance.State.Championship.CurrentDivision.GetCompletedPods() : Globals.Instance.State.Championship.CurrentDivision.GetUpcomingPods();
-        Dictionary<int, object> dictionary = new Dictionary<int, object>();
+        List<ChampionshipPod> pods = (table == this._resultsTable) ? Globals.Instance.State.Championship.CurrentDivision.GetCompletedPods() : Globals.Instance.State.Championship.CurrentDivision.GetUpcomingPods();
+        Dictionary<int, object> subtitles = new Dictionary<int, object>();
         // -1 is taken as a tour number that never occurs, so the first pod always gets a subtitle.
-        int num = -1;
-        for (int i = 0; i < list.Count; i++)
+        int tour = -1;
+        for (int i = 0; i < pods.Count; i++)
         {
-            if (num != list[i].Tour)
+            if (tour != pods[i].Tour)
             {
-                num = list[i].Tour;
+                tour = pods[i].Tour;
                 // Keyed by the row index where the tour starts; the value is a localisation alias
                 // plus the tour number to format into it.
-                dictionary[i] = new string[]
+                subtitles[i] = new string[]
                 {
                     "championship_results_tour",
-                    num.ToString()
+                    tour.ToString()
                 };
             }
         }
-        table.CreateTable(list, dictionary);
+        table.CreateTable(pods, subtitles);
     }
 
     public void Reinit()

@@ -118,12 +118,12 @@ public class LeagueInfoContent : MonoBehaviour
 
 	private void DeselectAll()
 	{
-		int num = 1;
+		int stage = 1;
 		foreach (StageInfoContainer node in nodeList)
 		{
-			node.cup.spriteName = "cupAlpha-" + num;
+			node.cup.spriteName = "cupAlpha-" + stage;
 			node.selectRect.alpha = 0f;
-			num++;
+			stage++;
 		}
 	}
 
@@ -132,30 +132,30 @@ public class LeagueInfoContent : MonoBehaviour
 	/// </summary>
 	private void SelectNode(string name)
 	{
-		int num = 1;
-		int num2 = -1;
+		int stage = 1;
+		int selectedIndex = -1;
 		foreach (StageInfoContainer node in nodeList)
 		{
-			node.cup.spriteName = "cupAlpha-" + num;
+			node.cup.spriteName = "cupAlpha-" + stage;
 			node.selectRect.alpha = 0f;
 			// If aliases repeat, the last match wins.
 			if (node.stageName.Alias.Equals(name))
 			{
-				num2 = num - 1;
+				selectedIndex = stage - 1;
 			}
-			num++;
+			stage++;
 		}
-		if (num2 == -1)
+		if (selectedIndex == -1)
 		{
 			Debug.LogError("index == -1");
 			return;
 		}
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < selectedIndex; i++)
 		{
 			nodeList[i].cup.spriteName = "cup-" + (i + 1);
 		}
-		nodeList[num2].cup.spriteName = "cupGlow-" + (num2 + 1);
-		nodeList[num2].selectRect.alpha = 1f;
+		nodeList[selectedIndex].cup.spriteName = "cupGlow-" + (selectedIndex + 1);
+		nodeList[selectedIndex].selectRect.alpha = 1f;
 	}
 
 	[Serializable]

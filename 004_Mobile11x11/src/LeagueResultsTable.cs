@@ -34,24 +34,24 @@ public class LeagueResultsTable : BaseTable
 		if (header)
 		{
 			baseCell.Data = "header_opponents";
-			HeaderCell headerCell2 = (HeaderCell)baseCell;
-			headerCell2.Title.fontSize = 48;
+			HeaderCell headerCell = (HeaderCell)baseCell;
+			headerCell.Title.fontSize = 48;
 		}
 		baseCell = row.AddCell(header ? GlobalVars.HeaderCellPath : GlobalVars.TextCellPath, 200, TextCell.CellType.LeagueMatchResult);
 		baseCell.Align = CellDataAlign.Center;
 		if (header)
 		{
 			baseCell.Data = "header_scores";
-			HeaderCell headerCell3 = (HeaderCell)baseCell;
-			headerCell3.Title.fontSize = 48;
+			HeaderCell headerCell = (HeaderCell)baseCell;
+			headerCell.Title.fontSize = 48;
 		}
 		baseCell = row.AddCell(header ? GlobalVars.HeaderCellPath : GlobalVars.TextCellPath, 200, TextCell.CellType.LeaguePoints);
 		baseCell.Align = CellDataAlign.Center;
 		if (header)
 		{
 			baseCell.Data = "header_points_small";
-			HeaderCell headerCell4 = (HeaderCell)baseCell;
-			headerCell4.Title.fontSize = 48;
+			HeaderCell headerCell = (HeaderCell)baseCell;
+			headerCell.Title.fontSize = 48;
 		}
 		row.AddSpace(25);
 	}

@@ -91,9 +91,9 @@ public class LeagueUpContent : MonoBehaviour
 	{
 		// Division is shown as Roman-style strokes, e.g. division 2 gives "league_N" text followed
 		// by "-II".
-		string text = "-" + new string('I', division);
+		string divisionStrokes = "-" + new string('I', division);
 		leaguePlaceLabel.Type = SelravexUILabel.Types.Text;
-		leaguePlaceLabel.text = Localization.Get("league_" + league).String + text;
+		leaguePlaceLabel.text = Localization.Get("league_" + league).String + divisionStrokes;
 		placeValueLabel.gameObject.SetActive(false);
 	}
 
@@ -114,8 +114,8 @@ public class LeagueUpContent : MonoBehaviour
 		// tick.
 		if (timeValueLabel.gameObject.activeInHierarchy)
 		{
-			long num = Singleton<Globals>.Instance.State.LeagueManager.TimeLeft;
-			Utils.FormatTime(num, timeValueLabel, "time", true, null, false, 2);
+			long timeLeft = Singleton<Globals>.Instance.State.LeagueManager.TimeLeft;
+			Utils.FormatTime(timeLeft, timeValueLabel, "time", true, null, false, 2);
 		}
 		if (Singleton<Globals>.Instance.State.LeagueManager.TimeLeft < 0)
 		{

@@ -149,22 +149,22 @@ public class MCActionPanel : MonoBehaviour
     private void OnPlayerClick()
     {
         PlayerList playerList = new PlayerList();
-        foreach (Player teamList in Singleton<Globals>.Instance.State.Team.TeamList)
+        foreach (Player player in Singleton<Globals>.Instance.State.Team.TeamList)
         {
-            bool flag = false;
-            foreach (MCActionPanel value in _actionsPanels.Values)
+            bool inTraining = false;
+            foreach (MCActionPanel panel in _actionsPanels.Values)
             {
                 // Reference comparison: a panel with no player returns null and never matches a
                 // squad member.
-                if (value.TrainingPlayer == teamList)
+                if (panel.TrainingPlayer == player)
                 {
-                    flag = true;
+                    inTraining = true;
                     break;
                 }
             }
-            if (!(flag || teamList.HasInjury || !Singleton<Globals>.Instance.Parms.MasterClassParms.IsTrainAvailable(_mcType, teamList)))
+            if (!(inTraining || player.HasInjury || !Singleton<Globals>.Instance.Parms.MasterClassParms.IsTrainAvailable(_mcType, player)))
             {
-                playerList.Add(teamList);
+                playerList.Add(player);
             }
         }
         ChoosePlayerDialog.Show(playerList, OnSelectPlayer, _mcType);

@@ -44,22 +44,22 @@ public class MasterClassContent : ExtentionBehaviour
         _actionsPanels = new Dictionary<MasterClassType, MCActionPanel>();
         // Each panel is added to the dictionary after Init. The dictionary is shared and only read
         // later on clicks, so the order holds.
-        MCActionPanel mCActionPanel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
-        mCActionPanel.Init(MasterClassType.POSITION_TRAINING, _actionsPanels);
-        _actionsPanels.Add(MasterClassType.POSITION_TRAINING, mCActionPanel);
-        mCActionPanel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
-        mCActionPanel.Init(MasterClassType.PERK_TRAINING, _actionsPanels);
-        _actionsPanels.Add(MasterClassType.PERK_TRAINING, mCActionPanel);
-        mCActionPanel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
-        mCActionPanel.Init(MasterClassType.TALENT_TRAINING, _actionsPanels);
-        _actionsPanels.Add(MasterClassType.TALENT_TRAINING, mCActionPanel);
+        MCActionPanel panel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
+        panel.Init(MasterClassType.POSITION_TRAINING, _actionsPanels);
+        _actionsPanels.Add(MasterClassType.POSITION_TRAINING, panel);
+        panel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
+        panel.Init(MasterClassType.PERK_TRAINING, _actionsPanels);
+        _actionsPanels.Add(MasterClassType.PERK_TRAINING, panel);
+        panel = SelravexUtils.AddChild<MCActionPanel>(_trainingsGrid.gameObject, GlobalVars.MasterClassPanelPath);
+        panel.Init(MasterClassType.TALENT_TRAINING, _actionsPanels);
+        _actionsPanels.Add(MasterClassType.TALENT_TRAINING, panel);
         // Players already in training are put back into their course's panel. Two active players
         // of one type would leave only the last one shown.
-        foreach (Player teamList in Singleton<Globals>.Instance.State.Team.TeamList)
+        foreach (Player player in Singleton<Globals>.Instance.State.Team.TeamList)
         {
-            if ((bool)teamList.MasterClassTrainActive)
+            if ((bool)player.MasterClassTrainActive)
             {
-                _actionsPanels[teamList.MasterClassType].TrainingPlayer = teamList;
+                _actionsPanels[player.MasterClassType].TrainingPlayer = player;
             }
         }
     }
@@ -86,14 +86,14 @@ public class MasterClassContent : ExtentionBehaviour
         BroadcastMessage("ResetAndUpdateAnchors", SendMessageOptions.DontRequireReceiver);
         // Three columns share the width minus padding. For example, a width of 990 gives (990 −
         // 30) / 3 = 320 per cell, and panels 290 wide.
-        int num = Mathf.RoundToInt((_widget.width - 30) / 3f);
+        int cellWidth = Mathf.RoundToInt((_widget.width - 30) / 3f);
         List<Transform> childList = _trainingsGrid.GetChildList();
         foreach (Transform item in childList)
         {
-            MCActionPanel component = item.GetComponent<MCActionPanel>();
-            component.Width = num - 30;
+            MCActionPanel panel = item.GetComponent<MCActionPanel>();
+            panel.Width = cellWidth - 30;
         }
-        _trainingsGrid.cellWidth = num;
+        _trainingsGrid.cellWidth = cellWidth;
         _trainingsGrid.Reposition();
     }
 

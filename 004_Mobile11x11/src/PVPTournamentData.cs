@@ -54,10 +54,10 @@ public class PVPTournamentUsetState
 
 	public override bool Equals(object obj)
 	{
-		PVPTournamentUsetState pVPTournamentUsetState = obj as PVPTournamentUsetState;
+		PVPTournamentUsetState other = obj as PVPTournamentUsetState;
 		// Both opponents must be non-null, so a state without an opponent never equals anything,
 		// not even itself.
-		if (pVPTournamentUsetState != null && pVPTournamentUsetState.isUserLose == isUserLose && pVPTournamentUsetState.userMatchState == userMatchState && pVPTournamentUsetState.userStage == userStage && pVPTournamentUsetState.opponent != null && opponent != null && pVPTournamentUsetState.opponent.ProfileId == opponent.ProfileId)
+		if (other != null && other.isUserLose == isUserLose && other.userMatchState == userMatchState && other.userStage == userStage && other.opponent != null && opponent != null && other.opponent.ProfileId == opponent.ProfileId)
 		{
 			return true;
 		}
@@ -439,7 +439,7 @@ public class PVPTournamentScheduleInfo
 	{
 		eTourStage stage = Utils.StageToTourStage(match.stage);
 		PodList<BasePod> podList = podData.Find((PodList<BasePod> a) => a.Stage == stage);
-		PVPTournamentPair pVPTournamentPair = null;
+		PVPTournamentPair pair = null;
 		if (podList == null)
 		{
 			podList = new PodList<BasePod>();
@@ -471,12 +471,12 @@ public class PVPTournamentScheduleInfo
 		{
 			team2 = participant[match.team2.profile_id];
 		}
-		pVPTournamentPair = new PVPTournamentPair(team, team2);
-		pVPTournamentPair.Init(match);
+		pair = new PVPTournamentPair(team, team2);
+		pair.Init(match);
 		// Keeps the first player pair reached, which is the player's match nearest the root.
-		if (_userCurrentState == null && pVPTournamentPair.HasPlayer)
+		if (_userCurrentState == null && pair.HasPlayer)
 		{
-			_userCurrentState = new PVPTournamentUsetState(pVPTournamentPair, stage, match.state);
+			_userCurrentState = new PVPTournamentUsetState(pair, stage, match.state);
 			if (match.state == MatchState.FINISHED)
 			{
 				_userFinishedState = _userCurrentState;
@@ -485,12 +485,12 @@ public class PVPTournamentScheduleInfo
 		}
 		// Keeps the first finished player pair reached, so a finished current match is reused
 		// rather than rebuilt.
-		if (_userFinishedState == null && pVPTournamentPair.HasPlayer && match.state == MatchState.FINISHED)
+		if (_userFinishedState == null && pair.HasPlayer && match.state == MatchState.FINISHED)
 		{
-			_userFinishedState = new PVPTournamentUsetState(pVPTournamentPair, stage, match.state);
+			_userFinishedState = new PVPTournamentUsetState(pair, stage, match.state);
 			UnityEngine.Debug.Log((object)("<color=green>User Last Finished State in PVPTournamentPair: Stage:" + match.stage + " State: " + match.state + " Is lose:" + _userFinishedState.isUserLose + " Is TechLose:" + _userFinishedState.isTechLose + "</color>"));
 		}
-		podList.Add(pVPTournamentPair);
+		podList.Add(pair);
 		if (match.first_prev != null)
 		{
 			ProcessMatchData(match.first_prev);
