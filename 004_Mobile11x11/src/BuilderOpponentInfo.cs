@@ -69,9 +69,9 @@ public class BuilderOpponentInfo : MonoBehaviour
 			// Tables are repositioned after the labels change so their layout follows the new text
 			// widths.
 			UITable[] componentsInChildren = base.GetComponentsInChildren<UITable>();
-			foreach (UITable uITable in componentsInChildren)
+			foreach (UITable table in componentsInChildren)
 			{
-				uITable.Reposition();
+				table.Reposition();
 			}
 			// Sorts a copy so the team's own TeamList order is left untouched.
 			PlayerList playerList = new PlayerList(Singleton<Globals>.Instance.State.Team.TeamList);

@@ -154,14 +154,14 @@ public class ChooseCommandContent : MonoBehaviour
 			if (country.UserCanSelect)
 			{
 				GameObject gameObject = NGUITools.AddChild(_grid.gameObject, _countryPrefab);
-				UIButton component = gameObject.GetComponent<UIButton>();
+				UIButton button = gameObject.GetComponent<UIButton>();
 				// The button name carries the country id; OnCountryInDropClick parses it back with
 				// Convert.ToInt32.
-				component.name = country.Id.ToString();
-				EventDelegate.Add(component.onClick, OnCountryInDropClick);
+				button.name = country.Id.ToString();
+				EventDelegate.Add(button.onClick, OnCountryInDropClick);
 				gameObject.GetComponentInChildren<SelravexUILabel>().text = country.GetLocalizedName();
-				Flag componentInChildren = gameObject.GetComponentInChildren<Flag>();
-				componentInChildren.CountryID = country.Id;
+				Flag flag = gameObject.GetComponentInChildren<Flag>();
+				flag.CountryID = country.Id;
 				if (country.Id == CurrentCountryID)
 				{
 					_countryName.Alias = country.Alias;

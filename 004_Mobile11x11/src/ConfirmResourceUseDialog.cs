@@ -24,9 +24,9 @@ public class ConfirmResourceUseDialog : MainDialog
     /// </summary>
     public static ConfirmResourceUseDialog Show(ConfirmResourceUseDialog.ConfirmType type, Action action = null)
     {
-        ConfirmResourceUseDialog component = SelravexUIRoot.Instance.Mount<ConfirmResourceUseDialog>("confirm_resource_use_dialog", (object) null);
-        component.Init(type, action);
-        return component;
+        ConfirmResourceUseDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmResourceUseDialog>("confirm_resource_use_dialog", (object) null);
+        dialog.Init(type, action);
+        return dialog;
     }
 
     protected override void Awake()
@@ -40,11 +40,11 @@ public class ConfirmResourceUseDialog : MainDialog
         this._btnContinue = Utils.CreateDialogButton();
         this._btnContinue.Type = ButtonType.DialogGreen;
         EventDelegate.Add(this._btnContinue.Button.onClick, OnContinueClick);
-        DialogButton dialogButton = Utils.CreateDialogButton();
-        dialogButton.Type = ButtonType.DialogBlue;
-        dialogButton.Label.Alias = "cancel_vip";
-        dialogButton.AdjustWidthToLabel(60, 0);
-        this.AddButtons(dialogButton, this._btnContinue);
+        DialogButton cancelButton = Utils.CreateDialogButton();
+        cancelButton.Type = ButtonType.DialogBlue;
+        cancelButton.Label.Alias = "cancel_vip";
+        cancelButton.AdjustWidthToLabel(60, 0);
+        this.AddButtons(cancelButton, this._btnContinue);
         (this.dlgScript as BaseDialogScript).ButtonsTable.padding.x=15f;
     }
 

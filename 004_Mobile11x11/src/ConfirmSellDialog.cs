@@ -12,9 +12,9 @@ public class ConfirmSellDialog : MainDialog
     /// </summary>
     public static ConfirmSellDialog Show(Mobile11x11.Player player)
     {
-        ConfirmSellDialog component = SelravexUIRoot.Instance.Mount<ConfirmSellDialog>("confirm_sell_dialog", (object) null);
-        component.Init(player);
-        return component;
+        ConfirmSellDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmSellDialog>("confirm_sell_dialog", (object) null);
+        dialog.Init(player);
+        return dialog;
     }
 
     protected override void Awake()
@@ -25,15 +25,15 @@ public class ConfirmSellDialog : MainDialog
         this._confirmSellContent = this.AddContent<ConfirmSellContent>(GlobalVars.ConfirmSellContentPath);
         this.SetContentPad(60, 60, 60, 40);
         this.ShowCloseButton(false);
-        DialogButton dialogButton1 = Utils.CreateDialogButton();
-        dialogButton1.Label.Alias = "cancel";
-        dialogButton1.Type = ButtonType.DialogBlue;
-        DialogButton dialogButton2 = Utils.CreateDialogButton();
-        dialogButton2.Type = ButtonType.DialogGreen;
+        DialogButton cancelButton = Utils.CreateDialogButton();
+        cancelButton.Label.Alias = "cancel";
+        cancelButton.Type = ButtonType.DialogBlue;
+        DialogButton sellButton = Utils.CreateDialogButton();
+        sellButton.Type = ButtonType.DialogGreen;
         // Only the green button is wired here; the cancel button gets no handler in this class.
-        EventDelegate.Add(dialogButton2.Button.onClick, new EventDelegate.Callback(this.ConfirmSell));
-        dialogButton2.Label.Alias = "sell";
-        this.AddButtons(dialogButton1, dialogButton2);
+        EventDelegate.Add(sellButton.Button.onClick, new EventDelegate.Callback(this.ConfirmSell));
+        sellButton.Label.Alias = "sell";
+        this.AddButtons(cancelButton, sellButton);
     }
 
     protected void Init(Mobile11x11.Player player)

@@ -12,9 +12,9 @@ public class ConfirmTransferDialog : MainDialog
 
     public static ConfirmTransferDialog Show(TransferSlot slot)
     {
-        ConfirmTransferDialog component = SelravexUIRoot.Instance.Mount<ConfirmTransferDialog>("confirm_transfer_dialog", (object) null);
-        component.Init(slot);
-        return component;
+        ConfirmTransferDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmTransferDialog>("confirm_transfer_dialog", (object) null);
+        dialog.Init(slot);
+        return dialog;
     }
 
     protected override void Awake()
@@ -25,15 +25,15 @@ public class ConfirmTransferDialog : MainDialog
         this._confirmTransferContent = this.AddContent<ConfirmTransferContent>(GlobalVars.ConfirmTransferContentPath);
         this.SetContentPad(60, 100, 60, 40);
         this.ShowCloseButton(false);
-        DialogButton dialogButton1 = Utils.CreateDialogButton();
-        dialogButton1.Label.Alias = "cancel";
-        dialogButton1.Type = ButtonType.DialogBlue;
+        DialogButton cancelButton = Utils.CreateDialogButton();
+        cancelButton.Label.Alias = "cancel";
+        cancelButton.Type = ButtonType.DialogBlue;
         this._btnMoney = Utils.CreateDialogButton();
         this._btnMoney.Type = ButtonType.DialogGreen;
         EventDelegate.Add(this._btnMoney.Button.onClick, new EventDelegate.Callback(this.ConfirmTransfer));
         this._btnMoney.Label.Alias = "image_value58";
         this._btnMoney.Label.fontSize = 54;
-        this.AddButtons(dialogButton1, this._btnMoney);
+        this.AddButtons(cancelButton, this._btnMoney);
     }
 
     /// <summary>

@@ -19,14 +19,14 @@ public class FullscreenTabsDialog : FullscreenDialog
 		GameObject gameObject = base.AddTabsContent(prefabPath, titleAlias, infoMenu);
 		if (gameObject != null)
 		{
-			UIWidget uIWidget = gameObject.GetComponent<UIWidget>();
-			if (uIWidget != null)
+			UIWidget widget = gameObject.GetComponent<UIWidget>();
+			if (widget != null)
 			{
 				FullscreenTabsDialogScript fullscreenTabsDialogScript = this.dialogScript as FullscreenTabsDialogScript;
 				// Anchors are recomputed only when the widget is enabled, so hidden tabs pick up
 				// the current frame size when shown.
-				uIWidget.updateAnchors = UIRect.AnchorUpdate.OnEnable;
-				uIWidget.SetAnchor(this.dialogScript.Bg.gameObject, fullscreenTabsDialogScript.BgBox.leftAnchor.absolute + fullscreenTabsDialogScript.BgPadLeft + this.ContentPadLeft, fullscreenTabsDialogScript.BgBox.bottomAnchor.absolute + fullscreenTabsDialogScript.BgPadBottom + this.ContentPadBottom, fullscreenTabsDialogScript.BgBox.rightAnchor.absolute - fullscreenTabsDialogScript.BgPadRight - this.ContentPadRight, fullscreenTabsDialogScript.BgBox.topAnchor.absolute - fullscreenTabsDialogScript.BgPadTop - this.ContentPadTop);
+				widget.updateAnchors = UIRect.AnchorUpdate.OnEnable;
+				widget.SetAnchor(this.dialogScript.Bg.gameObject, fullscreenTabsDialogScript.BgBox.leftAnchor.absolute + fullscreenTabsDialogScript.BgPadLeft + this.ContentPadLeft, fullscreenTabsDialogScript.BgBox.bottomAnchor.absolute + fullscreenTabsDialogScript.BgPadBottom + this.ContentPadBottom, fullscreenTabsDialogScript.BgBox.rightAnchor.absolute - fullscreenTabsDialogScript.BgPadRight - this.ContentPadRight, fullscreenTabsDialogScript.BgBox.topAnchor.absolute - fullscreenTabsDialogScript.BgPadTop - this.ContentPadTop);
 			}
 			else
 			{

@@ -516,9 +516,9 @@ public class GameManager : GameInit
             _statestack.Add(state);
     }
 
-    public void DeleteStateFromStack(eGameState state__)
+    public void DeleteStateFromStack(eGameState state)
     {
-        _statestack.RemoveAll((a) => { return a.state == state__; });
+        _statestack.RemoveAll((a) => { return a.state == state; });
     }
 
     /// <summary>

@@ -21,14 +21,14 @@ public class PVPTournamentDialog : WorldTourDialog
 
 	public static PVPTournamentDialog Show(PVPTournamentData tournament)
 	{
-		PVPTournamentDialog pVPTournamentDialog = SelravexUIRoot.Instance.Mount<PVPTournamentDialog>("pvp_tournament_dialog", null);
+		PVPTournamentDialog dialog = SelravexUIRoot.Instance.Mount<PVPTournamentDialog>("pvp_tournament_dialog", null);
 		// A null tournament still mounts the dialog, but without Init the title and content stay
 		// empty.
-		if (pVPTournamentDialog != null && tournament != null)
+		if (dialog != null && tournament != null)
 		{
-			pVPTournamentDialog.Init(tournament);
+			dialog.Init(tournament);
 		}
-		return pVPTournamentDialog;
+		return dialog;
 	}
 
 	protected override void Awake()

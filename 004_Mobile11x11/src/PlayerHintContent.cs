@@ -50,26 +50,26 @@ public class PlayerHintContent : MonoBehaviour
 	public void SetData(Player player)
 	{
 		
-		var c = SelravexUtils.AddChild<BaseCell>(_playerNumberCont, GlobalVars.ShirtCellPath);
-		c.Data = player;
+		var cell = SelravexUtils.AddChild<BaseCell>(_playerNumberCont, GlobalVars.ShirtCellPath);
+		cell.Data = player;
 		
-		var c1 = SelravexUtils.AddChild<BaseCell>(_playerNameCont, GlobalVars.PlayerNameCellPath);
+		var nameCell = SelravexUtils.AddChild<BaseCell>(_playerNameCont, GlobalVars.PlayerNameCellPath);
 
-		c = SelravexUtils.AddChild<BaseCell>(_flagCont, GlobalVars.FlagCellPath);
-		c.Data = player;
-		var co = Globals.Instance.Parms.Countries.GetCountryById(player.CountryID);
-		_countryNameText.text = co.GetLocalizedName();
+		cell = SelravexUtils.AddChild<BaseCell>(_flagCont, GlobalVars.FlagCellPath);
+		cell.Data = player;
+		var country = Globals.Instance.Parms.Countries.GetCountryById(player.CountryID);
+		_countryNameText.text = country.GetLocalizedName();
 		
-		var c3 = SelravexUtils.AddChild<BaseCell>(_positionCont, GlobalVars.PlayerPositionCellPath);
-    c3.Align = CellDataAlign.Center;
-    c3.Width = positionCellWidth;
-    c3.Data = player;
+		var positionCell = SelravexUtils.AddChild<BaseCell>(_positionCont, GlobalVars.PlayerPositionCellPath);
+    positionCell.Align = CellDataAlign.Center;
+    positionCell.Width = positionCellWidth;
+    positionCell.Data = player;
     
-    var c4 = SelravexUtils.AddChild<BaseCell>(_staminaCont, GlobalVars.PlayerStaminaCellPath);
-    c4.Align = CellDataAlign.Right;
-    c4.Width = staminaCellWidth;
-    c4.Data = player;
-    c4.UpdateAlign();
+    var staminaCell = SelravexUtils.AddChild<BaseCell>(_staminaCont, GlobalVars.PlayerStaminaCellPath);
+    staminaCell.Align = CellDataAlign.Right;
+    staminaCell.Width = staminaCellWidth;
+    staminaCell.Data = player;
+    staminaCell.UpdateAlign();
     
     float pos;
     // Horizontal centre line the position and stamina cells end at: three table paddings plus two
@@ -105,11 +105,11 @@ public class PlayerHintContent : MonoBehaviour
 
     // The name cell width is set only after the captions are placed, since it fills the gap up to
     // the position caption with a 10-unit margin.
-    c1.Width = Mathf.RoundToInt(_positionText.transform.localPosition.x - _playerNameCont.transform.localPosition.x - 10);
-    c1.Data = player;
+    nameCell.Width = Mathf.RoundToInt(_positionText.transform.localPosition.x - _playerNameCont.transform.localPosition.x - 10);
+    nameCell.Data = player;
 
-    BaseCell c5 = SelravexUtils.AddChild<BaseCell>(_skillCont, GlobalVars.PlayerSkillCellPath);
-    c5.Data = player;
+    BaseCell skillCell = SelravexUtils.AddChild<BaseCell>(_skillCont, GlobalVars.PlayerSkillCellPath);
+    skillCell.Data = player;
 
     Vector3 skillTextPos = _skillText.transform.localPosition;
     // Centres the caption, pad and skill cell as one group across the two-bar width, offset by one

@@ -184,24 +184,24 @@ public class PlayerProfileContent : MonoBehaviour
             {
                 _skillProgressBars = new List<PlayerProgressBar>();
             }
-            UIButton uIButton = null;
+            UIButton plusButton = null;
             PlayerProgressBar playerProgressBar;
             Library11x11.Positions primaryPosition = Library11x11.Position.GetPrimaryPosition(_playerCopy.Position);
-            PlayerProgressBar.ValueType[] array = ((primaryPosition == Library11x11.Positions.GK) ? gk_types : types);
-            PlayerProgressBar.ValueType[] array2 = array;
+            PlayerProgressBar.ValueType[] valueTypes = ((primaryPosition == Library11x11.Positions.GK) ? gk_types : types);
+            PlayerProgressBar.ValueType[] array2 = valueTypes;
             foreach (PlayerProgressBar.ValueType type in array2)
             {
                 playerProgressBar = _table.gameObject.AddPlayerProgressBar(_playerCopy, type);
                 // Opponent rows are 20 units narrower, since their plus buttons are hidden.
                 playerProgressBar.Width = ((Type != ProfileType.Opponent) ? 800 : 780);
                 _skillProgressBars.Add(playerProgressBar);
-                uIButton = playerProgressBar.gameObject.AddChild<UIButton>(GlobalVars.PlusButtonPath);
+                plusButton = playerProgressBar.gameObject.AddChild<UIButton>(GlobalVars.PlusButtonPath);
                 // Places the plus button just right of the bar: bar width plus half the sprite
                 // width plus the pad, minus 5. For a width of 800 and a 40-wide sprite, x is 800 +
                 // 20 + 4 - 5 = 819.
-                uIButton.transform.localPosition = new Vector3((float)((int)playerProgressBar.Width + uIButton.GetComponent<SelravexUISprite>().width / 2 + 4 - 5), 0f);
-                UIEventListener.Get(uIButton.gameObject).onClick += OnPlusClick;
-                skillPlusButtons.Add(uIButton);
+                plusButton.transform.localPosition = new Vector3((float)((int)playerProgressBar.Width + plusButton.GetComponent<SelravexUISprite>().width / 2 + 4 - 5), 0f);
+                UIEventListener.Get(plusButton.gameObject).onClick += OnPlusClick;
+                skillPlusButtons.Add(plusButton);
             }
             // Anchors must update before Reposition so the table lays out the newly added bars at
             // their final sizes.
@@ -430,8 +430,8 @@ public class PlayerProfileContent : MonoBehaviour
         }
 
         // The plus button is a child of its bar, so the parent tells which skill to raise.
-        PlayerProgressBar component = go.transform.parent.GetComponent<PlayerProgressBar>();
-        switch (component.Type)
+        PlayerProgressBar progressBar = go.transform.parent.GetComponent<PlayerProgressBar>();
+        switch (progressBar.Type)
         {
             case PlayerProgressBar.ValueType.Tackling:
                 _playerCopy.setSkill(Skill.TACKLING, _playerCopy.getSkill(Skill.TACKLING) + 1);
@@ -464,7 +464,7 @@ public class PlayerProfileContent : MonoBehaviour
         Player player = _playerCopy;
         // Spends one point on the copy; the player's own count changes only on save.
         player.SkillPoints = (ObscuredInt)((int)player.SkillPoints - 1);
-        component.UpdateData();
+        progressBar.UpdateData();
         SkillButtonsUpdate();
         SetupCancelSkillsButton();
         SetupActionBtn();

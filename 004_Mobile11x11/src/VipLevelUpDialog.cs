@@ -12,10 +12,10 @@ public class VipLevelUpDialog : MainDialog {
 	public static void ShowIfNeed(int level) {
 		if (NeedToShow) {
 			NeedToShow = false;
-			VipLevelUpDialog tmp = SelravexUIRoot.Instance.Mount<VipLevelUpDialog>("vip_levelup_dialog");
+			VipLevelUpDialog dialog = SelravexUIRoot.Instance.Mount<VipLevelUpDialog>("vip_levelup_dialog");
 			// vipLevelUpContent is assigned in Awake, so this relies on Mount having run Awake
 			// already.
-			tmp.vipLevelUpContent.Init(level);
+			dialog.vipLevelUpContent.Init(level);
 		}
 	}
 
