@@ -73,9 +73,7 @@ namespace Viewer
         /// </summary>
         public int TottalCountFrameInTime(TimeNumber numberTime)
         {
-            int result = 0;
-            result = this.gameFrames[numberTime].Count - 1;
-            return result;
+            return this.gameFrames[numberTime].Count - 1;
         }
         
         public bool LocalTeamIsHome { get; set; }
@@ -150,7 +148,7 @@ namespace Viewer
             {
                 nextFrame = frame;
             }
-            int periodSeconds = (int)Mathf.Lerp((float)this.GetFrameByNumber(frame).currentGameSeconds, (float)this.GetFrameByNumber(nextFrame).currentGameSeconds, Singleton<TimeController>.Instance.FrameBias);
+            int periodSeconds = (int)Mathf.Lerp(this.GetFrameByNumber(frame).currentGameSeconds, this.GetFrameByNumber(nextFrame).currentGameSeconds, Singleton<TimeController>.Instance.FrameBias);
             switch (timeNumberNumberFrame)
             {
                 case TimeNumber.FIRST:
@@ -351,7 +349,7 @@ namespace Viewer
                                 {
                                     // The cast throws InvalidCastException if a listed event type
                                     // is not a GameEvent.
-                                    GameEvent @event = (GameEvent)(object)current;
+                                    GameEvent @event = (GameEvent)current;
                                     list.Add(new GameEventAtFrame(@event, periodStart + i));
                                     break;
                                 }
@@ -385,7 +383,7 @@ namespace Viewer
                             case GameEventType.SHOOTOUT_GOAL:
                             case GameEventType.SHOOTOUT_MISS:
                                 {
-                                    GameEvent @event = (GameEvent)(object)current;
+                                    GameEvent @event = (GameEvent)current;
                                     list.Add(new GameEventAtFrame(@event, periodStart + i));
                                     break;
                                 }
@@ -414,7 +412,7 @@ namespace Viewer
                     {
                         if (current.EventType == eventType)
                         {
-                            list.Add((GameEvent)(object)current);
+                            list.Add((GameEvent)current);
                         }
                     }
                 }
@@ -540,7 +538,7 @@ namespace Viewer
                     return true;
                 }
             }
-            gameEvent = ((AbstractGameEvent)null);
+            gameEvent = null;
             return false;
         }
         
@@ -711,14 +709,14 @@ namespace Viewer
             {
                 foreach (GameEvent gameEvent in keyValuePair.Value)
                 {
-                    if (eventsByPlayer.ContainsKey((Player)(object)gameEvent.FirstFootballer))
+                    if (eventsByPlayer.ContainsKey((Player)gameEvent.FirstFootballer))
                     {
-                        eventsByPlayer[(Player)(object)gameEvent.FirstFootballer].Add(gameEvent);
+                        eventsByPlayer[(Player)gameEvent.FirstFootballer].Add(gameEvent);
                     }
                     // A second yellow that names a second footballer is also listed under him.
-                    if (gameEvent.EventType == GameEventType.SecondYellowCard && gameEvent.SecondFootballer != null && eventsByPlayer.ContainsKey((Player)(object)gameEvent.SecondFootballer))
+                    if (gameEvent.EventType == GameEventType.SecondYellowCard && gameEvent.SecondFootballer != null && eventsByPlayer.ContainsKey((Player)gameEvent.SecondFootballer))
                     {
-                        eventsByPlayer[(Player)(object)gameEvent.SecondFootballer].Add(gameEvent);
+                        eventsByPlayer[(Player)gameEvent.SecondFootballer].Add(gameEvent);
                     }
                 }
             }

@@ -64,7 +64,7 @@ namespace ViewerReplay
 				{	
 					foreach(var gEvents in time.Value.Frames[frameNum].GameEvents)
 					{	
-						switch ((GameEventType)gEvents.EventType)
+						switch (gEvents.EventType)
 						{
 						case GameEventType.GAMEPLAY_RESULT:
 						case GameEventType.LightInjury:
@@ -270,7 +270,7 @@ namespace ViewerReplay
 				{	
 					foreach(var gEvents in time.Value.Frames[frameNum].GameEvents)
 					{	
-						switch ((GameEventType)gEvents.EventType)
+						switch (gEvents.EventType)
 						{
 						case GameEventType.GAMEPLAY_RESULT:
 						case GameEventType.LightInjury:
@@ -305,7 +305,7 @@ namespace ViewerReplay
 				{	
 					foreach(var gEvents in time.Value.Frames[frameNum].GameEvents)
 					{	
-						switch ((GameEventType)gEvents.EventType)
+						switch (gEvents.EventType)
 						{
 						case GameEventType.LightInjury:
 						case GameEventType.YellowCard:

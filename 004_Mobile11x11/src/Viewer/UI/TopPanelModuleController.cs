@@ -81,7 +81,7 @@ namespace Viewer.UI
             var sprite = _pvpMessagesTable.GetComponentInChildren<SelravexUISprite>();
             var unitWidth = (float) sprite.width;
             var padding = -160f;
-            var unitHeight = (int)215;
+            var unitHeight = 215;
             // Padding is half of the width left after the 160 margin and two cells. For
             // ScreenWidth 1280 and unitWidth 300, centralSpace is 520 and padding.x is 260.
             var centralSpace = (SelravexUIRoot.Instance.ScreenWidth - 160f - 2 * unitWidth);
