@@ -24,7 +24,7 @@ public class ConfirmResourceUseDialog : MainDialog
     /// </summary>
     public static ConfirmResourceUseDialog Show(ConfirmResourceUseDialog.ConfirmType type, Action action = null)
     {
-        ConfirmResourceUseDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmResourceUseDialog>("confirm_resource_use_dialog", (object) null);
+        ConfirmResourceUseDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmResourceUseDialog>("confirm_resource_use_dialog", null);
         dialog.Init(type, action);
         return dialog;
     }

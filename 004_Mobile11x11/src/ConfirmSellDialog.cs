@@ -12,7 +12,7 @@ public class ConfirmSellDialog : MainDialog
     /// </summary>
     public static ConfirmSellDialog Show(Mobile11x11.Player player)
     {
-        ConfirmSellDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmSellDialog>("confirm_sell_dialog", (object) null);
+        ConfirmSellDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmSellDialog>("confirm_sell_dialog", null);
         dialog.Init(player);
         return dialog;
     }

@@ -12,7 +12,7 @@ public class ConfirmTransferDialog : MainDialog
 
     public static ConfirmTransferDialog Show(TransferSlot slot)
     {
-        ConfirmTransferDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmTransferDialog>("confirm_transfer_dialog", (object) null);
+        ConfirmTransferDialog dialog = SelravexUIRoot.Instance.Mount<ConfirmTransferDialog>("confirm_transfer_dialog", null);
         dialog.Init(slot);
         return dialog;
     }

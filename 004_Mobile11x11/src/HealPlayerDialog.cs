@@ -155,13 +155,13 @@ public class HealPlayerDialog : MainDialog
 	{
 		// The event fires for any player; a reference comparison keeps other players' healing from
 		// closing this dialog.
-		if ((object)args.Content == (object)healPlayerContent.Player)
+		if (args.Content == healPlayerContent.Player)
 			DestroyDialog();
 	}
 	
 	void OnInjuryTypeChange(CallEventArgs arg)
 	{
-		if ((object)arg.Content == (object)healPlayerContent.Player)
+		if (arg.Content == healPlayerContent.Player)
 		{
 			// One-shot: removed on the first matching change so later changes are ignored.
 			EventManager.Instance.removeEventListener(InGameEvent.PLAYER_INJURY_TYPE_CHANGE, OnInjuryTypeChange);

@@ -9,8 +9,7 @@ public class MasterClassDialog : FullscreenDialog
 
     public static MasterClassDialog Show()
     {
-        MasterClassDialog result = SelravexUIRoot.Instance.Mount<MasterClassDialog>("master_class_dialog");
-        return result;
+        return SelravexUIRoot.Instance.Mount<MasterClassDialog>("master_class_dialog");
     }
 
     protected override void Awake()

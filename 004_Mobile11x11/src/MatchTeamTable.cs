@@ -31,24 +31,24 @@ public class MatchTeamTable : BaseTable {
     
     protected override void CreateCells(BaseRow row, bool header) {
         row.AddSpace(18);
-        BaseCell pos = (BaseCell)row.AddCell(GlobalVars.PlayerPositionCellPath, 120);
+        BaseCell pos = row.AddCell(GlobalVars.PlayerPositionCellPath, 120);
         
         // The shirt cell's third argument is true only for the player's own table.
-        BaseCell shirt =  (BaseCell)row.AddCell(GlobalVars.ShirtCellPath, 110, TableType == Type.Player);
+        BaseCell shirt =  row.AddCell(GlobalVars.ShirtCellPath, 110, TableType == Type.Player);
         
-        PlayerNameCell player = (PlayerNameCell)row.AddCell<PlayerNameCell>(GlobalVars.PlayerNameCellPath, 318);
+        PlayerNameCell player = row.AddCell<PlayerNameCell>(GlobalVars.PlayerNameCellPath, 318);
         player._format = eNameFormat.LAST_NAME;
         player.Name.overflowMethod = UILabel.Overflow.ClampContent;
         player.Name.fontSize = 36;
         player.Name.trueTypeFont = GlobalVars.TahomaFont;
         player.Resizable = true;
         
-        BaseCell perks = (BaseCell)row.AddCell(GlobalVars.PlayerPerksCellPath, 282);
+        BaseCell perks = row.AddCell(GlobalVars.PlayerPerksCellPath, 282);
         perks.Align = CellDataAlign.Center;
         
         row.AddSpace(12);
         
-        BaseCell level = (BaseCell)row.AddCell(GlobalVars.PlayerLevelCellPath, 95);
+        BaseCell level = row.AddCell(GlobalVars.PlayerLevelCellPath, 95);
         
         row.AddSpace(25);
     }

@@ -9,8 +9,7 @@ public class NotEnoughVipDialog : MainDialog
     /// </summary>
     public static NotEnoughVipDialog Show()
     {
-        NotEnoughVipDialog ds = SelravexUIRoot.Instance.Mount<NotEnoughVipDialog>("not_enough_vip_dialog");
-        return ds;
+        return SelravexUIRoot.Instance.Mount<NotEnoughVipDialog>("not_enough_vip_dialog");
     }
 
     protected override void Awake()

@@ -462,7 +462,7 @@ public class PVPTournamentScheduleInfo
 		podList.Stage = stage;
 		PVPTournamentParticipant team = null;
 		PVPTournamentParticipant team2 = null;
-		UnityEngine.Debug.Log((object)("<color=gray>Player1: " + (int)match.team1.profile_id + " vs Player2:" + (int)match.team2.profile_id + " Score1:" + match.team1.score + " Score2:" + match.team2.score + " Penalty1:" + match.team1.penalty + " Penalty2:" + match.team2.penalty + " --- " + stage + " " + match.state + "</color>"));
+		UnityEngine.Debug.Log("<color=gray>Player1: " + (int)match.team1.profile_id + " vs Player2:" + (int)match.team2.profile_id + " Score1:" + match.team1.score + " Score2:" + match.team2.score + " Penalty1:" + match.team1.penalty + " Penalty2:" + match.team2.penalty + " --- " + stage + " " + match.state + "</color>");
 		if (participant.ContainsKey(match.team1.profile_id))
 		{
 			team = participant[match.team1.profile_id];
@@ -481,14 +481,14 @@ public class PVPTournamentScheduleInfo
 			{
 				_userFinishedState = _userCurrentState;
 			}
-			UnityEngine.Debug.Log((object)("<color=green>User Current State in PVPTournamentPair: Stage:" + match.stage + " State: " + match.state + " Is lose:" + _userCurrentState.isUserLose + " Is TechLose:" + _userCurrentState.isTechLose + "</color>"));
+			UnityEngine.Debug.Log("<color=green>User Current State in PVPTournamentPair: Stage:" + match.stage + " State: " + match.state + " Is lose:" + _userCurrentState.isUserLose + " Is TechLose:" + _userCurrentState.isTechLose + "</color>");
 		}
 		// Keeps the first finished player pair reached, so a finished current match is reused
 		// rather than rebuilt.
 		if (_userFinishedState == null && pair.HasPlayer && match.state == MatchState.FINISHED)
 		{
 			_userFinishedState = new PVPTournamentUsetState(pair, stage, match.state);
-			UnityEngine.Debug.Log((object)("<color=green>User Last Finished State in PVPTournamentPair: Stage:" + match.stage + " State: " + match.state + " Is lose:" + _userFinishedState.isUserLose + " Is TechLose:" + _userFinishedState.isTechLose + "</color>"));
+			UnityEngine.Debug.Log("<color=green>User Last Finished State in PVPTournamentPair: Stage:" + match.stage + " State: " + match.state + " Is lose:" + _userFinishedState.isUserLose + " Is TechLose:" + _userFinishedState.isTechLose + "</color>");
 		}
 		podList.Add(pair);
 		if (match.first_prev != null)

@@ -9,9 +9,7 @@ public class PVPTournamentListDialog : FullscreenDialog
 
     public static PVPTournamentListDialog Show()
     {
-		PVPTournamentListDialog dlg = SelravexUIRoot.Instance.Mount<PVPTournamentListDialog>("pvp_tournament_list_dialog", null);
-		
-		return dlg;
+		return SelravexUIRoot.Instance.Mount<PVPTournamentListDialog>("pvp_tournament_list_dialog", null);
 	}
 
 	protected override void Awake()

@@ -122,7 +122,7 @@ public class PlayerHintContent : MonoBehaviour
     var vals = Position.GetPrimaryPosition(player.Position) == Positions.GK ? gk_types : types; 
 		foreach (var t in vals)
 		{
-			var pbar = Utils.AddPlayerProgressBar(_table.gameObject, player, (PlayerProgressBar.ValueType)t);
+			var pbar = Utils.AddPlayerProgressBar(_table.gameObject, player, t);
       pbar.Width = progressBarWidth;
 
 		}

@@ -188,8 +188,7 @@ public class PlayerProfileContent : MonoBehaviour
             PlayerProgressBar playerProgressBar;
             Library11x11.Positions primaryPosition = Library11x11.Position.GetPrimaryPosition(_playerCopy.Position);
             PlayerProgressBar.ValueType[] valueTypes = ((primaryPosition == Library11x11.Positions.GK) ? gk_types : types);
-            PlayerProgressBar.ValueType[] array2 = valueTypes;
-            foreach (PlayerProgressBar.ValueType type in array2)
+            foreach (PlayerProgressBar.ValueType type in valueTypes)
             {
                 playerProgressBar = _table.gameObject.AddPlayerProgressBar(_playerCopy, type);
                 // Opponent rows are 20 units narrower, since their plus buttons are hidden.

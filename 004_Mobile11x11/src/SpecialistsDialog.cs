@@ -19,8 +19,7 @@ public class SpecialistsDialog : MainDialog
 
     public static SpecialistsDialog Show()
     {
-        var dlg = SelravexUIRoot.Instance.Mount<SpecialistsDialog>("specialists_dialog");
-        return dlg;
+        return SelravexUIRoot.Instance.Mount<SpecialistsDialog>("specialists_dialog");
     }
     
     #endregion

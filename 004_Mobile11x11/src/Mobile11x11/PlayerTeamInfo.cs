@@ -122,19 +122,19 @@ namespace Mobile11x11
             this.FreeKickList.Clear();
             foreach (int playerID in detailed.club_info.roles.free_kick_kicker_ids)
             {
-                this.FreeKickList.Add((Footballer) this.TeamList.Find((Player p) => p.PlayerId == playerID));
+                this.FreeKickList.Add(this.TeamList.Find((Player p) => p.PlayerId == playerID));
             }
 
             this.CornerList.Clear();
             foreach (int playerID in detailed.club_info.roles.corner_kicker_ids)
             {
-                this.CornerList.Add((Footballer) this.TeamList.Find((Player p) => p.PlayerId == playerID));
+                this.CornerList.Add(this.TeamList.Find((Player p) => p.PlayerId == playerID));
             }
 
             this.PenaltyList.Clear();
             foreach (int playerID in detailed.club_info.roles.penalty_kicker_ids)
             {
-                this.PenaltyList.Add((Footballer) this.TeamList.Find((Player p) => p.PlayerId == playerID));
+                this.PenaltyList.Add(this.TeamList.Find((Player p) => p.PlayerId == playerID));
             }
             
             // Expects at least one BASE building to be loaded already; an empty result throws
