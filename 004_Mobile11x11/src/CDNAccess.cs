@@ -103,9 +103,7 @@ public class CDNAccess : Singleton<CDNAccess>
 
         if (data != null)
         {
-            String xmlString = System.Text.Encoding.UTF8.GetString(data);
-
-            return xmlString;
+            return System.Text.Encoding.UTF8.GetString(data);
         }
 
         return null;
@@ -119,8 +117,7 @@ public class CDNAccess : Singleton<CDNAccess>
         // Seconds since 1970-01-01 08:00 UTC. It is used only to make URLs unique so caches are
         // bypassed.
         DateTime baseTime = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
-        int unixtime = (int)((DateTime.UtcNow - baseTime).TotalSeconds);
-        return unixtime;
+        return (int)((DateTime.UtcNow - baseTime).TotalSeconds);
     }
 
     public void GetConfigFromCDN()

@@ -229,8 +229,7 @@ public class ThreeKickersOffer : PromoOffer
 
 	public override bool CheckConditions()
 	{
-		bool baseCheck = base.CheckConditions();
-		return baseCheck;
+		return base.CheckConditions();
 	}
 
     public override void UpdateFromSalesNotification(object data)
@@ -310,8 +309,7 @@ public class MiniPackOffer : PromoOffer
 
 	public override bool CheckConditions()
 	{
-		bool baseCheck = base.CheckConditions();
-		return baseCheck;
+		return base.CheckConditions();
 	}
 
     public override void UpdateFromSalesNotification(object data)

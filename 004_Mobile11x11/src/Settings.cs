@@ -15,8 +15,7 @@ public class Settings : Singleton<Settings>
 		{
 			if (PlayerPrefs.HasKey("MuteSound"))
 			{
-				bool mute = PlayerPrefs.GetInt("MuteSound") == 1;
-				return mute;
+				return PlayerPrefs.GetInt("MuteSound") == 1;
 			}
 			else
 			{
@@ -29,8 +28,7 @@ public class Settings : Singleton<Settings>
 
 		set
 		{
-			int mute = (value) ? 1 : 0;
-			PlayerPrefs.SetInt("MuteSound", mute);
+			PlayerPrefs.SetInt("MuteSound", (value) ? 1 : 0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -43,8 +41,7 @@ public class Settings : Singleton<Settings>
 		{
 			if (PlayerPrefs.HasKey("MuteMusic"))
 			{
-				bool mute = PlayerPrefs.GetInt("MuteMusic") == 1;
-				return mute;
+				return PlayerPrefs.GetInt("MuteMusic") == 1;
 			}
 			else
 			{
@@ -55,8 +52,7 @@ public class Settings : Singleton<Settings>
 
 		set
 		{
-			int mute = (value) ? 1 : 0;
-			PlayerPrefs.SetInt("MuteMusic", mute);
+			PlayerPrefs.SetInt("MuteMusic", (value) ? 1 : 0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -91,8 +87,7 @@ public class Settings : Singleton<Settings>
 		{
 			if (PlayerPrefs.HasKey("EnableGPG"))
 			{
-				bool mute = PlayerPrefs.GetInt("EnableGPG") == 1;
-				return mute;
+				return PlayerPrefs.GetInt("EnableGPG") == 1;
 			}
 			else
 			{
@@ -104,8 +99,7 @@ public class Settings : Singleton<Settings>
 
 		set
 		{
-			int mute = (value) ? 1 : 0;
-			PlayerPrefs.SetInt("EnableGPG", mute);
+			PlayerPrefs.SetInt("EnableGPG", (value) ? 1 : 0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -264,8 +258,7 @@ public class Settings : Singleton<Settings>
 		{
 			if (PlayerPrefs.HasKey("ShowPaymentResult"))
 			{
-				bool mute = PlayerPrefs.GetInt("ShowPaymentResult") == 1;
-				return mute;
+				return PlayerPrefs.GetInt("ShowPaymentResult") == 1;
 			}
 			else
 			{
@@ -276,8 +269,7 @@ public class Settings : Singleton<Settings>
 
 		set
 		{
-			int mute = (value) ? 1 : 0;
-			PlayerPrefs.SetInt("ShowPaymentResult", mute);
+			PlayerPrefs.SetInt("ShowPaymentResult", (value) ? 1 : 0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -342,8 +334,7 @@ public class Settings : Singleton<Settings>
 		{
 			if (PlayerPrefs.HasKey("GameRated"))
 			{
-				bool mute = PlayerPrefs.GetInt("GameRated") == 1;
-				return mute;
+				return PlayerPrefs.GetInt("GameRated") == 1;
 			}
 			else
 			{
@@ -354,8 +345,7 @@ public class Settings : Singleton<Settings>
 
 		set
 		{
-			int mute = (value) ? 1 : 0;
-			PlayerPrefs.SetInt("GameRated", mute);
+			PlayerPrefs.SetInt("GameRated", (value) ? 1 : 0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -392,8 +382,7 @@ public class Settings : Singleton<Settings>
 		{
 			if (PlayerPrefs.HasKey("DefeatInfoCanceled"))
 			{
-				bool mute = PlayerPrefs.GetInt("DefeatInfoCanceled") == 1;
-				return mute;
+				return PlayerPrefs.GetInt("DefeatInfoCanceled") == 1;
 			}
 			else
 			{
@@ -404,8 +393,7 @@ public class Settings : Singleton<Settings>
 
 		set
 		{
-			int mute = (value) ? 1 : 0;
-			PlayerPrefs.SetInt("DefeatInfoCanceled", mute);
+			PlayerPrefs.SetInt("DefeatInfoCanceled", (value) ? 1 : 0);
 			PlayerPrefs.Save();
 		}
 	}

@@ -40,14 +40,12 @@ public static class Utils
     
     public static BuildingImage AddBuildingImage(GameObject parent)
     {
-        BuildingImage tile = SelravexUtils.AddChild<BuildingImage>(parent, GlobalVars.BuildingImagePath);
-        return tile;
+        return SelravexUtils.AddChild<BuildingImage>(parent, GlobalVars.BuildingImagePath);
     }
 
 	public static BuildingImageBox AddBuildingImageBox(this GameObject parent)
 	{
-		BuildingImageBox tile = SelravexUtils.AddChild<BuildingImageBox>(parent, GlobalVars.BuildingImageBoxPath);
-		return tile;
+		return SelravexUtils.AddChild<BuildingImageBox>(parent, GlobalVars.BuildingImageBoxPath);
 	}
 
     public static BaseHint AddPlayerHint(Mobile11x11.Player player, GameObject target, Vector3 localPosition, bool show = true, bool findClippingPanel = false)
@@ -892,8 +890,7 @@ public static class Utils
     /// </summary>
     public static int RoundTo10(float value)
     {
-        int roundedValue = (int)(Math.Round(value / 10) * 10);
-        return roundedValue;
+        return (int)(Math.Round(value / 10) * 10);
     }
 
     /// <summary>
@@ -1884,13 +1881,13 @@ public static class Utils
 
     public static Footballer GetLeftPlayer(this IList<Footballer> list)
     {
-        return list.Count == 0 ? (Footballer)null : list[0];
+        return list.Count == 0 ? null : list[0];
     }
 
     public static Footballer GetRightPlayer(this IList<Footballer> list)
     {
         // Index 1 is the right-side taker. With fewer than two entries it is null.
-        return list.Count < 2 ? (Footballer)null : list[1];
+        return list.Count < 2 ? null : list[1];
     }
 
     /// <summary>

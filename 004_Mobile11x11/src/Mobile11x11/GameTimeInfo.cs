@@ -54,8 +54,7 @@ namespace Mobile11x11
         public long GetTimeFromLastActivity()
         {
             long nowTime = Singleton<Globals>.Instance.GetSelravexTime();
-            long delta = nowTime - LastActivity;
-            return delta;
+            return nowTime - LastActivity;
         }
         public  void SetServerTimeFromPing(common.PingResponse ping)
         {
@@ -100,8 +99,7 @@ namespace Mobile11x11
             // example "09:05".
             System.DateTime localDate = new System.DateTime(1970, 01, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
 			localDate = localDate.AddMilliseconds(date).ToLocalTime();
-            string dateAsString = string.Format("{0:D2}:{1:D2}", localDate.Hour , localDate.Minute);
-            return dateAsString;
+            return string.Format("{0:D2}:{1:D2}", localDate.Hour , localDate.Minute);
 		}
         public void SetPvPStartTime(int timeout)
         {
