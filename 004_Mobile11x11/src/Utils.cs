@@ -50,22 +50,22 @@ public static class Utils
 
     public static BaseHint AddPlayerHint(Mobile11x11.Player player, GameObject target, Vector3 localPosition, bool show = true, bool findClippingPanel = false)
     {
-        BaseHint tile = SelravexUtils.AddChild<BaseHint>(SelravexUIRoot.Instance.gameObject, GlobalVars.BaseHintPath);
-        tile.SetPosition(target, localPosition, findClippingPanel);
-        tile.ShowOnRefresh = show;
-        PlayerHintContent hintContent = tile.AddContent<PlayerHintContent>(GlobalVars.PlayerHintContentPath);
-        tile.BeforeRefresh += hintContent.UpdateTable;
+        BaseHint hint = SelravexUtils.AddChild<BaseHint>(SelravexUIRoot.Instance.gameObject, GlobalVars.BaseHintPath);
+        hint.SetPosition(target, localPosition, findClippingPanel);
+        hint.ShowOnRefresh = show;
+        PlayerHintContent hintContent = hint.AddContent<PlayerHintContent>(GlobalVars.PlayerHintContentPath);
+        hint.BeforeRefresh += hintContent.UpdateTable;
         hintContent.SetData(player);
-        return tile;
+        return hint;
     }
 
     public static HeaderHint AddHeaderHint(string textAlias, GameObject target, Vector3 localPosition, bool findClippingPanel = false)
     {
-        HeaderHint tile = SelravexUtils.AddChild<HeaderHint>(SelravexUIRoot.Instance.gameObject, GlobalVars.HeaderHintPath);
-        tile.SetPosition(target, localPosition, findClippingPanel);
-        HeaderHintContent hintContent = tile.AddContent<HeaderHintContent>(GlobalVars.HeaderHintContentPath);
+        HeaderHint hint = SelravexUtils.AddChild<HeaderHint>(SelravexUIRoot.Instance.gameObject, GlobalVars.HeaderHintPath);
+        hint.SetPosition(target, localPosition, findClippingPanel);
+        HeaderHintContent hintContent = hint.AddContent<HeaderHintContent>(GlobalVars.HeaderHintContentPath);
         hintContent.Label.Alias = textAlias;
-        return tile;
+        return hint;
     }
 
 	public static PlayerProgressBar AddPlayerProgressBar(this GameObject parent, Mobile11x11.Player player, PlayerProgressBar.ValueType type)
