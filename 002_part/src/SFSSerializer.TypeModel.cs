@@ -4,7 +4,7 @@ using ProtoBuf;
 
 /// <summary>
 /// The TypeModel surface of the precompiled serializer: the type-to-key table that the static
-/// constructor in SFSSerializer.5.cs fills, the key lookup, and the dispatch by key to the Read and
+/// constructor in SFSSerializer.KnownTypes.cs fills, the key lookup, and the dispatch by key to the Read and
 /// Write methods. The Read and Write methods below cover the types that the other pieces do not,
 /// in the same form: enums are whitelisted by value, unknown fields are kept as extension data,
 /// and fields marked ZigZag in the protocol classes travel as signed varints.
