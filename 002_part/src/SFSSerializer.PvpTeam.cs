@@ -91,12 +91,11 @@ public sealed partial class SFSSerializer : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
 					PvPTournamentMatch pvPTournamentMatch = Read(playoff, ProtoReader_);
 					ProtoReader.EndSubItem(token, ProtoReader_);
-					PvPTournamentMatch pvPTournamentMatch2 = pvPTournamentMatch;
 					// A null result leaves the current playoff as it is; a missing sub-message
 					// never clears it.
-					if (pvPTournamentMatch2 != null)
+					if (pvPTournamentMatch != null)
 					{
-						PvPTournamentSchedule_.playoff = pvPTournamentMatch2;
+						PvPTournamentSchedule_.playoff = pvPTournamentMatch;
 					}
 				}
 				else
@@ -118,13 +117,12 @@ public sealed partial class SFSSerializer : TypeModel
 					int fieldNumber = ProtoReader_.FieldNumber;
 					do
 					{
-						List<PvPTournamentParticipant> list2 = list;
 						SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
 						// Each participant is read into a fresh instance (null target), so entries
 						// never merge with each other.
 						PvPTournamentParticipant item = Read((PvPTournamentParticipant)null, ProtoReader_);
 						ProtoReader.EndSubItem(token2, ProtoReader_);
-						list2.Add(item);
+						list.Add(item);
 					}
 					while (ProtoReader_.TryReadFieldHeader(fieldNumber));
 				}
@@ -244,10 +242,9 @@ public sealed partial class SFSSerializer : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
 					Reward reward2 = Read(reward, ProtoReader_);
 					ProtoReader.EndSubItem(token, ProtoReader_);
-					Reward reward3 = reward2;
-					if (reward3 != null)
+					if (reward2 != null)
 					{
-						SeasonReward_.reward = reward3;
+						SeasonReward_.reward = reward2;
 					}
 				}
 			}
@@ -348,10 +345,9 @@ public sealed partial class SFSSerializer : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
 					PvPTimeOrder pvPTimeOrder = Read(time_order, ProtoReader_);
 					ProtoReader.EndSubItem(token, ProtoReader_);
-					PvPTimeOrder pvPTimeOrder2 = pvPTimeOrder;
-					if (pvPTimeOrder2 != null)
+					if (pvPTimeOrder != null)
 					{
-						StateTimeOrderPair_.time_order = pvPTimeOrder2;
+						StateTimeOrderPair_.time_order = pvPTimeOrder;
 					}
 				}
 				else
@@ -664,11 +660,10 @@ public sealed partial class SFSSerializer : TypeModel
 													int fieldNumber = ProtoReader_.FieldNumber;
 													do
 													{
-														List<Substitution> list2 = list;
 														SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
 														Substitution item = Read((Substitution)null, ProtoReader_);
 														ProtoReader.EndSubItem(token, ProtoReader_);
-														list2.Add(item);
+														list.Add(item);
 													}
 													while (ProtoReader_.TryReadFieldHeader(fieldNumber));
 												}
@@ -689,11 +684,10 @@ public sealed partial class SFSSerializer : TypeModel
 												int fieldNumber2 = ProtoReader_.FieldNumber;
 												do
 												{
-													List<Kicker> list4 = list3;
 													SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
 													Kicker item2 = Read((Kicker)null, ProtoReader_);
 													ProtoReader.EndSubItem(token2, ProtoReader_);
-													list4.Add(item2);
+													list3.Add(item2);
 												}
 												while (ProtoReader_.TryReadFieldHeader(fieldNumber2));
 											}
@@ -714,11 +708,10 @@ public sealed partial class SFSSerializer : TypeModel
 											int fieldNumber3 = ProtoReader_.FieldNumber;
 											do
 											{
-												List<Kicker> list6 = list5;
 												SubItemToken token3 = ProtoReader.StartSubItem(ProtoReader_);
 												Kicker item3 = Read((Kicker)null, ProtoReader_);
 												ProtoReader.EndSubItem(token3, ProtoReader_);
-												list6.Add(item3);
+												list5.Add(item3);
 											}
 											while (ProtoReader_.TryReadFieldHeader(fieldNumber3));
 										}
@@ -735,10 +728,9 @@ public sealed partial class SFSSerializer : TypeModel
 										SubItemToken token4 = ProtoReader.StartSubItem(ProtoReader_);
 										TeamRoles teamRoles = Read(roles, ProtoReader_);
 										ProtoReader.EndSubItem(token4, ProtoReader_);
-										TeamRoles teamRoles2 = teamRoles;
-										if (teamRoles2 != null)
+										if (teamRoles != null)
 										{
-											Team_.roles = teamRoles2;
+											Team_.roles = teamRoles;
 										}
 									}
 								}
@@ -754,10 +746,9 @@ public sealed partial class SFSSerializer : TypeModel
 									SubItemToken token5 = ProtoReader.StartSubItem(ProtoReader_);
 									Strategy strategy2 = Read(strategy, ProtoReader_);
 									ProtoReader.EndSubItem(token5, ProtoReader_);
-									Strategy strategy3 = strategy2;
-									if (strategy3 != null)
+									if (strategy2 != null)
 									{
-										Team_.strategy = strategy3;
+										Team_.strategy = strategy2;
 									}
 								}
 							}
@@ -773,10 +764,9 @@ public sealed partial class SFSSerializer : TypeModel
 								SubItemToken token6 = ProtoReader.StartSubItem(ProtoReader_);
 								Tshirt tshirt2 = Read(tshirt, ProtoReader_);
 								ProtoReader.EndSubItem(token6, ProtoReader_);
-								Tshirt tshirt3 = tshirt2;
-								if (tshirt3 != null)
+								if (tshirt2 != null)
 								{
-									Team_.tshirt = tshirt3;
+									Team_.tshirt = tshirt2;
 								}
 							}
 						}
@@ -943,11 +933,10 @@ public sealed partial class SFSSerializer : TypeModel
 								int fieldNumber = ProtoReader_.FieldNumber;
 								do
 								{
-									List<Injuries> list2 = list;
 									SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
 									Injuries item = Read((Injuries)null, ProtoReader_);
 									ProtoReader.EndSubItem(token, ProtoReader_);
-									list2.Add(item);
+									list.Add(item);
 								}
 								while (ProtoReader_.TryReadFieldHeader(fieldNumber));
 							}
@@ -969,11 +958,10 @@ public sealed partial class SFSSerializer : TypeModel
 								int fieldNumber2 = ProtoReader_.FieldNumber;
 								do
 								{
-									List<Cards> list4 = list3;
 									SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
 									Cards item2 = Read((Cards)null, ProtoReader_);
 									ProtoReader.EndSubItem(token2, ProtoReader_);
-									list4.Add(item2);
+									list3.Add(item2);
 								}
 								while (ProtoReader_.TryReadFieldHeader(fieldNumber2));
 							}
