@@ -11,102 +11,102 @@ public sealed partial class SFSSerializer : TypeModel
 	/// Writes a schedule as field 1 (each participant, repeated) and field 2 (the playoff match);
 	/// any field that is null is left out.
 	/// </summary>
-	private static void Write(PvPTournamentSchedule PvPTournamentSchedule_, ProtoWriter ProtoWriter_)
+	private static void Write(PvPTournamentSchedule obj, ProtoWriter writer)
 	{
 		// Only the exact type is accepted, because a subclass's extra members would be dropped
 		// without notice by this field list.
-		if (PvPTournamentSchedule_.GetType() != typeof(PvPTournamentSchedule))
+		if (obj.GetType() != typeof(PvPTournamentSchedule))
 		{
-			ThrowUnexpectedSubtype(typeof(PvPTournamentSchedule), PvPTournamentSchedule_.GetType());
+			ThrowUnexpectedSubtype(typeof(PvPTournamentSchedule), obj.GetType());
 		}
-		List<PvPTournamentParticipant> value = PvPTournamentSchedule_.participants;
+		List<PvPTournamentParticipant> participants = obj.participants;
 		// A null list and an empty list both write nothing, so a reader cannot tell them apart.
-		if (value != null)
+		if (participants != null)
 		{
-			List<PvPTournamentParticipant>.Enumerator enumerator = value.GetEnumerator();
+			List<PvPTournamentParticipant>.Enumerator enumerator = participants.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				PvPTournamentParticipant current = enumerator.Current;
 				// Each participant becomes its own length-prefixed field 1 entry, in list order;
 				// the list is not packed.
-				ProtoWriter.WriteFieldHeader(1, WireType.String, ProtoWriter_);
+				ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
 				// The token from StartSubItem must be passed back to EndSubItem so the length
 				// prefix of this nested message is filled in.
-				SubItemToken token = ProtoWriter.StartSubItem(current, ProtoWriter_);
-				Write(current, ProtoWriter_);
-				ProtoWriter.EndSubItem(token, ProtoWriter_);
+				SubItemToken token = ProtoWriter.StartSubItem(current, writer);
+				Write(current, writer);
+				ProtoWriter.EndSubItem(token, writer);
 			}
 		}
-		PvPTournamentMatch value2 = PvPTournamentSchedule_.playoff;
-		if (value2 != null)
+		PvPTournamentMatch playoff = obj.playoff;
+		if (playoff != null)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.String, ProtoWriter_);
-			SubItemToken token2 = ProtoWriter.StartSubItem(value2, ProtoWriter_);
-			Write(value2, ProtoWriter_);
-			ProtoWriter.EndSubItem(token2, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
+			SubItemToken token = ProtoWriter.StartSubItem(playoff, writer);
+			Write(playoff, writer);
+			ProtoWriter.EndSubItem(token, writer);
 		}
 		// Fields this model does not know about, kept from an earlier read, are written back after
 		// the known ones so they survive a round trip.
-		ProtoWriter.AppendExtensionData(PvPTournamentSchedule_, ProtoWriter_);
+		ProtoWriter.AppendExtensionData(obj, writer);
 	}
 
 	/// <summary>
 	/// Reads fields until the end of the current message and merges them into the given instance.
 	/// When the instance is null, a new one is created on first use.
 	/// </summary>
-	private static PvPTournamentSchedule Read(PvPTournamentSchedule PvPTournamentSchedule_, ProtoReader ProtoReader_)
+	private static PvPTournamentSchedule Read(PvPTournamentSchedule obj, ProtoReader reader)
 	{
 		while (true)
 		{
 			// Zero or less means the end of this message or sub-item has been reached.
-			int num = ProtoReader_.ReadFieldHeader();
-			if (num > 0)
+			int field = reader.ReadFieldHeader();
+			if (field > 0)
 			{
-				if (num != 1)
+				if (field != 1)
 				{
-					if (num != 2)
+					if (field != 2)
 					{
 						// Unknown field numbers are kept as extension data instead of being
 						// skipped, so later writes can send them on.
-						if (PvPTournamentSchedule_ == null)
+						if (obj == null)
 						{
-							PvPTournamentSchedule pvPTournamentSchedule4 = new PvPTournamentSchedule();
+							PvPTournamentSchedule created = new PvPTournamentSchedule();
 							// The new object is registered with the reader before its fields are
 							// filled in, so that reference tracking sees the same instance.
-							ProtoReader.NoteObject(pvPTournamentSchedule4, ProtoReader_);
-							PvPTournamentSchedule_ = pvPTournamentSchedule4;
+							ProtoReader.NoteObject(created, reader);
+							obj = created;
 						}
-						ProtoReader_.AppendExtensionData(PvPTournamentSchedule_);
+						reader.AppendExtensionData(obj);
 						continue;
 					}
-					if (PvPTournamentSchedule_ == null)
+					if (obj == null)
 					{
-						PvPTournamentSchedule pvPTournamentSchedule = new PvPTournamentSchedule();
-						ProtoReader.NoteObject(pvPTournamentSchedule, ProtoReader_);
-						PvPTournamentSchedule_ = pvPTournamentSchedule;
+						PvPTournamentSchedule created = new PvPTournamentSchedule();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
-					PvPTournamentMatch playoff = PvPTournamentSchedule_.playoff;
+					PvPTournamentMatch playoff = obj.playoff;
 					// The existing playoff is passed in so the nested fields merge into it rather
 					// than replacing it.
-					SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-					PvPTournamentMatch pvPTournamentMatch = Read(playoff, ProtoReader_);
-					ProtoReader.EndSubItem(token, ProtoReader_);
+					SubItemToken token = ProtoReader.StartSubItem(reader);
+					PvPTournamentMatch readPlayoff = Read(playoff, reader);
+					ProtoReader.EndSubItem(token, reader);
 					// A null result leaves the current playoff as it is; a missing sub-message
 					// never clears it.
-					if (pvPTournamentMatch != null)
+					if (readPlayoff != null)
 					{
-						PvPTournamentSchedule_.playoff = pvPTournamentMatch;
+						obj.playoff = readPlayoff;
 					}
 				}
 				else
 				{
-					if (PvPTournamentSchedule_ == null)
+					if (obj == null)
 					{
-						PvPTournamentSchedule pvPTournamentSchedule2 = new PvPTournamentSchedule();
-						ProtoReader.NoteObject(pvPTournamentSchedule2, ProtoReader_);
-						PvPTournamentSchedule_ = pvPTournamentSchedule2;
+						PvPTournamentSchedule created = new PvPTournamentSchedule();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
-					List<PvPTournamentParticipant> list = PvPTournamentSchedule_.participants;
+					List<PvPTournamentParticipant> list = obj.participants;
 					if (list == null)
 					{
 						list = new List<PvPTournamentParticipant>();
@@ -114,29 +114,29 @@ public sealed partial class SFSSerializer : TypeModel
 					// Adjacent entries with the same field number are read in one loop. An entry
 					// that comes back later, after other fields, re-enters this branch and is
 					// appended.
-					int fieldNumber = ProtoReader_.FieldNumber;
+					int fieldNumber = reader.FieldNumber;
 					do
 					{
-						SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
+						SubItemToken token = ProtoReader.StartSubItem(reader);
 						// Each participant is read into a fresh instance (null target), so entries
 						// never merge with each other.
-						PvPTournamentParticipant item = Read((PvPTournamentParticipant)null, ProtoReader_);
-						ProtoReader.EndSubItem(token2, ProtoReader_);
+						PvPTournamentParticipant item = Read((PvPTournamentParticipant)null, reader);
+						ProtoReader.EndSubItem(token, reader);
 						list.Add(item);
 					}
-					while (ProtoReader_.TryReadFieldHeader(fieldNumber));
+					while (reader.TryReadFieldHeader(fieldNumber));
 				}
 			}
 			else
 			{
 				// Even an empty message yields a non-null object, so callers never get null back.
-				if (PvPTournamentSchedule_ == null)
+				if (obj == null)
 				{
-					PvPTournamentSchedule pvPTournamentSchedule3 = new PvPTournamentSchedule();
-					ProtoReader.NoteObject(pvPTournamentSchedule3, ProtoReader_);
-					PvPTournamentSchedule_ = pvPTournamentSchedule3;
+					PvPTournamentSchedule created = new PvPTournamentSchedule();
+					ProtoReader.NoteObject(created, reader);
+					obj = created;
 				}
-				return PvPTournamentSchedule_;
+				return obj;
 			}
 		}
 	}
@@ -145,118 +145,118 @@ public sealed partial class SFSSerializer : TypeModel
 	/// Writes a season reward. The reward sub-message is optional, while points, league_level and
 	/// division_level are always written, even when they are zero.
 	/// </summary>
-	private static void Write(SeasonReward SeasonReward_, ProtoWriter ProtoWriter_)
+	private static void Write(SeasonReward obj, ProtoWriter writer)
 	{
-		if (SeasonReward_.GetType() != typeof(SeasonReward))
+		if (obj.GetType() != typeof(SeasonReward))
 		{
-			ThrowUnexpectedSubtype(typeof(SeasonReward), SeasonReward_.GetType());
+			ThrowUnexpectedSubtype(typeof(SeasonReward), obj.GetType());
 		}
-		Reward value = SeasonReward_.reward;
-		if (value != null)
+		Reward reward = obj.reward;
+		if (reward != null)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.String, ProtoWriter_);
-			SubItemToken token = ProtoWriter.StartSubItem(value, ProtoWriter_);
-			Write(value, ProtoWriter_);
-			ProtoWriter.EndSubItem(token, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
+			SubItemToken token = ProtoWriter.StartSubItem(reward, writer);
+			Write(reward, writer);
+			ProtoWriter.EndSubItem(token, writer);
 		}
-		int value2 = SeasonReward_.points;
+		int points = obj.points;
 		// Negative Int32 values written as a plain varint take ten bytes on the wire, because no
 		// zigzag encoding is used.
-		ProtoWriter.WriteFieldHeader(2, WireType.Variant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value2, ProtoWriter_);
-		int value3 = SeasonReward_.league_level;
-		ProtoWriter.WriteFieldHeader(3, WireType.Variant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value3, ProtoWriter_);
-		int value4 = SeasonReward_.division_level;
-		ProtoWriter.WriteFieldHeader(4, WireType.Variant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value4, ProtoWriter_);
-		ProtoWriter.AppendExtensionData(SeasonReward_, ProtoWriter_);
+		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
+		ProtoWriter.WriteInt32(points, writer);
+		int leagueLevel = obj.league_level;
+		ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
+		ProtoWriter.WriteInt32(leagueLevel, writer);
+		int divisionLevel = obj.division_level;
+		ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
+		ProtoWriter.WriteInt32(divisionLevel, writer);
+		ProtoWriter.AppendExtensionData(obj, writer);
 	}
 
-	private static SeasonReward Read(SeasonReward SeasonReward_, ProtoReader ProtoReader_)
+	private static SeasonReward Read(SeasonReward obj, ProtoReader reader)
 	{
 		while (true)
 		{
-			int num = ProtoReader_.ReadFieldHeader();
-			if (num > 0)
+			int field = reader.ReadFieldHeader();
+			if (field > 0)
 			{
-				if (num != 1)
+				if (field != 1)
 				{
-					if (num != 2)
+					if (field != 2)
 					{
-						if (num != 3)
+						if (field != 3)
 						{
-							if (num != 4)
+							if (field != 4)
 							{
-								if (SeasonReward_ == null)
+								if (obj == null)
 								{
-									SeasonReward seasonReward6 = new SeasonReward();
-									ProtoReader.NoteObject(seasonReward6, ProtoReader_);
-									SeasonReward_ = seasonReward6;
+									SeasonReward created = new SeasonReward();
+									ProtoReader.NoteObject(created, reader);
+									obj = created;
 								}
-								ProtoReader_.AppendExtensionData(SeasonReward_);
+								reader.AppendExtensionData(obj);
 								continue;
 							}
-							if (SeasonReward_ == null)
+							if (obj == null)
 							{
-								SeasonReward seasonReward = new SeasonReward();
-								ProtoReader.NoteObject(seasonReward, ProtoReader_);
-								SeasonReward_ = seasonReward;
+								SeasonReward created = new SeasonReward();
+								ProtoReader.NoteObject(created, reader);
+								obj = created;
 							}
 							// A repeated scalar field takes the last value read.
-							SeasonReward_.division_level = ProtoReader_.ReadInt32();
+							obj.division_level = reader.ReadInt32();
 						}
 						else
 						{
-							if (SeasonReward_ == null)
+							if (obj == null)
 							{
-								SeasonReward seasonReward2 = new SeasonReward();
-								ProtoReader.NoteObject(seasonReward2, ProtoReader_);
-								SeasonReward_ = seasonReward2;
+								SeasonReward created = new SeasonReward();
+								ProtoReader.NoteObject(created, reader);
+								obj = created;
 							}
-							SeasonReward_.league_level = ProtoReader_.ReadInt32();
+							obj.league_level = reader.ReadInt32();
 						}
 					}
 					else
 					{
-						if (SeasonReward_ == null)
+						if (obj == null)
 						{
-							SeasonReward seasonReward3 = new SeasonReward();
-							ProtoReader.NoteObject(seasonReward3, ProtoReader_);
-							SeasonReward_ = seasonReward3;
+							SeasonReward created = new SeasonReward();
+							ProtoReader.NoteObject(created, reader);
+							obj = created;
 						}
-						SeasonReward_.points = ProtoReader_.ReadInt32();
+						obj.points = reader.ReadInt32();
 					}
 				}
 				else
 				{
-					if (SeasonReward_ == null)
+					if (obj == null)
 					{
-						SeasonReward seasonReward4 = new SeasonReward();
-						ProtoReader.NoteObject(seasonReward4, ProtoReader_);
-						SeasonReward_ = seasonReward4;
+						SeasonReward created = new SeasonReward();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
 					// The existing reward is passed in so its fields are merged instead of
 					// replaced.
-					Reward reward = SeasonReward_.reward;
-					SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-					Reward reward2 = Read(reward, ProtoReader_);
-					ProtoReader.EndSubItem(token, ProtoReader_);
-					if (reward2 != null)
+					Reward reward = obj.reward;
+					SubItemToken token = ProtoReader.StartSubItem(reader);
+					Reward readReward = Read(reward, reader);
+					ProtoReader.EndSubItem(token, reader);
+					if (readReward != null)
 					{
-						SeasonReward_.reward = reward2;
+						obj.reward = readReward;
 					}
 				}
 			}
 			else
 			{
-				if (SeasonReward_ == null)
+				if (obj == null)
 				{
-					SeasonReward seasonReward5 = new SeasonReward();
-					ProtoReader.NoteObject(seasonReward5, ProtoReader_);
-					SeasonReward_ = seasonReward5;
+					SeasonReward created = new SeasonReward();
+					ProtoReader.NoteObject(created, reader);
+					obj = created;
 				}
-				return SeasonReward_;
+				return obj;
 			}
 		}
 	}
@@ -265,109 +265,109 @@ public sealed partial class SFSSerializer : TypeModel
 	/// Writes the state as a fixed wire number from 1 to 6, then the optional time order as field
 	/// 2.
 	/// </summary>
-	private static void Write(StateTimeOrderPair StateTimeOrderPair_, ProtoWriter ProtoWriter_)
+	private static void Write(StateTimeOrderPair obj, ProtoWriter writer)
 	{
-		if (StateTimeOrderPair_.GetType() != typeof(StateTimeOrderPair))
+		if (obj.GetType() != typeof(StateTimeOrderPair))
 		{
-			ThrowUnexpectedSubtype(typeof(StateTimeOrderPair), StateTimeOrderPair_.GetType());
+			ThrowUnexpectedSubtype(typeof(StateTimeOrderPair), obj.GetType());
 		}
-		PvPState state = StateTimeOrderPair_.state;
-		ProtoWriter.WriteFieldHeader(1, WireType.Variant, ProtoWriter_);
+		PvPState state = obj.state;
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		// The wire numbers are fixed here, separate from the enum's own values. Reordering the
 		// enum does not change the format, but a new state must be added to this switch and to the
 		// one in Read.
 		switch (state)
 		{
 		case PvPState.LINE_UP:
-			ProtoWriter.WriteInt32(1, ProtoWriter_);
+			ProtoWriter.WriteInt32(1, writer);
 			break;
 		case PvPState.FIRST_TIME:
-			ProtoWriter.WriteInt32(2, ProtoWriter_);
+			ProtoWriter.WriteInt32(2, writer);
 			break;
 		case PvPState.SECOND_TIME:
-			ProtoWriter.WriteInt32(3, ProtoWriter_);
+			ProtoWriter.WriteInt32(3, writer);
 			break;
 		case PvPState.OVERTIME:
-			ProtoWriter.WriteInt32(4, ProtoWriter_);
+			ProtoWriter.WriteInt32(4, writer);
 			break;
 		case PvPState.PENALTY:
-			ProtoWriter.WriteInt32(5, ProtoWriter_);
+			ProtoWriter.WriteInt32(5, writer);
 			break;
 		case PvPState.CANCELLED:
-			ProtoWriter.WriteInt32(6, ProtoWriter_);
+			ProtoWriter.WriteInt32(6, writer);
 			break;
 		default:
 			// Any state outside the six listed ones throws, so a new enum member fails at write
 			// time until it is mapped.
-			ProtoWriter.ThrowEnumException(ProtoWriter_, state);
+			ProtoWriter.ThrowEnumException(writer, state);
 			break;
 		}
-		PvPTimeOrder value = StateTimeOrderPair_.time_order;
-		if (value != null)
+		PvPTimeOrder timeOrder = obj.time_order;
+		if (timeOrder != null)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.String, ProtoWriter_);
-			SubItemToken token = ProtoWriter.StartSubItem(value, ProtoWriter_);
-			Write(value, ProtoWriter_);
-			ProtoWriter.EndSubItem(token, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
+			SubItemToken token = ProtoWriter.StartSubItem(timeOrder, writer);
+			Write(timeOrder, writer);
+			ProtoWriter.EndSubItem(token, writer);
 		}
-		ProtoWriter.AppendExtensionData(StateTimeOrderPair_, ProtoWriter_);
+		ProtoWriter.AppendExtensionData(obj, writer);
 	}
 
-	private static StateTimeOrderPair Read(StateTimeOrderPair StateTimeOrderPair_, ProtoReader ProtoReader_)
+	private static StateTimeOrderPair Read(StateTimeOrderPair obj, ProtoReader reader)
 	{
 		while (true)
 		{
-			int num = ProtoReader_.ReadFieldHeader();
-			if (num > 0)
+			int field = reader.ReadFieldHeader();
+			if (field > 0)
 			{
-				if (num != 1)
+				if (field != 1)
 				{
-					if (num != 2)
+					if (field != 2)
 					{
-						if (StateTimeOrderPair_ == null)
+						if (obj == null)
 						{
-							StateTimeOrderPair stateTimeOrderPair4 = new StateTimeOrderPair();
-							ProtoReader.NoteObject(stateTimeOrderPair4, ProtoReader_);
-							StateTimeOrderPair_ = stateTimeOrderPair4;
+							StateTimeOrderPair created = new StateTimeOrderPair();
+							ProtoReader.NoteObject(created, reader);
+							obj = created;
 						}
-						ProtoReader_.AppendExtensionData(StateTimeOrderPair_);
+						reader.AppendExtensionData(obj);
 						continue;
 					}
-					if (StateTimeOrderPair_ == null)
+					if (obj == null)
 					{
-						StateTimeOrderPair stateTimeOrderPair = new StateTimeOrderPair();
-						ProtoReader.NoteObject(stateTimeOrderPair, ProtoReader_);
-						StateTimeOrderPair_ = stateTimeOrderPair;
+						StateTimeOrderPair created = new StateTimeOrderPair();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
 					// The existing time_order is merged into rather than replaced; a null result
 					// keeps it.
-					PvPTimeOrder time_order = StateTimeOrderPair_.time_order;
-					SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-					PvPTimeOrder pvPTimeOrder = Read(time_order, ProtoReader_);
-					ProtoReader.EndSubItem(token, ProtoReader_);
-					if (pvPTimeOrder != null)
+					PvPTimeOrder time_order = obj.time_order;
+					SubItemToken token = ProtoReader.StartSubItem(reader);
+					PvPTimeOrder readTimeOrder = Read(time_order, reader);
+					ProtoReader.EndSubItem(token, reader);
+					if (readTimeOrder != null)
 					{
-						StateTimeOrderPair_.time_order = pvPTimeOrder;
+						obj.time_order = readTimeOrder;
 					}
 				}
 				else
 				{
-					if (StateTimeOrderPair_ == null)
+					if (obj == null)
 					{
-						StateTimeOrderPair stateTimeOrderPair2 = new StateTimeOrderPair();
-						ProtoReader.NoteObject(stateTimeOrderPair2, ProtoReader_);
-						StateTimeOrderPair_ = stateTimeOrderPair2;
+						StateTimeOrderPair created = new StateTimeOrderPair();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
-					int num2 = ProtoReader_.ReadInt32();
+					int stateValue = reader.ReadInt32();
 					PvPState state;
 					// This switch must stay the exact inverse of the one in Write: 1 is
 					// LINE_UP through 6 is CANCELLED.
-					switch (num2)
+					switch (stateValue)
 					{
 					default:
 						// ThrowEnumException is expected to throw. The assignment after it only
 						// gives the variable a definite value for the compiler.
-						ProtoReader_.ThrowEnumException(typeof(PvPState), num2);
+						reader.ThrowEnumException(typeof(PvPState), stateValue);
 						state = PvPState.LINE_UP;
 						break;
 					case 1:
@@ -389,18 +389,18 @@ public sealed partial class SFSSerializer : TypeModel
 						state = PvPState.CANCELLED;
 						break;
 					}
-					StateTimeOrderPair_.state = state;
+					obj.state = state;
 				}
 			}
 			else
 			{
-				if (StateTimeOrderPair_ == null)
+				if (obj == null)
 				{
-					StateTimeOrderPair stateTimeOrderPair3 = new StateTimeOrderPair();
-					ProtoReader.NoteObject(stateTimeOrderPair3, ProtoReader_);
-					StateTimeOrderPair_ = stateTimeOrderPair3;
+					StateTimeOrderPair created = new StateTimeOrderPair();
+					ProtoReader.NoteObject(created, reader);
+					obj = created;
 				}
-				return StateTimeOrderPair_;
+				return obj;
 			}
 		}
 	}
@@ -409,72 +409,72 @@ public sealed partial class SFSSerializer : TypeModel
 	/// Writes a substitution as two always-present ids: who_id as field 1 and by_whom_id as field
 	/// 2.
 	/// </summary>
-	private static void Write(Substitution Substitution_, ProtoWriter ProtoWriter_)
+	private static void Write(Substitution obj, ProtoWriter writer)
 	{
-		if (Substitution_.GetType() != typeof(Substitution))
+		if (obj.GetType() != typeof(Substitution))
 		{
-			ThrowUnexpectedSubtype(typeof(Substitution), Substitution_.GetType());
+			ThrowUnexpectedSubtype(typeof(Substitution), obj.GetType());
 		}
-		int value = Substitution_.who_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value, ProtoWriter_);
-		int value2 = Substitution_.by_whom_id;
-		ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value2, ProtoWriter_);
-		ProtoWriter.AppendExtensionData(Substitution_, ProtoWriter_);
+		int whoId = obj.who_id;
+		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, writer);
+		ProtoWriter.WriteInt32(whoId, writer);
+		int byWhomId = obj.by_whom_id;
+		ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, writer);
+		ProtoWriter.WriteInt32(byWhomId, writer);
+		ProtoWriter.AppendExtensionData(obj, writer);
 	}
 
-	private static Substitution Read(Substitution Substitution_, ProtoReader ProtoReader_)
+	private static Substitution Read(Substitution obj, ProtoReader reader)
 	{
 		while (true)
 		{
-			int num = ProtoReader_.ReadFieldHeader();
-			if (num > 0)
+			int field = reader.ReadFieldHeader();
+			if (field > 0)
 			{
-				if (num != 1)
+				if (field != 1)
 				{
-					if (num != 2)
+					if (field != 2)
 					{
-						if (Substitution_ == null)
+						if (obj == null)
 						{
-							Substitution substitution4 = new Substitution();
-							ProtoReader.NoteObject(substitution4, ProtoReader_);
-							Substitution_ = substitution4;
+							Substitution created = new Substitution();
+							ProtoReader.NoteObject(created, reader);
+							obj = created;
 						}
-						ProtoReader_.AppendExtensionData(Substitution_);
+						reader.AppendExtensionData(obj);
 						continue;
 					}
-					if (Substitution_ == null)
+					if (obj == null)
 					{
-						Substitution substitution = new Substitution();
-						ProtoReader.NoteObject(substitution, ProtoReader_);
-						Substitution_ = substitution;
+						Substitution created = new Substitution();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
 					// Fields may come in any order; each case sets only its own member.
-					ProtoReader_.Hint(WireType.SignedVariant);
-					Substitution_.by_whom_id = ProtoReader_.ReadInt32();
+					reader.Hint(WireType.SignedVariant);
+					obj.by_whom_id = reader.ReadInt32();
 				}
 				else
 				{
-					if (Substitution_ == null)
+					if (obj == null)
 					{
-						Substitution substitution2 = new Substitution();
-						ProtoReader.NoteObject(substitution2, ProtoReader_);
-						Substitution_ = substitution2;
+						Substitution created = new Substitution();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
-					ProtoReader_.Hint(WireType.SignedVariant);
-					Substitution_.who_id = ProtoReader_.ReadInt32();
+					reader.Hint(WireType.SignedVariant);
+					obj.who_id = reader.ReadInt32();
 				}
 			}
 			else
 			{
-				if (Substitution_ == null)
+				if (obj == null)
 				{
-					Substitution substitution3 = new Substitution();
-					ProtoReader.NoteObject(substitution3, ProtoReader_);
-					Substitution_ = substitution3;
+					Substitution created = new Substitution();
+					ProtoReader.NoteObject(created, reader);
+					obj = created;
 				}
-				return Substitution_;
+				return obj;
 			}
 		}
 	}
@@ -484,172 +484,172 @@ public sealed partial class SFSSerializer : TypeModel
 	/// country_id, manager_level and vip_level; name, tshirt, strategy and roles are written only
 	/// when not null.
 	/// </summary>
-	private static void Write(Team Team_, ProtoWriter ProtoWriter_)
+	private static void Write(Team obj, ProtoWriter writer)
 	{
-		if (Team_.GetType() != typeof(Team))
+		if (obj.GetType() != typeof(Team))
 		{
-			ThrowUnexpectedSubtype(typeof(Team), Team_.GetType());
+			ThrowUnexpectedSubtype(typeof(Team), obj.GetType());
 		}
-		long value = Team_.profile_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, ProtoWriter_);
-		ProtoWriter.WriteInt64(value, ProtoWriter_);
-		int value2 = Team_.country_id;
-		ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value2, ProtoWriter_);
-		string value3 = Team_.name;
+		long profileId = obj.profile_id;
+		ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, writer);
+		ProtoWriter.WriteInt64(profileId, writer);
+		int countryId = obj.country_id;
+		ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, writer);
+		ProtoWriter.WriteInt32(countryId, writer);
+		string name = obj.name;
 		// A null name is left out. An empty string is still written, as a zero-length field.
-		if (value3 != null)
+		if (name != null)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.String, ProtoWriter_);
-			ProtoWriter.WriteString(value3, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
+			ProtoWriter.WriteString(name, writer);
 		}
-		Tshirt value4 = Team_.tshirt;
-		if (value4 != null)
+		Tshirt tshirt = obj.tshirt;
+		if (tshirt != null)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.String, ProtoWriter_);
-			SubItemToken token = ProtoWriter.StartSubItem(value4, ProtoWriter_);
-			Write(value4, ProtoWriter_);
-			ProtoWriter.EndSubItem(token, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
+			SubItemToken token = ProtoWriter.StartSubItem(tshirt, writer);
+			Write(tshirt, writer);
+			ProtoWriter.EndSubItem(token, writer);
 		}
-		Strategy value5 = Team_.strategy;
-		if (value5 != null)
+		Strategy strategy = obj.strategy;
+		if (strategy != null)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.String, ProtoWriter_);
-			SubItemToken token2 = ProtoWriter.StartSubItem(value5, ProtoWriter_);
-			Write(value5, ProtoWriter_);
-			ProtoWriter.EndSubItem(token2, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
+			SubItemToken token = ProtoWriter.StartSubItem(strategy, writer);
+			Write(strategy, writer);
+			ProtoWriter.EndSubItem(token, writer);
 		}
-		TeamRoles value6 = Team_.roles;
-		if (value6 != null)
+		TeamRoles roles = obj.roles;
+		if (roles != null)
 		{
-			ProtoWriter.WriteFieldHeader(6, WireType.String, ProtoWriter_);
-			SubItemToken token3 = ProtoWriter.StartSubItem(value6, ProtoWriter_);
-			Write(value6, ProtoWriter_);
-			ProtoWriter.EndSubItem(token3, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
+			SubItemToken token = ProtoWriter.StartSubItem(roles, writer);
+			Write(roles, writer);
+			ProtoWriter.EndSubItem(token, writer);
 		}
 		// main_kickers (field 7) and reserve_kickers (field 8) use the same Kicker layout and
 		// differ only by field number, so swapping the numbers would swap the lists.
-		List<Kicker> value7 = Team_.main_kickers;
-		if (value7 != null)
+		List<Kicker> mainKickers = obj.main_kickers;
+		if (mainKickers != null)
 		{
-			List<Kicker>.Enumerator enumerator = value7.GetEnumerator();
+			List<Kicker>.Enumerator enumerator = mainKickers.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				Kicker current = enumerator.Current;
-				ProtoWriter.WriteFieldHeader(7, WireType.String, ProtoWriter_);
-				SubItemToken token4 = ProtoWriter.StartSubItem(current, ProtoWriter_);
-				Write(current, ProtoWriter_);
-				ProtoWriter.EndSubItem(token4, ProtoWriter_);
+				ProtoWriter.WriteFieldHeader(7, WireType.String, writer);
+				SubItemToken token = ProtoWriter.StartSubItem(current, writer);
+				Write(current, writer);
+				ProtoWriter.EndSubItem(token, writer);
 			}
 		}
-		List<Kicker> value8 = Team_.reserve_kickers;
-		if (value8 != null)
+		List<Kicker> reserveKickers = obj.reserve_kickers;
+		if (reserveKickers != null)
 		{
-			List<Kicker>.Enumerator enumerator = value8.GetEnumerator();
+			List<Kicker>.Enumerator enumerator = reserveKickers.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				Kicker current2 = enumerator.Current;
-				ProtoWriter.WriteFieldHeader(8, WireType.String, ProtoWriter_);
-				SubItemToken token5 = ProtoWriter.StartSubItem(current2, ProtoWriter_);
-				Write(current2, ProtoWriter_);
-				ProtoWriter.EndSubItem(token5, ProtoWriter_);
+				Kicker current = enumerator.Current;
+				ProtoWriter.WriteFieldHeader(8, WireType.String, writer);
+				SubItemToken token = ProtoWriter.StartSubItem(current, writer);
+				Write(current, writer);
+				ProtoWriter.EndSubItem(token, writer);
 			}
 		}
 		// Substitutions keep their list order on the wire, one field 9 entry each.
-		List<Substitution> value9 = Team_.substitutions;
-		if (value9 != null)
+		List<Substitution> substitutions = obj.substitutions;
+		if (substitutions != null)
 		{
-			List<Substitution>.Enumerator enumerator2 = value9.GetEnumerator();
-			while (enumerator2.MoveNext())
+			List<Substitution>.Enumerator enumerator = substitutions.GetEnumerator();
+			while (enumerator.MoveNext())
 			{
-				Substitution current3 = enumerator2.Current;
-				ProtoWriter.WriteFieldHeader(9, WireType.String, ProtoWriter_);
-				SubItemToken token6 = ProtoWriter.StartSubItem(current3, ProtoWriter_);
-				Write(current3, ProtoWriter_);
-				ProtoWriter.EndSubItem(token6, ProtoWriter_);
+				Substitution current = enumerator.Current;
+				ProtoWriter.WriteFieldHeader(9, WireType.String, writer);
+				SubItemToken token = ProtoWriter.StartSubItem(current, writer);
+				Write(current, writer);
+				ProtoWriter.EndSubItem(token, writer);
 			}
 		}
-		int value10 = Team_.manager_level;
-		ProtoWriter.WriteFieldHeader(10, WireType.SignedVariant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value10, ProtoWriter_);
-		int value11 = Team_.vip_level;
-		ProtoWriter.WriteFieldHeader(11, WireType.SignedVariant, ProtoWriter_);
-		ProtoWriter.WriteInt32(value11, ProtoWriter_);
-		ProtoWriter.AppendExtensionData(Team_, ProtoWriter_);
+		int managerLevel = obj.manager_level;
+		ProtoWriter.WriteFieldHeader(10, WireType.SignedVariant, writer);
+		ProtoWriter.WriteInt32(managerLevel, writer);
+		int vipLevel = obj.vip_level;
+		ProtoWriter.WriteFieldHeader(11, WireType.SignedVariant, writer);
+		ProtoWriter.WriteInt32(vipLevel, writer);
+		ProtoWriter.AppendExtensionData(obj, writer);
 	}
 
 	/// <summary>
-	/// Merges the team fields into Team_. Nested objects (tshirt, strategy, roles) merge into their
+	/// Merges the team fields into obj. Nested objects (tshirt, strategy, roles) merge into their
 	/// existing instances, while list fields are filled with new entries.
 	/// </summary>
-	private static Team Read(Team Team_, ProtoReader ProtoReader_)
+	private static Team Read(Team obj, ProtoReader reader)
 	{
 		while (true)
 		{
-			int num = ProtoReader_.ReadFieldHeader();
-			if (num > 0)
+			int field = reader.ReadFieldHeader();
+			if (field > 0)
 			{
-				if (num != 1)
+				if (field != 1)
 				{
-					if (num != 2)
+					if (field != 2)
 					{
-						if (num != 3)
+						if (field != 3)
 						{
-							if (num != 4)
+							if (field != 4)
 							{
-								if (num != 5)
+								if (field != 5)
 								{
-									if (num != 6)
+									if (field != 6)
 									{
-										if (num != 7)
+										if (field != 7)
 										{
-											if (num != 8)
+											if (field != 8)
 											{
-												if (num != 9)
+												if (field != 9)
 												{
-													if (num != 10)
+													if (field != 10)
 													{
-														if (num != 11)
+														if (field != 11)
 														{
-															if (Team_ == null)
+															if (obj == null)
 															{
-																Team team13 = new Team();
-																ProtoReader.NoteObject(team13, ProtoReader_);
-																Team_ = team13;
+																Team created = new Team();
+																ProtoReader.NoteObject(created, reader);
+																obj = created;
 															}
-															ProtoReader_.AppendExtensionData(Team_);
+															reader.AppendExtensionData(obj);
 															continue;
 														}
-														if (Team_ == null)
+														if (obj == null)
 														{
-															Team team = new Team();
-															ProtoReader.NoteObject(team, ProtoReader_);
-															Team_ = team;
+															Team created = new Team();
+															ProtoReader.NoteObject(created, reader);
+															obj = created;
 														}
-														ProtoReader_.Hint(WireType.SignedVariant);
-														Team_.vip_level = ProtoReader_.ReadInt32();
+														reader.Hint(WireType.SignedVariant);
+														obj.vip_level = reader.ReadInt32();
 													}
 													else
 													{
-														if (Team_ == null)
+														if (obj == null)
 														{
-															Team team2 = new Team();
-															ProtoReader.NoteObject(team2, ProtoReader_);
-															Team_ = team2;
+															Team created = new Team();
+															ProtoReader.NoteObject(created, reader);
+															obj = created;
 														}
-														ProtoReader_.Hint(WireType.SignedVariant);
-														Team_.manager_level = ProtoReader_.ReadInt32();
+														reader.Hint(WireType.SignedVariant);
+														obj.manager_level = reader.ReadInt32();
 													}
 												}
 												else
 												{
-													if (Team_ == null)
+													if (obj == null)
 													{
-														Team team3 = new Team();
-														ProtoReader.NoteObject(team3, ProtoReader_);
-														Team_ = team3;
+														Team created = new Team();
+														ProtoReader.NoteObject(created, reader);
+														obj = created;
 													}
-													List<Substitution> list = Team_.substitutions;
+													List<Substitution> list = obj.substitutions;
 													if (list == null)
 													{
 														list = new List<Substitution>();
@@ -657,171 +657,171 @@ public sealed partial class SFSSerializer : TypeModel
 													// The field number is taken from the header already
 													// read, so the loop only consumes further entries
 													// with that same number.
-													int fieldNumber = ProtoReader_.FieldNumber;
+													int fieldNumber = reader.FieldNumber;
 													do
 													{
-														SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-														Substitution item = Read((Substitution)null, ProtoReader_);
-														ProtoReader.EndSubItem(token, ProtoReader_);
+														SubItemToken token = ProtoReader.StartSubItem(reader);
+														Substitution item = Read((Substitution)null, reader);
+														ProtoReader.EndSubItem(token, reader);
 														list.Add(item);
 													}
-													while (ProtoReader_.TryReadFieldHeader(fieldNumber));
+													while (reader.TryReadFieldHeader(fieldNumber));
 												}
 											}
 											else
 											{
-												if (Team_ == null)
+												if (obj == null)
 												{
-													Team team4 = new Team();
-													ProtoReader.NoteObject(team4, ProtoReader_);
-													Team_ = team4;
+													Team created = new Team();
+													ProtoReader.NoteObject(created, reader);
+													obj = created;
 												}
-												List<Kicker> list3 = Team_.reserve_kickers;
-												if (list3 == null)
+												List<Kicker> list = obj.reserve_kickers;
+												if (list == null)
 												{
-													list3 = new List<Kicker>();
+													list = new List<Kicker>();
 												}
-												int fieldNumber2 = ProtoReader_.FieldNumber;
+												int fieldNumber = reader.FieldNumber;
 												do
 												{
-													SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
-													Kicker item2 = Read((Kicker)null, ProtoReader_);
-													ProtoReader.EndSubItem(token2, ProtoReader_);
-													list3.Add(item2);
+													SubItemToken token = ProtoReader.StartSubItem(reader);
+													Kicker item = Read((Kicker)null, reader);
+													ProtoReader.EndSubItem(token, reader);
+													list.Add(item);
 												}
-												while (ProtoReader_.TryReadFieldHeader(fieldNumber2));
+												while (reader.TryReadFieldHeader(fieldNumber));
 											}
 										}
 										else
 										{
-											if (Team_ == null)
+											if (obj == null)
 											{
-												Team team5 = new Team();
-												ProtoReader.NoteObject(team5, ProtoReader_);
-												Team_ = team5;
+												Team created = new Team();
+												ProtoReader.NoteObject(created, reader);
+												obj = created;
 											}
-											List<Kicker> list5 = Team_.main_kickers;
-											if (list5 == null)
+											List<Kicker> list = obj.main_kickers;
+											if (list == null)
 											{
-												list5 = new List<Kicker>();
+												list = new List<Kicker>();
 											}
-											int fieldNumber3 = ProtoReader_.FieldNumber;
+											int fieldNumber = reader.FieldNumber;
 											do
 											{
-												SubItemToken token3 = ProtoReader.StartSubItem(ProtoReader_);
-												Kicker item3 = Read((Kicker)null, ProtoReader_);
-												ProtoReader.EndSubItem(token3, ProtoReader_);
-												list5.Add(item3);
+												SubItemToken token = ProtoReader.StartSubItem(reader);
+												Kicker item = Read((Kicker)null, reader);
+												ProtoReader.EndSubItem(token, reader);
+												list.Add(item);
 											}
-											while (ProtoReader_.TryReadFieldHeader(fieldNumber3));
+											while (reader.TryReadFieldHeader(fieldNumber));
 										}
 									}
 									else
 									{
-										if (Team_ == null)
+										if (obj == null)
 										{
-											Team team6 = new Team();
-											ProtoReader.NoteObject(team6, ProtoReader_);
-											Team_ = team6;
+											Team created = new Team();
+											ProtoReader.NoteObject(created, reader);
+											obj = created;
 										}
-										TeamRoles roles = Team_.roles;
-										SubItemToken token4 = ProtoReader.StartSubItem(ProtoReader_);
-										TeamRoles teamRoles = Read(roles, ProtoReader_);
-										ProtoReader.EndSubItem(token4, ProtoReader_);
-										if (teamRoles != null)
+										TeamRoles roles = obj.roles;
+										SubItemToken token = ProtoReader.StartSubItem(reader);
+										TeamRoles readRoles = Read(roles, reader);
+										ProtoReader.EndSubItem(token, reader);
+										if (readRoles != null)
 										{
-											Team_.roles = teamRoles;
+											obj.roles = readRoles;
 										}
 									}
 								}
 								else
 								{
-									if (Team_ == null)
+									if (obj == null)
 									{
-										Team team7 = new Team();
-										ProtoReader.NoteObject(team7, ProtoReader_);
-										Team_ = team7;
+										Team created = new Team();
+										ProtoReader.NoteObject(created, reader);
+										obj = created;
 									}
-									Strategy strategy = Team_.strategy;
-									SubItemToken token5 = ProtoReader.StartSubItem(ProtoReader_);
-									Strategy strategy2 = Read(strategy, ProtoReader_);
-									ProtoReader.EndSubItem(token5, ProtoReader_);
-									if (strategy2 != null)
+									Strategy strategy = obj.strategy;
+									SubItemToken token = ProtoReader.StartSubItem(reader);
+									Strategy readStrategy = Read(strategy, reader);
+									ProtoReader.EndSubItem(token, reader);
+									if (readStrategy != null)
 									{
-										Team_.strategy = strategy2;
+										obj.strategy = readStrategy;
 									}
 								}
 							}
 							else
 							{
-								if (Team_ == null)
+								if (obj == null)
 								{
-									Team team8 = new Team();
-									ProtoReader.NoteObject(team8, ProtoReader_);
-									Team_ = team8;
+									Team created = new Team();
+									ProtoReader.NoteObject(created, reader);
+									obj = created;
 								}
-								Tshirt tshirt = Team_.tshirt;
-								SubItemToken token6 = ProtoReader.StartSubItem(ProtoReader_);
-								Tshirt tshirt2 = Read(tshirt, ProtoReader_);
-								ProtoReader.EndSubItem(token6, ProtoReader_);
-								if (tshirt2 != null)
+								Tshirt tshirt = obj.tshirt;
+								SubItemToken token = ProtoReader.StartSubItem(reader);
+								Tshirt readTshirt = Read(tshirt, reader);
+								ProtoReader.EndSubItem(token, reader);
+								if (readTshirt != null)
 								{
-									Team_.tshirt = tshirt2;
+									obj.tshirt = readTshirt;
 								}
 							}
 						}
 						else
 						{
-							if (Team_ == null)
+							if (obj == null)
 							{
-								Team team9 = new Team();
-								ProtoReader.NoteObject(team9, ProtoReader_);
-								Team_ = team9;
+								Team created = new Team();
+								ProtoReader.NoteObject(created, reader);
+								obj = created;
 							}
 							// A null from ReadString does not overwrite a name that is already
 							// set.
-							string name = ProtoReader_.ReadString();
+							string name = reader.ReadString();
 							if (name != null)
 							{
-								Team_.name = name;
+								obj.name = name;
 							}
 						}
 					}
 					else
 					{
-						if (Team_ == null)
+						if (obj == null)
 						{
-							Team team10 = new Team();
-							ProtoReader.NoteObject(team10, ProtoReader_);
-							Team_ = team10;
+							Team created = new Team();
+							ProtoReader.NoteObject(created, reader);
+							obj = created;
 						}
-						ProtoReader_.Hint(WireType.SignedVariant);
-						Team_.country_id = ProtoReader_.ReadInt32();
+						reader.Hint(WireType.SignedVariant);
+						obj.country_id = reader.ReadInt32();
 					}
 				}
 				else
 				{
-					if (Team_ == null)
+					if (obj == null)
 					{
-						Team team11 = new Team();
-						ProtoReader.NoteObject(team11, ProtoReader_);
-						Team_ = team11;
+						Team created = new Team();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
 					// profile_id is read as Int64 to match the WriteInt64 in Write; reading it as
 					// Int32 would fail for large ids.
-					ProtoReader_.Hint(WireType.SignedVariant);
-					Team_.profile_id = ProtoReader_.ReadInt64();
+					reader.Hint(WireType.SignedVariant);
+					obj.profile_id = reader.ReadInt64();
 				}
 			}
 			else
 			{
-				if (Team_ == null)
+				if (obj == null)
 				{
-					Team team12 = new Team();
-					ProtoReader.NoteObject(team12, ProtoReader_);
-					Team_ = team12;
+					Team created = new Team();
+					ProtoReader.NoteObject(created, reader);
+					obj = created;
 				}
-				return Team_;
+				return obj;
 			}
 		}
 	}
@@ -830,189 +830,189 @@ public sealed partial class SFSSerializer : TypeModel
 	/// Writes a team score. For profile_id, score and penalty, -1 means "not set" and is left out
 	/// of the message.
 	/// </summary>
-	private static void Write(TeamScore TeamScore_, ProtoWriter ProtoWriter_)
+	private static void Write(TeamScore obj, ProtoWriter writer)
 	{
-		if (TeamScore_.GetType() != typeof(TeamScore))
+		if (obj.GetType() != typeof(TeamScore))
 		{
-			ThrowUnexpectedSubtype(typeof(TeamScore), TeamScore_.GetType());
+			ThrowUnexpectedSubtype(typeof(TeamScore), obj.GetType());
 		}
-		long num = TeamScore_.profile_id;
+		long profileId = obj.profile_id;
 		// Since -1 is never written, Read never assigns it; an omitted field keeps whatever value
 		// the object starts with.
-		if (num != -1)
+		if (profileId != -1)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, ProtoWriter_);
-			ProtoWriter.WriteInt64(num, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, writer);
+			ProtoWriter.WriteInt64(profileId, writer);
 		}
-		int num2 = TeamScore_.score;
+		int score = obj.score;
 		// Any other negative score is still written, as a ZigZag varint.
-		if (num2 != -1)
+		if (score != -1)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, ProtoWriter_);
-			ProtoWriter.WriteInt32(num2, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(2, WireType.SignedVariant, writer);
+			ProtoWriter.WriteInt32(score, writer);
 		}
-		int num3 = TeamScore_.penalty;
-		if (num3 != -1)
+		int penalty = obj.penalty;
+		if (penalty != -1)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.SignedVariant, ProtoWriter_);
-			ProtoWriter.WriteInt32(num3, ProtoWriter_);
+			ProtoWriter.WriteFieldHeader(3, WireType.SignedVariant, writer);
+			ProtoWriter.WriteInt32(penalty, writer);
 		}
 		// cards (field 4) and injuries (field 5) are repeated sub-messages, written in list order.
-		List<Cards> value = TeamScore_.cards;
-		if (value != null)
+		List<Cards> cards = obj.cards;
+		if (cards != null)
 		{
-			List<Cards>.Enumerator enumerator = value.GetEnumerator();
+			List<Cards>.Enumerator enumerator = cards.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				Cards current = enumerator.Current;
-				ProtoWriter.WriteFieldHeader(4, WireType.String, ProtoWriter_);
-				SubItemToken token = ProtoWriter.StartSubItem(current, ProtoWriter_);
-				Write(current, ProtoWriter_);
-				ProtoWriter.EndSubItem(token, ProtoWriter_);
+				ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
+				SubItemToken token = ProtoWriter.StartSubItem(current, writer);
+				Write(current, writer);
+				ProtoWriter.EndSubItem(token, writer);
 			}
 		}
-		List<Injuries> value2 = TeamScore_.injuries;
-		if (value2 != null)
+		List<Injuries> injuries = obj.injuries;
+		if (injuries != null)
 		{
-			List<Injuries>.Enumerator enumerator2 = value2.GetEnumerator();
-			while (enumerator2.MoveNext())
+			List<Injuries>.Enumerator enumerator = injuries.GetEnumerator();
+			while (enumerator.MoveNext())
 			{
-				Injuries current2 = enumerator2.Current;
-				ProtoWriter.WriteFieldHeader(5, WireType.String, ProtoWriter_);
-				SubItemToken token2 = ProtoWriter.StartSubItem(current2, ProtoWriter_);
-				Write(current2, ProtoWriter_);
-				ProtoWriter.EndSubItem(token2, ProtoWriter_);
+				Injuries current = enumerator.Current;
+				ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
+				SubItemToken token = ProtoWriter.StartSubItem(current, writer);
+				Write(current, writer);
+				ProtoWriter.EndSubItem(token, writer);
 			}
 		}
-		ProtoWriter.AppendExtensionData(TeamScore_, ProtoWriter_);
+		ProtoWriter.AppendExtensionData(obj, writer);
 	}
 
 	/// <summary>
 	/// Merges a team score. Missing scalar fields are not assigned, so they keep the instance's
 	/// current values.
 	/// </summary>
-	private static TeamScore Read(TeamScore TeamScore_, ProtoReader ProtoReader_)
+	private static TeamScore Read(TeamScore obj, ProtoReader reader)
 	{
 		while (true)
 		{
-			int num = ProtoReader_.ReadFieldHeader();
-			if (num > 0)
+			int field = reader.ReadFieldHeader();
+			if (field > 0)
 			{
-				if (num != 1)
+				if (field != 1)
 				{
-					if (num != 2)
+					if (field != 2)
 					{
-						if (num != 3)
+						if (field != 3)
 						{
-							if (num != 4)
+							if (field != 4)
 							{
-								if (num != 5)
+								if (field != 5)
 								{
-									if (TeamScore_ == null)
+									if (obj == null)
 									{
-										TeamScore teamScore7 = new TeamScore();
-										ProtoReader.NoteObject(teamScore7, ProtoReader_);
-										TeamScore_ = teamScore7;
+										TeamScore created = new TeamScore();
+										ProtoReader.NoteObject(created, reader);
+										obj = created;
 									}
-									ProtoReader_.AppendExtensionData(TeamScore_);
+									reader.AppendExtensionData(obj);
 									continue;
 								}
-								if (TeamScore_ == null)
+								if (obj == null)
 								{
-									TeamScore teamScore = new TeamScore();
-									ProtoReader.NoteObject(teamScore, ProtoReader_);
-									TeamScore_ = teamScore;
+									TeamScore created = new TeamScore();
+									ProtoReader.NoteObject(created, reader);
+									obj = created;
 								}
-								List<Injuries> list = TeamScore_.injuries;
+								List<Injuries> list = obj.injuries;
 								if (list == null)
 								{
 									list = new List<Injuries>();
 								}
 								// Consecutive injuries entries are consumed together; a field 5
 								// entry that appears later appends on re-entry.
-								int fieldNumber = ProtoReader_.FieldNumber;
+								int fieldNumber = reader.FieldNumber;
 								do
 								{
-									SubItemToken token = ProtoReader.StartSubItem(ProtoReader_);
-									Injuries item = Read((Injuries)null, ProtoReader_);
-									ProtoReader.EndSubItem(token, ProtoReader_);
+									SubItemToken token = ProtoReader.StartSubItem(reader);
+									Injuries item = Read((Injuries)null, reader);
+									ProtoReader.EndSubItem(token, reader);
 									list.Add(item);
 								}
-								while (ProtoReader_.TryReadFieldHeader(fieldNumber));
+								while (reader.TryReadFieldHeader(fieldNumber));
 							}
 							else
 							{
-								if (TeamScore_ == null)
+								if (obj == null)
 								{
-									TeamScore teamScore2 = new TeamScore();
-									ProtoReader.NoteObject(teamScore2, ProtoReader_);
-									TeamScore_ = teamScore2;
+									TeamScore created = new TeamScore();
+									ProtoReader.NoteObject(created, reader);
+									obj = created;
 								}
-								List<Cards> list3 = TeamScore_.cards;
-								if (list3 == null)
+								List<Cards> list = obj.cards;
+								if (list == null)
 								{
-									list3 = new List<Cards>();
+									list = new List<Cards>();
 								}
 								// Each card entry is read into a new Cards instance and appended
 								// in wire order.
-								int fieldNumber2 = ProtoReader_.FieldNumber;
+								int fieldNumber = reader.FieldNumber;
 								do
 								{
-									SubItemToken token2 = ProtoReader.StartSubItem(ProtoReader_);
-									Cards item2 = Read((Cards)null, ProtoReader_);
-									ProtoReader.EndSubItem(token2, ProtoReader_);
-									list3.Add(item2);
+									SubItemToken token = ProtoReader.StartSubItem(reader);
+									Cards item = Read((Cards)null, reader);
+									ProtoReader.EndSubItem(token, reader);
+									list.Add(item);
 								}
-								while (ProtoReader_.TryReadFieldHeader(fieldNumber2));
+								while (reader.TryReadFieldHeader(fieldNumber));
 							}
 						}
 						else
 						{
-							if (TeamScore_ == null)
+							if (obj == null)
 							{
-								TeamScore teamScore3 = new TeamScore();
-								ProtoReader.NoteObject(teamScore3, ProtoReader_);
-								TeamScore_ = teamScore3;
+								TeamScore created = new TeamScore();
+								ProtoReader.NoteObject(created, reader);
+								obj = created;
 							}
-							ProtoReader_.Hint(WireType.SignedVariant);
-							TeamScore_.penalty = ProtoReader_.ReadInt32();
+							reader.Hint(WireType.SignedVariant);
+							obj.penalty = reader.ReadInt32();
 						}
 					}
 					else
 					{
-						if (TeamScore_ == null)
+						if (obj == null)
 						{
-							TeamScore teamScore4 = new TeamScore();
-							ProtoReader.NoteObject(teamScore4, ProtoReader_);
-							TeamScore_ = teamScore4;
+							TeamScore created = new TeamScore();
+							ProtoReader.NoteObject(created, reader);
+							obj = created;
 						}
-						ProtoReader_.Hint(WireType.SignedVariant);
-						TeamScore_.score = ProtoReader_.ReadInt32();
+						reader.Hint(WireType.SignedVariant);
+						obj.score = reader.ReadInt32();
 					}
 				}
 				else
 				{
-					if (TeamScore_ == null)
+					if (obj == null)
 					{
-						TeamScore teamScore5 = new TeamScore();
-						ProtoReader.NoteObject(teamScore5, ProtoReader_);
-						TeamScore_ = teamScore5;
+						TeamScore created = new TeamScore();
+						ProtoReader.NoteObject(created, reader);
+						obj = created;
 					}
 					// Any value read here, including -1 when another writer sends it, is stored as
 					// is.
-					ProtoReader_.Hint(WireType.SignedVariant);
-					TeamScore_.profile_id = ProtoReader_.ReadInt64();
+					reader.Hint(WireType.SignedVariant);
+					obj.profile_id = reader.ReadInt64();
 				}
 			}
 			else
 			{
-				if (TeamScore_ == null)
+				if (obj == null)
 				{
-					TeamScore teamScore6 = new TeamScore();
-					ProtoReader.NoteObject(teamScore6, ProtoReader_);
-					TeamScore_ = teamScore6;
+					TeamScore created = new TeamScore();
+					ProtoReader.NoteObject(created, reader);
+					obj = created;
 				}
-				return TeamScore_;
+				return obj;
 			}
 		}
 	}
