@@ -165,12 +165,11 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token1 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.Team team2 = Read(team1, reader);
               ProtoBuf.ProtoReader.EndSubItem(token1, reader);
-              selrizo.pvp.Team team3 = team2;
               // The nested Read never returns null, as shown by the end of every Read here. This
               // check only guards the assignment.
-              if (team3 != null)
+              if (team2 != null)
               {
-                obj.first = team3;
+                obj.first = team2;
                 continue;
               }
               continue;
@@ -185,10 +184,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.Team team5 = Read(team4, reader);
               ProtoBuf.ProtoReader.EndSubItem(token2, reader);
-              selrizo.pvp.Team team6 = team5;
-              if (team6 != null)
+              if (team5 != null)
               {
-                obj.second = team6;
+                obj.second = team5;
                 continue;
               }
               continue;
@@ -352,10 +350,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token1 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.TeamScore teamScore1 = Read(firstTeamScore, reader);
               ProtoBuf.ProtoReader.EndSubItem(token1, reader);
-              selrizo.pvp.TeamScore teamScore2 = teamScore1;
-              if (teamScore2 != null)
+              if (teamScore1 != null)
               {
-                obj.first_team_score = teamScore2;
+                obj.first_team_score = teamScore1;
                 continue;
               }
               continue;
@@ -370,10 +367,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.TeamScore teamScore3 = Read(secondTeamScore, reader);
               ProtoBuf.ProtoReader.EndSubItem(token2, reader);
-              selrizo.pvp.TeamScore teamScore4 = teamScore3;
-              if (teamScore4 != null)
+              if (teamScore3 != null)
               {
-                obj.second_team_score = teamScore4;
+                obj.second_team_score = teamScore3;
                 continue;
               }
               continue;
@@ -691,10 +687,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               // one already on obj.
               selrizo.pvp.PvPTournamentMatch tournamentMatch1 = Read(firstPrev, reader);
               ProtoBuf.ProtoReader.EndSubItem(token1, reader);
-              selrizo.pvp.PvPTournamentMatch tournamentMatch2 = tournamentMatch1;
-              if (tournamentMatch2 != null)
+              if (tournamentMatch1 != null)
               {
-                obj.first_prev = tournamentMatch2;
+                obj.first_prev = tournamentMatch1;
                 continue;
               }
               continue;
@@ -709,10 +704,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.PvPTournamentMatch tournamentMatch3 = Read(secondPrev, reader);
               ProtoBuf.ProtoReader.EndSubItem(token2, reader);
-              selrizo.pvp.PvPTournamentMatch tournamentMatch4 = tournamentMatch3;
-              if (tournamentMatch4 != null)
+              if (tournamentMatch3 != null)
               {
-                obj.second_prev = tournamentMatch4;
+                obj.second_prev = tournamentMatch3;
                 continue;
               }
               continue;
@@ -727,10 +721,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token3 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.TeamScore teamScore1 = Read(team1, reader);
               ProtoBuf.ProtoReader.EndSubItem(token3, reader);
-              selrizo.pvp.TeamScore teamScore2 = teamScore1;
-              if (teamScore2 != null)
+              if (teamScore1 != null)
               {
-                obj.team1 = teamScore2;
+                obj.team1 = teamScore1;
                 continue;
               }
               continue;
@@ -745,10 +738,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token4 = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.pvp.TeamScore teamScore3 = Read(team2, reader);
               ProtoBuf.ProtoReader.EndSubItem(token4, reader);
-              selrizo.pvp.TeamScore teamScore4 = teamScore3;
-              if (teamScore4 != null)
+              if (teamScore3 != null)
               {
-                obj.team2 = teamScore4;
+                obj.team2 = teamScore3;
                 continue;
               }
               continue;
@@ -848,10 +840,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
               selrizo.Tshirt tshirt2 = Read(tshirt1, reader);
               ProtoBuf.ProtoReader.EndSubItem(token, reader);
-              selrizo.Tshirt tshirt3 = tshirt2;
-              if (tshirt3 != null)
+              if (tshirt2 != null)
               {
-                obj.tshirt = tshirt3;
+                obj.tshirt = tshirt2;
                 continue;
               }
               continue;
