@@ -6,8 +6,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
     {
         // Only the exact type is serialized. A subclass would lose its extra members without any
         // error, so it is turned away here.
-        if (((object) obj).GetType() != typeof (selrizo.pvp.PvPTimeOrder))
-          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeOrder), ((object) obj).GetType());
+        if (obj.GetType() != typeof (selrizo.pvp.PvPTimeOrder))
+          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeOrder), obj.GetType());
         // match_id and timeout_end are written even when they are 0, so they always appear in the
         // output.
         long num1 = obj.match_id;
@@ -41,7 +41,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
           default:
             // This rejects any PvPState value outside the six named members, for example a cast
             // integer, before a bad number reaches the stream. Other values can never be written.
-            ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) state);
+            ProtoBuf.ProtoWriter.ThrowEnumException(writer, state);
             break;
         }
         long num2 = obj.timeout_end;
@@ -55,7 +55,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
           ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.String, writer);
           // StartSubItem and EndSubItem frame the nested Team as a length-delimited field 11. The
           // two calls must stay paired around exactly one Write.
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) first, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(first, writer);
           Write(first, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -63,7 +63,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (second != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(12 /*0x0C*/, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) second, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(second, writer);
           Write(second, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -78,7 +78,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         }
         // Fields that Read kept but did not recognise are written back after the known ones. This
         // lets a message pass through this code without losing data from a newer schema.
-        ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible) obj, writer);
+        ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
     }
 
     private static selrizo.pvp.PvPTimeOrder Read(selrizo.pvp.PvPTimeOrder obj, ProtoBuf.ProtoReader reader)
@@ -98,7 +98,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
@@ -109,7 +109,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               int stateValue = reader.ReadInt32();
@@ -145,7 +145,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
@@ -156,7 +156,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               // The existing first team is passed in, so a repeated field 11 merges into the same
@@ -177,7 +177,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               selrizo.pvp.Team team4 = obj.second;
@@ -194,7 +194,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
@@ -205,12 +205,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               // Any field number not handled above, for example 4 to 10 or 14 and up, is stored
               // raw on obj. The Write for this type puts it back out with AppendExtensionData.
-              reader.AppendExtensionData((ProtoBuf.IExtensible) obj);
+              reader.AppendExtensionData(obj);
               continue;
           }
         }
@@ -219,7 +219,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (obj == null)
         {
           selrizo.pvp.PvPTimeOrder instance = new selrizo.pvp.PvPTimeOrder();
-          ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+          ProtoBuf.ProtoReader.NoteObject(instance, reader);
           obj = instance;
         }
         return obj;
@@ -230,8 +230,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
     #pragma warning disable 671
     private static void Write(selrizo.pvp.PvPTimeResult obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object) obj).GetType() != typeof (selrizo.pvp.PvPTimeResult))
-          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeResult), ((object) obj).GetType());
+        if (obj.GetType() != typeof (selrizo.pvp.PvPTimeResult))
+          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeResult), obj.GetType());
         // In PvPTimeResult, state is field 1 and match_id is field 2, the reverse of PvPTimeOrder
         // and PvPTimeView. Field numbers must follow each message, not a shared order.
         selrizo.pvp.PvPState state = obj.state;
@@ -257,7 +257,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             break;
           default:
-            ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) state);
+            ProtoBuf.ProtoWriter.ThrowEnumException(writer, state);
             break;
         }
         long num = obj.match_id;
@@ -269,7 +269,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (firstTeamScore != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) firstTeamScore, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(firstTeamScore, writer);
           Write(firstTeamScore, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -277,11 +277,11 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (secondTeamScore != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) secondTeamScore, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(secondTeamScore, writer);
           Write(secondTeamScore, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
-        ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible) obj, writer);
+        ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
     }
 
     private static selrizo.pvp.PvPTimeResult Read(selrizo.pvp.PvPTimeResult obj, ProtoBuf.ProtoReader reader)
@@ -296,7 +296,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeResult instance = new selrizo.pvp.PvPTimeResult();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               int stateValue = reader.ReadInt32();
@@ -330,7 +330,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeResult instance = new selrizo.pvp.PvPTimeResult();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
@@ -341,7 +341,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeResult instance = new selrizo.pvp.PvPTimeResult();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               // Passing the current score merges repeated occurrences of field 4 into one
@@ -360,7 +360,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeResult instance = new selrizo.pvp.PvPTimeResult();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               selrizo.pvp.TeamScore secondTeamScore = obj.second_team_score;
@@ -377,17 +377,17 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeResult instance = new selrizo.pvp.PvPTimeResult();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              reader.AppendExtensionData((ProtoBuf.IExtensible) obj);
+              reader.AppendExtensionData(obj);
               continue;
           }
         }
         if (obj == null)
         {
           selrizo.pvp.PvPTimeResult instance = new selrizo.pvp.PvPTimeResult();
-          ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+          ProtoBuf.ProtoReader.NoteObject(instance, reader);
           obj = instance;
         }
         return obj;
@@ -402,8 +402,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(selrizo.pvp.PvPTimeView obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object) obj).GetType() != typeof (selrizo.pvp.PvPTimeView))
-          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeView), ((object) obj).GetType());
+        if (obj.GetType() != typeof (selrizo.pvp.PvPTimeView))
+          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeView), obj.GetType());
         long matchId = obj.match_id;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.SignedVariant, writer);
         ProtoBuf.ProtoWriter.WriteInt64(matchId, writer);
@@ -430,10 +430,10 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             break;
           default:
-            ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) state);
+            ProtoBuf.ProtoWriter.ThrowEnumException(writer, state);
             break;
         }
-        ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible) obj, writer);
+        ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
     }
 
     private static selrizo.pvp.PvPTimeView Read(selrizo.pvp.PvPTimeView obj, ProtoBuf.ProtoReader reader)
@@ -449,7 +449,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeView instance = new selrizo.pvp.PvPTimeView();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
@@ -460,7 +460,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeView instance = new selrizo.pvp.PvPTimeView();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               int stateValue = reader.ReadInt32();
@@ -494,17 +494,17 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTimeView instance = new selrizo.pvp.PvPTimeView();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              reader.AppendExtensionData((ProtoBuf.IExtensible) obj);
+              reader.AppendExtensionData(obj);
               continue;
           }
         }
         if (obj == null)
         {
           selrizo.pvp.PvPTimeView instance = new selrizo.pvp.PvPTimeView();
-          ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+          ProtoBuf.ProtoReader.NoteObject(instance, reader);
           obj = instance;
         }
         return obj;
@@ -515,8 +515,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
     #pragma warning disable 671
     private static void Write(selrizo.pvp.PvPTournamentMatch obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object) obj).GetType() != typeof (selrizo.pvp.PvPTournamentMatch))
-          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTournamentMatch), ((object) obj).GetType());
+        if (obj.GetType() != typeof (selrizo.pvp.PvPTournamentMatch))
+          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTournamentMatch), obj.GetType());
         selrizo.Stage stage = obj.stage;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         // Stage uses 0 to 4 on the wire, unlike PvPState, which starts at 1. UNDEFINED is 0 and is
@@ -539,7 +539,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             break;
           default:
-            ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) stage);
+            ProtoBuf.ProtoWriter.ThrowEnumException(writer, stage);
             break;
         }
         selrizo.pvp.MatchState state = obj.state;
@@ -563,7 +563,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               ProtoBuf.ProtoWriter.WriteInt32(2, writer);
               break;
             default:
-              ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) state);
+              ProtoBuf.ProtoWriter.ThrowEnumException(writer, state);
               break;
           }
         }
@@ -573,7 +573,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (firstPrev != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) firstPrev, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(firstPrev, writer);
           Write(firstPrev, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -581,7 +581,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (secondPrev != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) secondPrev, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(secondPrev, writer);
           Write(secondPrev, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -590,7 +590,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (team1 != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) team1, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(team1, writer);
           Write(team1, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -598,11 +598,11 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         if (team2 != null)
         {
           ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) team2, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(team2, writer);
           Write(team2, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
-        ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible) obj, writer);
+        ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
     }
 
     private static selrizo.pvp.PvPTournamentMatch Read(selrizo.pvp.PvPTournamentMatch obj, ProtoBuf.ProtoReader reader)
@@ -618,7 +618,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               int stageValue = reader.ReadInt32();
@@ -651,7 +651,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               int stateValue = reader.ReadInt32();
@@ -678,7 +678,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               selrizo.pvp.PvPTournamentMatch firstPrev = obj.first_prev;
@@ -697,7 +697,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               selrizo.pvp.PvPTournamentMatch secondPrev = obj.second_prev;
@@ -714,7 +714,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               selrizo.pvp.TeamScore team1 = obj.team1;
@@ -731,7 +731,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               selrizo.pvp.TeamScore team2 = obj.team2;
@@ -748,17 +748,17 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              reader.AppendExtensionData((ProtoBuf.IExtensible) obj);
+              reader.AppendExtensionData(obj);
               continue;
           }
         }
         if (obj == null)
         {
           selrizo.pvp.PvPTournamentMatch instance = new selrizo.pvp.PvPTournamentMatch();
-          ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+          ProtoBuf.ProtoReader.NoteObject(instance, reader);
           obj = instance;
         }
         return obj;
@@ -769,8 +769,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
     #pragma warning disable 671
     private static void Write(selrizo.pvp.PvPTournamentParticipant obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object) obj).GetType() != typeof (selrizo.pvp.PvPTournamentParticipant))
-          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTournamentParticipant), ((object) obj).GetType());
+        if (obj.GetType() != typeof (selrizo.pvp.PvPTournamentParticipant))
+          ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTournamentParticipant), obj.GetType());
         long profileId = obj.profile_id;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         // profile_id is always written, including 0.
@@ -788,11 +788,11 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
         {
           // Tshirt is nested as a length-delimited field 3 and is left out when null.
           ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, writer);
-          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object) tshirt, writer);
+          ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(tshirt, writer);
           Write(tshirt, writer);
           ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
-        ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible) obj, writer);
+        ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
     }
 
     private static selrizo.pvp.PvPTournamentParticipant Read(selrizo.pvp.PvPTournamentParticipant obj, ProtoBuf.ProtoReader reader)
@@ -806,7 +806,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentParticipant instance = new selrizo.pvp.PvPTournamentParticipant();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               long num = reader.ReadInt64();
@@ -816,7 +816,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentParticipant instance = new selrizo.pvp.PvPTournamentParticipant();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               string str = reader.ReadString();
@@ -832,7 +832,7 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentParticipant instance = new selrizo.pvp.PvPTournamentParticipant();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
               // A repeated field 3 merges into the existing Tshirt rather than replacing it.
@@ -850,17 +850,17 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               if (obj == null)
               {
                 selrizo.pvp.PvPTournamentParticipant instance = new selrizo.pvp.PvPTournamentParticipant();
-                ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+                ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              reader.AppendExtensionData((ProtoBuf.IExtensible) obj);
+              reader.AppendExtensionData(obj);
               continue;
           }
         }
         if (obj == null)
         {
           selrizo.pvp.PvPTournamentParticipant instance = new selrizo.pvp.PvPTournamentParticipant();
-          ProtoBuf.ProtoReader.NoteObject((object) instance, reader);
+          ProtoBuf.ProtoReader.NoteObject(instance, reader);
           obj = instance;
         }
         return obj;
