@@ -10,9 +10,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
           ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (selrizo.pvp.PvPTimeOrder), obj.GetType());
         // match_id and timeout_end are written even when they are 0, so they always appear in the
         // output.
-        long num1 = obj.match_id;
+        long matchId = obj.match_id;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.SignedVariant, writer);
-        ProtoBuf.ProtoWriter.WriteInt64(num1, writer);
+        ProtoBuf.ProtoWriter.WriteInt64(matchId, writer);
         selrizo.pvp.PvPState state = obj.state;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
         // PvPState is written as 1 to 6 and never as 0. The Read switches below accept exactly
@@ -44,9 +44,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.ThrowEnumException(writer, state);
             break;
         }
-        long num2 = obj.timeout_end;
+        long timeoutEnd = obj.timeout_end;
         ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.SignedVariant, writer);
-        ProtoBuf.ProtoWriter.WriteInt64(num2, writer);
+        ProtoBuf.ProtoWriter.WriteInt64(timeoutEnd, writer);
         selrizo.pvp.Team first = obj.first;
         // A null team is left out completely. Reading it back leaves first unset rather than
         // holding an empty Team.
@@ -102,8 +102,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
-              long num1 = reader.ReadInt64();
-              obj.match_id = num1;
+              long matchId = reader.ReadInt64();
+              obj.match_id = matchId;
               continue;
             case 2:
               if (obj == null)
@@ -149,8 +149,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
-              long num2 = reader.ReadInt64();
-              obj.timeout_end = num2;
+              long timeoutEnd = reader.ReadInt64();
+              obj.timeout_end = timeoutEnd;
               continue;
             case 11:
               if (obj == null)
@@ -161,15 +161,15 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               }
               // The existing first team is passed in, so a repeated field 11 merges into the same
               // Team instead of replacing it, following protobuf merge rules.
-              selrizo.pvp.Team team1 = obj.first;
-              ProtoBuf.SubItemToken token1 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.Team team2 = Read(team1, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token1, reader);
+              selrizo.pvp.Team first = obj.first;
+              ProtoBuf.SubItemToken firstToken = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.Team readFirst = Read(first, reader);
+              ProtoBuf.ProtoReader.EndSubItem(firstToken, reader);
               // The nested Read never returns null, as shown by the end of every Read here. This
               // check only guards the assignment.
-              if (team2 != null)
+              if (readFirst != null)
               {
-                obj.first = team2;
+                obj.first = readFirst;
                 continue;
               }
               continue;
@@ -180,13 +180,13 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              selrizo.pvp.Team team4 = obj.second;
-              ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.Team team5 = Read(team4, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token2, reader);
-              if (team5 != null)
+              selrizo.pvp.Team second = obj.second;
+              ProtoBuf.SubItemToken secondToken = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.Team readSecond = Read(second, reader);
+              ProtoBuf.ProtoReader.EndSubItem(secondToken, reader);
+              if (readSecond != null)
               {
-                obj.second = team5;
+                obj.second = readSecond;
                 continue;
               }
               continue;
@@ -198,8 +198,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
-              long num3 = reader.ReadInt64();
-              obj.time_seed = num3;
+              long timeSeed = reader.ReadInt64();
+              obj.time_seed = timeSeed;
               continue;
             default:
               if (obj == null)
@@ -260,9 +260,9 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.ThrowEnumException(writer, state);
             break;
         }
-        long num = obj.match_id;
+        long matchId = obj.match_id;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.SignedVariant, writer);
-        ProtoBuf.ProtoWriter.WriteInt64(num, writer);
+        ProtoBuf.ProtoWriter.WriteInt64(matchId, writer);
         // Scores use fields 4 and 5. Field 3 is not read, so if it arrives it is kept as unknown
         // data.
         selrizo.pvp.TeamScore firstTeamScore = obj.first_team_score;
@@ -334,8 +334,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
-              long num = reader.ReadInt64();
-              obj.match_id = num;
+              long matchId = reader.ReadInt64();
+              obj.match_id = matchId;
               continue;
             case 4:
               if (obj == null)
@@ -347,12 +347,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
               // Passing the current score merges repeated occurrences of field 4 into one
               // TeamScore.
               selrizo.pvp.TeamScore firstTeamScore = obj.first_team_score;
-              ProtoBuf.SubItemToken token1 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.TeamScore teamScore1 = Read(firstTeamScore, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token1, reader);
-              if (teamScore1 != null)
+              ProtoBuf.SubItemToken firstToken = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.TeamScore readFirstTeamScore = Read(firstTeamScore, reader);
+              ProtoBuf.ProtoReader.EndSubItem(firstToken, reader);
+              if (readFirstTeamScore != null)
               {
-                obj.first_team_score = teamScore1;
+                obj.first_team_score = readFirstTeamScore;
                 continue;
               }
               continue;
@@ -364,12 +364,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               selrizo.pvp.TeamScore secondTeamScore = obj.second_team_score;
-              ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.TeamScore teamScore3 = Read(secondTeamScore, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token2, reader);
-              if (teamScore3 != null)
+              ProtoBuf.SubItemToken secondToken = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.TeamScore readSecondTeamScore = Read(secondTeamScore, reader);
+              ProtoBuf.ProtoReader.EndSubItem(secondToken, reader);
+              if (readSecondTeamScore != null)
               {
-                obj.second_team_score = teamScore3;
+                obj.second_team_score = readSecondTeamScore;
                 continue;
               }
               continue;
@@ -453,8 +453,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               reader.Hint(ProtoBuf.WireType.SignedVariant);
-              long num = reader.ReadInt64();
-              obj.match_id = num;
+              long matchId = reader.ReadInt64();
+              obj.match_id = matchId;
               continue;
             case 2:
               if (obj == null)
@@ -682,14 +682,14 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               selrizo.pvp.PvPTournamentMatch firstPrev = obj.first_prev;
-              ProtoBuf.SubItemToken token1 = ProtoBuf.ProtoReader.StartSubItem(reader);
+              ProtoBuf.SubItemToken firstPrevToken = ProtoBuf.ProtoReader.StartSubItem(reader);
               // Reading recurses in the same way. Each nested previous match is merged into any
               // one already on obj.
-              selrizo.pvp.PvPTournamentMatch tournamentMatch1 = Read(firstPrev, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token1, reader);
-              if (tournamentMatch1 != null)
+              selrizo.pvp.PvPTournamentMatch readFirstPrev = Read(firstPrev, reader);
+              ProtoBuf.ProtoReader.EndSubItem(firstPrevToken, reader);
+              if (readFirstPrev != null)
               {
-                obj.first_prev = tournamentMatch1;
+                obj.first_prev = readFirstPrev;
                 continue;
               }
               continue;
@@ -701,12 +701,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               selrizo.pvp.PvPTournamentMatch secondPrev = obj.second_prev;
-              ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.PvPTournamentMatch tournamentMatch3 = Read(secondPrev, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token2, reader);
-              if (tournamentMatch3 != null)
+              ProtoBuf.SubItemToken secondPrevToken = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.PvPTournamentMatch readSecondPrev = Read(secondPrev, reader);
+              ProtoBuf.ProtoReader.EndSubItem(secondPrevToken, reader);
+              if (readSecondPrev != null)
               {
-                obj.second_prev = tournamentMatch3;
+                obj.second_prev = readSecondPrev;
                 continue;
               }
               continue;
@@ -718,12 +718,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               selrizo.pvp.TeamScore team1 = obj.team1;
-              ProtoBuf.SubItemToken token3 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.TeamScore teamScore1 = Read(team1, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token3, reader);
-              if (teamScore1 != null)
+              ProtoBuf.SubItemToken team1Token = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.TeamScore readTeam1 = Read(team1, reader);
+              ProtoBuf.ProtoReader.EndSubItem(team1Token, reader);
+              if (readTeam1 != null)
               {
-                obj.team1 = teamScore1;
+                obj.team1 = readTeam1;
                 continue;
               }
               continue;
@@ -735,12 +735,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               selrizo.pvp.TeamScore team2 = obj.team2;
-              ProtoBuf.SubItemToken token4 = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.pvp.TeamScore teamScore3 = Read(team2, reader);
-              ProtoBuf.ProtoReader.EndSubItem(token4, reader);
-              if (teamScore3 != null)
+              ProtoBuf.SubItemToken team2Token = ProtoBuf.ProtoReader.StartSubItem(reader);
+              selrizo.pvp.TeamScore readTeam2 = Read(team2, reader);
+              ProtoBuf.ProtoReader.EndSubItem(team2Token, reader);
+              if (readTeam2 != null)
               {
-                obj.team2 = teamScore3;
+                obj.team2 = readTeam2;
                 continue;
               }
               continue;
@@ -809,8 +809,8 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              long num = reader.ReadInt64();
-              obj.profile_id = num;
+              long profileId = reader.ReadInt64();
+              obj.profile_id = profileId;
               continue;
             case 2:
               if (obj == null)
@@ -819,12 +819,12 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoReader.NoteObject(instance, reader);
                 obj = instance;
               }
-              string str = reader.ReadString();
+              string displayName = reader.ReadString();
               // The check keeps a null from ReadString from clearing an existing display_name.
               // Otherwise the last occurrence of field 2 wins.
-              if (str != null)
+              if (displayName != null)
               {
-                obj.display_name = str;
+                obj.display_name = displayName;
                 continue;
               }
               continue;
@@ -836,13 +836,13 @@ public sealed partial class SFSSerializer : ProtoBuf.Meta.TypeModel
                 obj = instance;
               }
               // A repeated field 3 merges into the existing Tshirt rather than replacing it.
-              selrizo.Tshirt tshirt1 = obj.tshirt;
+              selrizo.Tshirt tshirt = obj.tshirt;
               ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-              selrizo.Tshirt tshirt2 = Read(tshirt1, reader);
+              selrizo.Tshirt readTshirt = Read(tshirt, reader);
               ProtoBuf.ProtoReader.EndSubItem(token, reader);
-              if (tshirt2 != null)
+              if (readTshirt != null)
               {
-                obj.tshirt = tshirt2;
+                obj.tshirt = readTshirt;
                 continue;
               }
               continue;
