@@ -53,15 +53,15 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     private static selrizo.ProtocolVersion Read(selrizo.ProtocolVersion obj, ProtoBuf.ProtoReader reader)
     {
         selrizo.ProtocolVersion result = default;
-        int num = reader.ReadInt32();
-        switch(num)
+        int rawValue = reader.ReadInt32();
+        switch(rawValue)
         { case 169:
                 result=(selrizo.ProtocolVersion)169;break;
 
             // An unlisted number throws, so result never leaves this method holding anything other
             // than 169.
             default:
-                reader.ThrowEnumException(typeof(selrizo.ProtocolVersion),num);break;}
+                reader.ThrowEnumException(typeof(selrizo.ProtocolVersion),rawValue);break;}
         return result;
     }
     private static void Write(selrizo.PublicProfile obj,ProtoBuf.ProtoWriter writer)
@@ -93,9 +93,9 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     /// </summary>
     private static selrizo.PublicProfile Read(selrizo.PublicProfile obj, ProtoBuf.ProtoReader reader)
     {
-        int num;
-        while((num=reader.ReadFieldHeader())>0)
-        { switch(num)
+        int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
+        { switch(fieldNumber)
             { case 1:
                     {ProtoBuf.SubItemToken token=ProtoBuf.ProtoReader.StartSubItem(reader);if(obj==null){obj=new selrizo.PublicProfile();ProtoBuf.ProtoReader.NoteObject(obj,reader);}selrizo.ShortProfile val=Read(obj.short_profile,reader);{ProtoBuf.ProtoReader.EndSubItem(token,reader);}if(val!=null){obj.short_profile=val;}}break;
                 // When the nested read returns null, the existing detailed_profile is kept.
@@ -163,16 +163,16 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     {
         // currency_type is declared outside the loop. It is only assigned to the object after a
         // valid value has been matched.
-        selrizo.ResourceType currency_type=default;int num;
-        while((num=reader.ReadFieldHeader())>0)
+        selrizo.ResourceType currency_type=default;int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
         {
-            switch(num)
+            switch(fieldNumber)
             { case 1:
                     if(obj==null){obj=new selrizo.PurchaseKicker();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int id=reader.ReadInt32();obj.id=id;}break;
                 case 2:
                     {ProtoBuf.SubItemToken token=ProtoBuf.ProtoReader.StartSubItem(reader);if(obj==null){obj=new selrizo.PurchaseKicker();ProtoBuf.ProtoReader.NoteObject(obj,reader);}selrizo.Int64ValueAndDelta val=Read(obj.currency,reader);{ProtoBuf.ProtoReader.EndSubItem(token,reader);}if(val!=null){obj.currency=val;}}break;
                 case 3:
-                    if(obj==null){obj=new selrizo.PurchaseKicker();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int tmp=reader.ReadInt32();switch(tmp)
+                    if(obj==null){obj=new selrizo.PurchaseKicker();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int rawValue=reader.ReadInt32();switch(rawValue)
                         { case 1:
                                 currency_type=(selrizo.ResourceType)1;break;
 
@@ -188,7 +188,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                             // Throwing here aborts the read, so obj.currency_type is never given
                             // an unlisted number.
                             default:
-                                reader.ThrowEnumException(typeof(selrizo.ResourceType),tmp);break;}obj.currency_type=currency_type;}break;
+                                reader.ThrowEnumException(typeof(selrizo.ResourceType),rawValue);break;}obj.currency_type=currency_type;}break;
                 case 4:
                     {ProtoBuf.SubItemToken token=ProtoBuf.ProtoReader.StartSubItem(reader);if(obj==null){obj=new selrizo.PurchaseKicker();ProtoBuf.ProtoReader.NoteObject(obj,reader);}selrizo.Kicker val=Read(obj.kicker,reader);{ProtoBuf.ProtoReader.EndSubItem(token,reader);}if(val!=null){obj.kicker=val;}}break;
                 default:
@@ -222,9 +222,9 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     }
     private static selrizo.PurchaseKickersPromoPack Read(selrizo.PurchaseKickersPromoPack obj, ProtoBuf.ProtoReader reader)
     {
-        int num;
-        while((num=reader.ReadFieldHeader())>0)
-        { switch(num)
+        int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
+        { switch(fieldNumber)
             { case 1:
                     {ProtoBuf.SubItemToken token=ProtoBuf.ProtoReader.StartSubItem(reader);if(obj==null){obj=new selrizo.PurchaseKickersPromoPack();ProtoBuf.ProtoReader.NoteObject(obj,reader);}selrizo.Reward val=Read(obj.reward,reader);{ProtoBuf.ProtoReader.EndSubItem(token,reader);}if(val!=null){obj.reward=val;}}break;
                 case 2:
@@ -262,9 +262,9 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     /// </summary>
     private static selrizo.PurchaseQuest Read(selrizo.PurchaseQuest obj, ProtoBuf.ProtoReader reader)
     {
-        int num;
-        while((num=reader.ReadFieldHeader())>0)
-        { switch(num)
+        int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
+        { switch(fieldNumber)
             { case 1:
                     if(obj==null){obj=new selrizo.PurchaseQuest();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int id=reader.ReadInt32();obj.id=id;}break;
                 case 2:
@@ -319,11 +319,11 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     /// </summary>
     private static selrizo.PurchaseSpecialist Read(selrizo.PurchaseSpecialist obj, ProtoBuf.ProtoReader reader)
     {
-        selrizo.SpecialistType specialist=default;int num;
-        while((num=reader.ReadFieldHeader())>0)
-        { switch(num)
+        selrizo.SpecialistType specialist=default;int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
+        { switch(fieldNumber)
             { case 1:
-                    if(obj==null){obj=new selrizo.PurchaseSpecialist();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int tmp=reader.ReadInt32();switch(tmp)
+                    if(obj==null){obj=new selrizo.PurchaseSpecialist();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int rawValue=reader.ReadInt32();switch(rawValue)
                         { case 1:
                                 specialist=(selrizo.SpecialistType)1;break;
 
@@ -345,7 +345,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                             // Execution never reaches the assignment to obj.specialist with an
                             // unlisted number.
                             default:
-                                reader.ThrowEnumException(typeof(selrizo.SpecialistType),tmp);break;}obj.specialist=specialist;}break;
+                                reader.ThrowEnumException(typeof(selrizo.SpecialistType),rawValue);break;}obj.specialist=specialist;}break;
                 case 2:
                     {ProtoBuf.SubItemToken token=ProtoBuf.ProtoReader.StartSubItem(reader);if(obj==null){obj=new selrizo.PurchaseSpecialist();ProtoBuf.ProtoReader.NoteObject(obj,reader);}selrizo.Int64ValueAndDelta val=Read(obj.boosters,reader);{ProtoBuf.ProtoReader.EndSubItem(token,reader);}if(val!=null){obj.boosters=val;}}break;
                 default:
@@ -381,11 +381,11 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     /// </summary>
     private static selrizo.pvp.Cards Read(selrizo.pvp.Cards obj, ProtoBuf.ProtoReader reader)
     {
-        selrizo.CardType card=default;int num;
-        while((num=reader.ReadFieldHeader())>0)
-        { switch(num)
+        selrizo.CardType card=default;int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
+        { switch(fieldNumber)
             { case 1:
-                    if(obj==null){obj=new selrizo.pvp.Cards();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int tmp=reader.ReadInt32();switch(tmp)
+                    if(obj==null){obj=new selrizo.pvp.Cards();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int rawValue=reader.ReadInt32();switch(rawValue)
                         { case 1:
                                 card=(selrizo.CardType)1;break;
 
@@ -393,7 +393,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                                 card=(selrizo.CardType)2;break;
 
                             default:
-                                reader.ThrowEnumException(typeof(selrizo.CardType),tmp);break;}obj.card=card;}break;
+                                reader.ThrowEnumException(typeof(selrizo.CardType),rawValue);break;}obj.card=card;}break;
                 case 2:
                     // kicker_id is stored as read, with no range check.
                     if(obj==null){obj=new selrizo.pvp.Cards();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{reader.Hint(ProtoBuf.WireType.SignedVariant);int kicker_id=reader.ReadInt32();obj.kicker_id=kicker_id;}break;
@@ -436,11 +436,11 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
     /// </summary>
     private static selrizo.pvp.Injuries Read(selrizo.pvp.Injuries obj, ProtoBuf.ProtoReader reader)
     {
-        selrizo.InjuryType injury=default;int num;
-        while((num=reader.ReadFieldHeader())>0)
-        { switch(num)
+        selrizo.InjuryType injury=default;int fieldNumber;
+        while((fieldNumber=reader.ReadFieldHeader())>0)
+        { switch(fieldNumber)
             { case 1:
-                    if(obj==null){obj=new selrizo.pvp.Injuries();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int tmp=reader.ReadInt32();switch(tmp)
+                    if(obj==null){obj=new selrizo.pvp.Injuries();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{int rawValue=reader.ReadInt32();switch(rawValue)
                         { case 1:
                                 injury=(selrizo.InjuryType)1;break;
 
@@ -456,7 +456,7 @@ public sealed partial class SFSSerializer:ProtoBuf.Meta.TypeModel
                             default:
                                 // After a throw, neither obj.injury nor the rest of the message is
                                 // read.
-                                reader.ThrowEnumException(typeof(selrizo.InjuryType),tmp);break;}obj.injury=injury;}break;
+                                reader.ThrowEnumException(typeof(selrizo.InjuryType),rawValue);break;}obj.injury=injury;}break;
                 case 2:
                     if(obj==null){obj=new selrizo.pvp.Injuries();ProtoBuf.ProtoReader.NoteObject(obj,reader);}{reader.Hint(ProtoBuf.WireType.SignedVariant);int kicker_id=reader.ReadInt32();obj.kicker_id=kicker_id;}break;
                 default:
