@@ -185,13 +185,12 @@ public sealed partial class SFSSerializer : TypeModel
 				int field = reader.FieldNumber;
 				do
 				{
-					List<selrizo.pvp.StateTimeOrderPair> target = list;
 					SubItemToken token = ProtoReader.StartSubItem(reader);
 					// Passing null makes every entry a new StateTimeOrderPair instead of merging
 					// into an existing one.
 					selrizo.pvp.StateTimeOrderPair item = SFSSerializer.Read((selrizo.pvp.StateTimeOrderPair)null, reader);
 					ProtoReader.EndSubItem(token, reader);
-					target.Add(item);
+					list.Add(item);
 				}
 				while (reader.TryReadFieldHeader(field));
 			}
@@ -355,11 +354,10 @@ public sealed partial class SFSSerializer : TypeModel
 					int field = reader.FieldNumber;
 					do
 					{
-						List<selrizo.pvp.PvPLeagueMember> target = list;
 						SubItemToken token = ProtoReader.StartSubItem(reader);
 						selrizo.pvp.PvPLeagueMember item = SFSSerializer.Read((selrizo.pvp.PvPLeagueMember)null, reader);
 						ProtoReader.EndSubItem(token, reader);
-						target.Add(item);
+						list.Add(item);
 					}
 					while (reader.TryReadFieldHeader(field));
 				}
@@ -545,13 +543,11 @@ public sealed partial class SFSSerializer : TypeModel
 						SubItemToken token = ProtoReader.StartSubItem(reader);
 						selrizo.Tshirt readTshirt = SFSSerializer.Read(tshirt, reader);
 						ProtoReader.EndSubItem(token, reader);
-						tshirt = readTshirt;
-						selrizo.Tshirt resultTshirt = tshirt;
 						// The field is only assigned when the nested read returned an object. A
 						// null result leaves the previous tshirt in place.
-						if (resultTshirt != null)
+						if (readTshirt != null)
 						{
-							value.tshirt = resultTshirt;
+							value.tshirt = readTshirt;
 						}
 					}
 				}
@@ -829,11 +825,9 @@ public sealed partial class SFSSerializer : TypeModel
 							SubItemToken token = ProtoReader.StartSubItem(reader);
 							selrizo.pvp.PvPTimeResult readResult = SFSSerializer.Read(timeResult, reader);
 							ProtoReader.EndSubItem(token, reader);
-							timeResult = readResult;
-							selrizo.pvp.PvPTimeResult finalResult = timeResult;
-							if (finalResult != null)
+							if (readResult != null)
 							{
-								value.time_result = finalResult;
+								value.time_result = readResult;
 							}
 						}
 					}
@@ -851,11 +845,9 @@ public sealed partial class SFSSerializer : TypeModel
 						SubItemToken token = ProtoReader.StartSubItem(reader);
 						selrizo.pvp.Team readTeam = SFSSerializer.Read(team, reader);
 						ProtoReader.EndSubItem(token, reader);
-						team = readTeam;
-						selrizo.pvp.Team finalTeam = team;
-						if (finalTeam != null)
+						if (readTeam != null)
 						{
-							value.team = finalTeam;
+							value.team = readTeam;
 						}
 					}
 				}
