@@ -1003,7 +1003,7 @@ public sealed partial class SFSSerializer
         if (obj.member_name != null) { ProtoWriter.WriteFieldHeader(3, WireType.String, writer); ProtoWriter.WriteString(obj.member_name, writer); }
         ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer); ProtoWriter.WriteInt64(obj.date, writer);
         if (obj.tshirt != null) { ProtoWriter.WriteFieldHeader(6, WireType.String, writer); { SubItemToken token = ProtoWriter.StartSubItem(obj.tshirt, writer); Write(obj.tshirt, writer); ProtoWriter.EndSubItem(token, writer); } }
-        if (obj.new_role != (selrizo.AllianceRole)0) { ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer); if (!Enum.IsDefined(typeof(selrizo.AllianceRole), obj.new_role)) ProtoWriter.ThrowEnumException(writer, obj.new_role); ProtoWriter.WriteInt32((int)obj.new_role, writer); }
+        if (obj.new_role != 0) { ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer); if (!Enum.IsDefined(typeof(selrizo.AllianceRole), obj.new_role)) ProtoWriter.ThrowEnumException(writer, obj.new_role); ProtoWriter.WriteInt32((int)obj.new_role, writer); }
         ProtoWriter.AppendExtensionData(obj, writer);
     }
 
@@ -2641,7 +2641,7 @@ public sealed partial class SFSSerializer
     {
         if (obj.GetType() != typeof(selrizo.MasterClassComplete)) ThrowUnexpectedSubtype(typeof(selrizo.MasterClassComplete), obj.GetType());
         ProtoWriter.WriteFieldHeader(1, WireType.SignedVariant, writer); ProtoWriter.WriteInt32(obj.kicker_id, writer);
-        if (obj.combination != (selrizo.Position)0) { ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer); if (!Enum.IsDefined(typeof(selrizo.Position), obj.combination)) ProtoWriter.ThrowEnumException(writer, obj.combination); ProtoWriter.WriteInt32((int)obj.combination, writer); }
+        if (obj.combination != 0) { ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer); if (!Enum.IsDefined(typeof(selrizo.Position), obj.combination)) ProtoWriter.ThrowEnumException(writer, obj.combination); ProtoWriter.WriteInt32((int)obj.combination, writer); }
         if (obj.perk != null) { ProtoWriter.WriteFieldHeader(3, WireType.String, writer); { SubItemToken token = ProtoWriter.StartSubItem(obj.perk, writer); Write(obj.perk, writer); ProtoWriter.EndSubItem(token, writer); } }
         ProtoWriter.AppendExtensionData(obj, writer);
     }
@@ -3160,7 +3160,7 @@ public sealed partial class SFSSerializer
         foreach (selrizo.WonTournament item in obj.won_tournaments) { ProtoWriter.WriteFieldHeader(1, WireType.String, writer); { SubItemToken token = ProtoWriter.StartSubItem(item, writer); Write(item, writer); ProtoWriter.EndSubItem(token, writer); } }
         foreach (selrizo.Cooldown item in obj.cooldowns) { ProtoWriter.WriteFieldHeader(2, WireType.String, writer); { SubItemToken token = ProtoWriter.StartSubItem(item, writer); Write(item, writer); ProtoWriter.EndSubItem(token, writer); } }
         if (obj.tournament_id != -1) { ProtoWriter.WriteFieldHeader(3, WireType.SignedVariant, writer); ProtoWriter.WriteInt32(obj.tournament_id, writer); }
-        if (obj.state != (selrizo.PvPTournaments.PvPTournamentState)0) { ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer); if (!Enum.IsDefined(typeof(selrizo.PvPTournaments.PvPTournamentState), obj.state)) ProtoWriter.ThrowEnumException(writer, obj.state); ProtoWriter.WriteInt32((int)obj.state, writer); }
+        if (obj.state != 0) { ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer); if (!Enum.IsDefined(typeof(selrizo.PvPTournaments.PvPTournamentState), obj.state)) ProtoWriter.ThrowEnumException(writer, obj.state); ProtoWriter.WriteInt32((int)obj.state, writer); }
         if (obj.mulct_end != -1L) { ProtoWriter.WriteFieldHeader(5, WireType.SignedVariant, writer); ProtoWriter.WriteInt64(obj.mulct_end, writer); }
         ProtoWriter.AppendExtensionData(obj, writer);
     }
