@@ -114,8 +114,8 @@ public sealed partial class SFSSerializer : TypeModel
 								ProtoReader.NoteObject(created, reader);
 								value = created;
 							}
-							bool flag = reader.ReadBoolean();
-							value.need_send_request = flag;
+							bool needSendRequest = reader.ReadBoolean();
+							value.need_send_request = needSendRequest;
 						}
 					}
 					else
@@ -396,11 +396,11 @@ public sealed partial class SFSSerializer : TypeModel
 		int manager_level = value.manager_level;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(manager_level, writer);
-		string text = value.team_name;
-		if (text != null)
+		string teamName = value.team_name;
+		if (teamName != null)
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
-			ProtoWriter.WriteString(text, writer);
+			ProtoWriter.WriteString(teamName, writer);
 		}
 		selrizo.Tshirt tshirt = value.tshirt;
 		if (tshirt != null)
@@ -474,10 +474,10 @@ public sealed partial class SFSSerializer : TypeModel
 												ProtoReader.NoteObject(created, reader);
 												value = created;
 											}
-											string text = reader.ReadString();
-											if (text != null)
+											string allianceTitle = reader.ReadString();
+											if (allianceTitle != null)
 											{
-												value.alliance_title = text;
+												value.alliance_title = allianceTitle;
 											}
 										}
 									}
@@ -559,10 +559,10 @@ public sealed partial class SFSSerializer : TypeModel
 						ProtoReader.NoteObject(created, reader);
 						value = created;
 					}
-					string text = reader.ReadString();
-					if (text != null)
+					string teamName = reader.ReadString();
+					if (teamName != null)
 					{
-						value.team_name = text;
+						value.team_name = teamName;
 					}
 				}
 			}
