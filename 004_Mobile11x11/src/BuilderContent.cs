@@ -450,26 +450,26 @@ public class BuilderContent : ExtentionBehaviour
 
     public void OnInfoClick()
     {
-        string t = null;
+        string menuAlias = null;
 
         switch (_choicePanel)
         {
             case ChoicePanel.Scheme:
-                t = "menu_scheme";
+                menuAlias = "menu_scheme";
                 break;
             case ChoicePanel.Tactics:
-                t = "menu_tacticts";
+                menuAlias = "menu_tacticts";
                 break;
             case ChoicePanel.Role:
-                t = "menu_roles";
+                menuAlias = "menu_roles";
                 break;
             case ChoicePanel.Opponent:
-                t = "menu_team";
+                menuAlias = "menu_team";
                 break;
 
         }
 
-        EncyclopediaDialog.Show(t);
+        EncyclopediaDialog.Show(menuAlias);
     }
 
 
@@ -676,8 +676,8 @@ public class BuilderContent : ExtentionBehaviour
 
     private void SetOpponentInfo()
     {
-        var tmp = "flag_" + Globals.Instance.State.CurrentMatch.Opponent.CountryID;
-        opponentLabel.Format(tmp, " " + Globals.Instance.State.CurrentMatch.Opponent.UIName);
+        var flagSprite = "flag_" + Globals.Instance.State.CurrentMatch.Opponent.CountryID;
+        opponentLabel.Format(flagSprite, " " + Globals.Instance.State.CurrentMatch.Opponent.UIName);
         // The flags are found on hidden captions too: a PvP opponent is found while the tab's button and the
         // opponent's panel are hidden.
         var spr = opponentLabel.GetComponentInChildren<SelravexUISprite>(true);
@@ -691,7 +691,7 @@ public class BuilderContent : ExtentionBehaviour
         // sprite's drawn area.
         flag.GetComponent<BoxCollider>().center = new Vector3(flag.FlagSprite.width / 2f, 0);
 
-        opponentPressedLabel.Format(tmp, " " + Globals.Instance.State.CurrentMatch.Opponent.UIName);
+        opponentPressedLabel.Format(flagSprite, " " + Globals.Instance.State.CurrentMatch.Opponent.UIName);
          spr = opponentPressedLabel.GetComponentInChildren<SelravexUISprite>(true);
 
         flag = spr.gameObject.AddComponent<Flag>();

@@ -77,12 +77,12 @@ public class BuilderRolesContent : MonoBehaviour
 	{
 		if (!this._inited)
 		{
-			List<Footballer> list = (builderType != eGameState.E_TEAM_SUBSTITUTION) ? Singleton<Globals>.Instance.State.Team.FreeKickList : Singleton<Globals>.Instance.State.Team.CurrentMatchFreeKickList;
-			List<Footballer> list2 = (builderType != eGameState.E_TEAM_SUBSTITUTION) ? Singleton<Globals>.Instance.State.Team.CornerList : Singleton<Globals>.Instance.State.Team.CurrentMatchCornerList;
-			List<Footballer> list3 = (builderType != eGameState.E_TEAM_SUBSTITUTION) ? Singleton<Globals>.Instance.State.Team.PenaltyList : Singleton<Globals>.Instance.State.Team.CurrentMatchPenaltyList;
-			BuilderRolesContent.InitCells(this._freeKickGrid, list);
-			BuilderRolesContent.InitCells(this._cornerGrid, list2);
-			BuilderRolesContent.InitCells(this._penaltyGrid, list3);
+			List<Footballer> freeKickers = (builderType != eGameState.E_TEAM_SUBSTITUTION) ? Singleton<Globals>.Instance.State.Team.FreeKickList : Singleton<Globals>.Instance.State.Team.CurrentMatchFreeKickList;
+			List<Footballer> cornerTakers = (builderType != eGameState.E_TEAM_SUBSTITUTION) ? Singleton<Globals>.Instance.State.Team.CornerList : Singleton<Globals>.Instance.State.Team.CurrentMatchCornerList;
+			List<Footballer> penaltyTakers = (builderType != eGameState.E_TEAM_SUBSTITUTION) ? Singleton<Globals>.Instance.State.Team.PenaltyList : Singleton<Globals>.Instance.State.Team.CurrentMatchPenaltyList;
+			BuilderRolesContent.InitCells(this._freeKickGrid, freeKickers);
+			BuilderRolesContent.InitCells(this._cornerGrid, cornerTakers);
+			BuilderRolesContent.InitCells(this._penaltyGrid, penaltyTakers);
 			this._inited = true;
 			this.CheckRoles();
 			this.ResetInitial();
@@ -117,14 +117,14 @@ public class BuilderRolesContent : MonoBehaviour
 		List<Transform> childList = grid.GetChildList();
 		for (int i = 0; i < childList.Count; i++)
 		{
-			RolePlayerCell component = childList[i].GetComponent<RolePlayerCell>();
+			RolePlayerCell cell = childList[i].GetComponent<RolePlayerCell>();
 			if (i < players.Count)
 			{
-				component.Player = (Player)players[i];
+				cell.Player = (Player)players[i];
 			}
 			else
 			{
-				component.Player = null;
+				cell.Player = null;
 			}
 		}
 	}
@@ -203,8 +203,8 @@ public class BuilderRolesContent : MonoBehaviour
 
 	private void OnRemovePlayer(GameObject go)
 	{
-		RolePlayerCell componentInParent = go.GetComponentInParent<RolePlayerCell>();
-		componentInParent.RemovePlayer();
+		RolePlayerCell cell = go.GetComponentInParent<RolePlayerCell>();
+		cell.RemovePlayer();
 		MonoBehaviourSingleton<SoundManager>.Instance.PlayFX(GlobalVars.SoundButtonClick, false, 1f);
 		EventManager.Instance.callEvent(InGameEvent.TEAM_DATA_CHANGED, null);
 	}

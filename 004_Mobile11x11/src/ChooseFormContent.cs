@@ -88,14 +88,14 @@ public class ChooseFormContent : MonoBehaviour
 		_shirtsList = _shirtsGrid.GetChildList();
 		if (MonoBehaviourSingleton<TutorialController>.Instance.GetCurrentChain() != null && MonoBehaviourSingleton<TutorialController>.Instance.GetCurrentChain().Type == eTutorChain.CHOOSE_FORM)
 		{
-			foreach (Transform shirts in _shirtsList)
+			foreach (Transform shirt in _shirtsList)
 			{
 				// Shirt objects are named "Shirt<n>"; Substring(5) takes n. In the form tutorial,
 				// shirts numbered 100 and above are hidden.
-				int num = int.Parse(shirts.name.Substring(5));
-				if (num >= 100)
+				int shirtNumber = int.Parse(shirt.name.Substring(5));
+				if (shirtNumber >= 100)
 				{
-					shirts.gameObject.SetActive(value: false);
+					shirt.gameObject.SetActive(value: false);
 				}
 			}
 			_shirtsGrid.Reposition();
@@ -114,13 +114,13 @@ public class ChooseFormContent : MonoBehaviour
 			"TutorialColor"
 		});
 		cp.SetPosition(base.transform, new Vector3(390f, 490f, 0f));
-		float num2 = SelravexUIRoot.Instance.ScreenWidth / 2f;
+		float halfScreenWidth = SelravexUIRoot.Instance.ScreenWidth / 2f;
 		// Keeps the colour panel at least 50 units inside the right edge of the screen. For
 		// example, with half-width 640 and panel width 300, x is clamped to 290.
-		if (cp.ColorsPanel.transform.localPosition.x + (float)cp.ColorsPanel.width + 50f > num2)
+		if (cp.ColorsPanel.transform.localPosition.x + (float)cp.ColorsPanel.width + 50f > halfScreenWidth)
 		{
 			Vector3 localPosition = cp.ColorsPanel.transform.localPosition;
-			localPosition.x = num2 - (float)cp.ColorsPanel.width - 50f;
+			localPosition.x = halfScreenWidth - (float)cp.ColorsPanel.width - 50f;
 			cp.ColorsPanel.transform.localPosition = localPosition;
 		}
 		StartCoroutine(SetKit());
@@ -141,35 +141,35 @@ public class ChooseFormContent : MonoBehaviour
 		if (_scrollViewCurrentPosX != _scrollView.transform.localPosition.x)
 		{
 			_scrollViewCurrentPosX = _scrollView.transform.localPosition.x;
-			// num is the fractional shirt index under the centre. For example, a scroll at x =
-			// -250 with cellWidth 200 gives 1.25, so shirt 1 scales to 1 - 0.355*0.25 ≈ 0.91 and
-			// shirt 2 to 1 - 0.355*0.75 ≈ 0.73.
-			float num = (0f - _scrollViewCurrentPosX) / (float)_shirtsGrid.cellWidth;
-			if (num < 0f)
+			// centreIndex is the fractional shirt index under the centre. For example, a scroll at
+			// x = -250 with cellWidth 200 gives 1.25, so shirt 1 scales to 1 - 0.355*0.25 ≈ 0.91
+			// and shirt 2 to 1 - 0.355*0.75 ≈ 0.73.
+			float centreIndex = (0f - _scrollViewCurrentPosX) / (float)_shirtsGrid.cellWidth;
+			if (centreIndex < 0f)
 			{
-				// When scrolled past either end, num is clamped just inside the range so Floor and
-				// Ceil stay valid indexes.
-				if (num < -0.999f)
+				// When scrolled past either end, centreIndex is clamped just inside the range so
+				// Floor and Ceil stay valid indexes.
+				if (centreIndex < -0.999f)
 				{
-					num = -0.999f;
+					centreIndex = -0.999f;
 				}
 				ResetScale(1);
 			}
-			else if (num > (float)(_shirtsList.Count - 1))
+			else if (centreIndex > (float)(_shirtsList.Count - 1))
 			{
-				if (num > (float)_shirtsList.Count - 0.001f)
+				if (centreIndex > (float)_shirtsList.Count - 0.001f)
 				{
-					num = (float)_shirtsList.Count - 0.001f;
+					centreIndex = (float)_shirtsList.Count - 0.001f;
 				}
 				ResetScale(_shirtsList.Count - 2);
 			}
-			if (num > 0f)
+			if (centreIndex > 0f)
 			{
-				SetScale(Mathf.FloorToInt(num), 1f + scaleFactor * (num - Mathf.Floor(num)));
+				SetScale(Mathf.FloorToInt(centreIndex), 1f + scaleFactor * (centreIndex - Mathf.Floor(centreIndex)));
 			}
-			if (num < (float)(_shirtsList.Count - 1))
+			if (centreIndex < (float)(_shirtsList.Count - 1))
 			{
-				SetScale(Mathf.CeilToInt(num), 1f + scaleFactor * (Mathf.Ceil(num) - num));
+				SetScale(Mathf.CeilToInt(centreIndex), 1f + scaleFactor * (Mathf.Ceil(centreIndex) - centreIndex));
 			}
 		}
 	}
@@ -245,12 +245,12 @@ public class ChooseFormContent : MonoBehaviour
 		_colors[_colorNum] = clr;
 		for (int i = 0; i < _shirtsList.Count; i++)
 		{
-			UISprite[] componentsInChildren = _shirtsList[i].gameObject.GetComponentsInChildren<UISprite>();
+			UISprite[] shirtSprites = _shirtsList[i].gameObject.GetComponentsInChildren<UISprite>();
 			// Child sprite order on each shirt matches the colour index. Shirts with fewer parts
 			// skip the higher colours.
-			if (_colorNum < componentsInChildren.Length)
+			if (_colorNum < shirtSprites.Length)
 			{
-				componentsInChildren[_colorNum].color = clr;
+				shirtSprites[_colorNum].color = clr;
 			}
 		}
 		_smallShirt.GetComponentsInChildren<UISprite>()[_colorNum].color = clr;
@@ -268,24 +268,24 @@ public class ChooseFormContent : MonoBehaviour
 	private void onSelectShirt(GameObject shirt)
 	{
 		selectedShirtNum = int.Parse(shirt.name.Substring(5));
-		UISprite[] componentsInChildren = _smallShirt.GetComponentsInChildren<UISprite>(includeInactive: true);
+		UISprite[] previewSprites = _smallShirt.GetComponentsInChildren<UISprite>(includeInactive: true);
 		// Sprite 1 of the preview is the shirt body. Sprite 2, the third-colour part, and its
 		// swatch are shown only for VIP shirt types.
-		componentsInChildren[1].spriteName = "shirt_part_small_" + selectedShirtNum;
+		previewSprites[1].spriteName = "shirt_part_small_" + selectedShirtNum;
 		if (selectedShirtNum >= GlobalVars.FirstVipShirtID)
 		{
-			componentsInChildren[2].spriteName = "shirt_part_small_" + selectedShirtNum + "_2";
+			previewSprites[2].spriteName = "shirt_part_small_" + selectedShirtNum + "_2";
 		}
-		componentsInChildren[2].gameObject.SetActive(selectedShirtNum >= GlobalVars.FirstVipShirtID);
+		previewSprites[2].gameObject.SetActive(selectedShirtNum >= GlobalVars.FirstVipShirtID);
 		_thirdColorSp.gameObject.SetActive(selectedShirtNum >= GlobalVars.FirstVipShirtID);
 		_controlsTable.Reposition();
 		UpdateButtonState();
 		// Shirts more than one cell away from the centred one are reset, because Update only
 		// scales the two nearest shirts.
-		int num = Mathf.RoundToInt(shirt.transform.localPosition.x / (float)_shirtsGrid.cellWidth);
+		int centredIndex = Mathf.RoundToInt(shirt.transform.localPosition.x / (float)_shirtsGrid.cellWidth);
 		for (int i = 0; i < _shirtsList.Count; i++)
 		{
-			if (Mathf.Abs(num - i) > 1)
+			if (Mathf.Abs(centredIndex - i) > 1)
 			{
 				ResetScale(i);
 			}
@@ -308,16 +308,16 @@ public class ChooseFormContent : MonoBehaviour
 		Dlg.ButtonsEnable = false;
 	}
 
-	private void SetScale(int num, float scale)
+	private void SetScale(int index, float scale)
 	{
-		Vector3 localScale = _shirtsList[num].localScale;
+		Vector3 localScale = _shirtsList[index].localScale;
 		localScale.y = (localScale.x = scale);
-		_shirtsList[num].localScale = localScale;
+		_shirtsList[index].localScale = localScale;
 	}
 
-	private void ResetScale(int num)
+	private void ResetScale(int index)
 	{
-		SetScale(num, shirtScale);
+		SetScale(index, shirtScale);
 	}
 
 	public Color PrimaryColor
@@ -371,13 +371,13 @@ public class ChooseFormContent : MonoBehaviour
 		set
 		{
 			selectedShirtNum = value;
-			Transform transform = _shirtsGrid.transform.Find("Shirt" + selectedShirtNum);
-			if (transform != null)
+			Transform shirt = _shirtsGrid.transform.Find("Shirt" + selectedShirtNum);
+			if (shirt != null)
 			{
 				// Spring strength is raised briefly so the carousel jumps to the saved kit almost
 				// at once.
 				_centerScript.springStrength += 300f;
-				_centerScript.CenterOn(transform);
+				_centerScript.CenterOn(shirt);
 				_centerScript.springStrength -= 300f;
 			}
 		}

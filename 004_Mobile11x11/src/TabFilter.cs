@@ -38,10 +38,10 @@ public class TabFilter : MonoBehaviour
 
 	public void OnSelect(GameObject go)
 	{
-		TabFilterButton component = go.GetComponent<TabFilterButton>();
-		if (component != null)
+		TabFilterButton button = go.GetComponent<TabFilterButton>();
+		if (button != null)
 		{
-			OnSelect(component.ButtonType, true);
+			OnSelect(button.ButtonType, true);
 		}
 	}
 
