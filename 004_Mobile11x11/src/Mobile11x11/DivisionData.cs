@@ -233,7 +233,7 @@ namespace Mobile11x11
 				tempList[idx] = _participants[i];
 			}
 
-			int num = tempList.Count;
+			int count = tempList.Count;
 			int half = tempList.Count / 2;
 			
 			// Pairs the ends inward (0 with n-1, 1 with n-2); with an odd count the middle team
@@ -242,7 +242,7 @@ namespace Mobile11x11
 			{
 				ChampionshipPod pod = new ChampionshipPod();
 				pod.AddParticipant(tempList[i]);
-				pod.AddParticipant(tempList[num - 1 - i]);
+				pod.AddParticipant(tempList[count - 1 - i]);
 				pod.Tour = tour;
 
 				pods.Add(pod);

@@ -391,15 +391,15 @@ namespace Mobile11x11
 
 		protected List<Building> GetBuildings(eBuildResourceType resourceType, eCurrency currency = eCurrency.E_MONEY)
 		{
-			var tmp = Buildings.FindAll(delegate(Building b) {
+			var ofType = Buildings.FindAll(delegate(Building b) {
 				return (b.ResourceType == resourceType);
 			});
 			// Storage buildings are returned without the currency filter. Every other result is
 			// cast to ResourceKeeper, so non-storage buildings of this resource type must be
 			// keepers.
 			if (resourceType == eBuildResourceType.E_RESOURCE_KEEPER)
-				return tmp;
-			var tmp2 = tmp.FindAll(delegate(Building b) {
+				return ofType;
+			var tmp2 = ofType.FindAll(delegate(Building b) {
 				return (b as ResourceKeeper).Currency == currency;
 			});
 			return tmp2;

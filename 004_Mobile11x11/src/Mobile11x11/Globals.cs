@@ -318,13 +318,12 @@ namespace Mobile11x11
 			distDirectMain = Utils.GetColorDistance(colorMainPrimary, colorGuestPrimary) +	Utils.GetColorDistance(colorMainSecondary, colorGuestSecondary);
 			distCrossMain = Utils.GetColorDistance(colorMainPrimary, colorGuestSecondary) +	Utils.GetColorDistance(colorMainSecondary, colorGuestPrimary);
 
-			// This takes the smaller of the two sums, despite the name, so the kits clash if
-			// either pairing is close.
-			float maxDist = UnityEngine.Mathf.Min(distDirectMain, distCrossMain);
+			// This takes the smaller of the two sums, so the kits clash if either pairing is close.
+			float minDist = UnityEngine.Mathf.Min(distDirectMain, distCrossMain);
 
 			// On a clash only the opponent switches to its guest kit. Our team keeps its own kit
 			// in both branches.
-			if (maxDist < 0.25)  
+			if (minDist < 0.25)  
 			{
 				State.CurrentMatch.Opponent.UseGuestKit = true;
 				State.Team.UseGuestKit = false;

@@ -196,61 +196,61 @@ namespace Viewer
         /// </summary>
         public static StatisticInfo operator + (StatisticInfo a, StatisticInfo b)
         {
-            StatisticInfo tmp = new StatisticInfo();
-            tmp.GoalHome = a.GoalHome + b.GoalHome;
-            tmp.GoalGuest = a.GoalGuest + b.GoalGuest;
+            StatisticInfo sum = new StatisticInfo();
+            sum.GoalHome = a.GoalHome + b.GoalHome;
+            sum.GoalGuest = a.GoalGuest + b.GoalGuest;
 
-            tmp.ShotHome = a.ShotHome + b.ShotHome;
-            tmp.ShotGuest = a.ShotGuest + b.ShotGuest;
+            sum.ShotHome = a.ShotHome + b.ShotHome;
+            sum.ShotGuest = a.ShotGuest + b.ShotGuest;
 
-            tmp.HitOnTargetHome = a.HitOnTargetHome + b.HitOnTargetHome;
-            tmp.HitOnTargetGuest = a.HitOnTargetGuest + b.HitOnTargetGuest;
+            sum.HitOnTargetHome = a.HitOnTargetHome + b.HitOnTargetHome;
+            sum.HitOnTargetGuest = a.HitOnTargetGuest + b.HitOnTargetGuest;
 
-            tmp.YellowCardHome = a.YellowCardHome + b.YellowCardHome;
-            tmp.YellowCardGuest = a.YellowCardGuest + b.YellowCardGuest;
+            sum.YellowCardHome = a.YellowCardHome + b.YellowCardHome;
+            sum.YellowCardGuest = a.YellowCardGuest + b.YellowCardGuest;
 
-            tmp.RedCardHome = a.RedCardHome + b.RedCardHome;
-            tmp.RedCardGuest = a.RedCardGuest + b.RedCardGuest;
+            sum.RedCardHome = a.RedCardHome + b.RedCardHome;
+            sum.RedCardGuest = a.RedCardGuest + b.RedCardGuest;
 
-            tmp.FoulHome = a.FoulHome + b.FoulHome;
-            tmp.FoulGuest = a.FoulGuest + b.FoulGuest;
+            sum.FoulHome = a.FoulHome + b.FoulHome;
+            sum.FoulGuest = a.FoulGuest + b.FoulGuest;
 
-            tmp.CornerKickHome = a.CornerKickHome + b.CornerKickHome;
-            tmp.CornerKickGuest = a.CornerKickGuest + b.CornerKickGuest;
+            sum.CornerKickHome = a.CornerKickHome + b.CornerKickHome;
+            sum.CornerKickGuest = a.CornerKickGuest + b.CornerKickGuest;
 
-            tmp.BallPossessionInFrameHome = a.BallPossessionInFrameHome + b.BallPossessionInFrameHome;
-            tmp.BallPossessionInFrameGuest = a.BallPossessionInFrameGuest + b.BallPossessionInFrameGuest;
-            return tmp;
+            sum.BallPossessionInFrameHome = a.BallPossessionInFrameHome + b.BallPossessionInFrameHome;
+            sum.BallPossessionInFrameGuest = a.BallPossessionInFrameGuest + b.BallPossessionInFrameGuest;
+            return sum;
         }
 
         public static StatisticInfo operator - (StatisticInfo a, StatisticInfo b)
         {
-            StatisticInfo tmp = new StatisticInfo();
-            tmp.GoalHome = a.GoalHome - b.GoalHome;
-            tmp.GoalGuest = a.GoalGuest - b.GoalGuest;
+            StatisticInfo difference = new StatisticInfo();
+            difference.GoalHome = a.GoalHome - b.GoalHome;
+            difference.GoalGuest = a.GoalGuest - b.GoalGuest;
 
-            tmp.ShotHome = a.ShotHome - b.ShotHome;
-            tmp.ShotGuest = a.ShotGuest - b.ShotGuest;
+            difference.ShotHome = a.ShotHome - b.ShotHome;
+            difference.ShotGuest = a.ShotGuest - b.ShotGuest;
 
-            tmp.HitOnTargetHome = a.HitOnTargetHome - b.HitOnTargetHome;
-            tmp.HitOnTargetGuest = a.HitOnTargetGuest - b.HitOnTargetGuest;
+            difference.HitOnTargetHome = a.HitOnTargetHome - b.HitOnTargetHome;
+            difference.HitOnTargetGuest = a.HitOnTargetGuest - b.HitOnTargetGuest;
 
-            tmp.YellowCardHome = a.YellowCardHome - b.YellowCardHome;
-            tmp.YellowCardGuest = a.YellowCardGuest - b.YellowCardGuest;
+            difference.YellowCardHome = a.YellowCardHome - b.YellowCardHome;
+            difference.YellowCardGuest = a.YellowCardGuest - b.YellowCardGuest;
 
-            tmp.RedCardHome = a.RedCardHome - b.RedCardHome;
-            tmp.RedCardGuest = a.RedCardGuest - b.RedCardGuest;
+            difference.RedCardHome = a.RedCardHome - b.RedCardHome;
+            difference.RedCardGuest = a.RedCardGuest - b.RedCardGuest;
 
-            tmp.FoulHome = a.FoulHome - b.FoulHome;
-            tmp.FoulGuest = a.FoulGuest - b.FoulGuest;
+            difference.FoulHome = a.FoulHome - b.FoulHome;
+            difference.FoulGuest = a.FoulGuest - b.FoulGuest;
 
-            tmp.CornerKickHome = a.CornerKickHome - b.CornerKickHome;
-            tmp.CornerKickGuest = a.CornerKickGuest - b.CornerKickGuest;
+            difference.CornerKickHome = a.CornerKickHome - b.CornerKickHome;
+            difference.CornerKickGuest = a.CornerKickGuest - b.CornerKickGuest;
 
-            tmp.BallPossessionInFrameHome = a.BallPossessionInFrameHome - b.BallPossessionInFrameHome;
-            tmp.BallPossessionInFrameGuest = a.BallPossessionInFrameGuest - b.BallPossessionInFrameGuest;
+            difference.BallPossessionInFrameHome = a.BallPossessionInFrameHome - b.BallPossessionInFrameHome;
+            difference.BallPossessionInFrameGuest = a.BallPossessionInFrameGuest - b.BallPossessionInFrameGuest;
 
-            return tmp;
+            return difference;
         }
     }
 }
