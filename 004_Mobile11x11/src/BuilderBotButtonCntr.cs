@@ -161,7 +161,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 		shirt.Num.gameObject.SetActive(false);
 		// The shirt sits to the left of the label, half the label width plus 33 away. For example,
 		// a width of 200 gives x = -133.
-		shirt.transform.localPosition = new Vector3(-((UILabel)_statBtn.Label).width * 0.5f - 33f, 0f);
+		shirt.transform.localPosition = new Vector3(-_statBtn.Label.width * 0.5f - 33f, 0f);
 		shirt.gameObject.AdjustDepth(10, true);
 	}
 
@@ -182,7 +182,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 					_savedBtn.gameObject.SetActive(false);
 					_saveBtn.gameObject.SetActive(false);
 					_statBtn.gameObject.SetActive(true);
-					((UILabel)_statBtn.Label).text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
+					_statBtn.Label.text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
 				}
 				else
 				{
@@ -213,7 +213,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 				{
 					_startPVEBtn.gameObject.SetActive(false);
 					_statBtn.gameObject.SetActive(true);
-					((UILabel)_statBtn.Label).text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
+					_statBtn.Label.text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
 				}
 				else
 				{
@@ -252,7 +252,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 					{
 						_timerBtn.gameObject.SetActive(false);
 						_statBtn.gameObject.SetActive(true);
-						((UILabel)_statBtn.Label).text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
+						_statBtn.Label.text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
 					}
 					else
 					{
@@ -293,7 +293,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 				{
 					btn.gameObject.SetActive(false);
 					_statBtn.gameObject.SetActive(true);
-					((UILabel)_statBtn.Label).text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
+					_statBtn.Label.text = _builder.Field.CountPlayers + "/" + FieldInScheme.ValidPlayersCount;
 				}
 				else
 				{
@@ -431,7 +431,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 		// The remaining time is the difference of the two clocks. For example, a start time of
 		// 1000 and a current time of 970 give 30 on the label. The value can be negative after the
 		// start time.
-		long leftTime = Singleton<Globals>.Instance.TimeInfo.PvPStartTime - (long)GlobalTimer.GetTime;
+		long leftTime = Singleton<Globals>.Instance.TimeInfo.PvPStartTime - GlobalTimer.GetTime;
 		_timerBtn.Label.Format(leftTime);
 		// Near the start of a tournament round, the back and close buttons are hidden so the
 		// player stays in the builder. A substitution builder does not use these buttons.
@@ -482,7 +482,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 			dlg.openSound = GlobalVars.SoundDialogOpen;
 			dlg.Label.fontSize = 50;
 			dlg.Label.spacingY = 20;
-			((UILabel)dlg.Label).width = 1600;
+			dlg.Label.width = 1600;
 			dlg.ContentPadLeft = 50;
 			dlg.ContentPadRight = 50;
 
@@ -530,7 +530,7 @@ public class BuilderBotButtonCntr : MonoBehaviour
 			var dlg = Utils.ShowMessageDialog(string.Empty, regenMode == 1 ? "low_stamina_txt" : "very_low_stamina_txt", false, true, true);
 			dlg.Label.fontSize = 50;
 			dlg.Label.spacingY = 14;
-			((UILabel)dlg.Label).width = 1600;
+			dlg.Label.width = 1600;
 			dlg.Label.ChangeFontForBoldTag = true;
 			dlg.ContentPadLeft = 50;
 			dlg.ContentPadRight = 50;

@@ -144,7 +144,7 @@ public class ChooseFormContent : MonoBehaviour
 			// centreIndex is the fractional shirt index under the centre. For example, a scroll at
 			// x = -250 with cellWidth 200 gives 1.25, so shirt 1 scales to 1 - 0.355*0.25 ≈ 0.91
 			// and shirt 2 to 1 - 0.355*0.75 ≈ 0.73.
-			float centreIndex = (0f - _scrollViewCurrentPosX) / (float)_shirtsGrid.cellWidth;
+			float centreIndex = (0f - _scrollViewCurrentPosX) / _shirtsGrid.cellWidth;
 			if (centreIndex < 0f)
 			{
 				// When scrolled past either end, centreIndex is clamped just inside the range so
@@ -155,11 +155,11 @@ public class ChooseFormContent : MonoBehaviour
 				}
 				ResetScale(1);
 			}
-			else if (centreIndex > (float)(_shirtsList.Count - 1))
+			else if (centreIndex > _shirtsList.Count - 1)
 			{
-				if (centreIndex > (float)_shirtsList.Count - 0.001f)
+				if (centreIndex > _shirtsList.Count - 0.001f)
 				{
-					centreIndex = (float)_shirtsList.Count - 0.001f;
+					centreIndex = _shirtsList.Count - 0.001f;
 				}
 				ResetScale(_shirtsList.Count - 2);
 			}
@@ -167,7 +167,7 @@ public class ChooseFormContent : MonoBehaviour
 			{
 				SetScale(Mathf.FloorToInt(centreIndex), 1f + scaleFactor * (centreIndex - Mathf.Floor(centreIndex)));
 			}
-			if (centreIndex < (float)(_shirtsList.Count - 1))
+			if (centreIndex < _shirtsList.Count - 1)
 			{
 				SetScale(Mathf.CeilToInt(centreIndex), 1f + scaleFactor * (Mathf.Ceil(centreIndex) - centreIndex));
 			}
@@ -282,7 +282,7 @@ public class ChooseFormContent : MonoBehaviour
 		UpdateButtonState();
 		// Shirts more than one cell away from the centred one are reset, because Update only
 		// scales the two nearest shirts.
-		int centredIndex = Mathf.RoundToInt(shirt.transform.localPosition.x / (float)_shirtsGrid.cellWidth);
+		int centredIndex = Mathf.RoundToInt(shirt.transform.localPosition.x / _shirtsGrid.cellWidth);
 		for (int i = 0; i < _shirtsList.Count; i++)
 		{
 			if (Mathf.Abs(centredIndex - i) > 1)

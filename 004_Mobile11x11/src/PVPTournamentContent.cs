@@ -296,7 +296,7 @@ public class PVPTournamentContent : WTMapHolder
 
             UpdateCooldown();
 
-            GlobalTimer.Instnce.addEventListener((int)GlobalTimer.EVENT_TICK, UpdateCooldown);
+            GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, UpdateCooldown);
             EventDelegate.Set(_joinButton.Button.onClick, delegate
             {
                 OnCooldownSkipClick();
@@ -311,7 +311,7 @@ public class PVPTournamentContent : WTMapHolder
         EventManager.Instance.addEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_LIST_UPDATE, UpdatePaticipants);
         EventManager.Instance.addEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_LEAVE, OnLeaveTournament);
 
-        GlobalTimer.Instnce.addEventListener((int)GlobalTimer.EVENT_TICK, CheckJoinButtonAvailability);
+        GlobalTimer.Instnce.addEventListener(GlobalTimer.EVENT_TICK, CheckJoinButtonAvailability);
 
         // Requests a fresh participant list. The answer arrives through
         // SFS_PVP_TOURNAMENTS_LIST_UPDATE.
@@ -333,7 +333,7 @@ public class PVPTournamentContent : WTMapHolder
         // come back.
         if (cooldown <= 0)
         {
-            GlobalTimer.Instnce.removeEventListener((int)GlobalTimer.EVENT_TICK, UpdateCooldown);
+            GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateCooldown);
             SetJoinButton();
         }
     }
@@ -832,8 +832,8 @@ public class PVPTournamentContent : WTMapHolder
         EventManager.Instance.removeEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_OPPONENT_RECEIVED, UpdateButtonState);
         EventManager.Instance.removeEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_JOIN, OnJoinTournament);
 
-        GlobalTimer.Instnce.removeEventListener((int)GlobalTimer.EVENT_TICK, UpdateCooldown);
-        GlobalTimer.Instnce.removeEventListener((int)GlobalTimer.EVENT_TICK, CheckJoinButtonAvailability);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, UpdateCooldown);
+        GlobalTimer.Instnce.removeEventListener(GlobalTimer.EVENT_TICK, CheckJoinButtonAvailability);
         EventManager.Instance.removeEventListener(InGameEvent.SFS_PVP_TOURNAMENTS_LEAVE, OnLeaveTournament);
     }
 

@@ -147,9 +147,9 @@ namespace Mobile11x11
 		public virtual void InitWithProfile(selrizo.Building info)
 		{
 			Level = info.level;
-			UsedCapacityMoney = (double)info.available_money;
-			UsedCapacityExperience =(double)info.available_xp;
-			UsedCapacityUnionPoints = (double)info.available_union_points;
+			UsedCapacityMoney = info.available_money;
+			UsedCapacityExperience =info.available_xp;
+			UsedCapacityUnionPoints = info.available_union_points;
 
 			// The profile sends the finish time in milliseconds; dividing by 1000 puts it in the
 			// same seconds as GetSelravexTime, e.g. 1500000 ms becomes 1500.
@@ -218,7 +218,7 @@ namespace Mobile11x11
 
 			_timeLeft = 0.0f;
 
-			EndTime = (long)0;
+			EndTime = 0;
 			Process = eBuildProcessType.E_IDLE;
 
 			//releases builder

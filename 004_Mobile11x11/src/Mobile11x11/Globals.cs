@@ -120,7 +120,7 @@ namespace Mobile11x11
 
 		public long GetSelravexTime()
 		{
-			return (long)GlobalTimer.GetTime;
+			return GlobalTimer.GetTime;
 		}
 
 		public void BuyPlayerFromTransfer(TransferSlot player)
