@@ -352,11 +352,9 @@ namespace Mobile11x11
 		/// </summary>
 		public int GetBuildCountOfType(eBuildingType bldType)
 		{
-			var l = Buildings.FindAll(delegate(Building b) {
+			return Buildings.FindAll(delegate(Building b) {
 				return b.Type == bldType && (b.Level >= 1 || b.Process == eBuildProcessType.E_UPGRADING); 
-			});
-
-			return l.Count;
+			}).Count;
 		}
 
 		/// <summary>
@@ -365,28 +363,23 @@ namespace Mobile11x11
 		/// </summary>
 		public Building GetBuilding(eBuildingType buildType)
 		{
-			Building tmp = Buildings.Find(delegate(Building b) {
+			return Buildings.Find(delegate(Building b) {
 				return b.Type == buildType;
 			});
-            return tmp;
         }
 
 		public Building GetBuilding(eBuildingType buildType, int level)
 		{
-			Building tmp = Buildings.Find(delegate(Building b) {
+			return Buildings.Find(delegate(Building b) {
 				return b.Type == buildType && (int)b.Level == level;
 			});
-
-            return tmp;
         }
 
 		public Building GetBuilding(int ID)
 		{
-			Building result = Buildings.Find(delegate(Building b) {
+			return Buildings.Find(delegate(Building b) {
 				return b.Parm.Id == ID;
 			});
-
-			return result;
 		}
 
 		protected List<Building> GetBuildings(eBuildResourceType resourceType, eCurrency currency = eCurrency.E_MONEY)
@@ -399,10 +392,9 @@ namespace Mobile11x11
 			// keepers.
 			if (resourceType == eBuildResourceType.E_RESOURCE_KEEPER)
 				return ofType;
-			var tmp2 = ofType.FindAll(delegate(Building b) {
+			return ofType.FindAll(delegate(Building b) {
 				return (b as ResourceKeeper).Currency == currency;
 			});
-			return tmp2;
 		}
 
 		public void SellPlayer(Player player)

@@ -355,9 +355,7 @@ namespace Mobile11x11
 				sumXpSpend += GetTrainCost (i, (int)player.Talent);
 			}
 
-			int ret = xp * sumXpSpend;
-
-			return ret;
+			return xp * sumXpSpend;
 		}
 
 		//------------------------- BUILDINGS --------------//
@@ -1106,9 +1104,8 @@ namespace Mobile11x11
 
 			foreach (Player pl in State.Team.TeamList)
 			{
-				Player temp = pl;
 				// Stamina is updated only for our own team.
-				Pair<Footballer, double> stamina = timeRecord.FootballersStamina.Find ((p) => p.First.TeamType == ourTeamType && p.First.Number == temp.Number);
+				Pair<Footballer, double> stamina = timeRecord.FootballersStamina.Find ((p) => p.First.TeamType == ourTeamType && p.First.Number == pl.Number);
 
 				if (stamina != null)
 				{
