@@ -228,7 +228,7 @@ public class BuilderRolesContent : MonoBehaviour
 		this.BroadcastMessage("ResetAndUpdateAnchors", SendMessageOptions.DontRequireReceiver);
 		// Cell width is the penalty title width plus one item spread over six columns, at least
 		// 254. Example: a title of 1300 gives (1300+232)/6 = 255.
-		this._penaltyGrid.cellWidth = Mathf.Max((this._penaltyTitle.width + 232) / 6, 254);
+		this._penaltyGrid.cellWidth = Mathf.Max((this._penaltyTitle.width + ItemWitdth) / 6, MinCellWitdth);
 		this._penaltyGrid.Reposition();
 		// The other two grids reuse the penalty width so all columns line up.
 		this._freeKickGrid.cellWidth = this._penaltyGrid.cellWidth;

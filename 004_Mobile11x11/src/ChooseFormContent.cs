@@ -91,9 +91,9 @@ public class ChooseFormContent : MonoBehaviour
 			foreach (Transform shirt in _shirtsList)
 			{
 				// Shirt objects are named "Shirt<n>"; Substring(5) takes n. In the form tutorial,
-				// shirts numbered 100 and above are hidden.
+				// the VIP shirts, numbered 100 and above, are hidden.
 				int shirtNumber = int.Parse(shirt.name.Substring(5));
-				if (shirtNumber >= 100)
+				if (shirtNumber >= GlobalVars.FirstVipShirtID)
 				{
 					shirt.gameObject.SetActive(value: false);
 				}
@@ -117,10 +117,10 @@ public class ChooseFormContent : MonoBehaviour
 		float halfScreenWidth = SelravexUIRoot.Instance.ScreenWidth / 2f;
 		// Keeps the colour panel at least 50 units inside the right edge of the screen. For
 		// example, with half-width 640 and panel width 300, x is clamped to 290.
-		if (cp.ColorsPanel.transform.localPosition.x + (float)cp.ColorsPanel.width + 50f > halfScreenWidth)
+		if (cp.ColorsPanel.transform.localPosition.x + (float)cp.ColorsPanel.width + colorsPanelMinPad > halfScreenWidth)
 		{
 			Vector3 localPosition = cp.ColorsPanel.transform.localPosition;
-			localPosition.x = halfScreenWidth - (float)cp.ColorsPanel.width - 50f;
+			localPosition.x = halfScreenWidth - (float)cp.ColorsPanel.width - colorsPanelMinPad;
 			cp.ColorsPanel.transform.localPosition = localPosition;
 		}
 		StartCoroutine(SetKit());

@@ -155,9 +155,8 @@ namespace Mobile11x11
 			// same seconds as GetSelravexTime, e.g. 1500000 ms becomes 1500.
 			EndTime = info.build_finish_time / 1000;
 
-			// A finish time of zero means idle, and anything else means upgrading; this relies on
-			// E_IDLE and E_UPGRADING being 0 and 1.
-			Process = (eBuildProcessType)(EndTime == 0 ? 0 : 1);
+			// A finish time of zero means idle, and anything else means upgrading.
+			Process = EndTime == 0 ? eBuildProcessType.E_IDLE : eBuildProcessType.E_UPGRADING;
 
 			if (Type == eBuildingType.TRAINING_FIELD)
 			{

@@ -439,7 +439,7 @@ namespace Mobile11x11
 			Team.TeamList.Remove(player);
 
 			// SetupScheme where removed player places on field (if he is there)
-			if (player.CurrentPositionOnField != (Positions)0)
+			if (player.CurrentPositionOnField != Positions.NONE)
 				SchemesCombination.SetupTeamScheme (Singleton<Globals>.Instance.State.DefaultScheme);
 				
 			Team.FreeKickList.Remove(player);
