@@ -10,4 +10,4 @@ dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$HTTP_PORT" "$SFS_PORT
 SERVER=$!
 trap 'kill $SERVER' EXIT
 until (exec 3<>"/dev/tcp/127.0.0.1/$HTTP_PORT") 2>/dev/null; do sleep 0.2; done
-dotnet 004_Mobile11x11/bin/Debug/net10.0/Mobile11x11.dll "$HTTP_PORT"
+dotnet Mobile11x11/bin/Debug/net10.0/Mobile11x11.dll "$HTTP_PORT"

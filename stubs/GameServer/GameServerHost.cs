@@ -18,7 +18,7 @@ namespace GameServer
 
         /// <summary>
         /// Starts the server on 127.0.0.1 (port 0: a free port), serving <paramref name="assetsRoot"/>
-        /// (by default the client's 004_Mobile11x11/Assets, found above the working or program folder).
+        /// (by default the client's Mobile11x11/Assets, found above the working or program folder).
         /// </summary>
         public static GameServerHost Start(int httpPort = 0, int sfsPort = 0, string assetsRoot = null)
         {
@@ -54,11 +54,11 @@ namespace GameServer
             foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    string assets = Path.Combine(d.FullName, "004_Mobile11x11", "Assets");
+                    string assets = Path.Combine(d.FullName, "Mobile11x11", "Assets");
                     if (Directory.Exists(assets))
                         return assets;
                 }
-            throw new DirectoryNotFoundException("004_Mobile11x11/Assets not found above " + Directory.GetCurrentDirectory());
+            throw new DirectoryNotFoundException("Mobile11x11/Assets not found above " + Directory.GetCurrentDirectory());
         }
     }
 }

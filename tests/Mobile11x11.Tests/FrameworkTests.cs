@@ -18,12 +18,12 @@ public class FrameworkTests : IDisposable
     public FrameworkTests()
     {
         string dir = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(dir, "004_Mobile11x11", "Assets")))
+        while (!Directory.Exists(Path.Combine(dir, "Mobile11x11", "Assets")))
         {
             dir = Path.GetDirectoryName(dir);
         }
         Host.Reset();
-        Host.AssetsRoot = Path.Combine(dir, "004_Mobile11x11", "Assets");
+        Host.AssetsRoot = Path.Combine(dir, "Mobile11x11", "Assets");
         _assets = Host.AssetsRoot;
         Host.DataRoot = Path.Combine(Path.GetTempPath(), "Mobile11x11.FrameworkTests");
         PlayerPrefs.DeleteAll();

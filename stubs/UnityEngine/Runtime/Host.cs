@@ -1,5 +1,5 @@
 // The engine's player, which the stand-in does not rebuild: the object registry, the lifecycle calls and the
-// player loop. This is the host API that the start (004_Mobile11x11/Start/Program.cs) and the tests drive:
+// player loop. This is the host API that the start (Mobile11x11/Start/Program.cs) and the tests drive:
 //   Host.AssetsRoot             folder that Resources.Load resolves its paths against (the project's Assets/)
 //   Host.DataRoot               folder under which Application.persistentDataPath, temporaryCachePath and
 //                               dataPath (and the PlayerPrefs file) live

@@ -3,7 +3,7 @@
 // objects, their components and the serialized references the components read, as the scene files
 // held them. The engine is pointed at the project's Assets folder, loads InitScene and runs the
 // player loop until the game quits; Debug.Log goes to the console.
-//   dotnet run --project 004_Mobile11x11 -- [game server's HTTP port, 8080 by default]
+//   dotnet run --project Mobile11x11 -- [game server's HTTP port, 8080 by default]
 using System;
 using System.Collections;
 using System.IO;
@@ -48,7 +48,7 @@ public static class Program
     }
 
     /// <summary>
-    /// 004_Mobile11x11/Assets above the working folder or the program's folder.
+    /// Mobile11x11/Assets above the working folder or the program's folder.
     /// </summary>
     public static string FindAssets()
     {
@@ -56,14 +56,14 @@ public static class Program
         {
             for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
             {
-                string assets = Path.Combine(d.FullName, "004_Mobile11x11", "Assets");
+                string assets = Path.Combine(d.FullName, "Mobile11x11", "Assets");
                 if (Directory.Exists(assets))
                 {
                     return assets;
                 }
             }
         }
-        throw new DirectoryNotFoundException("004_Mobile11x11/Assets not found above " + Directory.GetCurrentDirectory());
+        throw new DirectoryNotFoundException("Mobile11x11/Assets not found above " + Directory.GetCurrentDirectory());
     }
 
     /// <summary>
