@@ -775,8 +775,8 @@ public class RPNCalc
 			Debug.Log("RPNCalc: Error! Wrong args count!");
 			return 0.0;
 		}
-		// The result is 1 if either argument is non-zero, otherwise 0.
-		return Convert.ToDouble(Convert.ToBoolean(arguments[0]) || Convert.ToBoolean(arguments[1]));
+		// The first argument is the value and the second is the degree, e.g. 16|4 = 2.
+		return Math.Pow(arguments[0], 1.0 / arguments[1]);
 	}
 	private double operatorSinFunc(List<double> arguments)
 	{
