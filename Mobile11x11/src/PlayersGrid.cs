@@ -24,6 +24,7 @@ public class PlayersGrid : UIWidget
     private PlayersGridScript script;
     private List<PlayersGridCell> _cells;
     private Coroutine _handleClick;
+    private PlayersGridCell _clickedCell;
     private FilterType _filterType;
     private int _oldWidth;
     private int _oldHeight;
@@ -330,12 +331,13 @@ public class PlayersGrid : UIWidget
         {
             StopCoroutine(_handleClick);
             _handleClick = null;
-            cell.Button.GetComponent<Collider>().enabled = true;
+            _clickedCell.Button.GetComponent<Collider>().enabled = true;
         }
         else
         {
             // The collider stays off during the wait so the same button cannot queue another open.
             cell.Button.GetComponent<Collider>().enabled = false;
+            _clickedCell = cell;
             _handleClick = StartCoroutine(HandleClick(cell));
         }
     }

@@ -136,6 +136,12 @@ public class TeamJobsTests : IDisposable
         Tick(0.5f);
         PlayerListDialog list = Dialog<PlayerListDialog>();
         PlayersGridCell cell = list.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 2);
+        // A tap on one card and then on another within the delay opens neither, and leaves the first card's button working.
+        UICamera.Click(cell.gameObject);
+        UICamera.Click(list.GetComponentsInChildren<PlayersGridCell>().First(c => c.Player.PlayerId == 3).gameObject);
+        Tick(0.5f);
+        Assert.Null(Dialog<PlayerProfileDialog>());
+        Assert.True(cell.Button.GetComponent<Collider>().enabled);
         UICamera.Click(cell.Button.Button.gameObject);
         Until(() => cell.Player.Process == ePlayerProcessType.E_TRAINING);
         Assert.NotEqual(0, Account.Detailed.kickers[1].training_end_date);
