@@ -202,21 +202,21 @@ public class PlayersGrid : UIWidget
     }
 
     /// <summary>
-    /// Sort order: gold-priced transfer slots first, then by position, then by shirt number. This
-    /// assumes that if p1 is a TransferSlot then p2 is one too.
+    /// Sort order: gold-priced transfer slots first, then by position, then by shirt number. A
+    /// player that is not a TransferSlot counts as not gold-priced.
     /// </summary>
     private static int PlayersCompare(Player p1, Player p2)
     {
-        if (p1 is TransferSlot)
+        if (p1 is TransferSlot || p2 is TransferSlot)
         {
-            if ((p2 as TransferSlot).PriceType == ResourceType.BOOSTERS &&
-                (p1 as TransferSlot).PriceType != ResourceType.BOOSTERS)
+            if ((p2 as TransferSlot)?.PriceType == ResourceType.BOOSTERS &&
+                (p1 as TransferSlot)?.PriceType != ResourceType.BOOSTERS)
             {
                 return 1;
             }
 
-            if ((p1 as TransferSlot).PriceType == ResourceType.BOOSTERS &&
-                (p2 as TransferSlot).PriceType != ResourceType.BOOSTERS)
+            if ((p1 as TransferSlot)?.PriceType == ResourceType.BOOSTERS &&
+                (p2 as TransferSlot)?.PriceType != ResourceType.BOOSTERS)
             {
                 return -1;
             }
