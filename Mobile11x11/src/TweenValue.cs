@@ -89,16 +89,17 @@ public abstract class TweenValue<T> : UITweener
 		comp.from = from;
 		comp.to = to;
 
-		// A zero or negative duration jumps straight to the end value and stops the tweener.
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
 		// Set, not Add: earlier listeners on a reused component are dropped.
 		if (changeDelegate != null) 
 		{
 			comp.SetOnChange(changeDelegate);
+		}
+		// A zero or negative duration jumps straight to the end value and stops the tweener; the
+		// listener is already attached, so it is told of the end value.
+		if (duration <= 0f)
+		{
+			comp.Sample(1f, true);
+			comp.enabled = false;
 		}
 		return comp;
 	}

@@ -264,4 +264,15 @@ public class FrameworkTests : IDisposable
         Host.Tick(1f);
         Assert.Single(ticks);
     }
+
+    [Fact]
+    public void ValueTweenOfNoLengthTellsItsListenerTheEndValue()
+    {
+        // A tween of no length jumps to its end value at once; the listener given with it hears of it.
+        var bar = new GameObject("Bar");
+        double told = 0;
+        TweenDoubleValue tween = TweenDoubleValue.BeginNewTween(bar, 0f, 2, 5, () => told = bar.GetComponent<TweenDoubleValue>().value);
+        Assert.Equal(5, tween.value);
+        Assert.Equal(5, told);
+    }
 }
