@@ -869,7 +869,8 @@ public class BuilderShirt : MonoBehaviour
         Overlay.alpha = 0;
         var tween = TweenAlpha.Begin(Overlay.gameObject, 0.3f, 1);
         // The alpha tween is removed once it finishes, so another ShowOwerlay starts a fresh one.
-        tween.AddOnFinished(() => UnityEngine.Object.Destroy(tween));
+        // Set, not Add: the hide callback left on a reused tween would deactivate the overlay.
+        tween.SetOnFinished(() => UnityEngine.Object.Destroy(tween));
         // The overlay lasts until the tutorial hand hides; HideOverlay unsubscribes itself, so
         // each show is matched by one hide.
         EventManager.Instance.addEventListener(InGameEvent.TUTORIAL_HAND_HIDE, HideOverlay);

@@ -266,7 +266,8 @@ public class PlayersGridSmallCell : PlayersGridCell
     {
         _overlay.gameObject.SetActive(true);
         _overlay.alpha = 0;
-        TweenAlpha.Begin(_overlay.gameObject, 0.3f, 1);
+        // The tween is reused: the hide callback left on it would deactivate the overlay at the end.
+        TweenAlpha.Begin(_overlay.gameObject, 0.3f, 1).onFinished.Clear();
 
         // The overlay hides itself when the tutorial hand hides. Calling this twice adds the
         // listener twice.

@@ -327,6 +327,14 @@ public class MiscJobsTests : IDisposable
         Assert.Equal(eTutorStep.SUBSTITUTION, TutorialController.Instance.GetCurrentChain().GetCurrentStep().Type);
         PlayersGridSmallCell fresh = GameObject.FindGameObjectWithTag("TutorialHand1").GetComponentInParent<PlayersGridSmallCell>();
         BuilderShirt tired = GameObject.FindGameObjectWithTag("TutorialHand2").GetComponentInParent<BuilderShirt>();
+        // The guide's overlays, hidden with the hand and shown again, stay shown once they have faded in.
+        EventManager.Instance.callEvent(InGameEvent.TUTORIAL_HAND_HIDE, null);
+        Tick(0.5f);
+        tired.ShowOwerlay();
+        fresh.ShowOwerlay();
+        Tick(0.5f);
+        Assert.True(tired.Overlay.gameObject.activeSelf);
+        Assert.True(fresh.transform.Find("_overlay").gameObject.activeSelf);
         UICamera.Press(fresh.gameObject);
         Tick(0.5f);
         UICamera.Release(tired.gameObject);
