@@ -236,6 +236,15 @@ public class TeamJobsTests : IDisposable
         Assert.True(Account.Club.money < money);
         Assert.Equal(Account.Club.money, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_MONEY));
         Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        // The tired player's stamina comes back for boosters, taken on the client at once as on the server.
+        player.Stamina = 50;
+        Account.Detailed.kickers[1].stamina = 50;
+        int price = Globals.Instance.Parms.StaminaRegeneration.GetPrice(50);
+        long boosters = Account.Club.boosters;
+        Globals.Instance.RegenerateStamina(player, price);
+        Assert.Equal(boosters - price, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
+        Until(() => Account.Club.boosters == boosters - price);
+        Assert.Equal(Account.Club.boosters, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
     }
 
     [Fact]

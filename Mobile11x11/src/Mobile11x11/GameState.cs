@@ -664,6 +664,7 @@ namespace Mobile11x11
 			Debug.Log (string.Format ("player.Id = {0}, Number = {1}", player.PlayerId, player.Number));
 			SFSllxll.Instance.RequestRefreshStamina(player.PlayerId);
 
+			Resources.SubResourceCount(eCurrency.E_BOOST, boostCount);
 			player.Regenerate ();
 			ActionLogManager.Instance.SaveAction (string.Format ("Regenerate Stamina By Boost for player {0}", player.GetFullName ()));
 		}
