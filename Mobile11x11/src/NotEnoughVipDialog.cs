@@ -21,6 +21,7 @@ public class NotEnoughVipDialog : MainDialog
         Title = "attention";
 
         _notEnoughVipContent = AddContent<NotEnoughVipContent>(GlobalVars.NotEnoughVipContentPath);
+        _notEnoughVipContent.Init();
 
         // The close button is hidden; the cancel button is the way out without paying.
         ShowCloseButton(false);

@@ -199,6 +199,10 @@ public class EconomyJobsTests : IDisposable
         PaymentsDialog shop = UnityEngine.Object.FindObjectOfType<PaymentsDialog>();
         Assert.Contains(shop.GetComponentsInChildren<SelravexUILabel>(), l => l.text == "500/1500");
         Assert.Equal(500, shop.GetComponentInChildren<ProgressBar>().CurrentValue);
+        // The dialog that tells of a VIP rank too low shows the club's rank.
+        NotEnoughVipDialog.Show();
+        Tick(1);
+        Assert.Contains(UnityEngine.Object.FindObjectOfType<NotEnoughVipContent>().GetComponentsInChildren<SelravexUISprite>(), s => s.name == "_currentVipSprite" && s.spriteName == "2");
     }
 
     [Fact]
