@@ -133,6 +133,17 @@ public class MatchJobsTests : IDisposable
     }
 
     [Fact]
+    public void AWorldTourRosterPlayerTakesHisTemplateFromTheWorldTour()
+    {
+        // The world tour's section, its first roster player naming a template, read into parameters with no championship yet.
+        string text = GlobalLoad.GetText(GlobalPaths.GetPath("WorldTourParms"), string.Empty).Replace("{Player: GK, Number: 1,", "{Player: GK, Template: GK, Number: 1,");
+        var parms = new Parameters();
+        typeof(Parameters).GetMethod("InitWorldTourFromText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(parms, new object[] { text });
+        Assert.NotNull(parms.WorldTourParms.GetPlayer("GK"));
+        Assert.Same(parms.WorldTourParms.GetPlayer("GK"), parms.WorldTourParms.Teams[0].Roster[0].PlayerParam);
+    }
+
+    [Fact]
     public void ChampionshipToursArePlayedWithTheViewersScoresAndAWaitIsSkippedForBoosters()
     {
         OpenMatchCentre();

@@ -214,9 +214,8 @@ namespace Mobile11x11
         /// <summary>
         /// Reads every configuration section in a fixed order. Apart from the early call that
         /// selects servers, sections that only fill their own containers do not depend on each
-        /// other. The world tour and championship sections do: they resolve teams and player
-        /// templates through Singleton&lt;Globals&gt;.Instance.Parms, so this object must be that
-        /// instance.
+        /// other. The world tour section does: it resolves its countries' teams through
+        /// Singleton&lt;Globals&gt;.Instance.Parms, so this object must be that instance.
         /// </summary>
         public void Init()
         {
@@ -671,7 +670,7 @@ namespace Mobile11x11
                         // The player is added to the roster before it is filled, so a parse
                         // failure leaves a half-filled entry in place.
                         team.Roster.Add(parmPlayer);
-                        ParsePlayer(playerMap, parmPlayer, countryId, ref existingNumbers);
+                        ParsePlayer(playerMap, parmPlayer, countryId, ref existingNumbers, WorldTourParms.GetPlayer);
                     }
                 }
                 
@@ -864,7 +863,7 @@ namespace Mobile11x11
                     {
                         ParmTeamPlayer parmPlayer = new ParmTeamPlayer();
                         team.Roster.Add(parmPlayer);
-                        ParsePlayer(playerMap, parmPlayer, countryId, ref existingNumbers);
+                        ParsePlayer(playerMap, parmPlayer, countryId, ref existingNumbers, ChampionshipParms.GetPlayer);
                     }
                 }
             }
@@ -892,9 +891,10 @@ namespace Mobile11x11
         /// <summary>
         /// Fills one roster player. Each optional field has a fallback: the team's country,
         /// placeholder names "DB" and "GENERATE", a generated shirt number, a skill multiplier of
-        /// 1.0, and an empty template.
+        /// 1.0, and an empty template. A named template is looked up with getTemplate, among the
+        /// templates of the section the roster is in.
         /// </summary>
-        protected void ParsePlayer(Mapping playerMap, ParmTeamPlayer info, int countryID, ref List<int> existingNumbers)
+        protected void ParsePlayer(Mapping playerMap, ParmTeamPlayer info, int countryID, ref List<int> existingNumbers, Func<string, ParmPlayer> getTemplate)
         {
             // "Player" is required and must be a Positions name; the primary position is derived
             // from it.
@@ -986,9 +986,7 @@ namespace Mobile11x11
             }
             else
             {
-                // Templates are always resolved against the championship templates, through the
-                // Globals instance, even for world tour rosters.
-                info.PlayerParam = Singleton<Globals>.Instance.Parms.ChampionshipParms.GetPlayer(scl.text);
+                info.PlayerParam = getTemplate(scl.text);
             }
             Mapping headMap = playerMap.GetMapping("Head");
             // "Head" is passed on even when absent, so ParseHead receives null in that case.
