@@ -370,6 +370,9 @@ public class MatchJobsTests : IDisposable
         light = Assert.Single(PlayToTheBreak(Library11x11.GameEventType.LightInjury));
         sentOff = (Player)Viewer.DataController.Instance.GetAllGameEvents().Single(e => e.EventType == Library11x11.GameEventType.SecondYellowCard).FirstFootballer;
         Assert.False(sentOff.CanBeOnField());
+        // The half was dragged past his second yellow card: his shirt shows the red card of the sending off.
+        var shirt = ((System.Collections.Generic.Dictionary<Library11x11.Footballer, Transform>)typeof(Viewer.MasterPuppeteer).GetField("_players", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Viewer.MasterPuppeteer.Instance))[sentOff];
+        Assert.True(((GameObject)typeof(Viewer.FootballerPuppet).GetField("_redCardObj", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(shirt.GetComponent<Viewer.FootballerPuppet>())).activeSelf);
         GameObject card = Dialog<BuilderDialog>().GetComponentsInChildren<PlayersGridSmallCell>().Single(c => c.Player == sentOff).gameObject;
         UICamera.Click(card);
         UICamera.Click(card);

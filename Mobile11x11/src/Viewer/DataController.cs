@@ -362,8 +362,7 @@ namespace Viewer
         }
         
         /// <summary>
-        /// Collects shirt-related events up to a global frame. Goals and second yellows are left
-        /// out here.
+        /// Collects shirt-related events up to a global frame. Goals are left out here.
         /// </summary>
         public List<GameEventAtFrame> GetAllShirtGameEvents(int frame)
         {
@@ -382,6 +381,7 @@ namespace Viewer
                             case GameEventType.LightInjury:
                             case GameEventType.SHOOTOUT_GOAL:
                             case GameEventType.SHOOTOUT_MISS:
+                            case GameEventType.SecondYellowCard:
                                 {
                                     GameEvent @event = (GameEvent)current;
                                     list.Add(new GameEventAtFrame(@event, periodStart + i));

@@ -60,6 +60,7 @@ namespace Viewer
                 case GameEventType.YellowCard:
                     GetPlayer(((GameEvent) _event).FirstFootballer).SendMessage("ShowYellowCard", Singleton<TimeController>.Instance.Frame);
                     break;
+                case GameEventType.SecondYellowCard:
                 case GameEventType.RedCard:
                     GetPlayer(((GameEvent) _event).FirstFootballer).SendMessage("ShowRedCard", Singleton<TimeController>.Instance.Frame);
                     break;
@@ -119,6 +120,7 @@ namespace Viewer
                     case GameEventType.YellowCard:
                         tr.SendMessage ("ShowYellowCard", e.frame);
                         break;
+                    case GameEventType.SecondYellowCard:
                     case GameEventType.RedCard:
                         tr.SendMessage ("ShowRedCard", e.frame);
                         break;

@@ -83,6 +83,7 @@ namespace ViewerReplay
                 case GameEventType.HeavyInjury:
                     GetTransform(((GameEventForReplay)_event).FirstFootballerId).SendMessage("ShowHeavyInjury", ReplayTimeController.Instance.Frame);
                     break;
+                case GameEventType.SecondYellowCard:
                 case GameEventType.RedCard:
                     Transform redCardFootballer = GetTransform(((GameEventForReplay)_event).FirstFootballerId);
                     redCardFootballer.SendMessage("ShowRedCard", ReplayTimeController.Instance.Frame);
@@ -124,6 +125,7 @@ namespace ViewerReplay
             ReplayGameEventObserver.Instance.AddListener(GameEventType.PERK, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.SHOT, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.RedCard, this);
+            ReplayGameEventObserver.Instance.AddListener(GameEventType.SecondYellowCard, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.OpponentYellowCard, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.YellowCard, this);
             ReplayGameEventObserver.Instance.AddListener(GameEventType.HeavyInjury, this);
@@ -152,6 +154,7 @@ namespace ViewerReplay
                     case GameEventType.HeavyInjury:
                         GetTransform(gEvent.gEvent.FirstFootballerId).SendMessage("ShowHeavyInjury",  gEvent.frame);
                         break;
+                    case GameEventType.SecondYellowCard:
                     case GameEventType.RedCard:
                         Transform redCardFootballer = GetTransform(gEvent.gEvent.FirstFootballerId);
                         redCardFootballer.SendMessage("ShowRedCard", gEvent.frame);
