@@ -145,7 +145,7 @@ public class MediaPlayerEventController : MonoBehaviourSingleton<MediaPlayerEven
 		switch (gEvent.EventType)
 		{
 		case GameEventType.Goal:
-			if (Singleton<DataController>.Instance.GetCurrentTimeNumber() != TimeNumber.PENALTY_TIME)
+			if (Singleton<DataController>.Instance.GetTimeNumberByNumberFrame((int)_frameNumber) != TimeNumber.PENALTY_TIME)
 				CreateIco(gEvent.InitiatorTeam, goalEvent,gEvent.EventType,_frameNumber);  break;
 			
 		case GameEventType.YellowCard: 
