@@ -116,13 +116,13 @@ public class PVPTournamentData : TournamentData
 		_podStages = info.GetPodList;
 		ParticipantCount = info.ParticipantCount;
 		UpdateData = true;
-		// Takes the first stage in the dictionary's enumeration order that isn't MS_FINISH. If all
-		// are finished, _currentStage keeps its default value.
-		foreach (KeyValuePair<eTourStage, MatchState> item in StagesState)
+		// Takes the first stage in play order (the stages list, first stage first) that isn't
+		// finished. If all are finished, _currentStage keeps its default value.
+		foreach (eTourStage stage in _stages)
 		{
-			if (item.Value != MatchState.FINISHED)
+			if (StagesState[stage] != MatchState.FINISHED)
 			{
-				_currentStage = item.Key;
+				_currentStage = stage;
 				break;
 			}
 		}

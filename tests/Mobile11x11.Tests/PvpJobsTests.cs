@@ -195,6 +195,9 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(90, Account.Club.boosters);
         Assert.Equal(90, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.Equal(8, Globals.Instance.State.PvPTournamentManager.TournamentData.ParticipantCount);
+        // The schedule's current stage is its first, the quarter-finals, with the user's pair.
+        Assert.Equal(eTourStage.E_QUATER, Globals.Instance.State.PvPTournamentManager.TournamentData.CurrentStage);
+        Assert.True(Globals.Instance.State.PvPTournamentManager.TournamentData.PlayerPod.HasPlayer);
 
         // Restarted once the first match is ordered, the program resumes it: its countdown runs on, the match centre's button opens its schedule.
         Until(() => Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
