@@ -258,10 +258,12 @@ public class PVPTournamentGridCell : MonoBehaviour
   {
     Globals.Instance.State.PvPTournamentManager.LeaveTournament();
     Globals.Instance.State.PvPTournamentManager.UpdateTournamentList();
-    // After leaving, a tournament whose manager-level limit is exceeded is removed from the grid.
+    // After leaving, a tournament whose manager-level limit is exceeded is removed from the grid
+    // and from its cells.
     if ((_tour.CheckRequirements() & eShopProblems.E_TO_HIGH_MANAGER_LEVEL) != 0)
     {
       UIGrid gr = GetComponentInParent<UIGrid>();
+      GetComponentInParent<PVPTournamentGrid>().Cells.Remove(this);
         // Detaching first keeps the destroyed tile out of the grid's reposition on the same frame.
         transform.parent = null;
       Destroy(gameObject);
