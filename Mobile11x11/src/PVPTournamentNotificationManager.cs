@@ -51,16 +51,17 @@ class PVPTournamentNotificationManager : Singleton<PVPTournamentNotificationMana
 
     public void UpdateLastTimeVisit(ePvPTournSection section)
     {
-        // Stores only the time of day in seconds, so a visit made on an earlier day can compare as
-        // later than today's opening.
-        PlayerPrefs.SetString("LastVisitTournSection_" + section.ToString(), GlobalTimer.Now.TimeOfDay.TotalSeconds.ToString());
+        // Stores the date and time in seconds, so a visit made on an earlier day stays earlier than
+        // today's opening.
+        PlayerPrefs.SetString("LastVisitTournSection_" + section.ToString(), new TimeSpan(GlobalTimer.Now.Ticks).TotalSeconds.ToString());
         RemoveSectionFromCheck(section);
     }
 
     public double GetLastVisitTime(ePvPTournSection section)
     {
-        // With no stored visit the default is now, so a section never visited shows no notice.
-        return double.Parse(PlayerPrefs.GetString("LastVisitTournSection_" + section.ToString(), GlobalTimer.Now.TimeOfDay.TotalSeconds.ToString()));
+        // Seconds from today's midnight, negative for a visit on an earlier day. With no stored visit
+        // the default is now, so a section never visited shows no notice.
+        return double.Parse(PlayerPrefs.GetString("LastVisitTournSection_" + section.ToString(), new TimeSpan(GlobalTimer.Now.Ticks).TotalSeconds.ToString())) - new TimeSpan(GlobalTimer.Now.Date.Ticks).TotalSeconds;
     }
 
 
@@ -68,7 +69,8 @@ class PVPTournamentNotificationManager : Singleton<PVPTournamentNotificationMana
     {
         PvPTournamentSectionParam param = Singleton<Globals>.Instance.Parms.PvPTournamentParams.GetSectionParams(section);
         
-        if (param.GetLastOpenTime() > GetLastVisitTime(section) && param.IsItOpen())
+        // The last opening counts from StartDelayFromZero; the visit from midnight.
+        if (param.GetLastOpenTime() + param.StartDelayFromZero > GetLastVisitTime(section) && param.IsItOpen())
         {
             return true;
         }

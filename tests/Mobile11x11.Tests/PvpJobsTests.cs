@@ -289,6 +289,20 @@ public class PvpJobsTests : IDisposable
     [Fact]
     public void TournamentCooldownIsSkippedForBoostersFromItsTile()
     {
+        // The tournaments, looked at late one evening, show their badge at the next morning's first opening.
+        _server.Game.TimeOffset = (long)(DateTime.Today.AddDays(1).AddHours(23) - DateTime.Now).TotalMilliseconds;
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null);
+        Tick(1);
+        OpenRookieTournament();
+        // The program is closed, its prefs saved as the engine does at quit, and started the next morning.
+        PlayerPrefs.Save();
+        _server.Game.TimeOffset = (long)(DateTime.Today.AddDays(2).AddHours(6).AddSeconds(2) - DateTime.Now).TotalMilliseconds;
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null && BottomRightMenu.Instance.Matches.GetComponentInChildren<NotificationCntr>().Back.gameObject.activeSelf);
+
         // The rookie tournament was played a minute ago: an hour's cooldown is left.
         Account.Detailed.pvp_tournaments.cooldowns.Add(new selrizo.Cooldown { id = 1, end_time = _server.Game.Now + 3540000 });
         Account.Club.boosters = 100;
