@@ -195,6 +195,9 @@ public class PvpJobsTests : IDisposable
         Assert.Equal(90, Account.Club.boosters);
         Assert.Equal(90, Globals.Instance.State.Resources.GetResourceCount(eCurrency.E_BOOST));
         Assert.Equal(8, Globals.Instance.State.PvPTournamentManager.TournamentData.ParticipantCount);
+        // The schedule's current stage is its first, the quarter-finals, with the user's pair.
+        Assert.Equal(eTourStage.E_QUATER, Globals.Instance.State.PvPTournamentManager.TournamentData.CurrentStage);
+        Assert.True(Globals.Instance.State.PvPTournamentManager.TournamentData.PlayerPod.HasPlayer);
 
         // Restarted once the first match is ordered, the program resumes it: its countdown runs on, the match centre's button opens its schedule.
         Until(() => Globals.Instance.State.PvPTournamentManager.matchCountDown > 0);
@@ -286,6 +289,20 @@ public class PvpJobsTests : IDisposable
     [Fact]
     public void TournamentCooldownIsSkippedForBoostersFromItsTile()
     {
+        // The tournaments, looked at late one evening, show their badge at the next morning's first opening.
+        _server.Game.TimeOffset = (long)(DateTime.Today.AddDays(1).AddHours(23) - DateTime.Now).TotalMilliseconds;
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null);
+        Tick(1);
+        OpenRookieTournament();
+        // The program is closed, its prefs saved as the engine does at quit, and started the next morning.
+        PlayerPrefs.Save();
+        _server.Game.TimeOffset = (long)(DateTime.Today.AddDays(2).AddHours(6).AddSeconds(2) - DateTime.Now).TotalMilliseconds;
+        Host.Reset();
+        Start();
+        Until(() => CenterMenu.Instance != null && BottomRightMenu.Instance.Matches.GetComponentInChildren<NotificationCntr>().Back.gameObject.activeSelf);
+
         // The rookie tournament was played a minute ago: an hour's cooldown is left.
         Account.Detailed.pvp_tournaments.cooldowns.Add(new selrizo.Cooldown { id = 1, end_time = _server.Game.Now + 3540000 });
         Account.Club.boosters = 100;
